@@ -1,0 +1,17 @@
+using UnityEngine;
+using GameUtils;
+using SimpleJSON;
+using dsfsa;
+
+namespace BotList
+{
+	public class FRIEND_MYFRIENDLIST_Unit : BaseUnit
+	{
+		public FRIEND_MYFRIENDLIST_Unit() : base (){	}
+
+		protected override void InitURL()
+		{
+			url = netURL.FRIEND_MYFRIENDLIST;
+		}
+	}
+} 

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty component with no behaviour of its own.
+/// </summary>
+public class BuffArrSetting : MonoBehaviour {
+
+	public BuffArrSetting()
+	{
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+public class ProductIndex : MonoBehaviour
+{
+    public int _ProductIndex;   
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ReplayData : MonoBehaviour 
+{
+	public REPLAY_TYPE replayType;
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class UtilScroll
+{
+    static public void fun_SetDragAmount(UIScrollView sv, UIGrid grid, GameObject obj, int childCount)
+    {
+        if (sv.movement == UIScrollView.Movement.Vertical)
+        {
+            float dragAmt = Mathf.Abs(obj.transform.localPosition.y) / ((childCount - 1) * grid.cellHeight);
+
+            if (sv.verticalScrollBar != null)
+                sv.verticalScrollBar.value = dragAmt;
+            else
+                sv.SetDragAmount(0f, dragAmt, false);
+        }
+        else if (sv.movement == UIScrollView.Movement.Horizontal)
+        {
+            float dragAmt = Mathf.Abs(obj.transform.localPosition.x) / ((childCount - 1) * grid.cellWidth);
+
+            if (sv.horizontalScrollBar != null)
+                sv.horizontalScrollBar.value = dragAmt;
+            else
+                sv.SetDragAmount(dragAmt, 0f, false);
+        }
+        
+    }
+}

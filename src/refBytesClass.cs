@@ -1,0 +1,8 @@
+/// <summary>
+/// Pairs a byte array with an arbitrary object.
+/// </summary>
+public class refBytesClass
+{
+    public byte[] bytes;
+    public object obj;
+}
