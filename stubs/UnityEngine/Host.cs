@@ -1,0 +1,286 @@
+// The host's part of the engine, which Unity's player would do: the scene's objects, the frame loop, scenes and test isolation.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        static readonly List<GameObject> scene = new List<GameObject>();
+        static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        static readonly List<Invocation> invokes = new List<Invocation>();
+        static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
+        static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+        static string pendingLevel;
+        static AsyncOperation pendingLoad;
+        internal static float levelLoadTime;
+        internal static string loadedLevel = "";
+
+        class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
+
+        /// <summary>Seconds of simulated time per frame.</summary>
+        public static float FrameTime = 1 / 30f;
+
+        /// <summary>Ends every object at once, sets the clock back to 0 and gives PlayerPrefs a fresh empty data folder.</summary>
+        public static void Reset()
+        {
+            foreach (var go in scene.ToArray()) DestroyNow(go);
+            scene.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
+            pendingLevel = null; pendingLoad = null; loadedLevel = ""; levelLoadTime = 0;
+            Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
+            Time.frameCount = 0; Time.timeScale = 1f;
+            string dir = Path.Combine(Path.GetTempPath(), "unity-host-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Application.persistentDataPathOverride = dir;
+            PlayerPrefs.Forget();
+        }
+
+        public static void RegisterScene(string name, Action build) { scenes[name] = build; }
+
+        /// <summary>One frame: Start, Update, coroutines, Invokes, LateUpdate, end of frame, destroys, level load.</summary>
+        public static void Frame()
+        {
+            Time.frameCount++;
+            Time.unscaledDeltaTime = FrameTime;
+            Time.realtimeSinceStartup += FrameTime;
+            Time.deltaTime = FrameTime * Time.timeScale;
+            Time.time += Time.deltaTime;
+
+            var behaviours = Running();
+            foreach (var b in behaviours)
+                if (!b.started && Runs(b)) { b.started = true; Call(b, "Start"); }
+            foreach (var b in behaviours) if (Runs(b)) Call(b, "Update");
+            StepCoroutines(false);
+            foreach (var inv in invokes.ToArray())
+            {
+                if (inv.at > Time.time || !invokes.Contains(inv)) continue;
+                if (inv.repeat < 0) invokes.Remove(inv); else inv.at += Math.Max(inv.repeat, 1e-4f);
+                if (inv.owner) Invoke(inv.owner, inv.method, null);
+            }
+            foreach (var b in behaviours) if (Runs(b)) Call(b, "LateUpdate");
+            StepCoroutines(true);
+            foreach (var d in doomed.ToArray())
+                if (d.Value <= Time.time) { doomed.Remove(d); DestroyNow(d.Key); }
+            if (pendingLevel != null) LoadPending();
+        }
+
+        public static void Run(float seconds)
+        {
+            float end = Time.time + seconds;
+            while (Time.time < end - 1e-6f) Frame();
+        }
+
+        /// <summary>Frames until done() or maxSeconds of simulated time; while a WWW is in flight each frame waits briefly in real time.</summary>
+        public static bool RunUntil(Func<bool> done, float maxSeconds)
+        {
+            float end = Time.time + maxSeconds;
+            while (!done() && Time.time < end - 1e-6f)
+            {
+                WWW.WaitForAny(20);
+                Frame();
+            }
+            return done();
+        }
+
+        // ---- objects
+
+        internal static void Register(GameObject go) { if (!scene.Contains(go)) scene.Add(go); }
+        internal static IEnumerable<GameObject> Live() { return scene.Where(go => !go.destroyed).ToArray(); }
+
+        static List<Behaviour> Running()
+        {
+            var list = new List<Behaviour>();
+            foreach (var go in Live())
+                if (go.activeInHierarchy) list.AddRange(go.components.OfType<Behaviour>());
+            return list;
+        }
+        static bool Runs(Behaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }
+
+        // the object came alive or was activated: Awake once, then OnEnable
+        internal static void Wake(Component c)
+        {
+            if (!(c is Behaviour b) || b.destroyed) return;
+            if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
+            if (b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, "OnEnable");
+        }
+        // the object was deactivated: OnDisable, and its coroutines end
+        internal static void Sleep(Component c)
+        {
+            if (!(c is Behaviour b) || !b.awoken) return;
+            if (b.enabled) Call(b, "OnDisable");
+            if (b is MonoBehaviour mb) StopCoroutines(mb, r => true);
+        }
+
+        internal static void ScheduleDestroy(Object obj, float at) { doomed.Add(new KeyValuePair<Object, float>(obj, at)); }
+
+        internal static void DestroyNow(Object obj)
+        {
+            if (obj.destroyed) return;
+            if (obj is GameObject go)
+            {
+                foreach (var child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
+                bool wasActive = go.activeInHierarchy;
+                foreach (var c in go.components.ToArray())
+                {
+                    if (wasActive) Sleep(c);
+                    End(c);
+                }
+                go.destroyed = true;
+                var parent = go.transform.parentRef;
+                if (parent != null) parent.children.Remove(go.transform);
+                scene.Remove(go);
+            }
+            else if (obj is Transform t) DestroyNow(t.gameObject);
+            else if (obj is Component c)
+            {
+                if (c.gameObject.activeInHierarchy) Sleep(c);
+                End(c);
+                c.gameObject.components.Remove(c);
+            }
+            else obj.destroyed = true;
+        }
+        static void End(Component c)
+        {
+            if (c is Behaviour b && b.awoken && !b.destroyed) Call(b, "OnDestroy");
+            if (c is MonoBehaviour mb) { StopCoroutines(mb, r => true); invokes.RemoveAll(i => i.owner == mb); }
+            c.destroyed = true;
+        }
+
+        // ---- scenes
+
+        internal static AsyncOperation LoadLevel(string name)
+        {
+            if (!scenes.ContainsKey(name)) throw new ArgumentException("Level '" + name + "' has no scene builder registered.");
+            pendingLevel = name;
+            return pendingLoad = new AsyncOperation();
+        }
+        static void LoadPending()
+        {
+            string name = pendingLevel; var op = pendingLoad;
+            pendingLevel = null; pendingLoad = null;
+            foreach (var go in Live()) if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
+            loadedLevel = name;
+            levelLoadTime = Time.time;
+            scenes[name]();
+            op.isDone = true;
+            foreach (var go in Live()) Send(go, "OnLevelWasLoaded", 0);
+        }
+
+        // ---- messages
+
+        static MethodInfo Find(Type type, string name, int args)
+        {
+            var key = (type, name, args);
+            if (methods.TryGetValue(key, out var m)) return m;
+            for (Type t = type; t != null && m == null; t = t.BaseType)
+                m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                     .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args);
+            return methods[key] = m;
+        }
+
+        // calls the named method with no argument or with value; starts it as a coroutine when it returns IEnumerator
+        internal static bool Call(Behaviour b, string name, object value = null)
+        {
+            var m = Find(b.GetType(), name, 0);
+            object[] args = null;
+            if (m == null)
+            {
+                m = Find(b.GetType(), name, 1);
+                if (m == null) return false;
+                args = new[] { value };
+            }
+            object result;
+            try { result = m.Invoke(b, args); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return true; }
+            if (result is IEnumerator routine && b is MonoBehaviour mb) StartCoroutine(mb, routine, name);
+            return true;
+        }
+        internal static object Invoke(MonoBehaviour b, string name, object value)
+        {
+            var m = Find(b.GetType(), name, 0) ?? Find(b.GetType(), name, 1);
+            if (m == null) { Debug.LogError("Trying to Invoke method: " + b.GetType().Name + "." + name + " couldn't be called."); return null; }
+            try { return m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value }); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
+        }
+        internal static bool Send(GameObject go, string name, object value)
+        {
+            bool received = false;
+            foreach (var c in go.components.OfType<MonoBehaviour>().ToArray())
+                if (!c.destroyed) received |= Call(c, name, value);
+            return received;
+        }
+
+        // ---- invokes
+
+        internal static void AddInvoke(MonoBehaviour b, string method, float delay, float repeat)
+        {
+            invokes.Add(new Invocation { owner = b, method = method, at = Time.time + delay, repeat = repeat });
+        }
+        internal static void CancelInvoke(MonoBehaviour b, string method)
+        {
+            invokes.RemoveAll(i => i.owner == b && (method == null || i.method == method));
+        }
+        internal static bool IsInvoking(MonoBehaviour b, string method)
+        {
+            return invokes.Any(i => i.owner == b && (method == null || i.method == method));
+        }
+
+        // ---- coroutines
+
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName = null)
+        {
+            var co = new Coroutine(owner, routine, methodName);
+            if (routine == null) { co.done = true; return co; }
+            coroutines.Add(co);
+            Step(co);
+            return co;
+        }
+        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+        {
+            foreach (var co in coroutines.Where(c => c.owner == owner && which(c)).ToArray()) { co.done = true; coroutines.Remove(co); }
+        }
+
+        static void StepCoroutines(bool endOfFrame)
+        {
+            foreach (var co in coroutines.ToArray())
+                if (!co.done && (co.waitFor is WaitForEndOfFrame) == endOfFrame && (endOfFrame || co.frame != Time.frameCount) && Ready(co)) Step(co);
+        }
+        static bool Ready(Coroutine co)
+        {
+            switch (co.waitFor)
+            {
+                case WaitForSeconds _: return Time.time >= co.resumeAt - 1e-5f;
+                case Coroutine inner: return inner.done;
+                case AsyncOperation op: return op.isDone;
+                case WWW www: return www.isDone;
+                default: return true;
+            }
+        }
+        // runs the coroutine until its next yield
+        static void Step(Coroutine co)
+        {
+            co.frame = Time.frameCount;
+            while (true)
+            {
+                if (!co.owner || co.stack.Count == 0) { Finish(co); return; }
+                IEnumerator top = co.stack.Peek();
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception e) { Debug.LogException(e); Finish(co); return; }
+                if (co.done) return;
+                if (!more) { co.stack.Pop(); co.waitFor = null; continue; }
+                object y = top.Current;
+                if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
+                co.waitFor = y;
+                if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
+                return;
+            }
+        }
+        static void Finish(Coroutine co) { co.done = true; coroutines.Remove(co); }
+    }
+}

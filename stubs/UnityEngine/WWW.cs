@@ -1,0 +1,94 @@
+// Stand-in for UnityEngine.WWW and WWWForm: real HTTP through HttpClient (which honours the HTTP_PROXY setting).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWW : IDisposable
+    {
+        static readonly HttpClient client = new HttpClient();
+        static readonly List<WWW> inFlight = new List<WWW>();
+
+        readonly Task task;
+        byte[] body = new byte[0];
+        string failure;
+
+        public string url { get; private set; }
+
+        public WWW(string url) : this(url, null, null) { }
+        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
+        public WWW(string url, byte[] postData) : this(url, postData, null) { }
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            this.url = url;
+            var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+            if (postData != null)
+            {
+                request.Content = new ByteArrayContent(postData);
+                request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
+            }
+            if (headers != null)
+                foreach (var h in headers)
+                    if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value) && request.Content != null)
+                    {
+                        request.Content.Headers.Remove(h.Key);
+                        request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                    }
+            lock (inFlight) inFlight.Add(this);
+            task = Fetch(request);
+        }
+
+        async Task Fetch(HttpRequestMessage request)
+        {
+            try
+            {
+                using (var response = await client.SendAsync(request).ConfigureAwait(false))
+                {
+                    body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                    if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
+            }
+            catch (Exception e) { failure = e.InnerException?.Message ?? e.Message; }
+            finally { lock (inFlight) inFlight.Remove(this); }
+        }
+
+        // waits up to ms of real time for a request in flight to finish
+        internal static void WaitForAny(int ms)
+        {
+            Task[] tasks;
+            lock (inFlight) tasks = inFlight.Select(w => w.task).ToArray();
+            if (tasks.Length > 0) Task.WaitAny(tasks, ms);
+        }
+
+        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+
+        public bool isDone { get { return task.IsCompleted; } }
+        public float progress { get { return isDone ? 1f : 0.5f; } }
+        public string error { get { return isDone ? failure : null; } }
+        public byte[] bytes { get { return isDone ? body : new byte[0]; } }
+        public string text { get { return isDone ? Encoding.UTF8.GetString(body) : ""; } }
+        public AssetBundle assetBundle { get { return isDone && failure == null ? new AssetBundle() : null; } }
+        public void Dispose() { }
+    }
+
+    public class WWWForm
+    {
+        readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+
+        public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
+        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+
+        public Dictionary<string, string> headers
+        {
+            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
+        }
+        public byte[] data
+        {
+            get { return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value ?? "")))); }
+        }
+    }
+}
