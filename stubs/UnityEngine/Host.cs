@@ -26,7 +26,7 @@ namespace UnityEngine
         /// <summary>Seconds of simulated time per frame.</summary>
         public static float FrameTime = 1 / 30f;
 
-        /// <summary>Ends every object at once, sets the clock back to 0 and gives PlayerPrefs a fresh empty data folder.</summary>
+        /// <summary>Ends every object at once, sets the clock back to 0, forgets loaded resources and gives PlayerPrefs a fresh empty data folder.</summary>
         public static void Reset()
         {
             foreach (var go in scene.ToArray()) DestroyNow(go);
@@ -38,6 +38,7 @@ namespace UnityEngine
             Directory.CreateDirectory(dir);
             Application.persistentDataPathOverride = dir;
             PlayerPrefs.Forget();
+            Resources.Forget();
         }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
@@ -69,17 +70,18 @@ namespace UnityEngine
             if (pendingLevel != null) LoadPending();
         }
 
+        /// <summary>Frames until that much simulated time passed (unscaled: a paused game still runs frames).</summary>
         public static void Run(float seconds)
         {
-            float end = Time.time + seconds;
-            while (Time.time < end - 1e-6f) Frame();
+            float end = Time.realtimeSinceStartup + seconds;
+            while (Time.realtimeSinceStartup < end - 1e-6f) Frame();
         }
 
         /// <summary>Frames until done() or maxSeconds of simulated time; while a WWW is in flight each frame waits briefly in real time.</summary>
         public static bool RunUntil(Func<bool> done, float maxSeconds)
         {
-            float end = Time.time + maxSeconds;
-            while (!done() && Time.time < end - 1e-6f)
+            float end = Time.realtimeSinceStartup + maxSeconds;
+            while (!done() && Time.realtimeSinceStartup < end - 1e-6f)
             {
                 WWW.WaitForAny(20);
                 Frame();

@@ -9,7 +9,14 @@ namespace UnityEngine
     public static class Resources
     {
         static readonly string[] textExtensions = { ".txt", ".xml", ".bytes", ".json" };
+        // what an untyped load of missing art stands for, by the game's resource folder; elsewhere a prefab
+        static readonly Dictionary<string, Type> artFolders = new Dictionary<string, Type>
+        {
+            { "Sound", typeof(AudioClip) }, { "Texture", typeof(Texture2D) }, { "Materials", typeof(Material) },
+        };
         static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
+
+        internal static void Forget() { loaded.Clear(); }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
@@ -28,6 +35,7 @@ namespace UnityEngine
                     if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
                 }
             if (type == typeof(TextAsset)) return null;
+            if (type == typeof(Object) && artFolders.TryGetValue(path.Split('/')[0], out var kind)) type = kind;
             return Placeholder(type, Path.GetFileName(path));
         }
 
@@ -36,7 +44,7 @@ namespace UnityEngine
         {
             if (type == typeof(Object) || type == typeof(GameObject)) return new GameObject(name, false);
             if (typeof(Component).IsAssignableFrom(type)) return new GameObject(name, false).AddComponent(type);
-            var blank = (Object)Activator.CreateInstance(type, true);
+            var blank = type == typeof(Texture2D) ? new Texture2D(2, 2) : (Object)Activator.CreateInstance(type, true);
             blank.name = name;
             return blank;
         }
