@@ -57,6 +57,7 @@ namespace UnityEngine
                 }
             }
         }
+        internal void CopyEnabled(Behaviour from) { isEnabled = from.isEnabled; }
         public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 }

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine's navigation types: an agent walks straight toward its destination at its speed on the frame loop.
-using UnityEngine;
-
 namespace UnityEngine
 {
     public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
@@ -16,7 +14,7 @@ namespace UnityEngine
         Vector3 target;
         bool hasPath;
         public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, radius = 0.5f, height = 2f;
-        public int avoidancePriority = 50;
+        public int avoidancePriority = 50, walkableMask = -1;
         public bool updateRotation = true;
 
         public Vector3 destination { get { return hasPath ? target : transform.position; } set { SetDestination(value); } }

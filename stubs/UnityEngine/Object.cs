@@ -65,10 +65,11 @@ namespace UnityEngine
             return original is Component ? map[original] : copy;
         }
 
-        // copies each field of from into this, pointing references inside the copied tree at their copies
+        // copies each field of from (the engine's own bookkeeping aside) into this, pointing references inside the copied tree at their copies
         internal void CopyFieldsFrom(Object from, Dictionary<Object, Object> map)
         {
-            for (Type t = from.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
+            if (from is Behaviour b) ((Behaviour)this).CopyEnabled(b);
+            for (Type t = from.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     f.SetValue(this, CopyValue(f.GetValue(from), map));
         }

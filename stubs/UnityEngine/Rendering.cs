@@ -105,6 +105,8 @@ namespace UnityEngine
         Material[] shared = { new Material() };
         public bool enabled = true;
         public bool castShadows, receiveShadows;
+        // a unit box around the object, scaled with it
+        public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
         public Material sharedMaterial { get { return shared.FirstOrDefault(); } set { shared = new[] { value }; } }
         public Material[] sharedMaterials { get { return shared; } set { shared = value; } }
         // the first read of material gives this renderer its own copies
@@ -118,6 +120,13 @@ namespace UnityEngine
             shared = shared.Select(m => m == null ? null : new Material(m)).ToArray();
         }
     }
+    public struct Bounds
+    {
+        public Vector3 center, size;
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+        public Vector3 extents { get { return size * 0.5f; } }
+    }
+
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
     public class MeshFilter : Component { }

@@ -103,6 +103,10 @@ public class EngineTests
         Host.Run(0.3f);
         Assert.True(copy == null);
         Assert.False(prefab == null);
+
+        var live = new GameObject("Assign").AddComponent<TestAssign>();
+        TestAssign second = Object.Instantiate(live);
+        Assert.Same(second, TestAssign.instance);
     }
 
     [Fact]
