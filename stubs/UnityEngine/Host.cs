@@ -18,6 +18,8 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static string pendingLevel;
         static AsyncOperation pendingLoad;
+        static List<Component> waking;
+        static float fixedTime;
         internal static float levelLoadTime;
         internal static string loadedLevel = "";
 
@@ -31,7 +33,7 @@ namespace UnityEngine
         {
             foreach (var go in scene.ToArray()) DestroyNow(go);
             scene.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
-            pendingLevel = null; pendingLoad = null; loadedLevel = ""; levelLoadTime = 0;
+            pendingLevel = null; pendingLoad = null; loadedLevel = ""; levelLoadTime = 0; fixedTime = 0; waking = null;
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
             Time.frameCount = 0; Time.timeScale = 1f;
             string dir = Path.Combine(Path.GetTempPath(), "unity-host-" + Guid.NewGuid().ToString("N"));
@@ -41,9 +43,10 @@ namespace UnityEngine
             Resources.Forget();
         }
 
+        /// <summary>The builder of a scene's root objects; as in a loaded scene, their Awake and OnEnable run once it has built them all.</summary>
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
-        /// <summary>One frame: Start, Update, coroutines, Invokes, LateUpdate, end of frame, destroys, level load.</summary>
+        /// <summary>One frame: Start, FixedUpdate steps, Update, coroutines, Invokes, LateUpdate, end of frame, destroys, level load.</summary>
         public static void Frame()
         {
             Time.frameCount++;
@@ -55,6 +58,11 @@ namespace UnityEngine
             var behaviours = Running();
             foreach (var b in behaviours)
                 if (!b.started && Runs(b)) { b.started = true; Call(b, "Start"); }
+            float frameDelta = Time.deltaTime;
+            Time.deltaTime = Time.fixedDeltaTime;
+            for (; fixedTime + Time.fixedDeltaTime <= Time.time; fixedTime += Time.fixedDeltaTime)
+                foreach (var b in behaviours) if (Runs(b)) Call(b, "FixedUpdate");
+            Time.deltaTime = frameDelta;
             foreach (var b in behaviours) if (Runs(b)) Call(b, "Update");
             StepCoroutines(false);
             foreach (var inv in invokes.ToArray())
@@ -106,6 +114,7 @@ namespace UnityEngine
         // the object came alive or was activated: Awake once, then OnEnable
         internal static void Wake(Component c)
         {
+            if (waking != null) { waking.Add(c); return; }
             if (!(c is Behaviour b) || b.destroyed) return;
             if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
             if (b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, "OnEnable");
@@ -168,9 +177,15 @@ namespace UnityEngine
             foreach (var go in Live()) if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
             loadedLevel = name;
             levelLoadTime = Time.time;
-            scenes[name]();
+            waking = new List<Component>();
+            try { scenes[name](); }
+            finally
+            {
+                var built = waking;
+                waking = null;
+                foreach (var c in built.Distinct()) if (c.gameObject.activeInHierarchy) Wake(c);
+            }
             op.isDone = true;
-            foreach (var go in Live()) Send(go, "OnLevelWasLoaded", 0);
         }
 
         // ---- messages
