@@ -122,4 +122,22 @@ public class EngineTests
         Assert.True(go == null);
         Assert.True(TestAssign.instance == null);
     }
+
+    [Fact]
+    public void SendMessageReachesPrivateHandlersWithTheirValue()
+    {
+        var button = new GameObject("Model");
+        var box = button.AddComponent<BoxCollider>();
+        button.AddComponent<AniControl>();
+        var model = new GameObject("SD");
+        model.transform.parent = button.transform;
+        var anim = model.AddComponent<Animation>();
+
+        button.SendMessage("OnPress", true);
+        button.SendMessage("OnClick");
+        Assert.True(anim.IsPlaying("POSE"));
+        Assert.False(box.enabled);
+        Assert.True(Host.RunUntil(() => box.enabled, 5f));
+        Assert.True(anim.IsPlaying("BA"));
+    }
 }
