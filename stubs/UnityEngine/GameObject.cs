@@ -34,7 +34,7 @@ namespace UnityEngine
         public bool activeSelf { get { return selfActive; } }
         public bool activeInHierarchy
         {
-            get { return inScene && !destroyed && selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return !destroyed && selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 

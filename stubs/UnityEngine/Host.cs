@@ -36,7 +36,9 @@ namespace UnityEngine
             pendingLevel = null; pendingLoad = null; loadedLevel = ""; levelLoadTime = 0; fixedTime = 0; waking = null;
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
             Time.frameCount = 0; Time.timeScale = 1f;
-            string dir = Path.Combine(Path.GetTempPath(), "unity-host-" + Guid.NewGuid().ToString("N"));
+            string old = Application.persistentDataPathOverride;
+            if (old != null && Directory.Exists(old)) Directory.Delete(old, true);
+            string dir = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Application.persistentDataPathOverride = dir;
             PlayerPrefs.Forget();
@@ -115,14 +117,14 @@ namespace UnityEngine
         internal static void Wake(Component c)
         {
             if (waking != null) { waking.Add(c); return; }
-            if (!(c is Behaviour b) || b.destroyed) return;
+            if (!(c is Behaviour b) || b.destroyed || !b.gameObject.inScene) return;
             if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
             if (b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, "OnEnable");
         }
         // the object was deactivated: OnDisable, and its coroutines end
         internal static void Sleep(Component c)
         {
-            if (!(c is Behaviour b) || !b.awoken) return;
+            if (!(c is Behaviour b) || !b.awoken || !b.gameObject.inScene) return;
             if (b.enabled) Call(b, "OnDisable");
             if (b is MonoBehaviour mb) StopCoroutines(mb, r => true);
         }
@@ -252,7 +254,9 @@ namespace UnityEngine
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName = null)
         {
             var co = new Coroutine(owner, routine, methodName);
-            if (routine == null) { co.done = true; return co; }
+            if (!owner.gameObject.activeInHierarchy)
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+            if (routine == null || !owner.gameObject.activeInHierarchy) { co.done = true; return co; }
             coroutines.Add(co);
             Step(co);
             return co;
