@@ -18,7 +18,7 @@ namespace UnityEngine
 
         public int GetInstanceID() { return id; }
         public override int GetHashCode() { return id; }
-        public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
+        public override bool Equals(object other) { return other is Object o ? ReferenceEquals(this, o) : other == null && destroyed; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         static bool IsNull(Object o) { return (object)o == null || o.destroyed; }

@@ -51,10 +51,14 @@ namespace UnityEngine
     public struct LayerMask
     {
         public int value;
+        // the project's layer names are not here: each new name takes the next free user layer (8 to 31)
+        static readonly System.Collections.Generic.List<string> layers = new System.Collections.Generic.List<string>
+            { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
         public static int NameToLayer(string layerName)
         {
-            string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-            return Array.IndexOf(builtIn, layerName);
+            if (string.IsNullOrEmpty(layerName)) return -1;
+            if (!layers.Contains(layerName) && layers.Count < 32) layers.Add(layerName);
+            return layers.IndexOf(layerName);
         }
         public static implicit operator int(LayerMask mask) { return mask.value; }
         public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
