@@ -27,7 +27,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public WrapMode wrapMode = WrapMode.Default;
-        public bool playAutomatically = true;
         public AnimationClip clip;
 
         public AnimationState this[string name]

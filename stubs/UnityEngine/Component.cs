@@ -28,15 +28,12 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
         public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.BroadcastMessage(methodName, parameter, options); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, options); }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessageUpwards(methodName, value, options); }
 
         public Animation animation { get { return gameObject.animation; } }
         public Collider collider { get { return gameObject.collider; } }
         public Renderer renderer { get { return gameObject.renderer; } }
-        public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
         public Camera camera { get { return gameObject.camera; } }
         public AudioSource audio { get { return gameObject.audio; } }
-        public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
     }
 
     public class Behaviour : Component
@@ -58,6 +55,5 @@ namespace UnityEngine
             }
         }
         internal void CopyEnabled(Behaviour from) { isEnabled = from.isEnabled; }
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 }

@@ -43,10 +43,6 @@ namespace UnityEngine
             if (value == selfActive) return;
             transform.ChangeTree(() => selfActive = value);
         }
-        public void SetActiveRecursively(bool state)
-        {
-            foreach (var t in transform.GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(state);
-        }
 
         public bool CompareTag(string t) { return tag == t; }
 
@@ -66,8 +62,6 @@ namespace UnityEngine
             }
             return Host.Live().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Host.Live().Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
@@ -134,20 +128,12 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            for (Transform t = transform; t != null; t = t.parent) received |= Host.Send(t.gameObject, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-        }
 
         public Animation animation { get { return GetComponent<Animation>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
         // a copy of this tree (not yet in the scene); map takes each original to its copy
         internal GameObject CopyTree(Transform parent, Dictionary<Object, Object> map)

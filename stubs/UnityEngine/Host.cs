@@ -20,7 +20,6 @@ namespace UnityEngine
         static AsyncOperation pendingLoad;
         static List<Component> waking;
         static float fixedTime;
-        internal static float levelLoadTime;
         internal static string loadedLevel = "";
 
         class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
@@ -33,7 +32,7 @@ namespace UnityEngine
         {
             foreach (var go in scene.ToArray()) DestroyNow(go);
             scene.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
-            pendingLevel = null; pendingLoad = null; loadedLevel = ""; levelLoadTime = 0; fixedTime = 0; waking = null;
+            pendingLevel = null; pendingLoad = null; loadedLevel = ""; fixedTime = 0; waking = null;
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
             Time.frameCount = 0; Time.timeScale = 1f;
             string old = Application.persistentDataPathOverride;
@@ -178,7 +177,6 @@ namespace UnityEngine
             pendingLevel = null; pendingLoad = null;
             foreach (var go in Live()) if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
             loadedLevel = name;
-            levelLoadTime = Time.time;
             waking = new List<Component>();
             try { scenes[name](); }
             finally

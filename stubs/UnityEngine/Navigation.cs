@@ -15,15 +15,12 @@ namespace UnityEngine
         bool hasPath;
         public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, radius = 0.5f, height = 2f;
         public int avoidancePriority = 50, walkableMask = -1;
-        public bool updateRotation = true;
 
         public Vector3 destination { get { return hasPath ? target : transform.position; } set { SetDestination(value); } }
         public bool SetDestination(Vector3 target) { this.target = target; hasPath = true; return true; }
         public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, target) : 0f; } }
-        public bool hasPathPending { get { return false; } }
         public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
         public void Stop() { hasPath = false; }
-        public void ResetPath() { hasPath = false; }
         public void Move(Vector3 offset) { transform.position += offset; }
         public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
         {
@@ -37,7 +34,7 @@ namespace UnityEngine
             if (!hasPath) return;
             Vector3 to = target - transform.position;
             if (to.magnitude <= stoppingDistance) return;
-            if (updateRotation && new Vector3(to.x, 0, to.z) != Vector3.zero) transform.rotation = Quaternion.LookRotation(new Vector3(to.x, 0, to.z));
+            if (new Vector3(to.x, 0, to.z) != Vector3.zero) transform.rotation = Quaternion.LookRotation(new Vector3(to.x, 0, to.z));
             transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
         }
     }

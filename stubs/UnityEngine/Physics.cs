@@ -29,7 +29,6 @@ namespace UnityEngine
     }
     public class Rigidbody : Component
     {
-        public bool isKinematic, useGravity = true;
         public Vector3 velocity;
     }
 

@@ -13,8 +13,6 @@ namespace UnityEngine
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
         public float depth;
-        public int cullingMask = -1;
-        public Color backgroundColor = Color.black;
         public Rect rect = new Rect(0, 0, 1, 1);
 
         public static Camera main
@@ -48,7 +46,6 @@ namespace UnityEngine
         {
             return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
         }
-        public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z); }
         public Ray ScreenPointToRay(Vector3 position)
         {
             Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, 1f));
@@ -70,7 +67,6 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
         public void Apply() { }
     }
 
@@ -90,25 +86,20 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { properties[name] = value; }
         public Color GetColor(string name) { return properties.ContainsKey(name) ? Get<Color>(name) : Color.white; }
         public void SetFloat(string name, float value) { properties[name] = value; }
-        public float GetFloat(string name) { return Get<float>(name); }
         public void SetVector(string name, Vector4 value) { properties[name] = value; }
-        public Vector4 GetVector(string name) { return Get<Vector4>(name); }
         public void SetTexture(string name, Texture value) { properties[name] = value; }
         public Texture GetTexture(string name) { return Get<Texture>(name); }
         public void SetTextureOffset(string name, Vector2 offset) { properties[name + "_ST"] = offset; }
         public Vector2 GetTextureOffset(string name) { return Get<Vector2>(name + "_ST"); }
-        public bool HasProperty(string name) { return properties.ContainsKey(name); }
     }
 
     public class Renderer : Component
     {
         Material[] shared = { new Material() };
         public bool enabled = true;
-        public bool castShadows, receiveShadows;
         // a unit box around the object, scaled with it
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
         public Material sharedMaterial { get { return shared.FirstOrDefault(); } set { shared = new[] { value }; } }
-        public Material[] sharedMaterials { get { return shared; } set { shared = value; } }
         // the first read of material gives this renderer its own copies
         public Material material { get { Own(); return shared.FirstOrDefault(); } set { shared = new[] { value }; } }
         public Material[] materials { get { Own(); return shared; } set { shared = value; } }

@@ -7,7 +7,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
-        public static float timeSinceLevelLoad { get { return time - Host.levelLoadTime; } }
         public static int frameCount { get; internal set; }
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
