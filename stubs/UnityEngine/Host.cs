@@ -47,9 +47,11 @@ namespace UnityEngine
         /// <summary>The builder of a scene's root objects; as in a loaded scene, their Awake and OnEnable run once it has built them all.</summary>
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
-        /// <summary>One frame: Start, FixedUpdate steps, Update, coroutines, Invokes, LateUpdate, end of frame, destroys, level load.</summary>
+        /// <summary>One frame: Start, FixedUpdate steps, Update, coroutines, Invokes, LateUpdate, end of frame, destroys, level load.
+        /// While a WWW request is in flight the frame first waits up to 20 ms of real time for it.</summary>
         public static void Frame()
         {
+            WWW.WaitForAny(20);
             Time.frameCount++;
             Time.unscaledDeltaTime = FrameTime;
             Time.realtimeSinceStartup += FrameTime;
@@ -86,15 +88,11 @@ namespace UnityEngine
             while (Time.realtimeSinceStartup < end - 1e-6f) Frame();
         }
 
-        /// <summary>Frames until done() or maxSeconds of simulated time; while a WWW is in flight each frame waits briefly in real time.</summary>
+        /// <summary>Frames until done() or maxSeconds of simulated time; returns done().</summary>
         public static bool RunUntil(Func<bool> done, float maxSeconds)
         {
             float end = Time.realtimeSinceStartup + maxSeconds;
-            while (!done() && Time.realtimeSinceStartup < end - 1e-6f)
-            {
-                WWW.WaitForAny(20);
-                Frame();
-            }
+            while (!done() && Time.realtimeSinceStartup < end - 1e-6f) Frame();
             return done();
         }
 
