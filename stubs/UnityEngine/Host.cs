@@ -98,7 +98,7 @@ namespace UnityEngine
 
         // ---- objects
 
-        internal static void Register(GameObject go) { if (!scene.Contains(go)) scene.Add(go); }
+        internal static void Register(GameObject go) { scene.Add(go); }
         internal static IEnumerable<GameObject> Live() { return scene.Where(go => !go.destroyed).ToArray(); }
 
         static List<Behaviour> Running()
@@ -212,6 +212,7 @@ namespace UnityEngine
             object result;
             try { result = m.Invoke(b, args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return true; }
+            catch (ArgumentException) { Debug.LogError(b.GetType().Name + "." + name + " has wrong parameters for " + value); return true; }
             if (result is IEnumerator routine && b is MonoBehaviour mb) StartCoroutine(mb, routine, name);
             return true;
         }
