@@ -18,7 +18,8 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static string pendingLevel;
         static AsyncOperation pendingLoad;
-        internal static float levelLoadTime;
+        static List<Component> waking;
+        static float fixedTime;
         internal static string loadedLevel = "";
 
         class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
@@ -26,23 +27,27 @@ namespace UnityEngine
         /// <summary>Seconds of simulated time per frame.</summary>
         public static float FrameTime = 1 / 30f;
 
-        /// <summary>Ends every object at once, sets the clock back to 0 and gives PlayerPrefs a fresh empty data folder.</summary>
+        /// <summary>Ends every object at once, sets the clock back to 0, forgets loaded resources and gives PlayerPrefs a fresh empty data folder.</summary>
         public static void Reset()
         {
             foreach (var go in scene.ToArray()) DestroyNow(go);
             scene.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
-            pendingLevel = null; pendingLoad = null; loadedLevel = ""; levelLoadTime = 0;
+            pendingLevel = null; pendingLoad = null; loadedLevel = ""; fixedTime = 0; waking = null;
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
             Time.frameCount = 0; Time.timeScale = 1f;
-            string dir = Path.Combine(Path.GetTempPath(), "unity-host-" + Guid.NewGuid().ToString("N"));
+            string old = Application.persistentDataPathOverride;
+            if (old != null && Directory.Exists(old)) Directory.Delete(old, true);
+            string dir = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Application.persistentDataPathOverride = dir;
             PlayerPrefs.Forget();
+            Resources.Forget();
         }
 
+        /// <summary>The builder of a scene's root objects; as in a loaded scene, their Awake and OnEnable run once it has built them all.</summary>
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
-        /// <summary>One frame: Start, Update, coroutines, Invokes, LateUpdate, end of frame, destroys, level load.</summary>
+        /// <summary>One frame: Start, FixedUpdate steps, Update, coroutines, Invokes, LateUpdate, end of frame, destroys, level load.</summary>
         public static void Frame()
         {
             Time.frameCount++;
@@ -54,6 +59,11 @@ namespace UnityEngine
             var behaviours = Running();
             foreach (var b in behaviours)
                 if (!b.started && Runs(b)) { b.started = true; Call(b, "Start"); }
+            float frameDelta = Time.deltaTime;
+            Time.deltaTime = Time.fixedDeltaTime;
+            for (; fixedTime + Time.fixedDeltaTime <= Time.time; fixedTime += Time.fixedDeltaTime)
+                foreach (var b in behaviours) if (Runs(b)) Call(b, "FixedUpdate");
+            Time.deltaTime = frameDelta;
             foreach (var b in behaviours) if (Runs(b)) Call(b, "Update");
             StepCoroutines(false);
             foreach (var inv in invokes.ToArray())
@@ -69,17 +79,18 @@ namespace UnityEngine
             if (pendingLevel != null) LoadPending();
         }
 
+        /// <summary>Frames until that much simulated time passed (unscaled: a paused game still runs frames).</summary>
         public static void Run(float seconds)
         {
-            float end = Time.time + seconds;
-            while (Time.time < end - 1e-6f) Frame();
+            float end = Time.realtimeSinceStartup + seconds;
+            while (Time.realtimeSinceStartup < end - 1e-6f) Frame();
         }
 
         /// <summary>Frames until done() or maxSeconds of simulated time; while a WWW is in flight each frame waits briefly in real time.</summary>
         public static bool RunUntil(Func<bool> done, float maxSeconds)
         {
-            float end = Time.time + maxSeconds;
-            while (!done() && Time.time < end - 1e-6f)
+            float end = Time.realtimeSinceStartup + maxSeconds;
+            while (!done() && Time.realtimeSinceStartup < end - 1e-6f)
             {
                 WWW.WaitForAny(20);
                 Frame();
@@ -104,14 +115,15 @@ namespace UnityEngine
         // the object came alive or was activated: Awake once, then OnEnable
         internal static void Wake(Component c)
         {
-            if (!(c is Behaviour b) || b.destroyed) return;
+            if (waking != null) { waking.Add(c); return; }
+            if (!(c is Behaviour b) || b.destroyed || !b.gameObject.inScene) return;
             if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
             if (b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, "OnEnable");
         }
         // the object was deactivated: OnDisable, and its coroutines end
         internal static void Sleep(Component c)
         {
-            if (!(c is Behaviour b) || !b.awoken) return;
+            if (!(c is Behaviour b) || !b.awoken || !b.gameObject.inScene) return;
             if (b.enabled) Call(b, "OnDisable");
             if (b is MonoBehaviour mb) StopCoroutines(mb, r => true);
         }
@@ -165,10 +177,15 @@ namespace UnityEngine
             pendingLevel = null; pendingLoad = null;
             foreach (var go in Live()) if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
             loadedLevel = name;
-            levelLoadTime = Time.time;
-            scenes[name]();
+            waking = new List<Component>();
+            try { scenes[name](); }
+            finally
+            {
+                var built = waking;
+                waking = null;
+                foreach (var c in built.Distinct()) if (c.gameObject.activeInHierarchy) Wake(c);
+            }
             op.isDone = true;
-            foreach (var go in Live()) Send(go, "OnLevelWasLoaded", 0);
         }
 
         // ---- messages
@@ -235,7 +252,9 @@ namespace UnityEngine
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName = null)
         {
             var co = new Coroutine(owner, routine, methodName);
-            if (routine == null) { co.done = true; return co; }
+            if (!owner.gameObject.activeInHierarchy)
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+            if (routine == null || !owner.gameObject.activeInHierarchy) { co.done = true; return co; }
             coroutines.Add(co);
             Step(co);
             return co;
