@@ -5,7 +5,6 @@ using System;
 using Define;
 using HeroSkill;
 using SmartLocalization;
-using DarkTonic.MasterAudio;
 using CodeStage.AntiCheat.ObscuredTypes;
 using AutoHeal;
 

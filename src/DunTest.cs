@@ -1,7 +1,5 @@
-using Holoville.HOTween;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using System;
 using SimpleJSON;
 using SmartLocalization;

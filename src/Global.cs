@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using GameUtils;
-using JsonFx.Json;
 using CodeStage.AntiCheat.ObscuredTypes;
 using SimpleJSON;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using BasicBotList;
 using System.Collections.Generic;
-using UnityEngine.UI;
 
 /// <summary>
 /// Runs the login flow, then draws pets and fails if fewer than 50 pets come back.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using GameUtils;
-using JsonFx.Json;
 using SimpleJSON;
 
 // TestAccount의 매니저 싱글톤이 아닌. 직접링크 형식으로 사용.

@@ -2,7 +2,6 @@ using System.Collections;
 using BasicBotList;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Only runs the version check; unlike the other bots it never calls base.Init.
