@@ -1,0 +1,31 @@
+// Stand-in for NGUI's EventDelegate: a method of a target component, named as in the editor, called on an event.
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public class EventDelegate
+{
+	MonoBehaviour mTarget;
+	string mMethodName;
+
+	public EventDelegate(MonoBehaviour target, string methodName)
+	{
+		mTarget = target;
+		mMethodName = methodName;
+	}
+
+	/// <summary>Calls the method on its target; a destroyed target or a missing method calls nothing.</summary>
+	public void Execute()
+	{
+		if (mTarget == null) return;
+		MethodInfo method = mTarget.GetType().GetMethod(mMethodName,
+			BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+		if (method != null) method.Invoke(mTarget, null);
+	}
+
+	static public void Execute(List<EventDelegate> list)
+	{
+		if (list == null) return;
+		foreach (EventDelegate del in list.ToArray()) del.Execute();
+	}
+}

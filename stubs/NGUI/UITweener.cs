@@ -1,0 +1,53 @@
+// Stand-in for NGUI's UITweener: the base of tweens; moves a factor from 0 to 1 (or back) over duration on the frame loop.
+using UnityEngine;
+
+public abstract class UITweener : MonoBehaviour
+{
+	public float duration = 1f;
+
+	/// <summary>Where the tween stands, 0 at the start value and 1 at the end value.</summary>
+	public float tweenFactor;
+
+	/// <summary>1 while playing forward, -1 while playing in reverse.</summary>
+	int mDirection = 1;
+
+	/// <summary>Sets the tweened property for factor (0 is from, 1 is to).</summary>
+	protected abstract void OnUpdate(float factor);
+
+	void Update()
+	{
+		float step = (duration > 0f) ? Time.deltaTime / duration : 1f;
+		tweenFactor = Mathf.Clamp01(tweenFactor + step * mDirection);
+		OnUpdate(tweenFactor);
+		if ((mDirection > 0 && tweenFactor >= 1f) || (mDirection < 0 && tweenFactor <= 0f)) enabled = false;
+	}
+
+	/// <summary>Plays on from where it stands, toward the end (forward) or the start.</summary>
+	public void Play(bool forward)
+	{
+		mDirection = forward ? 1 : -1;
+		enabled = true;
+	}
+
+	public void Play()
+	{
+		Play(true);
+	}
+
+	public void PlayForward()
+	{
+		Play(true);
+	}
+
+	public void PlayReverse()
+	{
+		Play(false);
+	}
+
+	/// <summary>Goes back to where the current direction starts: from for forward, to for reverse.</summary>
+	public void ResetToBeginning()
+	{
+		tweenFactor = (mDirection > 0) ? 0f : 1f;
+		OnUpdate(tweenFactor);
+	}
+}
