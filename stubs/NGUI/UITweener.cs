@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UITweener: the base of tweens; moves a factor from 0 to 1 (or back) over duration on the frame loop.
+// Stand-in for NGUI's UITweener: the base of tweens; moves a factor from 0 to 1 (or back) over duration on the frame loop, in real time (a paused game still animates its UI).
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -16,7 +16,7 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
-		float step = (duration > 0f) ? Time.deltaTime / duration : 1f;
+		float step = (duration > 0f) ? Time.unscaledDeltaTime / duration : 1f;
 		tweenFactor = Mathf.Clamp01(tweenFactor + step * mDirection);
 		OnUpdate(tweenFactor);
 		if ((mDirection > 0 && tweenFactor >= 1f) || (mDirection < 0 && tweenFactor <= 0f)) enabled = false;
