@@ -7,7 +7,7 @@ public class TweenAlpha : UITweener
 	public float to = 1f;
 
 	/// <summary>The alpha of the widget, else the panel, on this object.</summary>
-	public float value
+	float value
 	{
 		get
 		{
@@ -38,11 +38,11 @@ public class TweenAlpha : UITweener
 		tween.from = tween.value;
 		tween.to = alpha;
 		tween.duration = duration;
-		tween.tweenFactor = 0f;
+		tween.mFactor = 0f;
 		tween.Play(true);
 		if (duration <= 0f)
 		{
-			tween.tweenFactor = 1f;
+			tween.mFactor = 1f;
 			tween.OnUpdate(1f);
 			tween.enabled = false;
 		}

@@ -13,11 +13,6 @@ public class UIButtonColor : MonoBehaviour
 
 	protected State mState = State.Normal;
 
-	public State state
-	{
-		get { return mState; }
-	}
-
 	/// <summary>Changes the state; immediate skips the colour fade, which is not drawn here.</summary>
 	public void SetState(State state, bool immediate)
 	{

@@ -6,7 +6,7 @@ public abstract class UITweener : MonoBehaviour
 	public float duration = 1f;
 
 	/// <summary>Where the tween stands, 0 at the start value and 1 at the end value.</summary>
-	public float tweenFactor;
+	protected float mFactor;
 
 	/// <summary>1 while playing forward, -1 while playing in reverse.</summary>
 	int mDirection = 1;
@@ -17,9 +17,9 @@ public abstract class UITweener : MonoBehaviour
 	void Update()
 	{
 		float step = (duration > 0f) ? Time.unscaledDeltaTime / duration : 1f;
-		tweenFactor = Mathf.Clamp01(tweenFactor + step * mDirection);
-		OnUpdate(tweenFactor);
-		if ((mDirection > 0 && tweenFactor >= 1f) || (mDirection < 0 && tweenFactor <= 0f)) enabled = false;
+		mFactor = Mathf.Clamp01(mFactor + step * mDirection);
+		OnUpdate(mFactor);
+		if ((mDirection > 0 && mFactor >= 1f) || (mDirection < 0 && mFactor <= 0f)) enabled = false;
 	}
 
 	/// <summary>Plays on from where it stands, toward the end (forward) or the start.</summary>
@@ -47,7 +47,7 @@ public abstract class UITweener : MonoBehaviour
 	/// <summary>Goes back to where the current direction starts: from for forward, to for reverse.</summary>
 	public void ResetToBeginning()
 	{
-		tweenFactor = (mDirection > 0) ? 0f : 1f;
-		OnUpdate(tweenFactor);
+		mFactor = (mDirection > 0) ? 0f : 1f;
+		OnUpdate(mFactor);
 	}
 }
