@@ -18,7 +18,8 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static string pendingLevel;
         static AsyncOperation pendingLoad;
-        internal static float levelLoadTime;
+        static List<Component> waking;
+        static float fixedTime;
         internal static string loadedLevel = "";
 
         class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
@@ -31,19 +32,22 @@ namespace UnityEngine
         {
             foreach (var go in scene.ToArray()) DestroyNow(go);
             scene.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
-            pendingLevel = null; pendingLoad = null; loadedLevel = ""; levelLoadTime = 0;
+            pendingLevel = null; pendingLoad = null; loadedLevel = ""; fixedTime = 0; waking = null;
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
             Time.frameCount = 0; Time.timeScale = 1f;
-            string dir = Path.Combine(Path.GetTempPath(), "unity-host-" + Guid.NewGuid().ToString("N"));
+            string old = Application.persistentDataPathOverride;
+            if (old != null && Directory.Exists(old)) Directory.Delete(old, true);
+            string dir = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Application.persistentDataPathOverride = dir;
             PlayerPrefs.Forget();
             Resources.Forget();
         }
 
+        /// <summary>The builder of a scene's root objects; as in a loaded scene, their Awake and OnEnable run once it has built them all.</summary>
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
-        /// <summary>One frame: Start, Update, coroutines, Invokes, LateUpdate, end of frame, destroys, level load.</summary>
+        /// <summary>One frame: Start, FixedUpdate steps, Update, coroutines, Invokes, LateUpdate, end of frame, destroys, level load.</summary>
         public static void Frame()
         {
             Time.frameCount++;
@@ -55,6 +59,11 @@ namespace UnityEngine
             var behaviours = Running();
             foreach (var b in behaviours)
                 if (!b.started && Runs(b)) { b.started = true; Call(b, "Start"); }
+            float frameDelta = Time.deltaTime;
+            Time.deltaTime = Time.fixedDeltaTime;
+            for (; fixedTime + Time.fixedDeltaTime <= Time.time; fixedTime += Time.fixedDeltaTime)
+                foreach (var b in behaviours) if (Runs(b)) Call(b, "FixedUpdate");
+            Time.deltaTime = frameDelta;
             foreach (var b in behaviours) if (Runs(b)) Call(b, "Update");
             StepCoroutines(false);
             foreach (var inv in invokes.ToArray())
@@ -106,14 +115,15 @@ namespace UnityEngine
         // the object came alive or was activated: Awake once, then OnEnable
         internal static void Wake(Component c)
         {
-            if (!(c is Behaviour b) || b.destroyed) return;
+            if (waking != null) { waking.Add(c); return; }
+            if (!(c is Behaviour b) || b.destroyed || !b.gameObject.inScene) return;
             if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
             if (b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, "OnEnable");
         }
         // the object was deactivated: OnDisable, and its coroutines end
         internal static void Sleep(Component c)
         {
-            if (!(c is Behaviour b) || !b.awoken) return;
+            if (!(c is Behaviour b) || !b.awoken || !b.gameObject.inScene) return;
             if (b.enabled) Call(b, "OnDisable");
             if (b is MonoBehaviour mb) StopCoroutines(mb, r => true);
         }
@@ -167,10 +177,15 @@ namespace UnityEngine
             pendingLevel = null; pendingLoad = null;
             foreach (var go in Live()) if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
             loadedLevel = name;
-            levelLoadTime = Time.time;
-            scenes[name]();
+            waking = new List<Component>();
+            try { scenes[name](); }
+            finally
+            {
+                var built = waking;
+                waking = null;
+                foreach (var c in built.Distinct()) if (c.gameObject.activeInHierarchy) Wake(c);
+            }
             op.isDone = true;
-            foreach (var go in Live()) Send(go, "OnLevelWasLoaded", 0);
         }
 
         // ---- messages
@@ -237,7 +252,9 @@ namespace UnityEngine
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName = null)
         {
             var co = new Coroutine(owner, routine, methodName);
-            if (routine == null) { co.done = true; return co; }
+            if (!owner.gameObject.activeInHierarchy)
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+            if (routine == null || !owner.gameObject.activeInHierarchy) { co.done = true; return co; }
             coroutines.Add(co);
             Step(co);
             return co;

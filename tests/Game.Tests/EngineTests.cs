@@ -103,6 +103,10 @@ public class EngineTests
         Host.Run(0.3f);
         Assert.True(copy == null);
         Assert.False(prefab == null);
+
+        var live = new GameObject("Assign").AddComponent<TestAssign>();
+        TestAssign second = Object.Instantiate(live);
+        Assert.Same(second, TestAssign.instance);
     }
 
     [Fact]
@@ -117,5 +121,23 @@ public class EngineTests
         Host.Run(0.2f);
         Assert.True(go == null);
         Assert.True(TestAssign.instance == null);
+    }
+
+    [Fact]
+    public void SendMessageReachesPrivateHandlersWithTheirValue()
+    {
+        var button = new GameObject("Model");
+        var box = button.AddComponent<BoxCollider>();
+        button.AddComponent<AniControl>();
+        var model = new GameObject("SD");
+        model.transform.parent = button.transform;
+        var anim = model.AddComponent<Animation>();
+
+        button.SendMessage("OnPress", true);
+        button.SendMessage("OnClick");
+        Assert.True(anim.IsPlaying("POSE"));
+        Assert.False(box.enabled);
+        Assert.True(Host.RunUntil(() => box.enabled, 5f));
+        Assert.True(anim.IsPlaying("BA"));
     }
 }
