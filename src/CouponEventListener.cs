@@ -40,7 +40,7 @@ public class CouponEventListener : Singleton<CouponEventListener> {
 		IgaworksUnityPluginAOS.OnSendCouponFailed = mOnSendCouponFailed;
 	}
 	public void Show() {
-		m_uiinfo = setData(panel, Define.layer_WINDOW, string.Empty, this.gameObject, "Close", false);
+		m_uiinfo = setData(panel, Define.Define.layer_WINDOW, string.Empty, this.gameObject, "Close", false);
 		BackgroundManager.SetdicBS (m_uiinfo,false, true);
 		initUI ();
 	}

@@ -79,7 +79,7 @@ public class DrawnearQuest : MonoBehaviour {
 			Grid.transform.GetChild(i).gameObject.SetActive(false);
 		}
 
-		m_uiinfo = setData(UI_DrawnearQuestView, Define.layer_WINDOW, string.Empty, this.gameObject, "Close", false);
+		m_uiinfo = setData(UI_DrawnearQuestView, Define.Define.layer_WINDOW, string.Empty, this.gameObject, "Close", false);
 		BackgroundManager.SetdicBS (m_uiinfo,false, true);
 
 	}

@@ -133,7 +133,7 @@ public sealed class XMLSingleton : Singleton<XMLSingleton>
         { DATA_NAME_FEATHERSHOP, 25 }, 
     };
 
-	public static TABLE_READ_TYPE readType = TABLE_READ_TYPE.LIVE_BIN;
+	public static TABLE_READ_TYPE readType = TABLE_READ_TYPE.LOCAL_XML;
 	public static bool isExportMode = false;
 
     public IEnumerator LoadAttenData() {
