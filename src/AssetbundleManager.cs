@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.Text;
-using SyneVanCommon;
 
 public sealed class AssetbundleManager
 {

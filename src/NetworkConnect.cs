@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using SimpleJSON;
 
 /// <summary>
@@ -104,7 +105,16 @@ public class NetworkConnect : Singleton<NetworkConnect>
 			form = new WWWForm();
 		}
 
-		WWW www = new WWW(r.url, form.data, header);
+		Dictionary<string, string> headers = new Dictionary<string, string>();
+		if (header != null)
+		{
+			foreach (DictionaryEntry h in header)
+			{
+				headers[h.Key.ToString()] = h.Value.ToString();
+			}
+		}
+
+		WWW www = new WWW(r.url, form.data, headers);
 		yield return www;
 
 		if (!string.IsNullOrEmpty(www.error))
