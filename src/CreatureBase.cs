@@ -722,4 +722,17 @@ public partial class CreatureBase : EffectMaker
 		m_dicManaShortActiveFunc = new Dictionary<SKILL_TYPE, DF_active>();
 	}
     
+	#region OVERRIDDEN BY EACH CREATURE
+	public virtual void initSkillData() { }
+	public virtual void initAgentRadius() { }
+	public virtual Vector3 get_UI_Bar_Pos() { return Vector3.zero; }
+	public virtual GameObject get_UI_Bar_orginal() { return null; }
+	public virtual float get_ACC() { return 0.0f; }
+	public virtual float get_AGI() { return 0.0f; }
+	public virtual Skill getSkill() { return null; }
+	public virtual bool isRunState() { return false; }
+	public virtual int getSTATE() { return 0; }
+	public virtual Transform getDebuffEff_Trans() { return null; }
+	public virtual string getMapName() { return string.Empty; }
+	#endregion
 }

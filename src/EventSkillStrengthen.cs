@@ -21,7 +21,7 @@ public class EventSkillStrengthen : WindowBase
 	/// <summary>
 	/// Runs once at setup; the stone icons are fixed, so only their counts change in UpdateSkillUI.
 	/// </summary>
-	public override void Init(string layerName = Define.Define.layer_WINDOW, string titleName = "", bool showBackground = false, bool showModel = false, bool beforeUI = true)
+	public override void Init(string layerName = "Window", string titleName = "", bool showBackground = false, bool showModel = false, bool beforeUI = true)
 	{
 		base.Init(layerName,titleName,showBackground,showModel,beforeUI);
 		

@@ -19,7 +19,7 @@ public class FeatherShopWindow : WindowBase {
 	private Dictionary<FEATHERSHOP_TYPE, UIButton>	m_tabBtnList;
 	
 	// Use this for initialization
-	public override void Init (string layerName = Define.Define.layer_WINDOW, string titleName = "", bool showBackground = false, bool showModel = false, bool beforeUI = true)
+	public override void Init (string layerName = "Window", string titleName = "", bool showBackground = false, bool showModel = false, bool beforeUI = true)
 	{
 		base.Init(layerName,titleName,showBackground,showModel,beforeUI);
 

@@ -2,7 +2,7 @@ using GameData;
 using SmartLocalization;
 using System;
 using UnityEngine;
-using WORLD_DEFINE;
+using static WORLD_DEFINE;
 
 public class Formula
 {

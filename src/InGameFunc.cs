@@ -3,7 +3,7 @@ using GameUtils;
 using System;
 using System.Diagnostics;
 using UnityEngine;
-using WORLD_DEFINE;
+using static WORLD_DEFINE;
 
 public class InGameFunc
 {

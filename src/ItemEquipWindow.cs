@@ -40,7 +40,7 @@ public class ItemEquipWindow : WindowBase{
     /// Caches the child transforms once. A renamed child in the prefab makes FindChild return null,
     /// and GetComponent then throws here.
     /// </summary>
-    public override void Init(string layerName = Define.Define.layer_WINDOW, string titleName = "", bool showBackground = false, bool showModel = false, bool beforeUI = true){
+    public override void Init(string layerName = "Window", string titleName = "", bool showBackground = false, bool showModel = false, bool beforeUI = true){
         base.Init(layerName,titleName,showBackground,showModel,beforeUI);
 		m_detailView = m_transform.FindChild("DetailView");
 		m_crFace = m_transform.FindChild("BGINFO/Icon").GetComponent<UISprite>();

@@ -11,7 +11,7 @@ using GameEnums;
 using SimpleJSON;
 using DefineAsset;
 using GameUtils;
-using Global;
+using static Global;
 
 public class Util {
 
