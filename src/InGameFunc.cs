@@ -3,7 +3,6 @@ using GameUtils;
 using System;
 using System.Diagnostics;
 using UnityEngine;
-using static WORLD_DEFINE;
 
 public class InGameFunc
 {

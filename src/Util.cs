@@ -7,11 +7,8 @@ using System.Text;
 using System.Text.RegularExpressions;
 
 using System.Security.Cryptography;
-using GameEnums;
 using SimpleJSON;
-using DefineAsset;
 using GameUtils;
-using static Global;
 
 public class Util {
 
