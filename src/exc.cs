@@ -1,0 +1,11 @@
+/// <summary>
+/// What a bot throws when an answer is not the one it expects; it ends the bot's running coroutine.
+/// </summary>
+public class exc : System.Exception
+{
+	public exc(string message) : base(message) {}
+}
+
+// The bot units and bots import these namespaces; their types stand at the top level and in BotList.
+namespace dsfsa {}
+namespace BasicBotList {}
