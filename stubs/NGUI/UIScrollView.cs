@@ -22,7 +22,7 @@ public class UIScrollView : MonoBehaviour
 	public void SetDragAmount(float x, float y, bool updateScrollbars)
 	{
 		mDragAmount = new Vector2(Mathf.Clamp01(x), Mathf.Clamp01(y));
-		if (updateScrollbars) UpdateScrollbars();
+		if (updateScrollbars) UpdateScrollbars(false);
 	}
 
 	/// <summary>Scrolls back to the start.</summary>
@@ -31,7 +31,8 @@ public class UIScrollView : MonoBehaviour
 		SetDragAmount(0f, 0f, true);
 	}
 
-	public void UpdateScrollbars()
+	/// <summary>Moves the bars to the drag amount; the content's bounds are not kept here, so there is nothing to recalculate.</summary>
+	public void UpdateScrollbars(bool recalculateBounds)
 	{
 		if (horizontalScrollBar != null) horizontalScrollBar.value = mDragAmount.x;
 		if (verticalScrollBar != null) verticalScrollBar.value = mDragAmount.y;
