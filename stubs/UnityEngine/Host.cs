@@ -47,9 +47,11 @@ namespace UnityEngine
         /// <summary>The builder of a scene's root objects; as in a loaded scene, their Awake and OnEnable run once it has built them all.</summary>
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
-        /// <summary>One frame: Start, FixedUpdate steps, Update, coroutines, Invokes, LateUpdate, end of frame, destroys, level load.</summary>
+        /// <summary>One frame: Start, FixedUpdate steps, Update, coroutines, Invokes, LateUpdate, end of frame, destroys, level load.
+        /// While a WWW request is in flight the frame first waits up to 20 ms of real time for it.</summary>
         public static void Frame()
         {
+            WWW.WaitForAny(20);
             Time.frameCount++;
             Time.unscaledDeltaTime = FrameTime;
             Time.realtimeSinceStartup += FrameTime;
@@ -86,21 +88,17 @@ namespace UnityEngine
             while (Time.realtimeSinceStartup < end - 1e-6f) Frame();
         }
 
-        /// <summary>Frames until done() or maxSeconds of simulated time; while a WWW is in flight each frame waits briefly in real time.</summary>
+        /// <summary>Frames until done() or maxSeconds of simulated time; returns done().</summary>
         public static bool RunUntil(Func<bool> done, float maxSeconds)
         {
             float end = Time.realtimeSinceStartup + maxSeconds;
-            while (!done() && Time.realtimeSinceStartup < end - 1e-6f)
-            {
-                WWW.WaitForAny(20);
-                Frame();
-            }
+            while (!done() && Time.realtimeSinceStartup < end - 1e-6f) Frame();
             return done();
         }
 
         // ---- objects
 
-        internal static void Register(GameObject go) { if (!scene.Contains(go)) scene.Add(go); }
+        internal static void Register(GameObject go) { scene.Add(go); }
         internal static IEnumerable<GameObject> Live() { return scene.Where(go => !go.destroyed).ToArray(); }
 
         static List<Behaviour> Running()
@@ -214,6 +212,7 @@ namespace UnityEngine
             object result;
             try { result = m.Invoke(b, args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return true; }
+            catch (ArgumentException) { Debug.LogError(b.GetType().Name + "." + name + " has wrong parameters for " + value); return true; }
             if (result is IEnumerator routine && b is MonoBehaviour mb) StartCoroutine(mb, routine, name);
             return true;
         }
