@@ -1,5 +1,6 @@
 using System;
 using SimpleJSON;
+using UnityEngine;
 using Xunit;
 
 public class LibraryTests
@@ -44,5 +45,30 @@ public class LibraryTests
 		Assert.ThrowsAny<ArgumentException>(() => QuestClearInfo.setData(partial));
 		Assert.True(QuestClearInfo.isClear);
 		Assert.Equal(10, QuestClearInfo.QM_Count);
+	}
+
+	[Fact]
+	public void FlyingCamGlidesWithinBoundsAndTakesTheTarget()
+	{
+		Host.Reset();
+		FlyingCam cam = new GameObject("FlyingCam").AddComponent<FlyingCam>();
+		cam.minX = -10; cam.maxX = 10; cam.minZ = -10; cam.maxZ = 10;
+		GameObject target = new GameObject("Target");
+		target.transform.position = new Vector3(50, 3, 5);
+
+		cam.StartCoroutine(cam.smoothTransition(target));
+		Host.Run(0.2f);
+		Assert.InRange(cam.transform.position.x, 0.01f, 9.99f);
+
+		Host.Run(0.5f);
+		Assert.Equal(new Vector3(10, 0, 5), cam.transform.position);
+		Assert.Same(target, cam.Target);
+
+		// Another glide asked for while the look-at time runs is dropped.
+		GameObject other = new GameObject("Other");
+		other.transform.position = new Vector3(-5, 0, -5);
+		cam.StartCoroutine(cam.smoothTransition(other));
+		Host.Run(0.5f);
+		Assert.Equal(new Vector3(10, 0, 5), cam.transform.position);
 	}
 }
