@@ -5,7 +5,7 @@ public class EchoGameObject : MonoBehaviour
 {
 	public Material outlineMaterial;
 	public Material outlineOverlayMaterial;
-	public bool outlineOn;
+	bool outlineOn;
 
 	/// <summary>Puts an outline on the object, with copies of the two materials so colours stay its own.</summary>
 	public static EchoGameObject Add(GameObject go, bool outline, bool overlay, Material outlineMat, Material overlayMat)

@@ -9,7 +9,7 @@ namespace SimpleJSON
 {
 	/// <summary>
 	/// One value of a JSON text. Indexing a key or position that is not there gives a missing node,
-	/// which compares equal to null and reads as 0, false or an empty text.
+	/// which compares equal to null, casts to a null string, and reads as 0 and an empty Value.
 	/// </summary>
 	public class JSONNode
 	{
@@ -23,7 +23,7 @@ namespace SimpleJSON
 
 		public JSONArray AsArray { get { return this as JSONArray; } }
 
-		public double AsDouble
+		double AsDouble
 		{
 			get
 			{
@@ -48,15 +48,6 @@ namespace SimpleJSON
 		public byte AsByte { get { return (byte)AsLong; } }
 
 		public float AsFloat { get { return (float)AsDouble; } }
-
-		public bool AsBool
-		{
-			get
-			{
-				bool b;
-				return bool.TryParse(Value, out b) ? b : AsLong != 0;
-			}
-		}
 
 		public override string ToString()
 		{
@@ -140,12 +131,12 @@ namespace SimpleJSON
 	}
 
 	/// <summary>A key or position that the text does not have.</summary>
-	public class JSONMissing : JSONNode
+	class JSONMissing : JSONNode
 	{
 	}
 
 	/// <summary>A text, number, true, false or null; Value holds it as written (null reads "null").</summary>
-	public class JSONData : JSONNode
+	class JSONData : JSONNode
 	{
 		readonly string m_value;
 		readonly bool m_isString;
@@ -154,10 +145,6 @@ namespace SimpleJSON
 		{
 			m_value = value;
 			m_isString = isString;
-		}
-
-		public JSONData(string value) : this(value, true)
-		{
 		}
 
 		public override string Value { get { return m_value; } }
@@ -173,7 +160,7 @@ namespace SimpleJSON
 
 	public class JSONArray : JSONNode
 	{
-		public readonly List<JSONNode> Items = new List<JSONNode>();
+		internal readonly List<JSONNode> Items = new List<JSONNode>();
 
 		public override JSONNode this[int index]
 		{
@@ -195,9 +182,9 @@ namespace SimpleJSON
 		}
 	}
 
-	public class JSONClass : JSONNode
+	class JSONClass : JSONNode
 	{
-		public readonly Dictionary<string, JSONNode> Items = new Dictionary<string, JSONNode>();
+		internal readonly Dictionary<string, JSONNode> Items = new Dictionary<string, JSONNode>();
 
 		public override JSONNode this[string key]
 		{

@@ -23,7 +23,7 @@ namespace SmartLocalization
 	/// </summary>
 	public class LanguageManager
 	{
-		public const string ResourceFolder = "Localization/Language.";
+		const string ResourceFolder = "Localization/Language.";
 
 		static LanguageManager instance;
 
