@@ -1,4 +1,4 @@
-// Stand-in for the Android Native plug-in's native popups and toasts: each prints its text to standard output; a message popup answers on the next frame as if its first button were pressed.
+// Stand-in for the Android Native plug-in's native popups and toasts: each prints its text to standard output; a message or dialog answers on the next frame as if its first (positive) button were pressed.
 using System;
 using UnityEngine;
 
@@ -17,6 +17,29 @@ public class AndroidMessage : MonoBehaviour
 		OnComplete();
 		Destroy(gameObject);
 	}
+}
+
+public class AndroidDialog : MonoBehaviour
+{
+	public event Action<AndroidDialogResult> ActionComplete = delegate { };
+
+	public static AndroidDialog Create(string title, string message, string yes, string no)
+	{
+		Console.WriteLine("Popup: " + title + ": " + message + " [" + yes + "] [" + no + "]");
+		return new GameObject("AndroidDialog").AddComponent<AndroidDialog>();
+	}
+
+	void Start()
+	{
+		ActionComplete(AndroidDialogResult.YES);
+		Destroy(gameObject);
+	}
+}
+
+public enum AndroidDialogResult
+{
+	YES,
+	NO,
 }
 
 public static class AndroidToast
