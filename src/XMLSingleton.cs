@@ -1713,7 +1713,7 @@ public sealed class XMLSingleton : Singleton<XMLSingleton>
 	/// <summary>
 	/// 맵별 가장 큰 그룹번호 반환
 	/// </summary>
-	public int GetLastDunGroup(MAP_KIND mapKind)
+	public int GetLastDunGroup(Define.MAP_KIND mapKind)
 	{
 		int maxGroup = 0;
 
