@@ -12,6 +12,11 @@ namespace GameUtils
 			Debug.Log(message);
 		}
 
+		public static void Log(object message, Object context)
+		{
+			Debug.Log(message, context);
+		}
+
 		public static void LogError(object message)
 		{
 			Debug.LogError(message);
