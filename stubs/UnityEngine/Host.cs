@@ -20,7 +20,6 @@ namespace UnityEngine
         static AsyncOperation pendingLoad;
         static List<Component> waking;
         static float fixedTime;
-        internal static float levelLoadTime;
         internal static string loadedLevel = "";
 
         class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
@@ -33,10 +32,12 @@ namespace UnityEngine
         {
             foreach (var go in scene.ToArray()) DestroyNow(go);
             scene.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
-            pendingLevel = null; pendingLoad = null; loadedLevel = ""; levelLoadTime = 0; fixedTime = 0; waking = null;
+            pendingLevel = null; pendingLoad = null; loadedLevel = ""; fixedTime = 0; waking = null;
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
             Time.frameCount = 0; Time.timeScale = 1f;
-            string dir = Path.Combine(Path.GetTempPath(), "unity-host-" + Guid.NewGuid().ToString("N"));
+            string old = Application.persistentDataPathOverride;
+            if (old != null && Directory.Exists(old)) Directory.Delete(old, true);
+            string dir = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Application.persistentDataPathOverride = dir;
             PlayerPrefs.Forget();
@@ -46,9 +47,11 @@ namespace UnityEngine
         /// <summary>The builder of a scene's root objects; as in a loaded scene, their Awake and OnEnable run once it has built them all.</summary>
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
-        /// <summary>One frame: Start, FixedUpdate steps, Update, coroutines, Invokes, LateUpdate, end of frame, destroys, level load.</summary>
+        /// <summary>One frame: Start, FixedUpdate steps, Update, coroutines, Invokes, LateUpdate, end of frame, destroys, level load.
+        /// While a WWW request is in flight the frame first waits up to 20 ms of real time for it.</summary>
         public static void Frame()
         {
+            WWW.WaitForAny(20);
             Time.frameCount++;
             Time.unscaledDeltaTime = FrameTime;
             Time.realtimeSinceStartup += FrameTime;
@@ -85,21 +88,17 @@ namespace UnityEngine
             while (Time.realtimeSinceStartup < end - 1e-6f) Frame();
         }
 
-        /// <summary>Frames until done() or maxSeconds of simulated time; while a WWW is in flight each frame waits briefly in real time.</summary>
+        /// <summary>Frames until done() or maxSeconds of simulated time; returns done().</summary>
         public static bool RunUntil(Func<bool> done, float maxSeconds)
         {
             float end = Time.realtimeSinceStartup + maxSeconds;
-            while (!done() && Time.realtimeSinceStartup < end - 1e-6f)
-            {
-                WWW.WaitForAny(20);
-                Frame();
-            }
+            while (!done() && Time.realtimeSinceStartup < end - 1e-6f) Frame();
             return done();
         }
 
         // ---- objects
 
-        internal static void Register(GameObject go) { if (!scene.Contains(go)) scene.Add(go); }
+        internal static void Register(GameObject go) { scene.Add(go); }
         internal static IEnumerable<GameObject> Live() { return scene.Where(go => !go.destroyed).ToArray(); }
 
         static List<Behaviour> Running()
@@ -115,14 +114,14 @@ namespace UnityEngine
         internal static void Wake(Component c)
         {
             if (waking != null) { waking.Add(c); return; }
-            if (!(c is Behaviour b) || b.destroyed) return;
+            if (!(c is Behaviour b) || b.destroyed || !b.gameObject.inScene) return;
             if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
             if (b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, "OnEnable");
         }
         // the object was deactivated: OnDisable, and its coroutines end
         internal static void Sleep(Component c)
         {
-            if (!(c is Behaviour b) || !b.awoken) return;
+            if (!(c is Behaviour b) || !b.awoken || !b.gameObject.inScene) return;
             if (b.enabled) Call(b, "OnDisable");
             if (b is MonoBehaviour mb) StopCoroutines(mb, r => true);
         }
@@ -176,7 +175,6 @@ namespace UnityEngine
             pendingLevel = null; pendingLoad = null;
             foreach (var go in Live()) if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
             loadedLevel = name;
-            levelLoadTime = Time.time;
             waking = new List<Component>();
             try { scenes[name](); }
             finally
@@ -214,6 +212,7 @@ namespace UnityEngine
             object result;
             try { result = m.Invoke(b, args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return true; }
+            catch (ArgumentException) { Debug.LogError(b.GetType().Name + "." + name + " has wrong parameters for " + value); return true; }
             if (result is IEnumerator routine && b is MonoBehaviour mb) StartCoroutine(mb, routine, name);
             return true;
         }
@@ -252,7 +251,9 @@ namespace UnityEngine
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName = null)
         {
             var co = new Coroutine(owner, routine, methodName);
-            if (routine == null) { co.done = true; return co; }
+            if (!owner.gameObject.activeInHierarchy)
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+            if (routine == null || !owner.gameObject.activeInHierarchy) { co.done = true; return co; }
             coroutines.Add(co);
             Step(co);
             return co;
