@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using dfdf;
 
 //연출
 public class BossDirct : MonoBehaviour

@@ -6,8 +6,6 @@ using System.Linq;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
-using Data;
-using Managers;
 
 public partial class CreatureBase : EffectMaker
 {
@@ -812,7 +810,7 @@ public partial class CreatureBase : EffectMaker
 		}
 		return false;
 	}
-	public virtual void playAni(string in_aniName, bool in_isCross)
+	public virtual void playAni(string in_aniName, bool in_isCross = true)
 	{
 		// Starting any new clip during an attack drops the cast effect. The sound plays even if
 		// the clip is missing.

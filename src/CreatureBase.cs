@@ -3,14 +3,310 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using Define;
-using HeroSkill;
 using SmartLocalization;
 using DarkTonic.MasterAudio;
 using CodeStage.AntiCheat.ObscuredTypes;
-using AutoHeal;
 
 public partial class CreatureBase : EffectMaker
 {
+	#region 중첩 타입
+	/// <summary>
+	/// One hit waiting in m_ATT_DAMAGE until the creature's update applies it.
+	/// </summary>
+	public class ATT_DAMAGE
+	{
+		public int damage;
+		public CreatureBase attacker;
+		public bool isCounterAttack;
+
+		public ATT_DAMAGE(int in_damage, CreatureBase in_attacker, bool in_isCounterAttack)
+		{
+			damage = in_damage;
+			attacker = in_attacker;
+			isCounterAttack = in_isCounterAttack;
+		}
+	}
+
+	/// <summary>
+	/// Casting effect slots; the number indexes CAST_EFF (6 slots). NONE is no slot.
+	/// </summary>
+	public enum E_CAST_EFF
+	{
+		NONE = -1,
+		C_AK1 = 0,
+		C_AK2,
+		C_SK1,
+		C_SK2,
+		C_SK3,
+		C_SK_COMBO,
+	}
+
+	/// <summary>
+	/// Where makeDmgNumberUI puts a number: at its own position, there with z set to 0, or at the
+	/// given local position.
+	/// </summary>
+	public enum LocalPosType
+	{
+		SELF,
+		SELF_Z_ZERO,
+		IN_VALUE,
+	}
+
+	/// <summary>
+	/// How findTarget picks: the nearest enemy, a defender (capa 2) first, any enemy but a
+	/// defender, or any enemy that is neither feared nor tempted.
+	/// </summary>
+	public enum FIND_TYPE
+	{
+		NEAR,
+		DEF_FIRST,
+		DEF_PASS,
+		FEAR_AND_TEMPTATION_PASS,
+	}
+
+	public delegate void DelegateFunc_none();
+	public delegate Transform DelegateFunc_targetPos(Transform in_trans);
+	public delegate void DelegateFunc_range_SK_Sel(int in_skNum, GameObject in_target);
+	protected delegate void DF_Del(int in_delSize);
+	#endregion
+
+	#region 던전과 PVP 공용 함수
+	/// <summary> Shows a miss on this creature; each scene supplies its own miss effect. </summary>
+	public virtual void makeMiss() {}
+
+	/// <summary>
+	/// Plays the skill's effect on its target at the position the skill gives for it.
+	/// </summary>
+	public void makeTargetEffect(SkillPlay in_skillPlay)
+	{
+		if (in_skillPlay == null)
+		{
+			return;
+		}
+		GameObject targetEff = null;
+		makeEffect(ref targetEff, in_skillPlay.get_targetEff(), get_effPos(in_skillPlay.get_targetEff_pos()), agent.transform.rotation);
+	}
+
+	/// <summary>
+	/// False when this creature is immune to the option (its SkillImm code is the option's id or
+	/// ALLIMM); the immune mark is shown then.
+	/// </summary>
+	public bool check_SK_Immune(SKILL_OPTION in_option)
+	{
+		int imm = get_SkillImm();
+		if (imm == (int)in_option || imm == (int)SKILL_OPTION.ALLIMM)
+		{
+			SkillImm();
+			return false;
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// A range skill widens the Range trigger to its area; after the skill's animation time the
+	/// trigger gets back the creature's attack radius.
+	/// </summary>
+	public void RangeLengthStart(float in_time)
+	{
+		StartCoroutine(RangeLengthEnd(in_time));
+	}
+
+	IEnumerator RangeLengthEnd(float in_time)
+	{
+		yield return new WaitForSeconds(in_time);
+		SphereCollider rangeCollider = Range.GetComponent<SphereCollider>();
+		if (rangeCollider != null)
+		{
+			rangeCollider.radius = RangeATTRadius;
+		}
+	}
+
+	/// <summary>
+	/// Plays the creature's sound of the given slot (Define.SOUND), one audio source per slot.
+	/// </summary>
+	public void SoundMaker(int in_soundID)
+	{
+		if (Singleton<SoundManager>.Instance.bOnEffect == false)
+		{
+			return;
+		}
+		if (Sound == null || in_soundID < 0 || in_soundID >= Sound.Length || in_soundID >= aAudioSorce.Length)
+		{
+			return;
+		}
+		if (Sound[in_soundID] == null)
+		{
+			return;
+		}
+		if (aAudioSorce[in_soundID] == null)
+		{
+			aAudioSorce[in_soundID] = gameObject.AddComponent<AudioSource>();
+		}
+		aAudioSorce[in_soundID].clip = Sound[in_soundID];
+		aAudioSorce[in_soundID].Play();
+	}
+
+	public int getSoundID(string in_aniName)
+	{
+		int soundID;
+		if (m_dic_AniSound == null || in_aniName == null || m_dic_AniSound.TryGetValue(in_aniName, out soundID) == false)
+		{
+			return Define.SOUND.ID_NONE;
+		}
+		return soundID;
+	}
+
+	/// <summary> Keeps the shader the model was made with, for changeShader to go back to. </summary>
+	public void orgShaderInit()
+	{
+		MeshRenderer[] meshRen = get_MeshRen();
+		if (meshRen != null && meshRen.Length > 0 && meshRen[0] != null)
+		{
+			OrgShader = meshRen[0].sharedMaterial.shader;
+			return;
+		}
+		SkinnedMeshRenderer[] skinRen = get_skinMeshRen();
+		if (skinRen != null && skinRen.Length > 0 && skinRen[0] != null)
+		{
+			OrgShader = skinRen[0].sharedMaterial.shader;
+		}
+	}
+
+	/// <summary> Creatures sized by their table row set their scale here. </summary>
+	public virtual void initLocalScale() {}
+
+	public virtual bool setDestination(Vector3 in_pos)
+	{
+		if (agent == null || agent.enabled == false)
+		{
+			return false;
+		}
+		return agent.SetDestination(in_pos);
+	}
+
+	public virtual void setHPRate(float in_val)
+	{
+		if (HP != null)
+		{
+			HP.value = in_val;
+		}
+	}
+
+	/// <summary>
+	/// Applies the skill of the given slot from this creature to the target.
+	/// </summary>
+	public void skillProc(CreatureBase in_targetCRT, Define.SKILL_TYPE in_type)
+	{
+		Skill skill = getSkill();
+		SkillData skData = get_SkillData(in_type);
+		if (skill == null || skData == null)
+		{
+			return;
+		}
+		skill.skillProc(agent.gameObject, in_targetCRT, get_skillPlay(in_type), skData, SkillData.SK_EFF_NUM.SK1);
+	}
+
+	/// <summary>
+	/// Damage a hit really does: nothing while invincible, less the defence percent, then less a
+	/// harm reduction that is waiting. 200 against 25 defence does 150.
+	/// </summary>
+	public int CalculateDamage(int in_damage)
+	{
+		if (NO_MORE_ENEMY)
+		{
+			return 0;
+		}
+		int damage = (int)(in_damage * (100.0f - get_defence()) / 100.0f);
+		return checkHarmReduction(damage);
+	}
+
+	/// <summary> Called when NOW_MP changes. </summary>
+	public virtual void updateMP() {}
+
+	/// <summary> Called after a crowd-control state starts or ends. </summary>
+	public virtual void updateStateErrorProc() {}
+
+	/// <summary> The state after a hit: dead at no HP, idle while it can neither move nor attack. </summary>
+	protected virtual void stateUpdate()
+	{
+		if (NOW_HP <= 0)
+		{
+			setSTATE_DEAD();
+		}
+		else if (is_DontAtt() && is_DontMove())
+		{
+			setSTATE_IDLE();
+		}
+	}
+
+	/// <summary>
+	/// With mana drain on (DOT_MPHEAL), a hit of in_damage gives back floor(in_damage * DMPValue)
+	/// MP, shown as a number beside the damage number.
+	/// </summary>
+	public void update_Dot_MPHeal(int in_damage, Vector3 in_initPos, Vector3 in_localPos)
+	{
+		if (DOT_MPHEAL == false || NONMPHEAL)
+		{
+			return;
+		}
+		int heal = (int)Mathf.Floor(in_damage * (float)DMPValue);
+		GameObject ui = get_UI();
+		Camera camera_ = get_Camera();
+		if (ui != null && camera_ != null)
+		{
+			UILabel mpLabel = null;
+			makeDmgNumberUI(ref mpLabel, ui.transform, getUILabel(Define.LABEL_TYPE.MP_HEAL), string.Empty + heal,
+				camera_.transform.rotation, in_initPos, LocalPosType.IN_VALUE, in_localPos, 0);
+		}
+		add_MP(heal);
+	}
+
+	/// <summary>
+	/// Table positions are written "x/y/z"; a single number is a height.
+	/// </summary>
+	public Vector3 get_str_UI_Pos_to_Vec3(string in_str)
+	{
+		if (string.IsNullOrEmpty(in_str))
+		{
+			return Vector3.zero;
+		}
+		string[] arr = in_str.Split('/');
+		if (arr.Length < 3)
+		{
+			return new Vector3(0f, float.Parse(arr[0]), 0f);
+		}
+		return new Vector3(float.Parse(arr[0]), float.Parse(arr[1]), float.Parse(arr[2]));
+	}
+
+	/// <summary>
+	/// Pays a skill's mana, unless the passive MANA_ZERO wins its roll and the skill is free.
+	/// </summary>
+	public void MANA_ZeroCheck(int in_useMana)
+	{
+		SkillData passive = get_SkillData(Define.SKILL_TYPE.SK_P);
+		if (passive != null && passive.SkillEffDic != null && passive.SkillEffDic.ContainsKey(SkillData.SK_EFF_NUM.SK1)
+			&& (SKILL_OPTION)passive.getEff(SkillData.SK_EFF_NUM.SK1) == SKILL_OPTION.MANA_ZERO
+			&& UnityEngine.Random.Range(1, 101) <= passive.getEffProb(SkillData.SK_EFF_NUM.SK1))
+		{
+			return;
+		}
+		add_MP(-in_useMana);
+	}
+
+	/// <summary>
+	/// Holds the creature where it is (a cut scene, a boss entrance) or lets it go again.
+	/// </summary>
+	public void setStop(bool in_isStop)
+	{
+		setDontMove(SKILL_OPTION.WAIT, in_isStop);
+		setDontAtt(SKILL_OPTION.WAIT, in_isStop);
+		if (in_isStop)
+		{
+			setDestination(agent.transform.position);
+		}
+	}
+	#endregion
+
 	#region CONST 변수
 	/// <summary>
 	/// '원거리 공격할것인가?' 의사 결정 시뮬레이션을 할때   '원거리 공격 타겟' 을 리스트에 넣을것인가 체크하는 거리 (중심은 자기 위치)

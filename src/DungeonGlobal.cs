@@ -1276,11 +1276,11 @@ public class DungeonGlobal : EffectMaker
         for (int i = 1; i < 4; i++)
         {
             int maxLevel = exp_info["pos" + i + "_max"].AsInt;
-            int petXmlIndex = exp_info["pos" + i + "_index"].AsInt;
-            if (maxLevel != 0 && !pData.m_petCollectData.IsCollectPetMaxLevel(petXmlIndex) && !levelUpPetIndex.Contains(petXmlIndex))
+            int posPetXmlIndex = exp_info["pos" + i + "_index"].AsInt;
+            if (maxLevel != 0 && !pData.m_petCollectData.IsCollectPetMaxLevel(posPetXmlIndex) && !levelUpPetIndex.Contains(posPetXmlIndex))
             {
-                levelUpPetIndex.Add(petXmlIndex);
-                pData.m_petCollectData.SetCollectData(petXmlIndex, true);
+                levelUpPetIndex.Add(posPetXmlIndex);
+                pData.m_petCollectData.SetCollectData(posPetXmlIndex, true);
             }
         }
 
@@ -2459,7 +2459,7 @@ public class DungeonGlobal : EffectMaker
                 // "Other dungeon" means next after a clear and previous after a defeat. The
                 // village scene reads gLastStart to decide what to open.
                 gLastStart =
-                    (b_isFinish == true) ? Define.DUNGEON_START.NEXT_DUN : Define.DUNGEON_START.PREV_DUN;
+                    (b_isFinish == true) ? Define.DUNGEON_START.NEXT : Define.DUNGEON_START.BEFORE;
                 break;
             }
             case DUNGEON_MOVE_TYPE.RESTART:

@@ -1,4 +1,3 @@
-using GameData;
 using SmartLocalization;
 using System;
 using UnityEngine;
@@ -21,7 +20,7 @@ public class Formula
     /// level. Each option grows by 10% of its base value per upgrade level, so a base of 50 at
     /// level 3 gives 50 + 50 * 0.1 * 3 = 65.
     /// </summary>
-    public static GameItemOption SetGameItemOption(GameData.ItemData data, byte strengthen = 0)
+    public static GameItemOption SetGameItemOption(ItemData data, byte strengthen = 0)
     {
         // This one scratch value is reused by all three slots. Each case overwrites it before
         // reading it, so nothing carries over from one slot to the next.

@@ -1,4 +1,3 @@
-using GameData;
 using GameUtils;
 using System;
 using System.Diagnostics;

@@ -55,7 +55,7 @@ public class LoadCharacter : MonoBehaviour
 		// the Player component is enabled.
 		DungeonGlobal.Player = playerObject;
 		DungeonGlobal.P_CTR = pleyerScript;
-		DungeonGlobal.PlayerSpeed = DungeonGlobal.P_CTR.agentOrgSpeed;
+		DungeonGlobal.PlayerSpeed = DungeonGlobal.P_CTR.get_agentOrgSpeed();
 	}
 
 	/// <summary>
@@ -114,7 +114,7 @@ public class LoadCharacter : MonoBehaviour
 			GameObject player = CDNLoadManager.CreateModel(strJobModel, loadPosTrans.position, loadPosTrans.rotation);
 			
 			Destroy(player.GetComponent<PVPPlayer>());
-			player.GetComponent<Player>().attRan = jd.JT_AttRan;
+			player.GetComponent<Player>().set_attRan(jd.JT_AttRan);
 			return player;
 		}
 		else
@@ -127,7 +127,7 @@ public class LoadCharacter : MonoBehaviour
 			GameObject player = (GameObject)Instantiate(chrRes, loadPosTrans.position, loadPosTrans.rotation);
 			
 			Destroy(player.GetComponent<PVPPlayer>());
-			player.GetComponent<Player>().attRan = jd.JT_AttRan;
+			player.GetComponent<Player>().set_attRan(jd.JT_AttRan);
 			return player;
 		}
 	}

@@ -35,7 +35,7 @@ public class MonScript : CreatureDun {
     // 어빌리티 스탯
     public float FadeInDuration = 2f;
     public float MON_AbilityLV = 0;
-    public MapLoadData.AbilityType MON_AbilityType = MapLoadData.AbilityType.NONE;
+    public MapLoadData.AbilityType MON_AbilityType = MapLoadData.AbilityType.none;
     // 스킬 강화 LV
     public int MON_SkillLV = 0;
 

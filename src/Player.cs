@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Define;
 using System.Collections.Generic;
-using BaseData;
-using GameEvent;
 using GameUtils;
 
 //=======PlayerState===========

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Data;
 
 
 /// <summary>
@@ -471,7 +470,7 @@ public class Skill : PlaySkill
 		if( ColGlobal.b_PVP == true) 
 		{
 			
-			Data.PetData petData = XMLSingleton.Instance.FindPetList((short)value);
+			PetData petData = XMLSingleton.Instance.FindPetList((short)value);
 			if(petData == null)
 			{
 				UnityEngine.Debug.LogError("PetTable is null id: "  + value );
@@ -525,7 +524,7 @@ public class Skill : PlaySkill
 			case "Player":
 			case "Pet":			
 			{
-				Data.PetData petData = XMLSingleton.Instance.FindPetList((short)value);
+				PetData petData = XMLSingleton.Instance.FindPetList((short)value);
 				if(petData == null)
 				{
 					UnityEngine.Debug.LogError("PetTable is null id: "  + value );

@@ -1,4 +1,5 @@
 using UnityEngine;
+using GameUtils;
 
 /// <summary>
 /// Builds the summoned friend model hidden and transparent. On use, it fades the model in, plays
