@@ -1,7 +1,7 @@
 using SmartLocalization;
 using System;
 using UnityEngine;
-using WORLD_DEFINE;
+using static WORLD_DEFINE;
 
 public class Formula
 {
