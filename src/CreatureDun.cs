@@ -94,9 +94,10 @@ public class CreatureDun : CreatureBase
 		foreach (string skName in names)
 		{
 			Transform btn = in_state.transform.FindChild(skName);
-			if (btn != null)
+			CoolTime coolTime = (btn != null) ? btn.GetComponent<CoolTime>() : null;
+			if (coolTime != null)
 			{
-				setCoolTime(skName, btn.GetComponent<CoolTime>());
+				setCoolTime(skName, coolTime);
 			}
 		}
 		initSkillUI();
@@ -148,7 +149,11 @@ public class CreatureDun : CreatureBase
 	/// <summary> True when a living member of the hero's party passes the check. </summary>
 	protected bool isParty(System.Predicate<CreatureBase> in_check)
 	{
-		List<GameObject> party = new List<GameObject>(DungeonGlobal.Pets);
+		List<GameObject> party = new List<GameObject>();
+		if (DungeonGlobal.Pets != null)
+		{
+			party.AddRange(DungeonGlobal.Pets);
+		}
 		party.Add(DungeonGlobal.Player);
 		foreach (GameObject member in party)
 		{
@@ -284,14 +289,14 @@ public class CreatureDun : CreatureBase
 		}
 
 		ConcentratedFire(in_target);
-		foreach (GameObject pet in DungeonGlobal.Pets)
+		DungeonGlobal.petsForEach(new DF_crtDo(in_crt =>
 		{
-			CreatureDun petCrt = (pet != null) ? pet.GetComponent<CreatureDun>() : null;
-			if (petCrt != null && petCrt.DEAD == false)
+			CreatureDun pet = in_crt as CreatureDun;
+			if (pet != null && pet.DEAD == false)
 			{
-				petCrt.ConcentratedFire(in_target);
+				pet.ConcentratedFire(in_target);
 			}
-		}
+		}));
 		return true;
 	}
 
