@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Cooldown of one skill button: the button's sprite fills from 0 back to 1 over Delay seconds and
-/// its "Back" sprite stays dimmed meanwhile. A pet's button takes Delay from the pet's skill.
+/// its "Back" sprite stays dimmed meanwhile.
 /// </summary>
 public class CoolTime : MonoBehaviour, CoolTimeInterface
 {
@@ -32,6 +32,9 @@ public class CoolTime : MonoBehaviour, CoolTimeInterface
 		}
 		m_timer = new StopwatchTimer();
 
+		// The length comes from the skill the button casts: the pet's, or the hero's through the
+		// button's LinkSkill, which has read its table row by now.
+		LinkSkill link = GetComponent<LinkSkill>();
 		if (PET != null)
 		{
 			SkillData skData = (name == "SK2") ? PET.SK2 : PET.SK1;
@@ -39,6 +42,10 @@ public class CoolTime : MonoBehaviour, CoolTimeInterface
 			{
 				Delay = skData.coolTime;
 			}
+		}
+		else if (link != null)
+		{
+			Delay = link.ST_CoolTime;
 		}
 
 		C_Target = false;
