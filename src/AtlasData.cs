@@ -95,13 +95,13 @@ public class AtlasData
 
         switch (itemKind)
         {
-            case (int)EnumEquipSlotType.EQUIP_SLOT_WEAPON:
+            case (int)Define.ItemKindIndex.Weapon:
                 output = Singleton<WorldData>.Instance.m_atlasData.ATLAS_WEAPON.GetComponent<UIAtlas>();
                 break;
-            case (int)EnumEquipSlotType.EQUIP_SLOT_ARMOR:
+            case (int)Define.ItemKindIndex.Armor:
                 output = Singleton<WorldData>.Instance.m_atlasData.ATLAS_DRESS.GetComponent<UIAtlas>();
                 break;
-            case (int)EnumEquipSlotType.EQUIP_SLOT_ACCESSORY:
+            case (int)Define.ItemKindIndex.Gem:
                 output = Singleton<WorldData>.Instance.m_atlasData.ATLAS_ABILITY.GetComponent<UIAtlas>();
                 break;
             default:

@@ -15,6 +15,11 @@ public class BackgroundManager : MonoBehaviour {
     public static bool _ManagerTeam = false;
     public static bool _NormalDungeon = false;
     public static bool _BossDungeon = false;
+    /// <summary>
+    /// True while a window opened from the lobby goes on the back stack rather than showing on
+    /// its own.
+    /// </summary>
+    public static bool _Back = false;
 	
 	public GameObject BackUI;
 	public UILabel DP;
@@ -192,6 +197,20 @@ public class BackgroundManager : MonoBehaviour {
         }
     }
 
+
+    /// <summary>
+    /// Pushes a window panel under a title; the back button hides it and pops it again.
+    /// </summary>
+    public static void SetdicBS(GameObject panel, string title)
+    {
+        SetdicBS(new UIInfo(panel, Define.Define.layer_WINDOW, title, instance.gameObject, "ClosePanel", false), false);
+    }
+
+    void ClosePanel()
+    {
+        dicBS.Last().Key.m_UIObject.SetActive(false);
+        RemoveDicBS();
+    }
 
     /// <summary>
     /// Pushes a panel as the newest entry. An entry that is already on the stack is ignored

@@ -17,7 +17,7 @@ public class ButtonEvent : MonoBehaviour {
 		int Index = 0;
 		Index = this.transform.GetComponent<ChildIndex>().index;
 		
-		if (Index == 0 && equipKind != Define.EquipKindType.NONE && isDown)
+		if (Index == 0 && equipKind != Define.EquipKindType.None && isDown)
 		{
 			if(this.transform.FindChild("Empty_Item").gameObject.activeSelf)
 				gotoEquip();

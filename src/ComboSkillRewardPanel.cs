@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ComboSkillRewardPanel : MonoBehaviour {
 
-	public SkillBookItem item;
+	public SkillBookItemBehavior item;
 	public GameObject panel;
 	/// <summary>
 	/// idx is a scroll row index; the item maps it to a combo skill id.

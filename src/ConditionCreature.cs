@@ -433,7 +433,7 @@ public class ConditionCreature : Singleton<ConditionCreature>
                 UIManager.UI.UI_CreStrengthenView.transform.FindChild("StrengthenProb/StrengthenProbValue").GetComponent<UILabel>().text = string.Empty;
                 Global.STRENGTHEN = true;
                 // A result of 0 marks the try as failed; any other value counts as success.
-                Define.TrySuccess IsFailed = (resultNum == 0 ? Define.TrySuccess.FAIL : Define.TrySuccess.SUCCESS);
+                Define.TrySuccess IsFailed = (resultNum == 0 ? Define.TrySuccess.FAILED : Define.TrySuccess.SUCCESS);
 
                 PetItem data = WorldData.Instance.m_playerData.GetPetByDataIndex(UpdateCreatureInven.ClickCreatureIndex);
 

@@ -262,7 +262,7 @@ public class CreatureResultWindow : WindowBase
                 {
                     UpdateCreatureInven._UpdateCreatureInven.CreatureOfStrengthen();
                 }
-                else if (UpdateCreatureInven._UpdateCreatureInven.FilterKind == CreFilterKind.Get)
+                else if (UpdateCreatureInven._UpdateCreatureInven.FilterKind == CreFilterKind.get)
                 {
                     UpdateCreatureInven._UpdateCreatureInven.CreatureOfGet();
                 }

@@ -98,7 +98,7 @@ public class EventPetBattle : MonoBehaviour
 	    // The remaining time is counted from midnight today to the next Monday returned by
 	    // GetNextWeekday.
 	    var nowBut2AM = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day,0,0,0);
-        var nextWeek = nowBut2AM.GetNextWeekday(DayOfWeek.Monday);
+        var nextWeek = Util.GetNextWeekday(nowBut2AM, DayOfWeek.Monday);
 
         var ts = nextWeek - nowBut2AM;
 

@@ -192,7 +192,7 @@ public class EventChat : Singleton<EventChat>
 		Define.Association_TYPE type = Singleton<WorldData>.Instance.m_playerData.GroupType;
 		// Without a group there is no room to join; a message shows and the tab, channel and chat
 		// type stay unchanged.
-		if (type == Define.Association_TYPE.NONE)    
+		if (type == Define.Association_TYPE.None)    
 		{
 			string msg = LanguageManager.Instance.GetTextValue("code.608");
 			MsgBox.show(msg);

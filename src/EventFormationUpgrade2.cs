@@ -529,7 +529,7 @@ public class EventFormationUpgrade2 : Singleton<EventFormationUpgrade2>
 		}
 
 		// Slots below the level limit open, the rest stay covered; e.g. level 45 opens slots 0-2.
-		int maxCount = getMaxCount(EventMainUI.Village_Level);
+		int maxCount = getMaxCount(Singleton<WorldData>.Instance.m_playerData.VillageLevel);
 		for(int i=0; i<maxCount; i++){
 			equipSlot[i].setOpenCover(true);
 		}
@@ -713,36 +713,36 @@ public class EventFormationUpgrade2 : Singleton<EventFormationUpgrade2>
 		//레벨에 따른 슬롯의 개수
 		int TotalCount = 0;
 		//슬롯의 개수
-		int _SlotCount = GarmunLevelOfSlotCount(EventMainUI.Village_Level);
+		int _SlotCount = GarmunLevelOfSlotCount(Singleton<WorldData>.Instance.m_playerData.VillageLevel);
 		
 		//인벤토리의 갯수
-		foreach (var Data in InventoryManager.InvenItemList) // 인벤토리 가져오기
+		foreach (var Data in Singleton<WorldData>.Instance.m_playerData.GetItemList()) // 인벤토리 가져오기
 		{
-			if (Data.Index == Define.Define.AttackScroll) // 공격력
+			if (Data.TableIndex == Define.Define.AttackScroll) // 공격력
 			{
 				TotalCount ++;
 			}
-			else if (Data.Index == Define.Define.AccScroll) // 명중률
+			else if (Data.TableIndex == Define.Define.AccScroll) // 명중률
 			{
 				TotalCount ++;
 			}
-			else if(Data.Index == Define.Define.AgiScroll) // 회피력
+			else if(Data.TableIndex == Define.Define.AgiScroll) // 회피력
 			{
 				TotalCount ++;
 			}
-			else if(Data.Index == Define.Define.HpScroll) // HP
+			else if(Data.TableIndex == Define.Define.HpScroll) // HP
 			{
 				TotalCount ++;
 			}
-			else if(Data.Index == Define.Define.DefenseScroll) // 방어력
+			else if(Data.TableIndex == Define.Define.DefenseScroll) // 방어력
 			{
 				TotalCount ++;
 			}
-			else if(Data.Index == Define.Define.MpScroll) // MP
+			else if(Data.TableIndex == Define.Define.MpScroll) // MP
 			{
 				TotalCount ++;
 			}
-			else if(Data.Index == Define.Define.CriScroll) // 치명력
+			else if(Data.TableIndex == Define.Define.CriScroll) // 치명력
 			{
 				TotalCount ++;
 			}

@@ -142,7 +142,7 @@ public class EventMainUI : MonoBehaviour
   
       // Death rewards are shown here only when not coming back from a dungeon start; that path
       // shows them elsewhere.
-      if (DungeonGlobal.gLastStart == DungeonGlobal.DungeonLastStart.None)
+      if (DungeonGlobal.gLastStart == Define.DUNGEON_START.NONE)
       {
           DrawCharacterDeath(false);
       }
@@ -165,7 +165,7 @@ public class EventMainUI : MonoBehaviour
 
 	  obj_boxCollider.transform.GetComponent<BoxCollider>().enabled = false;
       // 던전일경우 Global 값을 True 로..
-      if (DungeonGlobal.gLastStart != DungeonGlobal.DungeonLastStart.None)
+      if (DungeonGlobal.gLastStart != Define.DUNGEON_START.NONE)
       {
           StrengthenNavigator.b_navigator = true;
       }

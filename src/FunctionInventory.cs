@@ -373,24 +373,24 @@ public class FunctionInventory : MonoBehaviour {
                     FilterInvenList.Add (item);
                     break;
                 case Define.BtnFil_Inven.FIL_WEAPON:
-                    if (item.itemData.kind == (byte)KIND.WEAPON)
+                    if (item.itemData.kind == (byte)Define.ItemKindIndex.Weapon)
                         FilterInvenList.Add(item);
                     break;
                 case Define.BtnFil_Inven.FIL_ARMOR:
-                    if (item.itemData.kind == (byte)KIND.ARMOR)
+                    if (item.itemData.kind == (byte)Define.ItemKindIndex.Armor)
                         FilterInvenList.Add(item);
                     break;
                 case Define.BtnFil_Inven.FIL_GEM:
-                    if (item.itemData.kind == (byte)KIND.GEM)
+                    if (item.itemData.kind == (byte)Define.ItemKindIndex.Gem)
                         FilterInvenList.Add(item);
                     break;
                 case Define.BtnFil_Inven.FIL_MATERIAL:
                     // The material tab takes everything that is not a weapon, armor or gem.
-                    if (item.itemData.kind != (byte)KIND.WEAPON && item.itemData.kind != (byte)KIND.ARMOR && item.itemData.kind != (byte)KIND.GEM)
+                    if (item.itemData.kind != (byte)Define.ItemKindIndex.Weapon && item.itemData.kind != (byte)Define.ItemKindIndex.Armor && item.itemData.kind != (byte)Define.ItemKindIndex.Gem)
                         FilterInvenList.Add(item);
                     break;
                 case Define.BtnFil_Inven.FIL_EQUIPALL:
-                    if (item.itemData.kind == (byte)KIND.WEAPON || item.itemData.kind == (byte)KIND.ARMOR || item.itemData.kind == (byte)KIND.GEM)
+                    if (item.itemData.kind == (byte)Define.ItemKindIndex.Weapon || item.itemData.kind == (byte)Define.ItemKindIndex.Armor || item.itemData.kind == (byte)Define.ItemKindIndex.Gem)
                         FilterInvenList.Add(item);
                     break;
                 }                
@@ -671,7 +671,7 @@ public class FunctionInventory : MonoBehaviour {
                     ItemToolUI.transform.FindChild("Btn_Strength").gameObject.SetActive(true);
                 }
 
-				if(item.itemData.kind == (byte)KIND.WEAPON || item.itemData.kind == (byte)KIND.ARMOR || item.itemData.kind == (byte)KIND.GEM) //무기/방어구/보석
+				if(item.itemData.kind == (byte)Define.ItemKindIndex.Weapon || item.itemData.kind == (byte)Define.ItemKindIndex.Armor || item.itemData.kind == (byte)Define.ItemKindIndex.Gem) //무기/방어구/보석
 				{
                     // At maximum strengthen the same button starts evolution instead. An
                     // unequipped item evolves from position "0" and slot type 0.
@@ -712,7 +712,7 @@ public class FunctionInventory : MonoBehaviour {
 
                 // Kinds from POWDER upward are treated as non-equipment and show only their tip
                 // text. Lower kinds show their three option lines.
-                if(item.itemData.kind >= (byte)KIND.POWDER)
+                if(item.itemData.kind >= (byte)Define.ItemKindIndex.Material)
                 {
                     InitText();
                     // The table uses "0" to mean no tip text.
@@ -780,9 +780,9 @@ public class FunctionInventory : MonoBehaviour {
 
         // The slot type sent to the server: weapon is 0, armor is 1, gem is 2. Other kinds keep
         // the previous value.
-        if (idata.kind == (byte)KIND.GEM) EVPosition = 2;
-        else if (idata.kind == (byte)KIND.WEAPON) EVPosition = 0;
-        else if (idata.kind == (byte)KIND.ARMOR) EVPosition = 1;
+        if (idata.kind == (byte)Define.ItemKindIndex.Gem) EVPosition = 2;
+        else if (idata.kind == (byte)Define.ItemKindIndex.Weapon) EVPosition = 0;
+        else if (idata.kind == (byte)Define.ItemKindIndex.Armor) EVPosition = 1;
 
         InvenData _data = Singleton<WorldData>.Instance.m_playerData.GetInvenItemByDataIndex(_ItemInfo.ITEM_DB);
         ItemStrengthenUI.transform.FindChild("Str_Item/ItemInfo/Slot").GetComponent<EventSlot>().setSlotData( _data , 1f, true ); //아이템 아이콘을 받아 온다.
@@ -1306,7 +1306,7 @@ public class FunctionInventory : MonoBehaviour {
                     // rewritten with the new level so the view matches the server.
                     if (b_Space == Define.ITEM_STRENGTHEN_SPACE.EquippedItem)
                     {
-                        if (_data.kind == (byte)KIND.WEAPON)
+                        if (_data.kind == (byte)Define.ItemKindIndex.Weapon)
                         {
                             ItemInfo _ItemInfo = new ItemInfo();
                             _ItemInfo.ITEM_DB = temp["strengthen_info"]["item_index"].AsInt;
@@ -1317,7 +1317,7 @@ public class FunctionInventory : MonoBehaviour {
                             UIManager.UI.UI_ItemEquipView.transform.FindChild("BGINFO/WeaponIcon/Slot").GetComponent<EventSlot>().setSlotData(_data, 1, _ItemInfo.ITEM_STR, .8f, true); //아이템 아이콘을 받아 온다.
                             UIManager.SetItemValueColor(_data.value, UIManager.UI.UI_ItemEquipView.transform.FindChild("BGINFO/WeaponIcon/Name").GetComponent<UILabel>(), string.Format("{0} +{1}", _data.name, _ItemInfo.ITEM_STR));
                         }
-                        else if (_data.kind == (byte)KIND.ARMOR)
+                        else if (_data.kind == (byte)Define.ItemKindIndex.Armor)
                         {
                             ItemInfo _ItemInfo = new ItemInfo();
                             _ItemInfo.ITEM_DB = temp["strengthen_info"]["item_index"].AsInt;
@@ -1328,7 +1328,7 @@ public class FunctionInventory : MonoBehaviour {
                             UIManager.UI.UI_ItemEquipView.transform.FindChild("BGINFO/ArmorIcon/Slot").GetComponent<EventSlot>().setSlotData(_data, 1, _ItemInfo.ITEM_STR, .8f, true); //아이템 아이콘을 받아 온다.
                             UIManager.SetItemValueColor(_data.value, UIManager.UI.UI_ItemEquipView.transform.FindChild("BGINFO/ArmorIcon/Name").GetComponent<UILabel>(), string.Format("{0} +{1}", _data.name, _ItemInfo.ITEM_STR));
                         }
-                        else if (_data.kind == (byte)KIND.GEM)
+                        else if (_data.kind == (byte)Define.ItemKindIndex.Gem)
                         {
                             ItemInfo _ItemInfo = new ItemInfo();
                             _ItemInfo.ITEM_DB = temp["strengthen_info"]["item_index"].AsInt;
@@ -1413,9 +1413,9 @@ public class FunctionInventory : MonoBehaviour {
             return;
         }
 
-        if (item.itemData.kind == (byte)KIND.GEM) EVPosition = 2;
-        else if (item.itemData.kind == (byte)KIND.WEAPON) EVPosition = 0;
-        else if (item.itemData.kind == (byte)KIND.ARMOR) EVPosition = 1;
+        if (item.itemData.kind == (byte)Define.ItemKindIndex.Gem) EVPosition = 2;
+        else if (item.itemData.kind == (byte)Define.ItemKindIndex.Weapon) EVPosition = 0;
+        else if (item.itemData.kind == (byte)Define.ItemKindIndex.Armor) EVPosition = 1;
 
         ItemValueCheckUI.transform.FindChild("ItemInfo/Slot").GetComponent<EventSlot>().setSlotData( item, 1f, true ); //아이템 아이콘을 받아 온다.
         ItemValueCheckUI.transform.FindChild("GoldValue").GetComponent<UILabel>().text = string.Format("{0}",UtilLabel.GoodsLabel(Formula.ItemValueNeedGold(item.itemData.value)));

@@ -64,7 +64,7 @@ public class GachaInfoView_Item : WindowBase
 						string itemDesc = string.Empty;
 
 						// 아이템 이름 및 설명.
-						if (itemData.kind.Equals ((int)ItemCategory.Accessory) || itemData.kind.Equals ((int)ItemCategory.Armor) || itemData.kind.Equals ((int)ItemCategory.Weapon)) {
+						if (itemData.kind.Equals ((int)Define.ItemKindIndex.Gem) || itemData.kind.Equals ((int)Define.ItemKindIndex.Armor) || itemData.kind.Equals ((int)Define.ItemKindIndex.Weapon)) {
 								itemName = itemData.name;
 
 								GameItemOption option = Formula.SetGameItemOption (itemData, 0);

@@ -334,13 +334,13 @@ public class ItemEquipWindow : WindowBase{
 		WORLD_DEFINE.ITEM_EQUIP_TYPE returnType = WORLD_DEFINE.ITEM_EQUIP_TYPE.MAX;
 		
 		switch(kind){
-		case (int)ITEM_KIND_INVENTORY.WEAPON:
+		case (int)Define.ItemKindIndex.Weapon:
 			returnType = WORLD_DEFINE.ITEM_EQUIP_TYPE.WEAPON;
 			break;
-		case (int)ITEM_KIND_INVENTORY.ARMOR:
+		case (int)Define.ItemKindIndex.Armor:
 			returnType = WORLD_DEFINE.ITEM_EQUIP_TYPE.ARMOR;
 			break;
-		case (int)ITEM_KIND_INVENTORY.GEM:
+		case (int)Define.ItemKindIndex.Gem:
 			returnType = WORLD_DEFINE.ITEM_EQUIP_TYPE.GEM;
 			break;
 		default:
@@ -427,13 +427,13 @@ public class ItemEquipWindow : WindowBase{
 		}
 		// An item kind that is not weapon, armour or gem leaves m_cleanItemKindType at its
 		// previous value.
-		if(item.itemData.kind == (int)ITEM_KIND_INVENTORY.WEAPON){
+		if(item.itemData.kind == (int)Define.ItemKindIndex.Weapon){
 			m_cleanItemKindType = (int)WORLD_DEFINE.ITEM_EQUIP_POS.ITEM_CLEAN_WEAPON;
 		}
-		else if(item.itemData.kind == (int)ITEM_KIND_INVENTORY.ARMOR){
+		else if(item.itemData.kind == (int)Define.ItemKindIndex.Armor){
 			m_cleanItemKindType = (int)WORLD_DEFINE.ITEM_EQUIP_POS.ITEM_CLEAN_ARMOR;
 		}
-		else if(item.itemData.kind == (int)ITEM_KIND_INVENTORY.GEM){
+		else if(item.itemData.kind == (int)Define.ItemKindIndex.Gem){
 			m_cleanItemKindType = (int)WORLD_DEFINE.ITEM_EQUIP_POS.ITEM_CLEAN_GEM;
 		}
 		m_msgboxClean.transform.FindChild("MsgBox_bg3/Slot").GetComponent<EventSlot>().setSlotData(item);

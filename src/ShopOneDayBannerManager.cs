@@ -157,6 +157,6 @@ public class ShopOneDayBannerManager : MonoBehaviour {
     }
 
     private void OnClickRefundBtn() {
-        Application.OpenURL(Define.Define.refund_url);
+        Application.OpenURL(Define.Define.refund_url_ko);
     }
 }

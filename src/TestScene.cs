@@ -146,7 +146,7 @@ public class TestScene : MonoBehaviour {
 			
 			// The real-money tab overrides the name, buy type and icon; the localized name gets
 			// the amount filled in.
-			if(tabCode == (int)shopTabType.googlePlay) {
+			if(tabCode == (int)WORLD_DEFINE.STORE_TYPE.DIAMOND) {
 				name    = string.Format( LanguageManager.Instance.GetTextValue("code.309"), amount);
 				buyType = shopBuyType.realMoney;
 				iconName = "IC_IT_JEWEL";
@@ -214,7 +214,7 @@ public class TestScene : MonoBehaviour {
 
 			// This reads the real-money tab list, so it throws if that tab has not been loaded
 			// yet.
-			List<ShopInfoData> list = ShopDataList[(int)shopTabType.googlePlay -1];
+			List<ShopInfoData> list = ShopDataList[(int)WORLD_DEFINE.STORE_TYPE.DIAMOND -1];
 			for (int i=0; i<list.Count; ++i){
 				ShopInfoData shopInfoData = list[i];
 				if (shopInfoData.productID == template.SKU) {

@@ -109,22 +109,22 @@ public class UpdateItemInven : MonoBehaviour {
             {
                 case 0 :
                     _FILBUTTON = Define.ItemKindIndex.All;
-                    UIManager.UI.UI_ItemEquipView.FilterType = _FILBUTTON;
+                    UIManager.UI.UI_ItemEquipView.set_FilterType(_FILBUTTON);
                     ItemInFilter( (int)_FILBUTTON );
                     break;
                 case 1 :
                     _FILBUTTON = Define.ItemKindIndex.Weapon;
-                    UIManager.UI.UI_ItemEquipView.FilterType = _FILBUTTON;
+                    UIManager.UI.UI_ItemEquipView.set_FilterType(_FILBUTTON);
                     ItemInFilter( (int)_FILBUTTON );
                     break;
                 case 2 :
                     _FILBUTTON = Define.ItemKindIndex.Armor;
-                    UIManager.UI.UI_ItemEquipView.FilterType = _FILBUTTON;
+                    UIManager.UI.UI_ItemEquipView.set_FilterType(_FILBUTTON);
                     ItemInFilter( (int)_FILBUTTON );
                     break;
                 case 3 :
                     _FILBUTTON = Define.ItemKindIndex.Gem;
-                    UIManager.UI.UI_ItemEquipView.FilterType = _FILBUTTON;
+                    UIManager.UI.UI_ItemEquipView.set_FilterType(_FILBUTTON);
                     ItemInFilter( (int)_FILBUTTON );
                     break;
             }

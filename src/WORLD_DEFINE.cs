@@ -20,6 +20,31 @@ public static class WORLD_DEFINE
 		NONE = 0,
 		CHARACTER = 1,
 		CREATURE = 2,
+
+		// Unequip: the equipped_position sent to the server, the Clean_ values of Define.EquipKindType
+		ITEM_CLEAN_WEAPON = 11,
+		ITEM_CLEAN_ARMOR = 22,
+		ITEM_CLEAN_GEM = 33,
+	}
+
+	// Item strengthen steps
+	public enum ITEM_STRENGTHEN
+	{
+		MIN = 0,
+		MAX = 5,
+	}
+
+	// Item stacking (ItemData.overLap): A is held one by one, B stacks
+	public enum ITEM_TYPE
+	{
+		A = 0,
+		B = 1,
+	}
+
+	// Item value grade (ItemData.value)
+	public enum ITEM_VALUE
+	{
+		DIVINE = 7,
 	}
 
 	// 아이템 장착타입 구분

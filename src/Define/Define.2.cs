@@ -477,6 +477,7 @@ namespace Define
 		Strengthen,
 		Evolution,
 		Over,
+		DungeonReset,
 	}
 
 	public enum UnitKind
