@@ -19,7 +19,7 @@ public class EventOnClick : MonoBehaviour {
 		Singleton<SoundManager>.Instance.StopBGM();
 		
 		// Energy is spent only for a nonzero dungeon index whose map kind is WORLD_DUNGEON.
-		if( Global.DungeonIndex != 0 && Singleton<XMLSingleton>.Instance.FindWorldMapData(Global.DungeonIndex).MLT_Kind == MapKind.WORLD_DUNGEON) {
+		if( Global.DungeonIndex != 0 && Singleton<XMLSingleton>.Instance.FindWorldMapData(Global.DungeonIndex).MLT_Kind == (int)Define.MAP_KIND.DUNGEON) {
 			GameUtils.GameDebug.Log(Global.DungeonIndex);
 			yield return StartCoroutine(SpendEnergy(Global.DungeonIndex));
 		}

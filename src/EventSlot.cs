@@ -56,7 +56,7 @@ public class EventSlot : MonoBehaviour {
 	/// <summary>
 	/// Resets first so values from an earlier item never carry over into the new one.
 	/// </summary>
-	public void setSlotData(ItemData _itemData, int count, int strengthen, float TranSize = 1.0f, bool b_isRank = true)
+	public void setSlotData(ItemData _itemData, int count, int strengthen = 0, float TranSize = 1.0f, bool b_isRank = true)
 	{			
 		ResetUI();
 		

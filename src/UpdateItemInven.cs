@@ -373,11 +373,11 @@ public class UpdateItemInven : MonoBehaviour {
 						    Btn_Strengthen.SetActive(true);
 
 						if(_data1.itemData.kind == (int)Define.ItemType.Weapon)
-							EquipKindType = (int)Equip.Weapon;
+							EquipKindType = (int)Define.EquipKindType.Weapon;
 						else if(_data1.itemData.kind == (int)Define.ItemType.Armor)
-							EquipKindType = (int)Equip.Armor;
+							EquipKindType = (int)Define.EquipKindType.Armor;
 						else if(_data1.itemData.kind == (int)Define.ItemType.Gem)
-							EquipKindType = (int)Equip.Gem;
+							EquipKindType = (int)Define.EquipKindType.Gem;
 					}
 					else		// 장착중이면
 					{
