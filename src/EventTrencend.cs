@@ -23,7 +23,7 @@ public class EventTrencend : MonoBehaviour
     private UILabel m_strLabel = null;
     private bool m_ableTrencend = false;
 
-    private UIInfo m_uiinfo = null;
+    private UIInfo m_uiinfo;
 
     /// <summary>
     /// Caches the window's child widgets by path, so renaming any child in the hierarchy breaks
@@ -173,7 +173,7 @@ public class EventTrencend : MonoBehaviour
 
             // Registered with the background manager only when the preview is shown, so the close
             // callback is wired only for a valid creature.
-            BackgroundManager.SetdicBS(m_uiinfo);
+            BackgroundManager.SetdicBS(m_uiinfo, false);
         }
         else if (InvenPetitem.Strengthen >= 10)
         {

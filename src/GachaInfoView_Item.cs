@@ -50,7 +50,7 @@ public class GachaInfoView_Item : WindowBase
 						this.m_effect.SetActive (false);
 		}
 
-		public void ShowItemGacha (int xmlIndex, int itemCount, DelegateFunc_OnClickOk okFunc, DelegateFunc_OnClickRe reFunc = null)
+		public void ShowItemGacha (int xmlIndex, int itemCount, DelegateFunc_OnClickOk okFunc = null, DelegateFunc_OnClickRe reFunc = null)
 		{
 				ItemData itemData = Singleton<XMLSingleton>.Instance.FindItemList (xmlIndex);
 

@@ -76,7 +76,7 @@ public class ShowFriendDeckData : MonoBehaviour
 					 if (TempNode.Value == "char")
 					 {
 						  TempNode = node["char_info"];
-						  Job_data = Singleton<XMLSingleton>.Instance.FindJobData(TempNode["job_voc"].AsShort);
+						  Job_data = Singleton<XMLSingleton>.Instance.FindJobData(TempNode["job_voc"].AsShort, TempNode["job_value"].AsInt);
 						  JobIcon = Job_data.icon;
 						  Job_Meat = TempNode["job_value"].AsInt;
 						  // A strengthen value of 0 shows no label; otherwise the label reads like

@@ -33,7 +33,7 @@ public class StatGuagePopup : MonoBehaviour {
 	int upCount;
 	
 	bool isConfirm;
-	UIInfo m_uiinfo = null;
+	UIInfo m_uiinfo;
 	
 	public void Init() {
 		if(isInit)
