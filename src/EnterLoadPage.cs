@@ -3,9 +3,7 @@ using System;
 using System.Collections;
 
 using GameUtils;
-using Protocol;
 using SimpleJSON;
-using Protocol.SC;
 using SmartLocalization;
 
 /// <summary>

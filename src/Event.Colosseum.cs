@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Xml.Serialization;
-using ZalbeDex;
 using System.Collections;
-using Colosseum;
 using System;
 using System.Collections.Generic;
 using GameUtils;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using SmartLocalization;
 using GameUtils;
 using UnityEngine;
-using Packet;
 using SimpleJSON;
 
 /// <summary>

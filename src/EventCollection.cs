@@ -5,7 +5,6 @@ using GameUtils;
 using SmartLocalization;
 
 using SimpleJSON;
-using Packet;
 
 /// <summary>
 /// Pet collection book: fills a fixed pool of slots with the pets of one class, marks owned and

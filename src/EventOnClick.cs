@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using SimpleJSON;
 using SmartLocalization;
-using TransActEnums;
 	
 public class EventOnClick : MonoBehaviour {
 	string Ability1;

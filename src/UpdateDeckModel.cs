@@ -2,8 +2,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using C_Area_ViewModel;
-using NetLib;
 using SmartLocalization;
 using SimpleJSON;
 using GameUtils;

@@ -1,8 +1,5 @@
 using UnityEngine;
-using GameDefine;
-using GameMessage;
 using GameUtils;
-using BasicCommon;
 
 // 맵에디터에서 월드맵 리프/아이템에 적용하여 각각 4자리수로 번호지정하기 위한 용도의 클래스 
 public class WorldMapIndexData : MonoBehaviour {
