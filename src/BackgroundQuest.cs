@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Lays out the active quest icons from left to right when another script sets b_update.
 /// </summary>
-public class BackgroundQuest : MonoBehaviour
+public class BackgroundQuest : Singleton<BackgroundQuest>
 {
     /// <summary>
     /// Static, so one request repositions every BackgroundQuest instance that updates this frame;
