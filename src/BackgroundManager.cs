@@ -15,11 +15,6 @@ public class BackgroundManager : MonoBehaviour {
     public static bool _ManagerTeam = false;
     public static bool _NormalDungeon = false;
     public static bool _BossDungeon = false;
-    /// <summary>
-    /// True while a window opened from the lobby goes on the back stack rather than showing on
-    /// its own.
-    /// </summary>
-    public static bool _Back = false;
 	
 	public GameObject BackUI;
 	public UILabel DP;

@@ -555,7 +555,7 @@ public class EventFormationUpgrade2 : Singleton<EventFormationUpgrade2>
 
 		showCover();
 
-		if (BackgroundManager._Back)
+		if (BackgroundManager.instance != null)
 			BackgroundManager.SetdicBS(panel, LanguageManager.Instance.GetTextValue("code.118"));
 		else
 			panel.SetActive(true);

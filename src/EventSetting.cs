@@ -9,15 +9,15 @@ public class EventSetting : MonoBehaviour
 	/// </summary>
 	void OnSettingOpen()
 	{
-		if(UIManager.UI.UI_MainModelView != null)
-		UIManager.UI.mainModelSetActive(false);
+		if(Singleton<ModelGroup>.Instance.Model_Deck != null)
+		Singleton<ModelGroup>.Instance.Model_Deck.SetActive(false);
 		PanelSetting.SetActive(true);
 	}
 	void OnSettingExit()
 	{
 		// Restores the model hidden in OnSettingOpen.
-		if(UIManager.UI.UI_MainModelView != null)
-		UIManager.UI.mainModelSetActive(true);
+		if(Singleton<ModelGroup>.Instance.Model_Deck != null)
+		Singleton<ModelGroup>.Instance.Model_Deck.SetActive(true);
 		PanelSetting.SetActive(false);
 	}
 }

@@ -47,7 +47,6 @@ public class UIManager : MonoBehaviour
 	public GameObject ItemEvolutionDirct;					// 계승 판넬
 	public GameObject UI_Advice;							// 대사
 	public GameObject Effect_Position;						// 계승 이펙트 포지션
-	public GameObject UI_MainModelView;						// 메인 화면 모델
 	private GameObject ResultEffect;						// 계승 이펙트
 	#endregion
 
@@ -762,14 +761,6 @@ public class UIManager : MonoBehaviour
 		bool Flag = UpdateDeckModel.EquipObjType.Equals("char") ? true : false;
 		int JobData = Flag == true ? (int)Singleton<WorldData>.Instance.m_playerData.m_charData.ACTIVEJOBINDEX : UpdateCreatureInven.ClickCreatureIndex;
 		UI_SkillStrengthen.OpenWindow(Flag, JobData);
-	}
-
-	/// <summary>
-	/// Shows or hides the lobby's main model view, as the settings panel does while it is open.
-	/// </summary>
-	public void mainModelSetActive(bool active)
-	{
-		UI_MainModelView.SetActive(active);
 	}
 
 	/// <summary>
