@@ -194,6 +194,20 @@ public class BackgroundManager : MonoBehaviour {
 
 
     /// <summary>
+    /// Pushes a window panel under a title; the back button hides it and pops it again.
+    /// </summary>
+    public static void SetdicBS(GameObject panel, string title)
+    {
+        SetdicBS(new UIInfo(panel, Define.Define.layer_WINDOW, title, instance.gameObject, "ClosePanel", false), false);
+    }
+
+    void ClosePanel()
+    {
+        dicBS.Last().Key.m_UIObject.SetActive(false);
+        RemoveDicBS();
+    }
+
+    /// <summary>
     /// Pushes a panel as the newest entry. An entry that is already on the stack is ignored
     /// entirely, with no camera or title change. When b_beforeUI is true the previous top panel is
     /// hidden first.

@@ -50,7 +50,7 @@ public class GachaInfoView_Item : WindowBase
 						this.m_effect.SetActive (false);
 		}
 
-		public void ShowItemGacha (int xmlIndex, int itemCount, DelegateFunc_OnClickOk okFunc, DelegateFunc_OnClickRe reFunc = null)
+		public void ShowItemGacha (int xmlIndex, int itemCount, DelegateFunc_OnClickOk okFunc = null, DelegateFunc_OnClickRe reFunc = null)
 		{
 				ItemData itemData = Singleton<XMLSingleton>.Instance.FindItemList (xmlIndex);
 
@@ -64,7 +64,7 @@ public class GachaInfoView_Item : WindowBase
 						string itemDesc = string.Empty;
 
 						// 아이템 이름 및 설명.
-						if (itemData.kind.Equals ((int)ItemCategory.Accessory) || itemData.kind.Equals ((int)ItemCategory.Armor) || itemData.kind.Equals ((int)ItemCategory.Weapon)) {
+						if (itemData.kind.Equals ((int)Define.ItemKindIndex.Gem) || itemData.kind.Equals ((int)Define.ItemKindIndex.Armor) || itemData.kind.Equals ((int)Define.ItemKindIndex.Weapon)) {
 								itemName = itemData.name;
 
 								GameItemOption option = Formula.SetGameItemOption (itemData, 0);

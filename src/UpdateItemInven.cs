@@ -109,22 +109,22 @@ public class UpdateItemInven : MonoBehaviour {
             {
                 case 0 :
                     _FILBUTTON = Define.ItemKindIndex.All;
-                    UIManager.UI.UI_ItemEquipView.FilterType = _FILBUTTON;
+                    UIManager.UI.UI_ItemEquipView.set_FilterType(_FILBUTTON);
                     ItemInFilter( (int)_FILBUTTON );
                     break;
                 case 1 :
                     _FILBUTTON = Define.ItemKindIndex.Weapon;
-                    UIManager.UI.UI_ItemEquipView.FilterType = _FILBUTTON;
+                    UIManager.UI.UI_ItemEquipView.set_FilterType(_FILBUTTON);
                     ItemInFilter( (int)_FILBUTTON );
                     break;
                 case 2 :
                     _FILBUTTON = Define.ItemKindIndex.Armor;
-                    UIManager.UI.UI_ItemEquipView.FilterType = _FILBUTTON;
+                    UIManager.UI.UI_ItemEquipView.set_FilterType(_FILBUTTON);
                     ItemInFilter( (int)_FILBUTTON );
                     break;
                 case 3 :
                     _FILBUTTON = Define.ItemKindIndex.Gem;
-                    UIManager.UI.UI_ItemEquipView.FilterType = _FILBUTTON;
+                    UIManager.UI.UI_ItemEquipView.set_FilterType(_FILBUTTON);
                     ItemInFilter( (int)_FILBUTTON );
                     break;
             }
@@ -373,11 +373,11 @@ public class UpdateItemInven : MonoBehaviour {
 						    Btn_Strengthen.SetActive(true);
 
 						if(_data1.itemData.kind == (int)Define.ItemType.Weapon)
-							EquipKindType = (int)Equip.Weapon;
+							EquipKindType = (int)Define.EquipKindType.Weapon;
 						else if(_data1.itemData.kind == (int)Define.ItemType.Armor)
-							EquipKindType = (int)Equip.Armor;
+							EquipKindType = (int)Define.EquipKindType.Armor;
 						else if(_data1.itemData.kind == (int)Define.ItemType.Gem)
-							EquipKindType = (int)Equip.Gem;
+							EquipKindType = (int)Define.EquipKindType.Gem;
 					}
 					else		// 장착중이면
 					{
