@@ -106,5 +106,67 @@ namespace Game.Tests
             Assert.Equal(-200f, grid.GetChild(3).localPosition.y);
             Assert.Equal(2f / 3f, view.verticalScrollBar.value, 3);
         }
+            [Fact]
+        public void RightButtonSlidesOutAndBackOnAlternateClicks()
+        {
+            Host.Reset();
+            var go = new GameObject("Btn_Slide");
+            var message = go.AddComponent<UIButtonMessage>();
+            message.functionName = "PlayTween";
+            var slide = go.AddComponent<EventRightButton>();
+            var tween = new GameObject("Buttons").AddComponent<TweenScale>();
+            tween.to = Vector3.zero;
+            tween.duration = 0.5f;
+            tween.enabled = false;
+            slide.tweener = tween;
+
+            UICamera.Click(go);
+            Host.Run(0.25f);
+            Assert.Equal(0.5f, tween.transform.localScale.x, 1);
+            Host.Run(0.5f);
+            Assert.Equal(Vector3.zero, tween.transform.localScale);
+
+            UICamera.Click(go);
+            Host.Run(0.6f);
+            Assert.Equal(Vector3.one, tween.transform.localScale);
+            Assert.Equal("PlayTween", message.functionName);
+        }
+
+        [Fact]
+        public void GuideTabTurnsOffTheOtherTabAndShowsItsPage()
+        {
+            Host.Reset();
+            var guide = new GameObject("Guide").AddComponent<GuideManager>();
+            guide.ui_Guide = new GameObject("ui_Guide");
+            var list = new GameObject("list_panel");
+            list.transform.parent = guide.ui_Guide.transform;
+            list.AddComponent<UIScrollView>();
+            var grid = new GameObject("Grid").AddComponent<UIGrid>();
+            grid.transform.parent = list.transform;
+            guide.GuideTitle = new GameObject("Title").AddComponent<UILabel>();
+            guide.GuideInfo = new GameObject[2];
+            var tabs = new UIToggle[2];
+            for (int i = 0; i < 2; i++)
+            {
+                guide.GuideInfo[i] = new GameObject("Page" + i);
+                tabs[i] = new GameObject("Btn_0" + (i + 1)).AddComponent<UIToggle>();
+                tabs[i].transform.parent = grid.transform;
+                tabs[i].group = 4;
+                tabs[i].gameObject.AddComponent<GuideIndex>()._Index = i;
+                var label = new GameObject("Label").AddComponent<UILabel>();
+                label.transform.parent = tabs[i].transform;
+                label.text = "Tab " + i;
+            }
+            tabs[0].value = true;
+
+            guide.ActionBtn(tabs[1].gameObject);
+
+            Assert.False(tabs[0].value);
+            Assert.Same(tabs[1], UIToggle.GetActiveToggle(4));
+            Assert.Equal("Tab 1", guide.GuideTitle.text);
+            Assert.False(guide.GuideInfo[0].activeSelf);
+            Assert.True(guide.GuideInfo[1].activeSelf);
+            Assert.Equal(200f, tabs[1].transform.localPosition.x);
+        }
     }
 }
