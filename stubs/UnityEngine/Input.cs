@@ -1,12 +1,16 @@
-// Stand-in for UnityEngine.Input, Event, GUI and GUIStyle: a headless player has no keys, touches or drawn GUI.
+// Stand-in for UnityEngine.Input, Event, GUI and GUIStyle: a headless player's keys are pressed by the host; it has no touches or drawn GUI.
 namespace UnityEngine
 {
     public static class Input
     {
         public static IMECompositionMode imeCompositionMode { get; set; }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static bool GetKey(KeyCode key) { return false; }
-        public static bool GetKeyUp(KeyCode key) { return false; }
+        static readonly System.Collections.Generic.Dictionary<KeyCode, int> pressed = new System.Collections.Generic.Dictionary<KeyCode, int>();
+        /// <summary>The host's keyboard: the key goes down and up again during the next frame.</summary>
+        public static void Press(KeyCode key) { pressed[key] = Time.frameCount + 1; }
+        static bool During(KeyCode key) { int frame; return pressed.TryGetValue(key, out frame) && frame == Time.frameCount; }
+        public static bool GetKey(KeyCode key) { return During(key); }
+        public static bool GetKeyUp(KeyCode key) { return During(key); }
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }

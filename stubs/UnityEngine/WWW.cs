@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW and WWWForm: real HTTP through HttpClient (which honours the HTTP_PROXY setting).
+// Stand-in for UnityEngine.WWW and WWWForm: real HTTP through HttpClient, sent through the proxy that the HTTP_PROXY setting names when the request is made (this machine's addresses go direct).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +10,25 @@ namespace UnityEngine
 {
     public class WWW : IDisposable
     {
-        static readonly HttpClient client = new HttpClient();
+        static HttpClient client;
+        static string clientProxy;
+
+        // a client for the proxy setting as it is now
+        static HttpClient Client()
+        {
+            string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY");
+            lock (inFlight)
+            {
+                if (client == null || proxy != clientProxy)
+                {
+                    var handler = new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy) };
+                    if (handler.UseProxy) handler.Proxy = new System.Net.WebProxy(proxy, true);
+                    client = new HttpClient(handler);
+                    clientProxy = proxy;
+                }
+                return client;
+            }
+        }
         static readonly List<WWW> inFlight = new List<WWW>();
 
         readonly Task task;
@@ -46,7 +64,7 @@ namespace UnityEngine
         {
             try
             {
-                using (var response = await client.SendAsync(request).ConfigureAwait(false))
+                using (var response = await Client().SendAsync(request).ConfigureAwait(false))
                 {
                     body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                     if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;

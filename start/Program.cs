@@ -1,0 +1,39 @@
+// The start: does the engine host's part (Unity's player) and no more. It registers a builder
+// for each scene the game loads, loads "Logo", runs frames and reads typed commands, the touch
+// and keyboard stand-in, on standard input.
+using System;
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+    static int Main()
+    {
+        Scenes.Register();
+        Application.LoadLevel("Logo");
+
+        var commands = new BlockingCollection<string>();
+        var reader = new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null) commands.Add(line);
+            commands.CompleteAdding();
+        }) { IsBackground = true };
+        reader.Start();
+
+        while (true)
+        {
+            string line;
+            // while nobody types, the game goes on at its own pace
+            if (!commands.TryTake(out line, (int)(Host.FrameTime * 1000)))
+            {
+                if (commands.IsCompleted) return 0;
+                Host.RunUntil(() => false, Host.FrameTime);
+                continue;
+            }
+            if (!Commands.Run(line.Trim())) return 0;
+        }
+    }
+}
