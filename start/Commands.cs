@@ -37,11 +37,14 @@ static class Commands
             Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true));
             Host.Frame();
             break;
+        case "bot":
+            Bots.Run(parts[1]);
+            break;
         case "screen":
             Screen();
             break;
         default:
-            Console.WriteLine("commands: click PATH | type PATH TEXT | key NAME | wait SECONDS | screen | quit");
+            Console.WriteLine("commands: click PATH | type PATH TEXT | key NAME | wait SECONDS | screen | bot NAME | quit");
             break;
         }
         return true;

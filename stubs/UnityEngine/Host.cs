@@ -289,7 +289,8 @@ namespace UnityEngine
                 IEnumerator top = co.stack.Peek();
                 bool more;
                 try { more = top.MoveNext(); }
-                catch (Exception e) { Debug.LogException(e); Finish(co); return; }
+                // a coroutine that throws ends, and whoever waits on it is never resumed
+                catch (Exception e) { Debug.LogException(e); coroutines.Remove(co); return; }
                 if (co.done) return;
                 if (!more) { co.stack.Pop(); co.waitFor = null; continue; }
                 object y = top.Current;

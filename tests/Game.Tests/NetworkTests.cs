@@ -109,4 +109,16 @@ public class NetworkTests : IDisposable
 		Assert.Equal(2, requests.Count);
 		Assert.False(block.ErrBox.activeSelf);
 	}
+
+	// the start's bot command, as the test scene's BotTester runs a bot
+	[Theory]
+	[InlineData(100, true)]
+	[InlineData(101, false)]
+	public void BotStepSendsItsFormAndAnAnswerOtherThan100StopsTheBot(int code, bool finishes)
+	{
+		answers.Enqueue(new KeyValuePair<int, string>(200, "{\"response_code\":" + code + ",\"response_message\":{}}"));
+
+		Assert.Equal(finishes, Bots.Run("VersionCheckBot", 10f));
+		Assert.Equal(new[] { "/SYSTEM_VERSION_CHECK version=" + DunCallSample.NetVersion + "  " }, requests);
+	}
 }
