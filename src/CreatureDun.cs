@@ -187,7 +187,9 @@ public class CreatureDun : CreatureBase
 		{
 			yield return new WaitForSeconds(0.5f);
 
-			if (Global.Dungeon_Start == false || in_coolTime == null || in_coolTime.is_Useable() == false)
+			// The button may be handed over after the handler started (setSKEnroll).
+			CoolTime coolTime = (in_coolTime != null) ? in_coolTime : get_CoolTime(in_type) as CoolTime;
+			if (Global.Dungeon_Start == false || coolTime == null || coolTime.is_Useable() == false)
 			{
 				continue;
 			}
@@ -195,7 +197,7 @@ public class CreatureDun : CreatureBase
 			{
 				continue;
 			}
-			SkillBtnPlay btnPlay = in_coolTime.GetComponent(typeof(SkillBtnPlay)) as SkillBtnPlay;
+			SkillBtnPlay btnPlay = coolTime.GetComponent(typeof(SkillBtnPlay)) as SkillBtnPlay;
 			SkillReservationManager reserve = (DungeonGlobal.D_GLOBAL != null) ? DungeonGlobal.D_GLOBAL.skillReservatinManager : null;
 			if (btnPlay != null && reserve != null && reserve.isReservedItem() == false)
 			{
