@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using SmartLocalization;
 using SimpleJSON;
 using UnityEngine;
 using Xunit;
@@ -70,5 +72,67 @@ public class LibraryTests
 		cam.StartCoroutine(cam.smoothTransition(other));
 		Host.Run(0.5f);
 		Assert.Equal(new Vector3(10, 0, 5), cam.transform.position);
+	}
+
+	[Fact]
+	public void ItemTableRoundTripsThroughTheBinaryForm()
+	{
+		Host.Reset();
+		Dictionary<int, ItemData> items = new Dictionary<int, ItemData>();
+		items[7] = new ItemData { index = 7, name = "Item_Name.6300", kind = 3, buyDiamond = 12, option1 = 2,
+			option1Value = 1.5f, b_isMakeItem = true, listNavi = new List<int> { 4, 9 } };
+
+		// Packed as XMLExporter.Export packs a table, read back as XMLSingleton.LoadItemData reads it.
+		byte[] bytes = new MsgPack.ObjectPacker().Pack(items);
+		XMLSingleton.Instance.dic_ItemData = new MsgPack.ObjectPacker().Unpack<Dictionary<int, ItemData>>(bytes);
+
+		ItemData item = XMLSingleton.Instance.FindItemList(7);
+		Assert.Equal("Item_Name.6300", item.name);
+		Assert.Equal(3, item.kind);
+		Assert.Equal((short)12, item.buyDiamond);
+		Assert.Equal(1.5f, item.option1Value);
+		Assert.True(item.b_isMakeItem);
+		Assert.Equal(new List<int> { 4, 9 }, item.listNavi);
+		Assert.Null(XMLSingleton.Instance.FindItemList(8));
+	}
+
+	static MsgBox MessageBoxScreen()
+	{
+		MsgBox box = new GameObject("MsgBox").AddComponent<MsgBox>();
+		box.box = new GameObject("Box");
+		box.lbTitle = new GameObject("Title").AddComponent<UILabel>();
+		box.lbMsg = new GameObject("Msg").AddComponent<UILabel>();
+		box.btnConfirm = Button("Confirm");
+		box.btnYES = Button("Yes");
+		box.btnNO = Button("No");
+		return box;
+	}
+
+	static MsgBoxBtn Button(string name)
+	{
+		MsgBoxBtn button = new GameObject(name).AddComponent<MsgBoxBtn>();
+		button.btn = button.gameObject.AddComponent<UIButtonMessage>();
+		button.btnLabel = button.gameObject.AddComponent<UILabel>();
+		return button;
+	}
+
+	[Fact]
+	public void MessageBoxShowsTheLoadedLanguagesTexts()
+	{
+		Host.Reset();
+		MsgBox box = MessageBoxScreen();
+
+		LanguageManager.Instance.ChangeLanguage("en");
+		Assert.Equal("No", MsgBox.LABEL);
+
+		MsgBox.show("Saved");
+		Assert.Equal("Notice", box.lbTitle.text);
+		Assert.Equal("Yes", box.btnConfirm.btnLabel.text);
+		Assert.Equal("Saved", box.lbMsg.text);
+
+		// A language with no file leaves the loaded one in place.
+		LanguageManager.Instance.ChangeLanguage("xx");
+		Assert.Equal("en", LanguageManager.Instance.LoadedLanguage);
+		Assert.Equal("Notice", LanguageManager.Instance.GetTextValue("code.84"));
 	}
 }
