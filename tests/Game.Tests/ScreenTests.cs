@@ -58,22 +58,11 @@ public class ScreenTests
         return item;
     }
 
-    [Fact]
-    public void TheMaterialTabListsUnequippedMaterialsHighestGradeFirst()
+    // The item inventory window with its rows of six slots, built as its first frame leaves it.
+    static FunctionInventory Inventory(int slots)
     {
-        PlayerData player = Singleton<WorldData>.Instance.m_playerData;
         Singleton<WorldData>.Instance.m_atlasData.ATLAS_ETC = new GameObject("Atlas").AddComponent<UIAtlas>();
-        player.m_itemInvenData.SlotCount = 6;
-        Item(5001, 5, 1);
-        Item(5002, 7, 3);
-        Item(5003, 5, 2);
-        Item(3001, 3, 5);
-        player.AddInvenItem(11, 5001);
-        player.AddInvenItem(12, 5002);
-        player.AddInvenItem(13, 5003);
-        player.AddInvenItem(14, 3001);
-        player.GetInvenItemByDataIndex(13).ItemPos = WORLD_DEFINE.ITEM_EQUIP_POS.CHARACTER;
-
+        Singleton<WorldData>.Instance.m_playerData.m_itemInvenData.SlotCount = slots;
         GameObject ui = new GameObject("Inventory");
         GameObject row = new GameObject("Row");
         row.SetActive(false);
@@ -105,15 +94,53 @@ public class ScreenTests
         Node(ui, "Tool/Btn_Strength");
         SlotAt(ui, "Tool/ItemInfo/Slot");
         Host.Run(0.1f);
+        return inventory;
+    }
+
+    static int ShownAt(FunctionInventory inventory, int slot)
+    {
+        return inventory.ItemInvenGrid.transform.FindChild("ItemSlot0/OneInven_" + slot).GetComponent<InvenItemData>().ItemIndex;
+    }
+
+    [Fact]
+    public void TheMaterialTabListsUnequippedMaterialsHighestGradeFirst()
+    {
+        PlayerData player = Singleton<WorldData>.Instance.m_playerData;
+        Item(5001, 5, 1);
+        Item(5002, 7, 3);
+        Item(5003, 5, 2);
+        Item(3001, 3, 5);
+        player.AddInvenItem(11, 5001);
+        player.AddInvenItem(12, 5002);
+        player.AddInvenItem(13, 5003);
+        player.AddInvenItem(14, 3001);
+        player.GetInvenItemByDataIndex(13).ItemPos = WORLD_DEFINE.ITEM_EQUIP_POS.CHARACTER;
+        FunctionInventory inventory = Inventory(6);
 
         inventory.InventoryOfNormal();
 
-        Transform grid = inventory.ItemInvenGrid.transform;
-        Assert.Equal(12, grid.FindChild("ItemSlot0/OneInven_1").GetComponent<InvenItemData>().ItemIndex);
-        Assert.Equal(11, grid.FindChild("ItemSlot0/OneInven_2").GetComponent<InvenItemData>().ItemIndex);
-        Assert.False(grid.FindChild("ItemSlot0/OneInven_3").gameObject.activeSelf);
-        Assert.Equal("2 / 6", At<UILabel>(ui, "Screen/ItemCheck/ItemNum").text);
+        Assert.Equal(12, ShownAt(inventory, 1));
+        Assert.Equal(11, ShownAt(inventory, 2));
+        Assert.False(inventory.ItemInvenGrid.transform.FindChild("ItemSlot0/OneInven_3").gameObject.activeSelf);
+        Assert.Equal("2 / 6", inventory.InventoryUI.transform.FindChild("ItemCheck/ItemNum").GetComponent<UILabel>().text);
         Assert.Equal(12, FunctionInventory.StrengthenIndex);
+    }
+
+    [Fact]
+    public void MoreItemsThanSlotsShowOnlyAsManyAsTheSlotsHold()
+    {
+        for (int i = 1; i <= 3; i++)
+        {
+            Item(5000 + i, 5, i);
+            Singleton<WorldData>.Instance.m_playerData.AddInvenItem(10 + i, 5000 + i);
+        }
+        FunctionInventory inventory = Inventory(2);
+
+        inventory.InventoryOfAll();
+
+        Assert.Equal(13, ShownAt(inventory, 1));
+        Assert.Equal(12, ShownAt(inventory, 2));
+        Assert.Equal("2 / 2", inventory.InventoryUI.transform.FindChild("ItemCheck/ItemNum").GetComponent<UILabel>().text);
     }
 
     [Fact]
