@@ -1,11 +1,12 @@
 namespace Define {
 	/// <summary>
-	/// An item's kind as the item table gives it (the same numbers as EquipKindType).
+	/// An item's kind as the item table gives it (the numbers of ItemKindIndex, which UpdateItemInven
+	/// compares with itemData.kind).
 	/// </summary>
 	public enum ItemType
 	{
-		Weapon = 1,
-		Armor = 2,
-		Gem = 3,
+		Gem = 2,
+		Weapon = 3,
+		Armor = 4,
 	}
 }
