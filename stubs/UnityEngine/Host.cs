@@ -48,10 +48,11 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
         /// <summary>One frame: Start, FixedUpdate steps, Update, coroutines, Invokes, LateUpdate, end of frame, destroys, level load.
-        /// While a WWW request is in flight the frame first waits up to 20 ms of real time for it.</summary>
+        /// While a WWW request is in flight the frame first waits up to 2 s of real time for it, so a
+        /// local server's answer comes within a frame however busy the machine is.</summary>
         public static void Frame()
         {
-            WWW.WaitForAny(20);
+            WWW.WaitForAny(2000);
             Time.frameCount++;
             Time.unscaledDeltaTime = FrameTime;
             Time.realtimeSinceStartup += FrameTime;
