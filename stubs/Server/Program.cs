@@ -1,8 +1,13 @@
 // Stand-in for the game's server and the GeoIP service it asks first: a small program bound to
 // 127.0.0.1 that the client reaches through the HTTP_PROXY setting, so that the addresses in the
-// client's code stay as written and nothing leaves this machine.
+// client's code stay as written and nothing leaves this machine. Accounts and characters live in
+// memory; each answer is built from what the client sent.
+using System.Collections.Concurrent;
+
 var builder = WebApplication.CreateBuilder(args);
 builder.Logging.ClearProviders();
+// the client reads the names as written (UserCode, CharID), not camel-cased
+builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
 var app = builder.Build();
 string port = Environment.GetEnvironmentVariable("SERVER_PORT") ?? "18080";
 app.Urls.Add("http://127.0.0.1:" + port);
@@ -19,4 +24,128 @@ app.MapGet("/geoip", () =>
     });
 });
 
+var accounts = new ConcurrentDictionary<string, Account>();
+var sessions = new ConcurrentDictionary<int, Account>();
+int lastUserCode = 1000;
+var version = new { version_code = 1, description = 1, connect = 1, msg = "", bundle_ver = "1.0.0" };
+
+// the game's answer: {"response_code": N, "response_message": data}; 100 is success
+IResult Answer(int code, object data = null) => Results.Json(new { response_code = code, response_message = data ?? new object[0] });
+
+// the account of the session headers that the client sends after login
+Account Session(HttpRequest request)
+{
+    int.TryParse(request.Headers["UserCode"], out int userCode);
+    return sessions.TryGetValue(userCode, out Account account) && account.Token == request.Headers["Token"] ? account : null;
+}
+
+object MyInfo(Account a) => new Dictionary<string, object>
+{
+    ["CharID"] = a.CharID, ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GarmunMoney"] = a.Gold,
+    ["Diamond"] = a.Diamond, ["Energy"] = a.Energy, ["Love"] = a.Heart, ["GroupKey"] = 5,
+    ["inven_cnt"] = 30, ["pet_cnt"] = 30, ["MainDeck"] = 1, ["battle_key"] = 5, ["MaxBattleKey"] = 5,
+};
+object CharInfo(Account a) => new Dictionary<string, object>
+{
+    ["Job_voc"] = a.Job, ["JobIndex"] = a.Job, ["JobLevel"] = a.Level, ["JobMaxLevel"] = 50, ["JobExp"] = a.Exp, ["Job_value"] = 1,
+};
+object Energy(Account a) => new { Energy = a.Energy, remain_time = 300, restCnt = 0, rest_time = 0 };
+object FreeMerchant() => new Dictionary<string, object>
+{
+    ["9000Enable"] = 1, ["9101Enable"] = 1, ["6001Enable"] = 1, ["6101Enable"] = 1, ["6201Enable"] = 1,
+};
+
+app.MapPost("/SYSTEM_VERSION_CHECK", () => Answer(100, version));
+
+// join: a taken ID is answered 1010
+app.MapPost("/SYSTEM_CREATE_ACOUNT", async (HttpRequest request) =>
+{
+    var form = await request.ReadFormAsync();
+    string id = form["id"], pwd = form["pwd"];
+    if (string.IsNullOrEmpty(id) || string.IsNullOrEmpty(pwd)) return Answer(101);
+    var account = new Account { Id = id, Password = pwd, UserCode = Interlocked.Increment(ref lastUserCode) };
+    return accounts.TryAdd(id, account) ? Answer(100) : Answer(1010);
+});
+
+// login: an unknown ID is 102 (the client offers to join), a wrong password 103
+async Task<(int, Account)> LogIn(HttpRequest request)
+{
+    var form = await request.ReadFormAsync();
+    if (!accounts.TryGetValue(form["id"].ToString(), out Account account)) return (102, null);
+    if (account.Password != form["pwd"]) return (103, null);
+    account.Token = Guid.NewGuid().ToString("N");
+    sessions[account.UserCode] = account;
+    return (100, account);
+}
+
+// the game's login: session, account and character in one answer
+app.MapPost("/SYSTEM_LOGIN_", async (HttpRequest request) =>
+{
+    var (code, a) = await LogIn(request);
+    if (code != 100) return Answer(code);
+    bool hasChar = a.CharID != null;
+    return Answer(100, new Dictionary<string, object>
+    {
+        ["responseVersion"] = version,
+        ["result_array"] = new
+        {
+            UserCode = a.UserCode, token = a.Token, enterCode = 1, now = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"),
+            @char = hasChar ? 1 : 0, tutorial_cnt = 0, today_present = 1, retGcnt = 0, retTimer = 0,
+        },
+        ["resultMyInfo"] = hasChar ? new[] { MyInfo(a) } : new object[0],
+        ["result_skillGroup"] = new object[0],
+        ["resultMerchantFree"] = new[] { FreeMerchant() },
+        ["resultCheckEnergy"] = Energy(a),
+        ["resultCharMyInfo"] = hasChar ? new[] { CharInfo(a) } : new object[0],
+        ["result_pocket"] = new { result_pocket = 3600, result_enable = 0 },
+        ["resultHotTimeInfo"] = new { EventID1 = 0, EventID2 = 0 },
+        ["result_purchase"] = new { retPack = 0, remainCnt = 0, retEnable = 1, remainSec = 0, remainDay = 0 },
+        ["resultNextPackage"] = new { thisWeek_package = 0, nextWeek_package = 0, remainTime = 0 },
+    });
+});
+
+// the test bots' login
+app.MapPost("/SYSTEM_LOGIN", async (HttpRequest request) =>
+{
+    var (code, a) = await LogIn(request);
+    return code != 100 ? Answer(code) : Answer(100, new { UserCode = a.UserCode, token = a.Token, @char = a.CharID != null ? 1 : 0 });
+});
+
+// a character: one per account, its name not taken by another (104)
+app.MapPost("/CHAR_CREATECHAR", async (HttpRequest request) =>
+{
+    Account a = Session(request);
+    if (a == null) return Answer(105);
+    var form = await request.ReadFormAsync();
+    string name = form["CharID"];
+    int.TryParse(form["job"], out int job);
+    if (a.CharID != null || job < 1 || job > 3 || string.IsNullOrEmpty(name)) return Answer(101);
+    lock (accounts)
+    {
+        if (accounts.Values.Any(o => o.CharID == name)) return Answer(104);
+        a.CharID = name;
+        a.Job = job;
+    }
+    return Answer(100);
+});
+
+app.MapPost("/GARMUN_GETMYINFO", (HttpRequest request) => Session(request) is Account a ? Answer(100, new[] { MyInfo(a) }) : Answer(105));
+app.MapPost("/CHAR_GETMYINFO", (HttpRequest request) => Session(request) is Account a
+    ? Answer(100, new[] { new { Job = a.Job.ToString(), CharID = a.CharID, CharLevel = a.Level.ToString(), CharExp = a.Exp.ToString(), EquipWeapon = 0, EquipArmor = 0, EquipGem = 0 } })
+    : Answer(105));
+app.MapPost("/GARMUN_CHECKENERGY", (HttpRequest request) => Session(request) is Account a ? Answer(100, Energy(a)) : Answer(105));
+app.MapPost("/MERCHANT_GETFREE", (HttpRequest request) => Session(request) != null ? Answer(100, new[] { FreeMerchant() }) : Answer(105));
+
+// what the lobby lists for a new player: nothing yet
+foreach (string empty in new[] { "OTHER_SKILLHASH", "PRESENT_FROMPRESENTLIST", "QUEST_CONTINUINGLIST", "MERCHANT_LOADITEM",
+    "ITEM_SHOWMYINVENTORY", "SECRETDUN_SEARCHSECRET", "QUEST_SEARCHTUTORIAL", "FRIEND_MYFRIENDLIST", "CHAT_GETUESRCHANNEL",
+    "DECK_SHOWMYPETINFO", "DECK_GETDECKSTAT", "PET_GETDECKPETINFO", "JOB_JOBINFO" })
+    app.MapPost("/" + empty, (HttpRequest request) => Session(request) != null ? Answer(100) : Answer(105));
+
 app.Run();
+
+class Account
+{
+    public string Id, Password, Token, CharID;
+    public int UserCode, Job, Level = 1, Exp, Gold = 1000, Diamond = 10, Energy = 30, Heart = 0;
+}
