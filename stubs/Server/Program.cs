@@ -147,5 +147,5 @@ app.Run();
 class Account
 {
     public string Id, Password, Token, CharID;
-    public int UserCode, Job, Level = 1, Exp, Gold = 1000, Diamond = 10, Energy = 30, Heart = 0;
+    public int UserCode, Job, Level = 1, Exp, Gold = 1000, Diamond = 10, Energy = 20, Heart = 0;
 }
