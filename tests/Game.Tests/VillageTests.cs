@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using SmartLocalization;
+using UnityEngine;
+using Xunit;
+
+// The start's scenes from the login to the village, each request answered by a local listener
+// standing in as the proxy and the game server.
+public class VillageTests : IDisposable
+{
+	// answers each proxied request by its endpoint and keeps "ENDPOINT form" of each
+	sealed class GameServer : IDisposable
+	{
+		readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		readonly Func<string, string> answer;
+		public readonly List<string> Requests = new List<string>();
+		public string Url { get { return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port; } }
+
+		public GameServer(Func<string, string> answer)
+		{
+			this.answer = answer;
+			listener.Start();
+			Task.Run(async () =>
+			{
+				while (true)
+				{
+					TcpClient client;
+					try { client = await listener.AcceptTcpClientAsync(); } catch { return; }
+					_ = Task.Run(() => Serve(client));
+				}
+			});
+		}
+
+		void Serve(TcpClient client)
+		{
+			using (client)
+			using (NetworkStream stream = client.GetStream())
+				while (true)
+				{
+					StringBuilder head = new StringBuilder();
+					while (!head.ToString().EndsWith("\r\n\r\n"))
+					{
+						int b = stream.ReadByte();
+						if (b < 0) return;
+						head.Append((char)b);
+					}
+					string[] lines = head.ToString().Split("\r\n");
+					string endpoint = new Uri(lines[0].Split(' ')[1]).AbsolutePath.Trim('/');
+					int length = lines.Where(l => l.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)).Select(l => int.Parse(l.Substring(15))).FirstOrDefault();
+					byte[] body = new byte[length];
+					for (int read = 0; read < length; ) read += stream.Read(body, read, length - read);
+					lock (Requests) Requests.Add(endpoint + " " + WebUtility.UrlDecode(Encoding.UTF8.GetString(body)));
+					byte[] payload = Encoding.UTF8.GetBytes(answer(endpoint));
+					byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nContent-Length: " + payload.Length + "\r\n\r\n");
+					stream.Write(reply, 0, reply.Length);
+					stream.Write(payload, 0, payload.Length);
+				}
+		}
+
+		public string[] Sent(string endpoint) { lock (Requests) return Requests.Where(r => r.StartsWith(endpoint + " ")).ToArray(); }
+
+		public void Dispose() { listener.Stop(); }
+	}
+
+	GameServer server;
+
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("HTTP_PROXY", null);
+		if (server != null) server.Dispose();
+	}
+
+	// a fresh engine with the start's scenes, every request going to answer; the scene loads on the next frame
+	void Start(string scene, Func<string, string> answer)
+	{
+		Host.Reset();
+		Singleton<WorldData>.isInit = false;
+		Scenes.Register();
+		server = new GameServer(answer);
+		Environment.SetEnvironmentVariable("HTTP_PROXY", server.Url);
+		Application.LoadLevel(scene);
+	}
+
+	static string Answer(int code, string data = "[]") { return "{\"response_code\":" + code + ",\"response_message\":" + data + "}"; }
+	static string Text(string key) { return LanguageManager.Instance.GetTextValue(key); }
+	static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+	static void Type(string path, string text) { GameObject.Find(path).GetComponent<UIInput>().value = text; }
+	static void Click(string path) { UICamera.Click(GameObject.Find(path)); Host.Run(1f); }
+
+	// the Login scene of a player who chose server and language before, up to its login panel
+	void StartLogin(Func<string, string> answer)
+	{
+		Start("Login", answer);
+		PlayerPrefs.SetInt("ServerIndex", 2);
+		PlayerPrefs.SetString("Locale", "en");
+		Host.RunUntil(() => GameObject.Find("/Login/Patcher") == null && GameObject.Find("/Login/PanelLogin") != null, 10f);
+	}
+
+	[Fact]
+	public void LoginWithAWrongPasswordIsRefusedWithTheServersCode()
+	{
+		StartLogin(endpoint => Answer(103));
+		Type("/Login/PanelLogin/InputID", "hero01");
+		Type("/Login/PanelLogin/InputPassword", "wrong1");
+
+		Click("/Login/PanelLogin/BtnLogin");
+
+		Assert.Contains("id=hero01&pwd=wrong1", server.Sent("SYSTEM_LOGIN_").Single());
+		Assert.Equal(ResponseCode.getMessage(103), Label("/Popup/MsgBox/Box/Message"));
+		Assert.Null(GameObject.Find("/Login/Patcher"));
+		Assert.Equal("Login", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void AccountCreationRefusesEmptyAndMismatchedFieldsThenJoins()
+	{
+		StartLogin(endpoint => Answer(100));
+		Click("/Login/PanelLogin/BtnCreateAccount");
+		Click("/Login/CreatePanel/BtnJoin");
+		Assert.Equal(Text("code.78"), Label("/Popup/MsgBox/Box/Message"));
+		Click("/Popup/MsgBox/Box/BtnConfirm");
+
+		Type("/Login/CreatePanel/InputID", "hero01");
+		Type("/Login/CreatePanel/InputPassword", "secret1");
+		Type("/Login/CreatePanel/InputPasswordAgain", "secret2");
+		Click("/Login/CreatePanel/BtnJoin");
+		Assert.Equal(Text("code.81"), Label("/Popup/MsgBox/Box/Message"));
+		Assert.Empty(server.Requests);
+		Click("/Popup/MsgBox/Box/BtnConfirm");
+
+		Type("/Login/CreatePanel/InputPasswordAgain", "secret1");
+		Click("/Login/CreatePanel/BtnJoin");
+
+		Assert.Contains("id=hero01&pwd=secret1", server.Sent("SYSTEM_CREATE_ACOUNT").Single());
+		Assert.Equal(Text("code.82"), Label("/Popup/MsgBox/Box/Message"));
+		Assert.Null(GameObject.Find("/Login/CreatePanel"));
+		Assert.Equal("hero01", GameObject.Find("/Login/PanelLogin/InputID").GetComponent<UIInput>().value);
+	}
+
+	[Fact]
+	public void ANameTheFiltersBlockIsRefusedAndAnotherCreatesTheCharacter()
+	{
+		Start("NewCreateCharacter", endpoint => Answer(100));
+		Host.RegisterScene("POPOVillage", () => { });
+		Host.Run(1f);
+		Type("/CreateCharacter/UI_Inputfield", "myadmin");
+		Click("/CreateCharacter/BtnCreate");
+		Assert.Equal(Text("code.358"), Label("/CreateCharacter/ErrBox/label"));
+		Assert.Empty(server.Requests);
+
+		Click("/CreateCharacter/ErrBox/BtnOk");
+		Click("/CreateCharacter/UI_JOB2");
+		Type("/CreateCharacter/UI_Inputfield", "Hero");
+		Click("/CreateCharacter/BtnCreate");
+
+		Assert.Contains("job=2&CharID=Hero", server.Sent("CHAR_CREATECHAR").Single());
+		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.Equal(Define.Loading_Scene.Loading_POPOVillage_Scene, EnterLoadPage.Loading_Number);
+	}
+
+	[Fact]
+	public void TheVillageShowsThePlayersNameAndLevelFromTheServer()
+	{
+		Start("POPOVillage", endpoint => endpoint == "GARMUN_GETMYINFO"
+			? Answer(100, "[{\"CharID\":\"Hero\",\"GarmunLevel\":7,\"GarmunMoney\":1200}]")
+			: Answer(100, "{}"));
+		WorldData.Instance.m_playerData.m_charData.SetCurChar(Define.JobClass.Warr);
+		Host.Run(2f);
+
+		Assert.Equal("Hero", Label("/UI Root (2D)/Camera_2/Anchor/MainIconUI/Profile/NickName"));
+		Assert.Equal("7", Label("/UI Root (2D)/Camera_2/Anchor/MainIconUI/Profile/Level"));
+		Assert.Equal("1,200", Label("/UI Root (2D)/Camera_2/Anchor/MainIconUI/Goods/Gold"));
+	}
+}
