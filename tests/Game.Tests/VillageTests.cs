@@ -92,6 +92,8 @@ public class VillageTests : IDisposable
 	static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 	static void Type(string path, string text) { GameObject.Find(path).GetComponent<UIInput>().value = text; }
 	static void Click(string path) { UICamera.Click(GameObject.Find(path)); Host.Run(1f); }
+	// a click whose request is answered once the message box shows
+	static void ClickAndWait(string path) { UICamera.Click(GameObject.Find(path)); Host.RunUntil(() => GameObject.Find("/Popup/MsgBox/Box") != null, 10f); }
 
 	// the Login scene of a player who chose server and language before, up to its login panel
 	void StartLogin(Func<string, string> answer)
@@ -109,7 +111,7 @@ public class VillageTests : IDisposable
 		Type("/Login/PanelLogin/InputID", "hero01");
 		Type("/Login/PanelLogin/InputPassword", "wrong1");
 
-		Click("/Login/PanelLogin/BtnLogin");
+		ClickAndWait("/Login/PanelLogin/BtnLogin");
 
 		Assert.Contains("id=hero01&pwd=wrong1", server.Sent("SYSTEM_LOGIN_").Single());
 		Assert.Equal(ResponseCode.getMessage(103), Label("/Popup/MsgBox/Box/Message"));
@@ -135,7 +137,7 @@ public class VillageTests : IDisposable
 		Click("/Popup/MsgBox/Box/BtnConfirm");
 
 		Type("/Login/CreatePanel/InputPasswordAgain", "secret1");
-		Click("/Login/CreatePanel/BtnJoin");
+		ClickAndWait("/Login/CreatePanel/BtnJoin");
 
 		Assert.Contains("id=hero01&pwd=secret1", server.Sent("SYSTEM_CREATE_ACOUNT").Single());
 		Assert.Equal(Text("code.82"), Label("/Popup/MsgBox/Box/Message"));
@@ -157,7 +159,8 @@ public class VillageTests : IDisposable
 		Click("/CreateCharacter/ErrBox/BtnOk");
 		Click("/CreateCharacter/UI_JOB2");
 		Type("/CreateCharacter/UI_Inputfield", "Hero");
-		Click("/CreateCharacter/BtnCreate");
+		UICamera.Click(GameObject.Find("/CreateCharacter/BtnCreate"));
+		Host.RunUntil(() => Application.loadedLevelName == "Loading", 10f);
 
 		Assert.Contains("job=2&CharID=Hero", server.Sent("CHAR_CREATECHAR").Single());
 		Assert.Equal("Loading", Application.loadedLevelName);
@@ -171,7 +174,8 @@ public class VillageTests : IDisposable
 			? Answer(100, "[{\"CharID\":\"Hero\",\"GarmunLevel\":7,\"GarmunMoney\":1200}]")
 			: Answer(100, "{}"));
 		WorldData.Instance.m_playerData.m_charData.SetCurChar(Define.JobClass.Warr);
-		Host.Run(2f);
+		Host.RunUntil(() => WorldData.Instance.m_playerData.NickName != "", 10f);
+		Host.Run(1f);
 
 		Assert.Equal("Hero", Label("/UI Root (2D)/Camera_2/Anchor/MainIconUI/Profile/NickName"));
 		Assert.Equal("7", Label("/UI Root (2D)/Camera_2/Anchor/MainIconUI/Profile/Level"));
