@@ -105,6 +105,24 @@ public class VillageTests : IDisposable
 	}
 
 	[Fact]
+	public void TheFirstStartAsksForServerAndLanguageAndKeepsTheChoice()
+	{
+		Start("Login", endpoint => Answer(100));
+		Host.RunUntil(() => GameObject.Find("/Login/Option/Panel") != null, 10f);
+		Assert.Null(GameObject.Find("/Login/PanelLogin"));
+
+		Click("/Login/Option/Panel/Select/BtnServer1");
+		Click("/Login/Option/Panel/Select/BtnEnglish");
+		Click("/Login/Option/Panel/Select/BtnOk");
+		Assert.Equal(Text("Txt_Server1"), Label("/Login/Option/Panel/Confirm/Server"));
+		Click("/Login/Option/Panel/Confirm/BtnConfirm");
+
+		Assert.Equal(1, PlayerPrefs.GetInt("ServerIndex"));
+		Assert.Equal("en", PlayerPrefs.GetString("Locale"));
+		Assert.NotNull(GameObject.Find("/Login/PanelLogin"));
+	}
+
+	[Fact]
 	public void LoginWithAWrongPasswordIsRefusedWithTheServersCode()
 	{
 		StartLogin(endpoint => Answer(103));
