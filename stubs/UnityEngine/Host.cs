@@ -27,7 +27,7 @@ namespace UnityEngine
         /// <summary>Seconds of simulated time per frame.</summary>
         public static float FrameTime = 1 / 30f;
 
-        /// <summary>Ends every object at once, sets the clock back to 0, forgets loaded resources and gives PlayerPrefs a fresh empty data folder.</summary>
+        /// <summary>Ends every object at once, sets the clock back to 0, forgets loaded resources and pressed keys and gives PlayerPrefs a fresh empty data folder.</summary>
         public static void Reset()
         {
             foreach (var go in scene.ToArray()) DestroyNow(go);
@@ -42,6 +42,7 @@ namespace UnityEngine
             Application.persistentDataPathOverride = dir;
             PlayerPrefs.Forget();
             Resources.Forget();
+            Input.Forget();
         }
 
         /// <summary>The builder of a scene's root objects; as in a loaded scene, their Awake and OnEnable run once it has built them all.</summary>

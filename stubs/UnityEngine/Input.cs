@@ -8,6 +8,7 @@ namespace UnityEngine
         static readonly System.Collections.Generic.Dictionary<KeyCode, int> pressed = new System.Collections.Generic.Dictionary<KeyCode, int>();
         /// <summary>The host's keyboard: the key goes down and up again during the next frame.</summary>
         public static void Press(KeyCode key) { pressed[key] = Time.frameCount + 1; }
+        internal static void Forget() { pressed.Clear(); }
         static bool During(KeyCode key) { int frame; return pressed.TryGetValue(key, out frame) && frame == Time.frameCount; }
         public static bool GetKey(KeyCode key) { return During(key); }
         public static bool GetKeyUp(KeyCode key) { return During(key); }
