@@ -22,7 +22,7 @@ namespace UnityEngine
         static float fixedTime;
         internal static string loadedLevel = "";
 
-        class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
+        class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
         /// <summary>Seconds of simulated time per frame.</summary>
         public static float FrameTime = 1 / 30f;
@@ -71,8 +71,7 @@ namespace UnityEngine
             StepCoroutines(false);
             foreach (var inv in invokes.ToArray())
             {
-                if (inv.at > Time.time || !invokes.Contains(inv)) continue;
-                if (inv.repeat < 0) invokes.Remove(inv); else inv.at += Math.Max(inv.repeat, 1e-4f);
+                if (inv.at > Time.time || !invokes.Remove(inv)) continue;
                 if (inv.owner) Invoke(inv.owner, inv.method, null);
             }
             foreach (var b in behaviours) if (Runs(b)) Call(b, "LateUpdate");
@@ -234,17 +233,9 @@ namespace UnityEngine
 
         // ---- invokes
 
-        internal static void AddInvoke(MonoBehaviour b, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour b, string method, float delay)
         {
-            invokes.Add(new Invocation { owner = b, method = method, at = Time.time + delay, repeat = repeat });
-        }
-        internal static void CancelInvoke(MonoBehaviour b, string method)
-        {
-            invokes.RemoveAll(i => i.owner == b && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour b, string method)
-        {
-            return invokes.Any(i => i.owner == b && (method == null || i.method == method));
+            invokes.Add(new Invocation { owner = b, method = method, at = Time.time + delay });
         }
 
         // ---- coroutines
