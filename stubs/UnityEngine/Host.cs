@@ -22,12 +22,12 @@ namespace UnityEngine
         static float fixedTime;
         internal static string loadedLevel = "";
 
-        class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
+        class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
         /// <summary>Seconds of simulated time per frame.</summary>
         public static float FrameTime = 1 / 30f;
 
-        /// <summary>Ends every object at once, sets the clock back to 0, forgets loaded resources and gives PlayerPrefs a fresh empty data folder.</summary>
+        /// <summary>Ends every object at once, sets the clock back to 0, forgets loaded resources and pressed keys and gives PlayerPrefs a fresh empty data folder.</summary>
         public static void Reset()
         {
             foreach (var go in scene.ToArray()) DestroyNow(go);
@@ -42,6 +42,7 @@ namespace UnityEngine
             Application.persistentDataPathOverride = dir;
             PlayerPrefs.Forget();
             Resources.Forget();
+            Input.Forget();
         }
 
         /// <summary>The builder of a scene's root objects; as in a loaded scene, their Awake and OnEnable run once it has built them all.</summary>
@@ -71,8 +72,7 @@ namespace UnityEngine
             StepCoroutines(false);
             foreach (var inv in invokes.ToArray())
             {
-                if (inv.at > Time.time || !invokes.Contains(inv)) continue;
-                if (inv.repeat < 0) invokes.Remove(inv); else inv.at += Math.Max(inv.repeat, 1e-4f);
+                if (inv.at > Time.time || !invokes.Remove(inv)) continue;
                 if (inv.owner) Invoke(inv.owner, inv.method, null);
             }
             foreach (var b in behaviours) if (Runs(b)) Call(b, "LateUpdate");
@@ -234,17 +234,9 @@ namespace UnityEngine
 
         // ---- invokes
 
-        internal static void AddInvoke(MonoBehaviour b, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour b, string method, float delay)
         {
-            invokes.Add(new Invocation { owner = b, method = method, at = Time.time + delay, repeat = repeat });
-        }
-        internal static void CancelInvoke(MonoBehaviour b, string method)
-        {
-            invokes.RemoveAll(i => i.owner == b && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour b, string method)
-        {
-            return invokes.Any(i => i.owner == b && (method == null || i.method == method));
+            invokes.Add(new Invocation { owner = b, method = method, at = Time.time + delay });
         }
 
         // ---- coroutines
