@@ -42,7 +42,8 @@ namespace UnityEngine
         // missing art: an empty prefab for GameObject loads, a blank instance of any other asset type
         internal static Object Placeholder(Type type, string name)
         {
-            if (type == typeof(Object) || type == typeof(GameObject)) return new GameObject(name, false);
+            // a blank prefab: models carry an Animation, which the game plays on them
+            if (type == typeof(Object) || type == typeof(GameObject)) { var go = new GameObject(name, false); go.AddComponent<Animation>(); return go; }
             if (typeof(Component).IsAssignableFrom(type)) return new GameObject(name, false).AddComponent(type);
             var blank = type == typeof(Texture2D) ? new Texture2D(2, 2) : (Object)Activator.CreateInstance(type, true);
             blank.name = name;
