@@ -101,6 +101,8 @@ public class EnterLoadPage : MonoBehaviour {
             }
             break;
 		case Define.Loading_Scene.Loading_POPOVillage_Scene :
+            // the player's items, pets, decks and jobs, which the village's windows show
+            Singleton<WorldData>.Instance.LoadPlayerData();
             if (DunCallSample._VerCDN)
             {
                 string url = string.Format("{0}/{1}", ServerInfoManager.Instance.PatchMapURL, "popovillage.asset");

@@ -21,7 +21,8 @@ static class Commands
             break;
         case "click":
             {
-                GameObject go = Find(parts[1]);
+                // the whole rest of the line, as a path may hold spaces ("/UI Root (2D)/...")
+                GameObject go = Find(string.Join(" ", parts.Skip(1)));
                 if (go != null) { UICamera.Click(go); Host.Frame(); }
             }
             break;

@@ -2,7 +2,7 @@
 // scene's root objects with the game's own components on them and fills their fields.
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static void Register()
     {
@@ -212,89 +212,5 @@ public static class Scenes
         GameObject go = Child(parent, name);
         go.AddComponent<Camera>();
         return go;
-    }
-
-    // the village's main screen: cameras, the lobby's models, the top bar with the player's data
-    static void VillageScene()
-    {
-        Popups();
-        GameObject global = Root("Global");
-        Add<Global>(global);
-        global.SetActive(true);
-
-        GameObject root = Root("UI Root (2D)");
-        Child(Child(Child(Camera(root, "Camera_0"), "Main"), "MainBackGround"), "MainCharPos");
-        GameObject lobby = Child(Camera(root, "Camera_1"), "Lobby");
-        Add<LobbyCreatureManager>(lobby);
-        foreach (string model in new[] { "CharacterModel", "CreatureModel0", "CreatureModel1", "CreatureModel2" })
-            Add<LobbyCreature>(Child(lobby, model));
-        GameObject anchor = Child(Camera(root, "Camera_2"), "Anchor");
-        Child(Camera(root, "Camera_3"), "Effect_Position");
-        Camera(root, "Camera_4");
-        Camera(root, "Camera_5");
-
-        BackgroundManager background = Add<BackgroundManager>(Child(anchor, "Background"));
-        background.BackUI = Child(background.gameObject, "BackUI", false);
-        background.DP = Label(background.BackUI, "Diamond");
-        background.GP = Label(background.BackUI, "Gold");
-        background.EP = Label(background.BackUI, "Energy");
-        background.LP = Label(background.BackUI, "Heart");
-        background.Title = Label(background.BackUI, "Title");
-
-        GameObject main = Child(anchor, "MainIconUI");
-        EventMainUI ui = Add<EventMainUI>(main);
-        ui.CharacterObj = lobby.transform.FindChild("CharacterModel").gameObject;
-        GameObject nameBox = Child(main, "NameBox");
-        Child(nameBox, "BtnLeft").AddComponent<UIButton>();
-        Child(nameBox, "BtnRight").AddComponent<UIButton>();
-        Child(nameBox, "CharacterRank").AddComponent<UISprite>();
-        Label(nameBox, "Nickname");
-
-        GameObject profile = Child(main, "Profile");
-        ui.sp_profileImage = Child(profile, "Image").AddComponent<UISprite>();
-        ui.sp_profileNickName = Label(profile, "NickName");
-        ui.CityLevel = Label(profile, "Level");
-        ui.Village_ExpBar = Child(profile, "ExpBar").AddComponent<UISlider>();
-        Child(ui.Village_ExpBar.gameObject, "Foreground").AddComponent<UISprite>();
-        Label(ui.Village_ExpBar.gameObject, "Label");
-        GameObject goods = Child(main, "Goods");
-        ui.Gold_Text = Label(goods, "Gold");
-        ui.Diamond_Text = Label(goods, "Diamond");
-        ui.Energy_Text = Label(goods, "Energy");
-        ui.EnergyTimeLabel = Label(goods, "EnergyTime");
-        ui.Love_Text = Label(goods, "Heart");
-        ui.RelaxLabel = Label(goods, "Rest");
-
-        GameObject icons = Child(Child(Child(main, "ImageMain"), "Group_Icon"), "Icon");
-        GameObject goldBox = Child(icons, "IC_GoldBox");
-        goldBox.AddComponent<UIButton>();
-        goldBox.AddComponent<UISprite>();
-        Add<EventGoldBox>(goldBox);
-        Label(goldBox, "GoldBoxCount");
-        Label(goldBox, "GoldBoxTime");
-        GameObject dailyCash = Child(icons, "IC_DailyCash");
-        dailyCash.AddComponent<UIButton>();
-        dailyCash.AddComponent<UISprite>();
-        Add<EventDailyCash>(dailyCash);
-        Label(dailyCash, "DailyCashLabel");
-        Label(dailyCash, "remainDay");
-
-        ui.obj_boxCollider = Child(main, "TouchBlock");
-        ui.obj_boxCollider.AddComponent<BoxCollider>();
-        ui.DeathRewardUI = Child(main, "DeathReward", false);
-        ui.RoolBook = Child(main, "RoolBook", false);
-        ui.RoolBookCheckGroup = Child(ui.RoolBook, "Checks");
-        for (int day = 1; day <= 7; day++) Child(ui.RoolBookCheckGroup, "Day" + day, false);
-        ui.toastManager = Add<ToastManager>(Child(main, "Toast"));
-        ui.toastManager.toast = Child(ui.toastManager.gameObject, "Box", false);
-        ui.toastManager.lbText = Label(ui.toastManager.toast, "Text");
-
-        EventRelax relax = Add<EventRelax>(Child(anchor, "Relax"));
-        relax.select_RelaxMode = Child(relax.gameObject, "Select", false);
-        relax.obj_RelaxMode = Child(relax.gameObject, "RelaxMode", false);
-        relax.percentage_relax = Child(relax.gameObject, "Percentage", false);
-        relax.pointStore = Label(relax.gameObject, "Points");
-        relax.AppExit = Child(relax.gameObject, "AppExit", false);
-        root.SetActive(true);
     }
 }

@@ -3,6 +3,7 @@
 // client's code stay as written and nothing leaves this machine. Accounts and characters live in
 // memory; each answer is built from what the client sent.
 using System.Collections.Concurrent;
+using System.Xml.Linq;
 
 var builder = WebApplication.CreateBuilder(args);
 builder.Logging.ClearProviders();
@@ -39,12 +40,18 @@ Account Session(HttpRequest request)
     return sessions.TryGetValue(userCode, out Account account) && account.Token == request.Headers["Token"] ? account : null;
 }
 
-object MyInfo(Account a) => new Dictionary<string, object>
+// the account's data; the character's name once it has one
+object MyInfo(Account a)
 {
-    ["CharID"] = a.CharID, ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GarmunMoney"] = a.Gold,
-    ["Diamond"] = a.Diamond, ["Energy"] = a.Energy, ["Love"] = a.Heart, ["GroupKey"] = 5,
-    ["inven_cnt"] = 30, ["pet_cnt"] = 30, ["MainDeck"] = 1, ["battle_key"] = 5, ["MaxBattleKey"] = 5,
-};
+    var info = new Dictionary<string, object>
+    {
+        ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GarmunMoney"] = a.Gold,
+        ["Diamond"] = a.Diamond, ["Energy"] = a.Energy, ["Love"] = a.Heart, ["GroupKey"] = 5,
+        ["inven_cnt"] = 30, ["pet_cnt"] = 30, ["MainDeck"] = 1, ["battle_key"] = 5, ["MaxBattleKey"] = 5,
+    };
+    if (a.CharID != null) info["CharID"] = a.CharID;
+    return info;
+}
 object CharInfo(Account a) => new Dictionary<string, object>
 {
     ["Job_voc"] = a.Job, ["JobIndex"] = a.Job, ["JobLevel"] = a.Level, ["JobMaxLevel"] = 50, ["JobExp"] = a.Exp, ["Job_value"] = 1,
@@ -92,7 +99,8 @@ app.MapPost("/SYSTEM_LOGIN_", async (HttpRequest request) =>
             UserCode = a.UserCode, token = a.Token, enterCode = 1, now = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"),
             @char = hasChar ? 1 : 0, tutorial_cnt = 0, today_present = 1, retGcnt = 0, retTimer = 0,
         },
-        ["resultMyInfo"] = hasChar ? new[] { MyInfo(a) } : new object[0],
+        // the account's data comes before its character: the slot counts hold for a new character too
+        ["resultMyInfo"] = new[] { MyInfo(a) },
         ["result_skillGroup"] = new object[0],
         ["resultMerchantFree"] = new[] { FreeMerchant() },
         ["resultCheckEnergy"] = Energy(a),
@@ -136,10 +144,25 @@ app.MapPost("/CHAR_GETMYINFO", (HttpRequest request) => Session(request) is Acco
 app.MapPost("/GARMUN_CHECKENERGY", (HttpRequest request) => Session(request) is Account a ? Answer(100, Energy(a)) : Answer(105));
 app.MapPost("/MERCHANT_GETFREE", (HttpRequest request) => Session(request) != null ? Answer(100, new[] { FreeMerchant() }) : Answer(105));
 
+// the shop: each item of the game's item table (read from where run.sh starts this) that has a
+// price, on the tab of its kind: gachas (14, 15) on 1, buff potions (9) on 2, gold and energy (16, 17) on 3
+var shopTabs = new Dictionary<int, int> { [14] = 1, [15] = 1, [9] = 2, [16] = 3, [17] = 3 };
+var shop = XDocument.Load(Path.Combine("src", "Resources", "XML", "ItemList.xml")).Root.Elements("Row")
+    .Where(row => shopTabs.ContainsKey((int)row.Element("IT_ItemKind")))
+    .Where(row => new[] { "IT_BuyMoney", "IT_BuyCash", "IT_BuyHeart" }.Any(price => (int?)row.Element(price) > 0))
+    .Select(row => new { NTT_Index = shopTabs[(int)row.Element("IT_ItemKind")], NTT_BuyItem = (int)row.Element("IT_Index"), NTT_Amount = 1 })
+    .ToArray();
+app.MapPost("/MERCHANT_LOADITEM", (HttpRequest request) => Session(request) != null ? Answer(100, shop) : Answer(105));
+
+// the account's items, in the inventory's form
+app.MapPost("/ITEM_SHOWMYINVENTORY", (HttpRequest request) => Session(request) is Account a
+    ? Answer(100, a.Items.Select(item => new { DataIndex = item.Key, ItemIndex = item.Value.Index, Amount = item.Value.Amount, EquippedPos = 0, Strengthening = 0 }))
+    : Answer(105));
+
 // what the lobby lists for a new player: nothing yet
-foreach (string empty in new[] { "OTHER_SKILLHASH", "PRESENT_FROMPRESENTLIST", "QUEST_CONTINUINGLIST", "MERCHANT_LOADITEM",
-    "ITEM_SHOWMYINVENTORY", "SECRETDUN_SEARCHSECRET", "QUEST_SEARCHTUTORIAL", "FRIEND_MYFRIENDLIST", "CHAT_GETUESRCHANNEL",
-    "DECK_SHOWMYPETINFO", "DECK_GETDECKSTAT", "PET_GETDECKPETINFO", "JOB_JOBINFO" })
+foreach (string empty in new[] { "OTHER_SKILLHASH", "PRESENT_FROMPRESENTLIST", "QUEST_CONTINUINGLIST",
+    "SECRETDUN_SEARCHSECRET", "QUEST_SEARCHTUTORIAL", "FRIEND_MYFRIENDLIST", "CHAT_GETUESRCHANNEL",
+    "DECK_SHOWMYPETINFO", "DECK_GETDECKSTAT", "PET_GETDECKPETINFO", "JOB_JOBINFO", "PET_RESEARCHPETCOLLECTION" })
     app.MapPost("/" + empty, (HttpRequest request) => Session(request) != null ? Answer(100) : Answer(105));
 
 app.Run();
@@ -148,4 +171,6 @@ class Account
 {
     public string Id, Password, Token, CharID;
     public int UserCode, Job, Level = 1, Exp, Gold = 1000, Diamond = 10, Energy = 20, Heart = 0;
+    // by the item's own index (DataIndex): the table index and amount
+    public Dictionary<int, (int Index, int Amount)> Items = new();
 }

@@ -12,7 +12,7 @@ using Xunit;
 
 // The start's scenes from the login to the village, each request answered by a local listener
 // standing in as the proxy and the game server.
-public class VillageTests : IDisposable
+public partial class VillageTests : IDisposable
 {
 	// answers each proxied request by its endpoint and keeps "ENDPOINT form" of each
 	sealed class GameServer : IDisposable
@@ -74,6 +74,7 @@ public class VillageTests : IDisposable
 	{
 		Environment.SetEnvironmentVariable("HTTP_PROXY", null);
 		if (server != null) server.Dispose();
+		ForgetShop();
 	}
 
 	// a fresh engine with the start's scenes, every request going to answer; the scene loads on the next frame

@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The village's lobby windows as the start's village scene joins them, each request answered by
+// the local listener of the village tests.
+public partial class VillageTests
+{
+	const string Anchor = "/UI Root (2D)/Camera_2/Anchor/";
+
+	// the village as the loading page brings a player with twelve item slots to it, with the tables
+	// loaded and answer for each request
+	void StartVillage(Func<string, string> answer)
+	{
+		ForgetShop();
+		Start("Loading", endpoint => endpoint == "GARMUN_GETMYINFO" ? Answer(100, "[{\"CharID\":\"Hero\",\"inven_cnt\":12}]") : answer(endpoint));
+		EnterLoadPage.Loading_Number = Define.Loading_Scene.Loading_POPOVillage_Scene;
+		XMLSingleton.Instance.dic_ItemData.Clear();
+		for (var load = XMLSingleton.Instance.DownloadXML(); load.MoveNext(); ) { }
+		PlayerData player = WorldData.Instance.m_playerData;
+		player.m_itemInvenData.SlotCount = 12;
+		player.m_charData.SetCurChar(Define.JobClass.Warr);
+		Host.RunUntil(() => player.NickName != "", 10f);
+		Host.Run(1f);
+	}
+
+	// the shop fetches its catalogue once a run: forgotten before and after each village test
+	static void ForgetShop()
+	{
+		typeof(EventStore).GetField("isShopDataLoad", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		((List<ShopInfoData>)typeof(EventStore).GetField("ShopDataList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+	}
+
+	[Fact]
+	public void TheVillageStartsUIManagerWithItsWindowsClosed()
+	{
+		StartVillage(endpoint => Answer(100));
+
+		Assert.NotNull(UIManager.UI);
+		Assert.False(UIManager.UI.UI_ItemEquipView.IsActive());
+		Transform stone = UIManager.UI.UI_CharManagerView.transform.FindChild("char_window/SoulStone/SoulStone_Priest/ItemInfo/Slot/IconImg");
+		Assert.Equal("IC_IT_SOULSTONE06", stone.GetComponent<UISprite>().spriteName);
+	}
+
+	[Fact]
+	public void TheShopButtonOpensTheShopAndATabListsTheItemsTheServerSells()
+	{
+		StartVillage(endpoint => endpoint == "MERCHANT_LOADITEM"
+			? Answer(100, "[{\"NTT_Index\":2,\"NTT_BuyItem\":6101,\"NTT_Amount\":3},{\"NTT_Index\":3,\"NTT_BuyItem\":6001,\"NTT_Amount\":1}]")
+			: Answer(100));
+
+		Click(Anchor + "MainIconUI/Btn_Shop");
+		Assert.NotNull(GameObject.Find(Anchor + "Shop"));
+		Click(Anchor + "Shop/Tabs/Tap_Buff");
+
+		Assert.Contains("item_division=0", server.Sent("MERCHANT_LOADITEM")[0]);
+		Assert.Equal("Gold Potion", Label(Anchor + "Shop/ShopList/UIGrid/ShopItem_1/BG_Name/Label"));
+		Assert.Equal("X 3", Label(Anchor + "Shop/ShopList/UIGrid/ShopItem_1/Amount"));
+		Assert.Equal("500", Label(Anchor + "Shop/ShopList/UIGrid/ShopItem_1/Price/Label"));
+		Assert.Null(GameObject.Find(Anchor + "Shop/ShopList/UIGrid/ShopItem_2"));
+	}
+
+	[Fact]
+	public void TheInventoryButtonListsThePlayersItemsFromTheServer()
+	{
+		StartVillage(endpoint => endpoint == "ITEM_SHOWMYINVENTORY"
+			? Answer(100, "[{\"DataIndex\":11,\"ItemIndex\":1001,\"Amount\":1},{\"DataIndex\":12,\"ItemIndex\":5001,\"Amount\":4}]")
+			: Answer(100));
+
+		Click(Anchor + "MainIconUI/Btn_Inventory");
+
+		Assert.Equal("2 / 12", Label(Anchor + "Inventory/InventoryUI/ItemCheck/ItemNum"));
+		string row = Anchor + "Inventory/InventoryUI/List/Grid/ItemSlot0/";
+		Assert.Equal(new[] { 11, 12 }, new[] { 1, 2 }.Select(i => GameObject.Find(row + "OneInven_" + i).GetComponent<InvenItemData>().ItemIndex).OrderBy(i => i));
+		Assert.Null(GameObject.Find(row + "OneInven_3"));
+	}
+}
