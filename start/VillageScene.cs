@@ -144,6 +144,7 @@ public static partial class Scenes
 
         Shop(anchor, main);
         Inventory(anchor, main);
+        Quests(anchor, main);
         Manager(anchor);
     }
 
@@ -248,6 +249,36 @@ public static partial class Scenes
         inventory.SellingCheck = new GameObject[0];
         inventory.ItemMakeUI = Child(root, "ItemMake", false);
         inventory.ItemStrengthenUI = Child(root, "ItemStrengthen", false);
+    }
+
+    // the quest window: its button, the basic quests' rows, the daily list, the completion popup
+    static void Quests(GameObject anchor, GameObject main)
+    {
+        GameObject root = Child(anchor, "Quest");
+        EventQuest quest = Add<EventQuest>(root);
+        Button(main, "Btn_Quest", root, "OnQuest");
+        quest.Prefab_CompleteIcon = Child(main, "IC_QuestComplete", false);
+        quest.PanelQuest = Child(root, "PanelQuest", false);
+        for (int i = 1; i <= 2; i++)
+        {
+            Sprites(quest.PanelQuest, "Quest Log/Btn_Quest" + i);
+            Labels(quest.PanelQuest, "Quest Log/Btn_Quest" + i + "/Label");
+        }
+        quest.Obj_QuestList = Child(quest.PanelQuest, "QuestList", false);
+        quest.UIGrid = At<UIGrid>(quest.Obj_QuestList, "UIGrid").gameObject;
+        for (int i = 1; i <= quest.QuestList.Length; i++)
+        {
+            GameObject row = Child(quest.UIGrid, "Quest_" + i);
+            row.AddComponent<QuestIndex>();
+            At<UISlider>(row, "BG_Info/Slider");
+            Labels(row, "BG_Info/Title", "BG_Info/Info", "BG_Info/QuestInfo", "BG_Info/QuestReward");
+            Node(row, "BG_Info/Clear");
+        }
+        quest.Obj_DailyQuestList = Child(quest.PanelQuest, "DailyQuestList", false);
+        quest.Obj_DailyQuestList.AddComponent<UIScrollView>();
+        quest.UI_QuestComplete = Child(root, "QuestComplete", false);
+        Labels(quest.UI_QuestComplete, "CompleteMsg");
+        Node(quest.UI_QuestComplete, "Move_Present");
     }
 
     // UIManager and the windows it keeps, each with the parts its Init looks up

@@ -159,6 +159,13 @@ app.MapPost("/ITEM_SHOWMYINVENTORY", (HttpRequest request) => Session(request) i
     ? Answer(100, a.Items.Select(item => new { DataIndex = item.Key, ItemIndex = item.Value.Index, Amount = item.Value.Amount, EquippedPos = 0, Strengthening = 0 }))
     : Answer(105));
 
+// the quests: each basic quest (group 1) of the game's quest table with the account's progress, none yet
+var quests = XDocument.Load(Path.Combine("src", "Resources", "XML", "AchieveQuest.xml")).Root.Elements("Row")
+    .Where(row => (int)row.Element("QM_Group") == 1).ToArray();
+app.MapPost("/QUEST_SHOWMYQUESTLIST", (HttpRequest request) => Session(request) != null
+    ? Answer(100, quests.Select(row => new { QM_Index = (int)row.Element("QM_Index"), QM_Kind = (int)row.Element("QM_Kind"), QM_Count = (int)row.Element("QM_Count"), no_cnt = 0 }))
+    : Answer(105));
+
 // what the lobby lists for a new player: nothing yet
 foreach (string empty in new[] { "OTHER_SKILLHASH", "PRESENT_FROMPRESENTLIST", "QUEST_CONTINUINGLIST",
     "SECRETDUN_SEARCHSECRET", "QUEST_SEARCHTUTORIAL", "FRIEND_MYFRIENDLIST", "CHAT_GETUESRCHANNEL",

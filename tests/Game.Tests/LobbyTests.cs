@@ -77,4 +77,19 @@ public partial class VillageTests
 		Assert.Equal(new[] { 11, 12 }, new[] { 1, 2 }.Select(i => GameObject.Find(row + "OneInven_" + i).GetComponent<InvenItemData>().ItemIndex).OrderBy(i => i));
 		Assert.Null(GameObject.Find(row + "OneInven_3"));
 	}
+
+	[Fact]
+	public void TheQuestButtonListsTheBasicQuestsWithTheProgressTheServerGives()
+	{
+		StartVillage(endpoint => endpoint == "QUEST_SHOWMYQUESTLIST" ? Answer(100, "[{\"QM_Index\":11,\"QM_Kind\":2,\"QM_Count\":20,\"no_cnt\":5}]") : Answer(100));
+
+		Click(Anchor + "MainIconUI/Btn_Quest");
+
+		string rows = Anchor + "Quest/PanelQuest/QuestList/UIGrid/";
+		Assert.Equal("Quest 1", Label(rows + "Quest_1/BG_Info/Title"));
+		Assert.Equal("0/10", Label(rows + "Quest_1/BG_Info/QuestInfo"));
+		Assert.Equal("5/20", Label(rows + "Quest_2/BG_Info/QuestInfo"));
+		Assert.Equal(0.25f, GameObject.Find(rows + "Quest_2/BG_Info/Slider").GetComponent<UISlider>().value);
+		Assert.Equal("Gold Potion 1", Label(rows + "Quest_2/BG_Info/QuestReward"));
+	}
 }
