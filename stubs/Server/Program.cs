@@ -43,15 +43,20 @@ Account Session(HttpRequest request)
 // the account's data; the character's name once it has one
 object MyInfo(Account a)
 {
-    var info = new Dictionary<string, object>
+    var info = Goods(a);
+    foreach (var (key, value) in new Dictionary<string, object>
     {
-        ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GarmunMoney"] = a.Gold,
-        ["Diamond"] = a.Diamond, ["Energy"] = a.Energy, ["Love"] = a.Heart, ["GroupKey"] = 5,
-        ["inven_cnt"] = 30, ["pet_cnt"] = 30, ["MainDeck"] = 1, ["battle_key"] = 5, ["MaxBattleKey"] = 5,
-    };
+        ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GroupKey"] = 5, ["inven_cnt"] = 30, ["pet_cnt"] = 30, ["MainDeck"] = 1, ["battle_key"] = 5, ["MaxBattleKey"] = 5,
+    }) info[key] = value;
     if (a.CharID != null) info["CharID"] = a.CharID;
     return info;
 }
+// the account's goods and potion counts, as a purchase reports them
+Dictionary<string, object> Goods(Account a) => new Dictionary<string, object>
+{
+    ["GarmunMoney"] = a.Gold, ["Diamond"] = a.Diamond, ["Love"] = a.Heart, ["Energy"] = a.Energy,
+    ["expPotionCnt"] = a.Potions[6001], ["goldPotionCnt"] = a.Potions[6101], ["speedPotionCnt"] = a.Potions[6201],
+};
 object CharInfo(Account a) => new Dictionary<string, object>
 {
     ["Job_voc"] = a.Job, ["JobIndex"] = a.Job, ["JobLevel"] = a.Level, ["JobMaxLevel"] = 50, ["JobExp"] = a.Exp, ["Job_value"] = 1,
@@ -147,12 +152,38 @@ app.MapPost("/MERCHANT_GETFREE", (HttpRequest request) => Session(request) != nu
 // the shop: each item of the game's item table (read from where run.sh starts this) that has a
 // price, on the tab of its kind: gachas (14, 15) on 1, buff potions (9) on 2, gold and energy (16, 17) on 3
 var shopTabs = new Dictionary<int, int> { [14] = 1, [15] = 1, [9] = 2, [16] = 3, [17] = 3 };
-var shop = XDocument.Load(Path.Combine("src", "Resources", "XML", "ItemList.xml")).Root.Elements("Row")
+var itemTable = XDocument.Load(Path.Combine("src", "Resources", "XML", "ItemList.xml")).Root.Elements("Row")
+    .ToDictionary(row => (int)row.Element("IT_Index"));
+var shop = itemTable.Values
     .Where(row => shopTabs.ContainsKey((int)row.Element("IT_ItemKind")))
     .Where(row => new[] { "IT_BuyMoney", "IT_BuyCash", "IT_BuyHeart" }.Any(price => (int?)row.Element(price) > 0))
-    .Select(row => new { NTT_Index = shopTabs[(int)row.Element("IT_ItemKind")], NTT_BuyItem = (int)row.Element("IT_Index"), NTT_Amount = 1 })
+    .Select(row => new Dictionary<string, object>
+    {
+        ["NTT_Index"] = shopTabs[(int)row.Element("IT_ItemKind")], ["NTT_BuyItem"] = (int)row.Element("IT_Index"), ["NTT_Amount"] = 1,
+        // seconds to the next free one, for the items the merchant gives free now and then (none is free now)
+        [(int)row.Element("IT_Index") + "Time"] = 86400,
+    })
     .ToArray();
 app.MapPost("/MERCHANT_LOADITEM", (HttpRequest request) => Session(request) != null ? Answer(100, shop) : Answer(105));
+
+// a buff potion bought with gold: the price comes off the account's gold and the potion is added
+// to its count (experience 6001, gold 6101, iron 6201); what it cannot pay or is not sold is refused (101)
+app.MapPost("/MERCHANT_PURCHASEITEM", async (HttpRequest request) =>
+{
+    Account a = Session(request);
+    if (a == null) return Answer(105);
+    var form = await request.ReadFormAsync();
+    int.TryParse(form["item_index"], out int index);
+    lock (a)
+    {
+        if (!a.Potions.ContainsKey(index)) return Answer(101);
+        int price = (int)itemTable[index].Element("IT_BuyMoney");
+        if (a.Gold < price) return Answer(101);
+        a.Gold -= price;
+        a.Potions[index]++;
+    }
+    return Answer(100, new { purchase_info = Goods(a) });
+});
 
 // the account's items, in the inventory's form
 app.MapPost("/ITEM_SHOWMYINVENTORY", (HttpRequest request) => Session(request) is Account a
@@ -180,4 +211,6 @@ class Account
     public int UserCode, Job, Level = 1, Exp, Gold = 1000, Diamond = 10, Energy = 20, Heart = 0;
     // by the item's own index (DataIndex): the table index and amount
     public Dictionary<int, (int Index, int Amount)> Items = new();
+    // the buff potions by their item index
+    public Dictionary<int, int> Potions = new() { [6001] = 0, [6101] = 0, [6201] = 0 };
 }

@@ -45,12 +45,12 @@ public partial class VillageTests
 		Assert.Equal("IC_IT_SOULSTONE06", stone.GetComponent<UISprite>().spriteName);
 	}
 
+	static readonly string Catalogue = Answer(100, "[{\"NTT_Index\":2,\"NTT_BuyItem\":6101,\"NTT_Amount\":3,\"6101Time\":600},{\"NTT_Index\":3,\"NTT_BuyItem\":6001,\"NTT_Amount\":1}]");
+
 	[Fact]
 	public void TheShopButtonOpensTheShopAndATabListsTheItemsTheServerSells()
 	{
-		StartVillage(endpoint => endpoint == "MERCHANT_LOADITEM"
-			? Answer(100, "[{\"NTT_Index\":2,\"NTT_BuyItem\":6101,\"NTT_Amount\":3},{\"NTT_Index\":3,\"NTT_BuyItem\":6001,\"NTT_Amount\":1}]")
-			: Answer(100));
+		StartVillage(endpoint => endpoint == "MERCHANT_LOADITEM" ? Catalogue : Answer(100));
 
 		Click(Anchor + "MainIconUI/Btn_Shop");
 		Assert.NotNull(GameObject.Find(Anchor + "Shop"));
@@ -61,6 +61,25 @@ public partial class VillageTests
 		Assert.Equal("X 3", Label(Anchor + "Shop/ShopList/UIGrid/ShopItem_1/Amount"));
 		Assert.Equal("500", Label(Anchor + "Shop/ShopList/UIGrid/ShopItem_1/Price/Label"));
 		Assert.Null(GameObject.Find(Anchor + "Shop/ShopList/UIGrid/ShopItem_2"));
+	}
+
+	[Fact]
+	public void ABuffPotionBoughtAndConfirmedTakesTheGoodsTheServerReports()
+	{
+		StartVillage(endpoint => endpoint == "MERCHANT_LOADITEM" ? Catalogue
+			: endpoint == "MERCHANT_PURCHASEITEM" ? Answer(100, "{\"purchase_info\":{\"GarmunMoney\":700,\"goldPotionCnt\":1}}")
+			: Answer(100));
+		Click(Anchor + "MainIconUI/Btn_Shop");
+		Click(Anchor + "Shop/Tabs/Tap_Buff");
+
+		Click(Anchor + "Shop/ShopList/UIGrid/ShopItem_1/Price");
+		Assert.Empty(server.Sent("MERCHANT_PURCHASEITEM"));
+		ClickAndWait("/Popup/MsgBox/Box/BtnYes");
+
+		Assert.Contains("item_index=6101", server.Sent("MERCHANT_PURCHASEITEM").Single());
+		Assert.Equal("You bought Gold Potion.", Label("/Popup/MsgBox/Box/Message"));
+		Assert.Equal(700, WorldData.Instance.m_playerData.Gold);
+		Assert.Equal(1, WorldData.Instance.m_playerData.GoldPotion);
 	}
 
 	[Fact]
