@@ -159,12 +159,8 @@ public static partial class Scenes
     // promotion windows
     static void Shop(GameObject anchor, GameObject main)
     {
-        GameObject button = Child(main, "Btn_Shop");
+        GameObject button = Button(main, "Btn_Shop", null, "OnStoreOpen");
         EventStore store = Add<EventStore>(button);
-        button.AddComponent<BoxCollider>();
-        UIButtonMessage open = button.AddComponent<UIButtonMessage>();
-        open.target = button;
-        open.functionName = "OnStoreOpen";
         Child(button, "IC_Navi", false);
         store.Navi_Gacha = Child(button, "Navi_Gacha", false);
         store.Navi_Buff = Child(button, "Navi_Buff", false);
@@ -295,9 +291,15 @@ public static partial class Scenes
         UIManager ui = Add<UIManager>(go);
         ui.Main_InvenButton = anchor.transform.FindChild("MainIconUI/Btn_Inventory").gameObject;
         ui.Effect_Position = GameObject.Find("UI Root (2D)/Camera_3/Effect_Position");
-        foreach (string name in new[] { "UI_CreStrengthenView", "UI_DividView", "UI_CreSellView", "UI_ItemSellView", "UI_CreInvenCountView", "UI_ItemStrengthenResult", "BG_EffectView", "UI_Advice" })
-            typeof(UIManager).GetField(name).SetValue(ui, Child(go, name, false));
-        ui.UI_ExtendSlot = Child(go, "UI_ExtendSlot", false);
+        ui.UI_CreStrengthenView = Child(go, "CreStrengthen", false);
+        ui.UI_DividView = Child(go, "Divid", false);
+        ui.UI_CreSellView = Child(go, "CreSell", false);
+        ui.UI_ItemSellView = Child(go, "ItemSell", false);
+        ui.UI_CreInvenCountView = Child(go, "CreInvenCount", false);
+        ui.UI_ItemStrengthenResult = Child(go, "ItemStrengthenResult", false);
+        ui.BG_EffectView = Child(go, "EffectBackground", false);
+        ui.UI_Advice = Child(go, "Advice", false);
+        ui.UI_ExtendSlot = Child(go, "ExtendSlot", false);
         Labels(ui.UI_ExtendSlot, "Title", "InBG/BeforeSlot", "InBG/AfterSlot", "InBG/Value");
 
         ui.UI_ItemGachaInfoView = Window<GachaInfoView_Item>(go, "ItemGachaInfo");
