@@ -145,7 +145,7 @@ public static partial class Scenes
         Shop(anchor, main);
         Inventory(anchor, main);
         Quests(anchor, main);
-        Manager(anchor);
+        Manager(anchor, main);
     }
 
     static UIAtlas Atlas(string name)
@@ -277,8 +277,35 @@ public static partial class Scenes
         Node(quest.UI_QuestComplete, "Move_Present");
     }
 
+    // the character window on its button: the soul stones' counts and a row for each class of the job table
+    static void CharacterManager(UIManager ui, GameObject manager, GameObject main)
+    {
+        Button(main, "Btn_Character", manager, "OpenCharManagerWindow");
+        CharManagerWindow window = ui.UI_CharManagerView = Window<CharManagerWindow>(manager, "CharManager");
+        GameObject stones = Node(window.gameObject, "char_window/SoulStone");
+        foreach (string stone in new[] { "Warr", "Hunt", "Mage", "SoulWarr", "Scount", "Priest" })
+            Slot(stones, "SoulStone_" + stone + "/ItemInfo/Slot");
+        window.Ss_Warr = Label(Node(stones, "SoulStone_Warr"), "Count");
+        window.Ss_Hunter = Label(Node(stones, "SoulStone_Hunt"), "Count");
+        window.Ss_Mage = Label(Node(stones, "SoulStone_Mage"), "Count");
+        window.Ss_SoulWarr = Label(Node(stones, "SoulStone_SoulWarr"), "Count");
+        window.Ss_Scout = Label(Node(stones, "SoulStone_Scount"), "Count");
+        window.Ss_Priest = Label(Node(stones, "SoulStone_Priest"), "Count");
+        window.Grid = new GameObject[3];
+        for (int job = 1; job <= window.Grid.Length; job++)
+        {
+            GameObject row = window.Grid[job - 1] = Node(window.gameObject, "char_window/Grid/Job" + job);
+            row.AddComponent<JobIndexData>()._JobIndex = job;
+            Sprites(row, "Ing", "charname_Box/Img", "Rank");
+            Labels(row, "Name", "Str", "Btn_Evolution/Txt_NeedAmount", "Btn_Evolution/Txt_Title");
+            At<CharacterInfoData>(row, "Btn_Evolution");
+            Slot(row, "Btn_Evolution/ItemInfo/Slot");
+            Node(row, "Btn_Evolution/IC_Navi");
+        }
+    }
+
     // UIManager and the windows it keeps, each with the parts its Init looks up
-    static void Manager(GameObject anchor)
+    static void Manager(GameObject anchor, GameObject main)
     {
         GameObject trencend = Child(anchor, "EventTrencend");
         Add<EventTrencend>(trencend);
@@ -313,9 +340,7 @@ public static partial class Scenes
         At<UIButtonMessage>(ui.UI_PetGachaInfoView.gameObject, "Btn_Ok");
         Labels(ui.UI_PetGachaInfoView.gameObject, "Name");
 
-        ui.UI_CharManagerView = Window<CharManagerWindow>(go, "CharManager");
-        foreach (string stone in new[] { "Warr", "Hunt", "Mage", "SoulWarr", "Scount", "Priest" })
-            Slot(ui.UI_CharManagerView.gameObject, "char_window/SoulStone/SoulStone_" + stone + "/ItemInfo/Slot");
+        CharacterManager(ui, go, main);
 
         ui.UI_FeatherShop = Window<FeatherShopWindow>(go, "FeatherShop");
         GameObject feather = ui.UI_FeatherShop.gameObject;

@@ -190,6 +190,11 @@ app.MapPost("/ITEM_SHOWMYINVENTORY", (HttpRequest request) => Session(request) i
     ? Answer(100, a.Items.Select(item => new { DataIndex = item.Key, ItemIndex = item.Value.Index, Amount = item.Value.Amount, EquippedPos = 0, Strengthening = 0 }))
     : Answer(105));
 
+// the account's classes: the one its character has
+app.MapPost("/JOB_JOBINFO", (HttpRequest request) => Session(request) is Account a
+    ? Answer(100, a.CharID != null ? new[] { CharInfo(a) } : new object[0])
+    : Answer(105));
+
 // the quests: each basic quest (group 1) of the game's quest table with the account's progress, none yet
 var quests = XDocument.Load(Path.Combine("src", "Resources", "XML", "AchieveQuest.xml")).Root.Elements("Row")
     .Where(row => (int)row.Element("QM_Group") == 1).ToArray();
@@ -200,7 +205,7 @@ app.MapPost("/QUEST_SHOWMYQUESTLIST", (HttpRequest request) => Session(request) 
 // what the lobby lists for a new player: nothing yet
 foreach (string empty in new[] { "OTHER_SKILLHASH", "PRESENT_FROMPRESENTLIST", "QUEST_CONTINUINGLIST",
     "SECRETDUN_SEARCHSECRET", "QUEST_SEARCHTUTORIAL", "FRIEND_MYFRIENDLIST", "CHAT_GETUESRCHANNEL",
-    "DECK_SHOWMYPETINFO", "DECK_GETDECKSTAT", "PET_GETDECKPETINFO", "JOB_JOBINFO", "PET_RESEARCHPETCOLLECTION" })
+    "DECK_SHOWMYPETINFO", "DECK_GETDECKSTAT", "PET_GETDECKPETINFO", "PET_RESEARCHPETCOLLECTION" })
     app.MapPost("/" + empty, (HttpRequest request) => Session(request) != null ? Answer(100) : Answer(105));
 
 app.Run();

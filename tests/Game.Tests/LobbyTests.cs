@@ -111,4 +111,22 @@ public partial class VillageTests
 		Assert.Equal(0.25f, GameObject.Find(rows + "Quest_2/BG_Info/Slider").GetComponent<UISlider>().value);
 		Assert.Equal("Gold Potion 1", Label(rows + "Quest_2/BG_Info/QuestReward"));
 	}
+
+	[Fact]
+	public void TheCharacterButtonShowsTheClassesOwnedAndToCreateWithTheSoulStonesHeld()
+	{
+		StartVillage(endpoint => endpoint == "JOB_JOBINFO" ? Answer(100, "[{\"Job_voc\":1,\"Job_value\":1,\"JobLevel\":3}]")
+			: endpoint == "ITEM_SHOWMYINVENTORY" ? Answer(100, "[{\"DataIndex\":21,\"ItemIndex\":5202,\"Amount\":4}]")
+			: Answer(100));
+
+		Click(Anchor + "MainIconUI/Btn_Character");
+
+		string window = Anchor + "UIManager/CharManager/char_window/";
+		Assert.Equal("4", Label(window + "SoulStone/SoulStone_Hunt/Count"));
+		Assert.Equal("0", Label(window + "SoulStone/SoulStone_Warr/Count"));
+		Assert.Equal(Text("code.193"), Label(window + "Grid/Job1/Name"));
+		Assert.Equal("char_use_en", GameObject.Find(window + "Grid/Job1/Ing").GetComponent<UISprite>().spriteName);
+		Assert.Equal("char_empty", GameObject.Find(window + "Grid/Job2/Ing").GetComponent<UISprite>().spriteName);
+		Assert.Equal("X 10", Label(window + "Grid/Job2/Btn_Evolution/Txt_NeedAmount"));
+	}
 }
