@@ -145,6 +145,7 @@ public static partial class Scenes
         Shop(anchor, main);
         Inventory(anchor, main);
         Quests(anchor, main);
+        Presents(anchor, main);
         Manager(anchor, main);
     }
 
@@ -275,6 +276,37 @@ public static partial class Scenes
         quest.UI_QuestComplete = Child(root, "QuestComplete", false);
         Labels(quest.UI_QuestComplete, "CompleteMsg");
         Node(quest.UI_QuestComplete, "Move_Present");
+    }
+
+    // the present box on its button: its new mark, the lists of gifts and of bought items, each
+    // with the fifty slots the box fills in turn
+    static void Presents(GameObject anchor, GameObject main)
+    {
+        GameObject root = Child(anchor, "Present");
+        EventPresent present = Add<EventPresent>(root);
+        GameObject button = Button(main, "Btn_Present", root, "OpenPresent");
+        present.newIcon = Child(button, "IC_New").AddComponent<UISprite>();
+        present.Present_UI = Child(root, "PresentUI", false);
+        present.panel = present.Present_UI.AddComponent<UIPanel>();
+        present.uiGrid = PresentList(present.Present_UI, "List", root);
+        present.uiGridScrollView = present.uiGrid.transform.parent.GetComponent<UIScrollView>();
+        present.cashUIGrid = PresentList(present.Present_UI, "CashList", root);
+        present.cashUIGridScrollView = present.cashUIGrid.transform.parent.GetComponent<UIScrollView>();
+    }
+
+    static UIGrid PresentList(GameObject window, string name, GameObject box)
+    {
+        At<UIScrollView>(window, name).verticalScrollBar = At<UIProgressBar>(window, name + "Bar");
+        UIGrid grid = At<UIGrid>(window, name + "/UIGrid");
+        for (int i = 1; i <= 50; i++)
+        {
+            GameObject slot = Child(grid.gameObject, "Present_" + i, false);
+            Button(Node(slot, "BG_SENDER"), "Icon", box, name == "List" ? "TakePresent" : "ShowTakeCashPresent").AddComponent<PresentInfo>();
+            Label(At<DungeonTimer>(slot, "BG_SENDER/remaintime").gameObject, "Label");
+            Sprites(slot, "Picture_box", "item");
+            Labels(slot, "Title", "Msg", "Reward");
+        }
+        return grid;
     }
 
     // the character window on its button: the soul stones' counts and a row for each class of the job table

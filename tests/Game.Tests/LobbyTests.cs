@@ -129,4 +129,23 @@ public partial class VillageTests
 		Assert.Equal("char_empty", GameObject.Find(window + "Grid/Job2/Ing").GetComponent<UISprite>().spriteName);
 		Assert.Equal("X 10", Label(window + "Grid/Job2/Btn_Evolution/Txt_NeedAmount"));
 	}
+
+	[Fact]
+	public void APresentTakenFromTheBoxGoesToTheInventory()
+	{
+		string sent = DateTime.Now.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss");
+		StartVillage(endpoint => endpoint == "PRESENT_FROMPRESENTLIST" ? Answer(100, "[{\"id\":31,\"item_idx\":5001,\"Amount\":2,\"kind\":0,\"division2\":1,\"division1\":11,\"sendTime\":\"" + sent + "\"}]")
+			: endpoint == "PRESENT_TAKEPRESENT" ? Answer(100, "{\"item_kind\":5001,\"amount\":2}")
+			: Answer(100));
+		Click(Anchor + "MainIconUI/Btn_Present");
+		string slot = Anchor + "Present/PresentUI/List/UIGrid/Present_1/";
+		Assert.Equal("Quest 2", Label(slot + "Msg"));
+		Assert.Null(GameObject.Find(Anchor + "Present/PresentUI/List/UIGrid/Present_2"));
+
+		ClickAndWait(slot + "BG_SENDER/Icon");
+
+		Assert.Contains("present_index=31", server.Sent("PRESENT_TAKEPRESENT").Single());
+		Assert.Null(GameObject.Find(slot));
+		Assert.Equal(2, WorldData.Instance.m_playerData.GetInvenItemByDataIndex(31).Amount);
+	}
 }
