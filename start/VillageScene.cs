@@ -146,6 +146,7 @@ public static partial class Scenes
         Inventory(anchor, main);
         Quests(anchor, main);
         Presents(anchor, main);
+        Friends(anchor, main);
         Manager(anchor, main);
     }
 
@@ -307,6 +308,37 @@ public static partial class Scenes
             Labels(slot, "Title", "Msg", "Reward");
         }
         return grid;
+    }
+
+    // the friend window on its button: the friend list's thirty rows and its count, the request tab
+    static void Friends(GameObject anchor, GameObject main)
+    {
+        GameObject root = Child(anchor, "Friend");
+        EventFriend friends = Add<EventFriend>(root);
+        Button(main, "Btn_Friend", root, "OnFriendOpen");
+        friends.Panel_Friend = Child(root, "PanelFriend", false);
+        friends.Tab_FriendList = Button(friends.Panel_Friend, "Tab_FriendList", root, "OnClickFriendList");
+        friends.Tab_FriendRequest = Button(friends.Panel_Friend, "Tab_FriendRequest", root, "OnClickFriendRequest");
+        foreach (GameObject tab in new[] { friends.Tab_FriendList, friends.Tab_FriendRequest })
+        {
+            tab.AddComponent<UISprite>();
+            Label(tab, "Label");
+        }
+        friends.FriendList = Child(friends.Panel_Friend, "FriendList");
+        Label(friends.FriendList, "Friend_number");
+        friends.MyFriendList = Child(friends.FriendList, "MyFriendList");
+        friends.MyFriendList.AddComponent<UIScrollView>();
+        GameObject grid = At<UIGrid>(friends.MyFriendList, "UIGrid").gameObject;
+        for (int i = 1; i <= 30; i++)
+        {
+            SaveFriendUserCode row = Add<SaveFriendUserCode>(Child(grid, "Friend_" + i, false));
+            row.lbName = Label(row.gameObject, "FriendName");
+            row.lbLevel = Label(row.gameObject, "Level");
+            row.lbLoginTime = Label(row.gameObject, "LoginTime");
+            row.spJob = Child(row.gameObject, "Job").AddComponent<UISprite>();
+            row.sp_heart = Child(row.gameObject, "Heart").AddComponent<UISprite>();
+        }
+        friends.FriendRequestUI = Child(friends.Panel_Friend, "FriendRequest", false);
     }
 
     // the character window on its button: the soul stones' counts and a row for each class of the job table

@@ -148,4 +148,22 @@ public partial class VillageTests
 		Assert.Null(GameObject.Find(slot));
 		Assert.Equal(2, WorldData.Instance.m_playerData.GetInvenItemByDataIndex(31).Amount);
 	}
+
+	[Fact]
+	public void TheFriendButtonListsTheFriendsTheServerGivesAndTheirCount()
+	{
+		string login = DateTime.Now.AddHours(-2).ToString("yyyy-MM-dd HH:mm:ss");
+		StartVillage(endpoint => endpoint == "FRIEND_MYFRIENDLIST"
+			? Answer(100, "[{\"CharID\":\"Ann\",\"FriendCode\":1002,\"GarmunLevel\":4,\"Job\":2,\"LastLoginTime\":\"" + login + "\",\"enable\":1},{\"CharID\":\"null\",\"Job\":1}]")
+			: Answer(100));
+
+		Click(Anchor + "MainIconUI/Btn_Friend");
+
+		string list = Anchor + "Friend/PanelFriend/FriendList/";
+		Assert.Equal("Ann", Label(list + "MyFriendList/UIGrid/Friend_1/FriendName"));
+		Assert.Equal("4", Label(list + "MyFriendList/UIGrid/Friend_1/Level"));
+		Assert.Equal(1002, GameObject.Find(list + "MyFriendList/UIGrid/Friend_1").GetComponent<SaveFriendUserCode>().UserCode);
+		Assert.Null(GameObject.Find(list + "MyFriendList/UIGrid/Friend_2"));
+		Assert.Equal("(1/30)", Label(list + "Friend_number"));
+	}
 }
