@@ -56,7 +56,7 @@ public class BaseUnit : IUnit
 		}
 	}
 	
-	protected void ProcessData(JSONNode node){}
+	protected virtual void ProcessData(JSONNode node){}
 
 	/// <summary>
 	/// Always throws, which ends the running Act coroutine.

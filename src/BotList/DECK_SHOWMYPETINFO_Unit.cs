@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 using System.Collections.Generic;
 using GameUtils;
 using SimpleJSON;
@@ -8,7 +7,7 @@ using dsfsa;
 namespace BotList
 {
 	/// <summary>
-	/// Reads the pet list into a pet inventory as the game does; any code but 100 throws.
+	/// Reads the pet list into a pet inventory as the game does; the base Act throws on any code but 100.
 	/// </summary>
 	public class DECK_SHOWMYPETINFO_Unit : BaseUnit
 	{
@@ -26,18 +25,14 @@ namespace BotList
 			get { return petInven.GetPetList(); }
 		}
 
-		public override IEnumerator Act()
+		// the base Act calls this on code 100 only
+		protected override void ProcessData(JSONNode node)
 		{
 			ResponseData r = new ResponseData ();
-
-			yield return target.StartCoroutine(Singleton<SimpleNetConnect>.Instance.nExecute(url, r, form, header));
-
-			if (r.isOK && r.responseCode == 100) {
-				petInven.SetCreatureData(r);
-			}
-			else {
-				Assert(r.responseCode + r.wwwText);
-			}
+			r.node = node;
+			r.isOK = true;
+			r.responseCode = 100;
+			petInven.SetCreatureData(r);
 		}
 	}
 }
