@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using SimpleJSON;
@@ -208,6 +209,8 @@ public class ScreenTests
         }) { IsBackground = true }.Start();
         try
         {
+            // The store loads its catalogue once per process; another test's store may have done so.
+            typeof(EventStore).GetField("isShopDataLoad", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             new GameObject("CoroutineTarget").AddComponent<CoroutineTarget>();
             GameObject shop = new GameObject("Shop");
             shop.SetActive(false);
