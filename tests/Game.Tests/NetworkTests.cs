@@ -9,54 +9,25 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// The game's requests against a local HTTP listener that records each request and gives the
-// queued answers in turn.
+// The game's requests against a local server that records each request and gives the queued
+// answers in turn.
 public class NetworkTests : IDisposable
 {
 	const string OK_ANSWER = "{\"response_code\":100,\"response_message\":{\"deck_no\":1}}";
 
-	readonly HttpListener listener = new HttpListener();
-	readonly List<string> requests = new List<string>();
-	readonly Queue<KeyValuePair<int, string>> answers = new Queue<KeyValuePair<int, string>>();
-	readonly string savedBaseUrl = NetworkConnect.baseUrl;
+	readonly Queue<string> answers = new Queue<string>();
+	readonly LocalServer server;
 
 	public NetworkTests()
 	{
 		Host.Reset();
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		NetworkConnect.baseUrl = "http://127.0.0.1:" + port + "/";
-		listener.Prefixes.Add(NetworkConnect.baseUrl);
-		listener.Start();
-		new Thread(Serve) { IsBackground = true }.Start();
+		server = new LocalServer(endpoint => answers.Dequeue());
+		NetworkConnect.baseUrl = server.BaseUrl;
 	}
 
 	public void Dispose()
 	{
-		listener.Close();
-		NetworkConnect.baseUrl = savedBaseUrl;
-	}
-
-	void Serve()
-	{
-		while (true)
-		{
-			HttpListenerContext ctx;
-			try { ctx = listener.GetContext(); } catch (Exception) { return; }
-			string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
-			KeyValuePair<int, string> answer;
-			lock (requests)
-			{
-				requests.Add(ctx.Request.Url.AbsolutePath + " " + body + " " + ctx.Request.Headers["UserCode"] + " " + ctx.Request.Headers["Token"]);
-				answer = answers.Dequeue();
-			}
-			ctx.Response.StatusCode = answer.Key;
-			byte[] bytes = Encoding.UTF8.GetBytes(answer.Value);
-			ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-			ctx.Response.Close();
-		}
+		server.Dispose();
 	}
 
 	static APITestModule DeckInfoCaller()
@@ -70,21 +41,23 @@ public class NetworkTests : IDisposable
 	[Fact]
 	public void RequestCarriesFormAndSessionHeaderAndItsAnswerReachesTheCaller()
 	{
-		answers.Enqueue(new KeyValuePair<int, string>(200, OK_ANSWER));
+		answers.Enqueue(OK_ANSWER);
 		NetworkConnect.Instance._Header = new Hashtable { { "UserCode", 7 }, { "Token", "tk" } };
 
 		APITestModule module = DeckInfoCaller();
 
 		Assert.True(Host.RunUntil(() => module.DeckCount == 1, 10f));
-		Assert.Equal(new[] { "/DECK_GETDECKSTAT deck_no=1 7 tk" }, requests);
+		Assert.Equal(new[] { "DECK_GETDECKSTAT deck_no=1" }, server.Requests);
+		Assert.Equal("7", server.Headers[0]["UserCode"]);
+		Assert.Equal("tk", server.Headers[0]["Token"]);
 		Assert.Equal("Success : 1 번 성공", module.DeckInfoLabel.text);
 	}
 
 	[Fact]
 	public void FailedRequestWaitsOnTheRetryPanelAndRetrySendsItAgain()
 	{
-		answers.Enqueue(new KeyValuePair<int, string>(500, "down"));
-		answers.Enqueue(new KeyValuePair<int, string>(200, OK_ANSWER));
+		answers.Enqueue(null);
+		answers.Enqueue(OK_ANSWER);
 		BlockPannel block = new GameObject("BlockPannel").AddComponent<BlockPannel>();
 		block.panel = new GameObject("Panel").AddComponent<UIPanel>();
 		block.panel.gameObject.AddComponent<Animation>();
@@ -106,7 +79,7 @@ public class NetworkTests : IDisposable
 		block.SendMessage("onRetry");
 
 		Assert.True(Host.RunUntil(() => module.DeckCount == 1, 10f));
-		Assert.Equal(2, requests.Count);
+		Assert.Equal(2, server.Count);
 		Assert.False(block.ErrBox.activeSelf);
 	}
 
@@ -116,9 +89,9 @@ public class NetworkTests : IDisposable
 	[InlineData(101, false)]
 	public void BotStepSendsItsFormAndAnAnswerOtherThan100StopsTheBot(int code, bool finishes)
 	{
-		answers.Enqueue(new KeyValuePair<int, string>(200, "{\"response_code\":" + code + ",\"response_message\":{}}"));
+		answers.Enqueue(LocalServer.Answer(code, "{}"));
 
 		Assert.Equal(finishes, Bots.Run("VersionCheckBot", 10f));
-		Assert.Equal(new[] { "/SYSTEM_VERSION_CHECK version=" + DunCallSample.NetVersion + "  " }, requests);
+		Assert.Equal(new[] { "SYSTEM_VERSION_CHECK version=" + DunCallSample.NetVersion }, server.Requests);
 	}
 }

@@ -1,63 +1,38 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
 using SmartLocalization;
 using UnityEngine;
 using Xunit;
 
 // The game's real-money purchases against the store stand-ins, which answer every payment unpaid,
-// with the game server's merchant calls answered by a local listener.
+// with the game server's merchant calls answered by a local server.
 public class PlatformTests : IDisposable
 {
-	readonly HttpListener listener = new HttpListener();
 	readonly Dictionary<string, string> answers = new Dictionary<string, string>();
-	readonly string savedBaseUrl = NetworkConnect.baseUrl;
+	readonly LocalServer server;
 	readonly TextWriter savedOut = Console.Out;
 	readonly StringWriter output = new StringWriter();
 
 	public PlatformTests()
 	{
 		Host.Reset();
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		NetworkConnect.baseUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-		probe.Stop();
-		listener.Prefixes.Add(NetworkConnect.baseUrl);
-		listener.Start();
-		new Thread(Serve) { IsBackground = true }.Start();
-		answers["/MERCHANT_GETPAYLOAD"] = "{\"response_code\":100,\"response_message\":{\"payload\":\"pl\"}}";
+		server = new LocalServer(endpoint => answers[endpoint]);
+		NetworkConnect.baseUrl = server.BaseUrl;
+		answers[netURL.MERCHANT_GETPAYLOAD] = LocalServer.Answer(100, "{\"payload\":\"pl\"}");
 		Console.SetOut(output);
 	}
 
 	public void Dispose()
 	{
 		Console.SetOut(savedOut);
-		listener.Close();
-		NetworkConnect.baseUrl = savedBaseUrl;
-	}
-
-	void Serve()
-	{
-		while (true)
-		{
-			HttpListenerContext ctx;
-			try { ctx = listener.GetContext(); } catch (Exception) { return; }
-			string body;
-			ctx.Response.StatusCode = answers.TryGetValue(ctx.Request.Url.AbsolutePath, out body) ? 200 : 404;
-			byte[] bytes = Encoding.UTF8.GetBytes(body ?? string.Empty);
-			ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-			ctx.Response.Close();
-		}
+		server.Dispose();
 	}
 
 	[Fact]
 	public void ShopPurchaseOnGooglePlayAnswersUnpaidAndTheShopReportsItCancelled()
 	{
-		answers["/MERCHANT_LOADITEM"] = "{\"response_code\":100,\"response_message\":[]}";
+		answers[netURL.MERCHANT_LOADITEM] = LocalServer.Answer(100);
 		GameObject go = new GameObject("EventStore");
 		go.SetActive(false);
 		EventStore store = go.AddComponent<EventStore>();

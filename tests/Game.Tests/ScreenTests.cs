@@ -183,32 +183,9 @@ public class ScreenTests
     [Fact]
     public void ADiamondBoughtWithMoneyTheStoreDidNotTakeIsNeverSentForCredit()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        string savedBaseUrl = NetworkConnect.baseUrl;
-        NetworkConnect.baseUrl = "http://127.0.0.1:" + port + "/";
-        HttpListener server = new HttpListener();
-        server.Prefixes.Add(NetworkConnect.baseUrl);
-        server.Start();
-        List<string> requests = new List<string>();
-        new Thread(() =>
+        using (LocalServer server = new LocalServer(endpoint => LocalServer.Answer(100, endpoint == netURL.MERCHANT_GETPAYLOAD ? "{\"payload\":\"p-1\"}" : "[]")))
         {
-            while (true)
-            {
-                HttpListenerContext ctx;
-                try { ctx = server.GetContext(); } catch (Exception) { return; }
-                string path = ctx.Request.Url.AbsolutePath.Trim('/');
-                lock (requests) requests.Add(path);
-                string message = path == netURL.MERCHANT_GETPAYLOAD ? "{\"payload\":\"p-1\"}" : "[]";
-                byte[] body = Encoding.UTF8.GetBytes("{\"response_code\":100,\"response_message\":" + message + "}");
-                ctx.Response.OutputStream.Write(body, 0, body.Length);
-                ctx.Response.Close();
-            }
-        }) { IsBackground = true }.Start();
-        try
-        {
+            NetworkConnect.baseUrl = server.BaseUrl;
             // The store loads its catalogue once per process; another test's store may have done so.
             typeof(EventStore).GetField("isShopDataLoad", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             new GameObject("CoroutineTarget").AddComponent<CoroutineTarget>();
@@ -232,18 +209,13 @@ public class ScreenTests
             Node(slot, "Free");
             slot.AddComponent<StoreCashItemSlot>().Init(new ShopInfoData { ShopGroup = 4, ItemIndex = 9031, amount = 100, productID = "diamond100" }, WORLD_DEFINE.STORE_TYPE.DIAMOND);
             Host.Run(0.1f);
-            Assert.True(Host.RunUntil(() => { lock (requests) return requests.Count == 1; }, 10f));
+            Assert.True(Host.RunUntil(() => server.Count == 1, 10f));
 
             Node(slot, "Price").SendMessage("OnClick");
 
-            Assert.True(Host.RunUntil(() => { lock (requests) return requests.Count == 2; }, 10f));
+            Assert.True(Host.RunUntil(() => server.Count == 2, 10f));
             Host.Run(1f);
-            Assert.Equal(new[] { netURL.MERCHANT_LOADITEM, netURL.MERCHANT_GETPAYLOAD }, requests);
-        }
-        finally
-        {
-            server.Close();
-            NetworkConnect.baseUrl = savedBaseUrl;
+            Assert.Equal(new[] { netURL.MERCHANT_LOADITEM + " item_division=0", netURL.MERCHANT_GETPAYLOAD + " sku=diamond100" }, server.Requests);
         }
     }
 

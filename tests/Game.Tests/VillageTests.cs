@@ -14,65 +14,10 @@ using Xunit;
 // standing in as the proxy and the game server.
 public class VillageTests : IDisposable
 {
-	// answers each proxied request by its endpoint and keeps "ENDPOINT form" of each
-	sealed class GameServer : IDisposable
-	{
-		readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-		readonly Func<string, string> answer;
-		public readonly List<string> Requests = new List<string>();
-		public string Url { get { return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port; } }
-
-		public GameServer(Func<string, string> answer)
-		{
-			this.answer = answer;
-			listener.Start();
-			Task.Run(async () =>
-			{
-				while (true)
-				{
-					TcpClient client;
-					try { client = await listener.AcceptTcpClientAsync(); } catch { return; }
-					_ = Task.Run(() => Serve(client));
-				}
-			});
-		}
-
-		void Serve(TcpClient client)
-		{
-			using (client)
-			using (NetworkStream stream = client.GetStream())
-				while (true)
-				{
-					StringBuilder head = new StringBuilder();
-					while (!head.ToString().EndsWith("\r\n\r\n"))
-					{
-						int b = stream.ReadByte();
-						if (b < 0) return;
-						head.Append((char)b);
-					}
-					string[] lines = head.ToString().Split("\r\n");
-					string endpoint = new Uri(lines[0].Split(' ')[1]).AbsolutePath.Trim('/');
-					int length = lines.Where(l => l.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)).Select(l => int.Parse(l.Substring(15))).FirstOrDefault();
-					byte[] body = new byte[length];
-					for (int read = 0; read < length; ) read += stream.Read(body, read, length - read);
-					lock (Requests) Requests.Add(endpoint + " " + WebUtility.UrlDecode(Encoding.UTF8.GetString(body)));
-					byte[] payload = Encoding.UTF8.GetBytes(answer(endpoint));
-					byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nContent-Length: " + payload.Length + "\r\n\r\n");
-					stream.Write(reply, 0, reply.Length);
-					stream.Write(payload, 0, payload.Length);
-				}
-		}
-
-		public string[] Sent(string endpoint) { lock (Requests) return Requests.Where(r => r.StartsWith(endpoint + " ")).ToArray(); }
-
-		public void Dispose() { listener.Stop(); }
-	}
-
-	GameServer server;
+	LocalServer server;
 
 	public void Dispose()
 	{
-		Environment.SetEnvironmentVariable("HTTP_PROXY", null);
 		if (server != null) server.Dispose();
 	}
 
@@ -82,12 +27,11 @@ public class VillageTests : IDisposable
 		Host.Reset();
 		Singleton<WorldData>.isInit = false;
 		Scenes.Register();
-		server = new GameServer(answer);
-		Environment.SetEnvironmentVariable("HTTP_PROXY", server.Url);
+		server = new LocalServer(answer);
+		Environment.SetEnvironmentVariable("HTTP_PROXY", server.ProxyUrl);
 		Application.LoadLevel(scene);
 	}
 
-	static string Answer(int code, string data = "[]") { return "{\"response_code\":" + code + ",\"response_message\":" + data + "}"; }
 	static string Text(string key) { return LanguageManager.Instance.GetTextValue(key); }
 	static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 	static void Type(string path, string text) { GameObject.Find(path).GetComponent<UIInput>().value = text; }
@@ -107,7 +51,7 @@ public class VillageTests : IDisposable
 	[Fact]
 	public void TheFirstStartAsksForServerAndLanguageAndKeepsTheChoice()
 	{
-		Start("Login", endpoint => Answer(100));
+		Start("Login", endpoint => LocalServer.Answer(100));
 		Host.RunUntil(() => GameObject.Find("/Login/Option/Panel") != null, 10f);
 		Assert.Null(GameObject.Find("/Login/PanelLogin"));
 
@@ -125,7 +69,7 @@ public class VillageTests : IDisposable
 	[Fact]
 	public void LoginWithAWrongPasswordIsRefusedWithTheServersCode()
 	{
-		StartLogin(endpoint => Answer(103));
+		StartLogin(endpoint => LocalServer.Answer(103));
 		Type("/Login/PanelLogin/InputID", "hero01");
 		Type("/Login/PanelLogin/InputPassword", "wrong1");
 
@@ -140,7 +84,7 @@ public class VillageTests : IDisposable
 	[Fact]
 	public void AccountCreationRefusesEmptyAndMismatchedFieldsThenJoins()
 	{
-		StartLogin(endpoint => Answer(100));
+		StartLogin(endpoint => LocalServer.Answer(100));
 		Click("/Login/PanelLogin/BtnCreateAccount");
 		Click("/Login/CreatePanel/BtnJoin");
 		Assert.Equal(Text("code.78"), Label("/Popup/MsgBox/Box/Message"));
@@ -166,7 +110,7 @@ public class VillageTests : IDisposable
 	[Fact]
 	public void ANameTheFiltersBlockIsRefusedAndAnotherCreatesTheCharacter()
 	{
-		Start("NewCreateCharacter", endpoint => Answer(100));
+		Start("NewCreateCharacter", endpoint => LocalServer.Answer(100));
 		Host.RegisterScene("POPOVillage", () => { });
 		Host.Run(1f);
 		Type("/CreateCharacter/UI_Inputfield", "myadmin");
@@ -189,8 +133,8 @@ public class VillageTests : IDisposable
 	public void TheVillageShowsThePlayersNameAndLevelFromTheServer()
 	{
 		Start("POPOVillage", endpoint => endpoint == "GARMUN_GETMYINFO"
-			? Answer(100, "[{\"CharID\":\"Hero\",\"GarmunLevel\":7,\"GarmunMoney\":1200}]")
-			: Answer(100, "{}"));
+			? LocalServer.Answer(100, "[{\"CharID\":\"Hero\",\"GarmunLevel\":7,\"GarmunMoney\":1200}]")
+			: LocalServer.Answer(100, "{}"));
 		WorldData.Instance.m_playerData.m_charData.SetCurChar(Define.JobClass.Warr);
 		Host.RunUntil(() => WorldData.Instance.m_playerData.NickName != "", 10f);
 		Host.Run(1f);
