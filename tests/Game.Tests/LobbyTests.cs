@@ -16,7 +16,7 @@ public partial class VillageTests
 	void StartVillage(Func<string, string> answer)
 	{
 		ForgetShop();
-		Start("Loading", endpoint => endpoint == "GARMUN_GETMYINFO" ? Answer(100, "[{\"CharID\":\"Hero\",\"inven_cnt\":12}]") : answer(endpoint));
+		Start("Loading", endpoint => endpoint == "GARMUN_GETMYINFO" ? LocalServer.Answer(100, "[{\"CharID\":\"Hero\",\"inven_cnt\":12}]") : answer(endpoint));
 		EnterLoadPage.Loading_Number = Define.Loading_Scene.Loading_POPOVillage_Scene;
 		XMLSingleton.Instance.dic_ItemData.Clear();
 		for (var load = XMLSingleton.Instance.DownloadXML(); load.MoveNext(); ) { }
@@ -27,7 +27,7 @@ public partial class VillageTests
 		Host.Run(1f);
 	}
 
-	// the shop fetches its catalogue once a run: forgotten before and after each village test
+	// the shop fetches its catalogue once a run: a village test's shop loads its own
 	static void ForgetShop()
 	{
 		typeof(EventStore).GetField("isShopDataLoad", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
@@ -37,7 +37,7 @@ public partial class VillageTests
 	[Fact]
 	public void TheVillageStartsUIManagerWithItsWindowsClosed()
 	{
-		StartVillage(endpoint => Answer(100));
+		StartVillage(endpoint => LocalServer.Answer(100));
 
 		Assert.NotNull(UIManager.UI);
 		Assert.False(UIManager.UI.UI_ItemEquipView.IsActive());
@@ -45,12 +45,12 @@ public partial class VillageTests
 		Assert.Equal("IC_IT_SOULSTONE06", stone.GetComponent<UISprite>().spriteName);
 	}
 
-	static readonly string Catalogue = Answer(100, "[{\"NTT_Index\":2,\"NTT_BuyItem\":6101,\"NTT_Amount\":3,\"6101Time\":600},{\"NTT_Index\":3,\"NTT_BuyItem\":6001,\"NTT_Amount\":1}]");
+	static readonly string Catalogue = LocalServer.Answer(100, "[{\"NTT_Index\":2,\"NTT_BuyItem\":6101,\"NTT_Amount\":3,\"6101Time\":600},{\"NTT_Index\":3,\"NTT_BuyItem\":6001,\"NTT_Amount\":1}]");
 
 	[Fact]
 	public void TheShopButtonOpensTheShopAndATabListsTheItemsTheServerSells()
 	{
-		StartVillage(endpoint => endpoint == "MERCHANT_LOADITEM" ? Catalogue : Answer(100));
+		StartVillage(endpoint => endpoint == "MERCHANT_LOADITEM" ? Catalogue : LocalServer.Answer(100));
 
 		Click(Anchor + "MainIconUI/Btn_Shop");
 		Assert.NotNull(GameObject.Find(Anchor + "Shop"));
@@ -67,8 +67,8 @@ public partial class VillageTests
 	public void ABuffPotionBoughtAndConfirmedTakesTheGoodsTheServerReports()
 	{
 		StartVillage(endpoint => endpoint == "MERCHANT_LOADITEM" ? Catalogue
-			: endpoint == "MERCHANT_PURCHASEITEM" ? Answer(100, "{\"purchase_info\":{\"GarmunMoney\":700,\"goldPotionCnt\":1}}")
-			: Answer(100));
+			: endpoint == "MERCHANT_PURCHASEITEM" ? LocalServer.Answer(100, "{\"purchase_info\":{\"GarmunMoney\":700,\"goldPotionCnt\":1}}")
+			: LocalServer.Answer(100));
 		Click(Anchor + "MainIconUI/Btn_Shop");
 		Click(Anchor + "Shop/Tabs/Tap_Buff");
 
@@ -86,8 +86,8 @@ public partial class VillageTests
 	public void TheInventoryButtonListsThePlayersItemsFromTheServer()
 	{
 		StartVillage(endpoint => endpoint == "ITEM_SHOWMYINVENTORY"
-			? Answer(100, "[{\"DataIndex\":11,\"ItemIndex\":1001,\"Amount\":1},{\"DataIndex\":12,\"ItemIndex\":5001,\"Amount\":4}]")
-			: Answer(100));
+			? LocalServer.Answer(100, "[{\"DataIndex\":11,\"ItemIndex\":1001,\"Amount\":1},{\"DataIndex\":12,\"ItemIndex\":5001,\"Amount\":4}]")
+			: LocalServer.Answer(100));
 
 		Click(Anchor + "MainIconUI/Btn_Inventory");
 
@@ -100,7 +100,7 @@ public partial class VillageTests
 	[Fact]
 	public void TheQuestButtonListsTheBasicQuestsWithTheProgressTheServerGives()
 	{
-		StartVillage(endpoint => endpoint == "QUEST_SHOWMYQUESTLIST" ? Answer(100, "[{\"QM_Index\":11,\"QM_Kind\":2,\"QM_Count\":20,\"no_cnt\":5}]") : Answer(100));
+		StartVillage(endpoint => endpoint == "QUEST_SHOWMYQUESTLIST" ? LocalServer.Answer(100, "[{\"QM_Index\":11,\"QM_Kind\":2,\"QM_Count\":20,\"no_cnt\":5}]") : LocalServer.Answer(100));
 
 		Click(Anchor + "MainIconUI/Btn_Quest");
 
@@ -115,9 +115,9 @@ public partial class VillageTests
 	[Fact]
 	public void TheCharacterButtonShowsTheClassesOwnedAndToCreateWithTheSoulStonesHeld()
 	{
-		StartVillage(endpoint => endpoint == "JOB_JOBINFO" ? Answer(100, "[{\"Job_voc\":1,\"Job_value\":1,\"JobLevel\":3}]")
-			: endpoint == "ITEM_SHOWMYINVENTORY" ? Answer(100, "[{\"DataIndex\":21,\"ItemIndex\":5202,\"Amount\":4}]")
-			: Answer(100));
+		StartVillage(endpoint => endpoint == "JOB_JOBINFO" ? LocalServer.Answer(100, "[{\"Job_voc\":1,\"Job_value\":1,\"JobLevel\":3}]")
+			: endpoint == "ITEM_SHOWMYINVENTORY" ? LocalServer.Answer(100, "[{\"DataIndex\":21,\"ItemIndex\":5202,\"Amount\":4}]")
+			: LocalServer.Answer(100));
 
 		Click(Anchor + "MainIconUI/Btn_Character");
 
@@ -134,9 +134,9 @@ public partial class VillageTests
 	public void APresentTakenFromTheBoxGoesToTheInventory()
 	{
 		string sent = DateTime.Now.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss");
-		StartVillage(endpoint => endpoint == "PRESENT_FROMPRESENTLIST" ? Answer(100, "[{\"id\":31,\"item_idx\":5001,\"Amount\":2,\"kind\":0,\"division2\":1,\"division1\":11,\"sendTime\":\"" + sent + "\"}]")
-			: endpoint == "PRESENT_TAKEPRESENT" ? Answer(100, "{\"item_kind\":5001,\"amount\":2}")
-			: Answer(100));
+		StartVillage(endpoint => endpoint == "PRESENT_FROMPRESENTLIST" ? LocalServer.Answer(100, "[{\"id\":31,\"item_idx\":5001,\"Amount\":2,\"kind\":0,\"division2\":1,\"division1\":11,\"sendTime\":\"" + sent + "\"}]")
+			: endpoint == "PRESENT_TAKEPRESENT" ? LocalServer.Answer(100, "{\"item_kind\":5001,\"amount\":2}")
+			: LocalServer.Answer(100));
 		Click(Anchor + "MainIconUI/Btn_Present");
 		string slot = Anchor + "Present/PresentUI/List/UIGrid/Present_1/";
 		Assert.Equal("Quest 2", Label(slot + "Msg"));
@@ -154,8 +154,8 @@ public partial class VillageTests
 	{
 		string login = DateTime.Now.AddHours(-2).ToString("yyyy-MM-dd HH:mm:ss");
 		StartVillage(endpoint => endpoint == "FRIEND_MYFRIENDLIST"
-			? Answer(100, "[{\"CharID\":\"Ann\",\"FriendCode\":1002,\"GarmunLevel\":4,\"Job\":2,\"LastLoginTime\":\"" + login + "\",\"enable\":1},{\"CharID\":\"null\",\"Job\":1}]")
-			: Answer(100));
+			? LocalServer.Answer(100, "[{\"CharID\":\"Ann\",\"FriendCode\":1002,\"GarmunLevel\":4,\"Job\":2,\"LastLoginTime\":\"" + login + "\",\"enable\":1},{\"CharID\":\"null\",\"Job\":1}]")
+			: LocalServer.Answer(100));
 
 		Click(Anchor + "MainIconUI/Btn_Friend");
 

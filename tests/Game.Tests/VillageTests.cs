@@ -19,7 +19,6 @@ public partial class VillageTests : IDisposable
 	public void Dispose()
 	{
 		if (server != null) server.Dispose();
-		ForgetShop();
 	}
 
 	// a fresh engine with the start's scenes, every request going to answer; the scene loads on the next frame
