@@ -231,7 +231,7 @@ public static partial class Scenes
         GameObject row = inventory.Extend_ItemInven = Child(root, "ItemRow", false);
         for (int i = 1; i <= 6; i++)
         {
-            At<InvenItemData>(row, "OneInven_" + i);
+            Button(row, "OneInven_" + i, root, "InvenSlotClick").AddComponent<InvenItemData>();
             Slot(row, "OneInven_" + i + "/Slot");
         }
         inventory.ItemToolUI = Child(inventory.InventoryUI, "Tool");

@@ -83,7 +83,7 @@ public partial class VillageTests
 	}
 
 	[Fact]
-	public void TheInventoryButtonListsThePlayersItemsFromTheServer()
+	public void TheInventoryButtonListsThePlayersItemsFromTheServerAndATapShowsOne()
 	{
 		StartVillage(endpoint => endpoint == "ITEM_SHOWMYINVENTORY"
 			? LocalServer.Answer(100, "[{\"DataIndex\":11,\"ItemIndex\":1001,\"Amount\":1},{\"DataIndex\":12,\"ItemIndex\":5001,\"Amount\":4}]")
@@ -95,6 +95,10 @@ public partial class VillageTests
 		string row = Anchor + "Inventory/InventoryUI/List/Grid/ItemSlot0/";
 		Assert.Equal(new[] { 11, 12 }, new[] { 1, 2 }.Select(i => GameObject.Find(row + "OneInven_" + i).GetComponent<InvenItemData>().ItemIndex).OrderBy(i => i));
 		Assert.Null(GameObject.Find(row + "OneInven_3"));
+
+		Click(row + new[] { "OneInven_1", "OneInven_2" }.Single(slot => GameObject.Find(row + slot).GetComponent<InvenItemData>().ItemIndex == 12));
+		Assert.Equal("Iron Ore", Label(Anchor + "Inventory/InventoryUI/Tool/Name"));
+		Assert.Equal(12, FunctionInventory.StrengthenIndex);
 	}
 
 	[Fact]
