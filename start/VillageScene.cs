@@ -123,7 +123,8 @@ public static partial class Scenes
     // a window that starts closed
     static T Window<T>(GameObject parent, string name) where T : Component { return Add<T>(Child(parent, name, false)); }
 
-    // the main screen's buttons (dungeon, shop, inventory) and the windows UIManager keeps
+    // the lobby's buttons (dungeon, shop, inventory, quests, presents, friends, characters), the
+    // windows they open and those UIManager keeps, and blank item atlases for the missing art
     static void LobbyWindows(GameObject anchor, GameObject main, BackgroundManager background)
     {
         Button(background.BackUI, "Btn_Back", null, null);
