@@ -274,9 +274,9 @@ public class Formula
         int itemDBIndex = 0;
         int num = 0;
         int itemDBIndex1 = 0;
-        // Any type other than CreatureType is looked up in the pet table. A null result from
-        // FindPetList would throw on the next line.
-        if (type != TargetType.CreatureType)
+        // A creature is looked up in the pet table. A null result from FindPetList would throw on
+        // the next line.
+        if (type == TargetType.CreatureType)
         {
             PetData petData = Singleton<XMLSingleton>.Instance.FindPetList((short)TargetIndex);
             creatureDatum.TableIndex = TargetIndex;
@@ -325,7 +325,7 @@ public class Formula
         int strengthen = creData.Strengthen;
         // The base stats written here overwrite creData's fields, so the caller's object is
         // changed as a side effect.
-        if (type != TargetType.CreatureType)
+        if (type == TargetType.CreatureType)
         {
             PetData data = Singleton<XMLSingleton>.Instance.FindPetList(creData.TableIndex);
             if (data == null)

@@ -2,11 +2,12 @@
 // scene's root objects with the game's own components on them and fills their fields.
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static void Register()
     {
         Host.RegisterScene("Logo", Logo);
+        RegisterBattles();
     }
 
     // a component added to an object that is still off, so Awake sees its fields filled

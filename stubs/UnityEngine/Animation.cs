@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's animation and audio components: Play marks a clip playing for its length on the simulated clock; nothing moves or sounds.
+// Stand-in for UnityEngine's animation and audio components: Play marks a clip playing for its length on the simulated clock and its events reach the object's scripts at their times; nothing moves or sounds.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,11 +8,20 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length = 1f;
+        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+        public void AddEvent(AnimationEvent evt) { events.Add(evt); }
+    }
+
+    // a named call to the object's scripts at a time into its clip
+    public class AnimationEvent
+    {
+        public string functionName;
+        public float time;
     }
 
     public class AnimationState
     {
-        internal float endsAt = float.NegativeInfinity;
+        internal float endsAt = float.NegativeInfinity, startedAt = float.NegativeInfinity;
         public string name;
         public AnimationClip clip;
         public float speed = 1f;
@@ -22,19 +31,24 @@ namespace UnityEngine
         internal bool playing { get { return Time.time < endsAt; } }
     }
 
-    // every clip name asked for exists here with a length of one second
+    // the clips added to it, and every other clip name asked for with a length of one second
     public class Animation : Behaviour, IEnumerable
     {
-        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        // each copy plays its own states
+        [System.NonSerialized] Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        [System.NonSerialized] float eventsUpTo;
+        readonly List<AnimationClip> clips = new List<AnimationClip>();
         public WrapMode wrapMode = WrapMode.Default;
         public AnimationClip clip;
+
+        public void AddClip(AnimationClip clip, string newName) { clip.name = newName; clips.Add(clip); }
 
         public AnimationState this[string name]
         {
             get
             {
                 if (!states.TryGetValue(name, out var s))
-                    states[name] = s = new AnimationState { name = name, clip = new AnimationClip { name = name }, wrapMode = wrapMode };
+                    states[name] = s = new AnimationState { name = name, clip = clips.FirstOrDefault(c => c.name == name) ?? new AnimationClip { name = name }, wrapMode = wrapMode };
                 return s;
             }
         }
@@ -50,6 +64,7 @@ namespace UnityEngine
             foreach (var other in states.Values) other.endsAt = float.NegativeInfinity;
             var s = this[name];
             s.time = 0f;
+            s.startedAt = Time.time;
             bool loops = s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong;
             s.endsAt = loops || s.speed == 0f ? float.PositiveInfinity : Time.time + s.length / System.Math.Abs(s.speed);
             return true;
@@ -59,6 +74,19 @@ namespace UnityEngine
         public void Stop(string name) { if (states.TryGetValue(name, out var s)) s.endsAt = float.NegativeInfinity; }
         public void Rewind() { foreach (var s in states.Values) s.time = 0f; }
         public void Sample() { }
+
+        // the events whose time came since the last frame, of the clips that were playing then
+        void Update()
+        {
+            float from = eventsUpTo;
+            eventsUpTo = Time.time;
+            foreach (var s in states.Values.ToList())
+                foreach (var e in s.clip.events)
+                {
+                    float at = s.startedAt + e.time / System.Math.Abs(s.speed == 0f ? 1f : s.speed);
+                    if (at > from && at <= Time.time && at <= s.endsAt) gameObject.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
+                }
+        }
     }
 
     public class Animator : Behaviour

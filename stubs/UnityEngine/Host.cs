@@ -65,7 +65,10 @@ namespace UnityEngine
             float frameDelta = Time.deltaTime;
             Time.deltaTime = Time.fixedDeltaTime;
             for (; fixedTime + Time.fixedDeltaTime <= Time.time; fixedTime += Time.fixedDeltaTime)
+            {
                 foreach (var b in behaviours) if (Runs(b)) Call(b, "FixedUpdate");
+                Physics.Step();
+            }
             Time.deltaTime = frameDelta;
             foreach (var b in behaviours) if (Runs(b)) Call(b, "Update");
             StepCoroutines(false);
@@ -100,6 +103,7 @@ namespace UnityEngine
         // ---- objects
 
         internal static void Register(GameObject go) { scene.Add(go); }
+        internal static void Unregister(GameObject go) { scene.Remove(go); }
         internal static IEnumerable<GameObject> Live() { return scene.Where(go => !go.destroyed).ToArray(); }
 
         static List<Behaviour> Running()

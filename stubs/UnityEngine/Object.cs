@@ -70,8 +70,9 @@ namespace UnityEngine
         {
             if (from is Behaviour b) ((Behaviour)this).CopyEnabled(b);
             for (Type t = from.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
-                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    f.SetValue(this, CopyValue(f.GetValue(from), map));
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !f.IsNotSerialized))
+                    // the engine's serialisation holds no null string: a serialised one comes out empty
+                    f.SetValue(this, f.FieldType == typeof(string) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) ? f.GetValue(from) ?? "" : CopyValue(f.GetValue(from), map));
         }
 
         static object CopyValue(object value, Dictionary<Object, Object> map)

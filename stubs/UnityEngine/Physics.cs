@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine's physics types: colliders as boxes around their objects; Raycast hits the nearest one on the ray.
+// Stand-in for UnityEngine's physics types: colliders as boxes around their objects; Raycast hits the nearest one on the ray; a trigger whose box meets another's gets the trigger messages.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -71,9 +72,8 @@ namespace UnityEngine
             foreach (var c in Object.FindObjectsOfType<Collider>())
             {
                 if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-                Vector3 s = c.transform.lossyScale, e = c.Extents, mid = c.transform.TransformPoint(c.center);
-                Vector3 half = new Vector3(Math.Abs(e.x * s.x), Math.Abs(e.y * s.y), Math.Abs(e.z * s.z));
-                float d = Slab(ray, mid - half, mid + half);
+                Box(c, out Vector3 min, out Vector3 max);
+                float d = Slab(ray, min, max);
                 if (d <= distance && d < hitInfo.distance) hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
             }
             return hitInfo.collider != null;
@@ -85,6 +85,41 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = -5)
         {
             return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
+        }
+
+        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+        // one physics step's trigger messages: OnTriggerEnter when the boxes of a trigger and another collider
+        // come to meet, OnTriggerStay each step they meet, OnTriggerExit when they part; each side gets the other
+        internal static void Step()
+        {
+            var all = Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToArray();
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < all.Length; i++)
+                for (int j = i + 1; j < all.Length; j++)
+                    if ((all[i].isTrigger || all[j].isTrigger) && all[i].gameObject != all[j].gameObject && Meet(all[i], all[j]))
+                        now.Add((all[i], all[j]));
+            foreach (var pair in now) Tell(pair, touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+            foreach (var pair in touching) if (!now.Contains(pair) && pair.Item1 && pair.Item2) Tell(pair, "OnTriggerExit");
+            touching = now;
+        }
+        static void Tell((Collider, Collider) pair, string message)
+        {
+            if (pair.Item1.gameObject.activeInHierarchy) Host.Send(pair.Item1.gameObject, message, pair.Item2);
+            if (pair.Item2.gameObject.activeInHierarchy) Host.Send(pair.Item2.gameObject, message, pair.Item1);
+        }
+        static bool Meet(Collider a, Collider b)
+        {
+            Box(a, out Vector3 aMin, out Vector3 aMax);
+            Box(b, out Vector3 bMin, out Vector3 bMax);
+            for (int i = 0; i < 3; i++) if (aMax[i] < bMin[i] || bMax[i] < aMin[i]) return false;
+            return true;
+        }
+        static void Box(Collider c, out Vector3 min, out Vector3 max)
+        {
+            Vector3 s = c.transform.lossyScale, e = c.Extents, mid = c.transform.TransformPoint(c.center);
+            Vector3 half = new Vector3(Math.Abs(e.x * s.x), Math.Abs(e.y * s.y), Math.Abs(e.z * s.z));
+            min = mid - half; max = mid + half;
         }
 
         // distance along the ray to the box (min, max), or infinity when it misses

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -15,6 +16,11 @@ namespace UnityEngine
             { "Sound", typeof(AudioClip) }, { "Texture", typeof(Texture2D) }, { "Materials", typeof(Material) },
         };
         static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
+        static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
+
+        /// <summary>The builder of a prefab the game loads by path (its components on plain objects), as the start
+        /// registers scene builders; build returns an inactive root, which leaves the scene as an asset.</summary>
+        public static void RegisterPrefab(string path, Func<GameObject> build) { prefabs[path] = build; }
 
         internal static void Forget() { loaded.Clear(); }
 
@@ -35,6 +41,7 @@ namespace UnityEngine
                     if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
                 }
             if (type == typeof(TextAsset)) return null;
+            if ((type == typeof(Object) || type == typeof(GameObject)) && prefabs.TryGetValue(path, out var build)) return Asset(build());
             if (type == typeof(Object) && artFolders.TryGetValue(path.Split('/')[0], out var kind)) type = kind;
             return Placeholder(type, Path.GetFileName(path));
         }
@@ -47,6 +54,13 @@ namespace UnityEngine
             var blank = type == typeof(Texture2D) ? new Texture2D(2, 2) : (Object)Activator.CreateInstance(type, true);
             blank.name = name;
             return blank;
+        }
+
+        static GameObject Asset(GameObject root)
+        {
+            foreach (var go in root.Tree(true).ToList()) { go.inScene = false; Host.Unregister(go); }
+            root.SetActive(true);
+            return root;
         }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }

@@ -1,0 +1,251 @@
+// The battle scenes the game loads, Dungeon and Colosseum, as their scene files would hold them,
+// and the prefabs their code loads by path (map, character, monsters): the game's own components
+// on plain objects, their fields filled; the art is blank.
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static void RegisterBattles()
+    {
+        Host.RegisterScene("Dungeon", DungeonScene);
+        Resources.RegisterPrefab(Define.PATH.MAP_DATA + "Dungeon", DungeonMap);
+        foreach (string job in new[] { "Warrior", "Hunter", "Wizard" })
+            Resources.RegisterPrefab("Character/" + job, () => Creature(job, "Player", true));
+        foreach (string model in new[] { "Slime", "SlimeKing" })
+            Resources.RegisterPrefab("Monster/" + model, () => Creature(model, "Monster", false));
+    }
+
+    // a fighter as its model's prefab holds it: agent, body collider, the Range trigger that finds
+    // targets, the bar over its head and the effect points; the hero's components or a monster's
+    static GameObject Creature(string name, string tag, bool hero)
+    {
+        GameObject root = Root(name);
+        root.tag = tag;
+        root.AddComponent<NavMeshAgent>();
+        root.AddComponent<CapsuleCollider>();
+        Animation clips = root.AddComponent<Animation>();
+        // the swings and skills land halfway through their clips
+        foreach (string swing in hero ? new[] { "AK1", "AK2", "SK1", "SK2", "SK_COMBO" } : new[] { "03", "04", "05", "06", "07" })
+        {
+            AnimationClip clip = new AnimationClip();
+            clip.AddEvent(new UnityEngine.AnimationEvent { functionName = hero ? "SendDamage" : "SendPlayer", time = 0.5f });
+            clips.AddClip(clip, swing);
+        }
+        GameObject range = Child(root, Define.Define.str_Range);
+        SphereCollider sphere = range.AddComponent<SphereCollider>();
+        sphere.isTrigger = true;
+        range.AddComponent<CheckMon>().SearchOBJ = root;
+        GameObject bar = Child(root, Define.Define.str_BAR);
+        Child(bar, "HPBAR").AddComponent<UISlider>();
+        Child(bar, "MPBAR").AddComponent<UISlider>();
+        Child(root, "EFF_Shadow01");
+        SkinnedMeshRenderer body = Child(root, "Body").AddComponent<SkinnedMeshRenderer>();
+        root.AddComponent<Skill>();
+        CreatureBase creature;
+        if (hero)
+        {
+            Player player = Add<Player>(root);
+            player.RunEFF = Child(root, "RunEFF");
+            creature = player;
+        }
+        else
+        {
+            Child(root, Define.PATH.MONSTER_TARGET_RING).AddComponent<ParticleSystem>();
+            creature = Add<MonScript>(root);
+        }
+        creature.SkinnedMesh = new[] { body };
+        creature.MeshRen = new MeshRenderer[0];
+        creature.enabled = false;
+        return root;
+    }
+
+    // the dungeon map: its ground, the way points each battle position walks to, the hero's load
+    // point and one monster zone with four spawn points and the boss's place
+    static GameObject DungeonMap()
+    {
+        GameObject map = Root("Dungeon");
+        map.AddComponent<BoxCollider>().size = new Vector3(400, 1, 400);
+        GameObject way = Child(map, "WayPoint");
+        GameObject group = Child(way, "WayPoint_Group1");
+        for (int i = 1; i <= 4; i++) Child(group, i.ToString()).transform.localPosition = new Vector3(0, 0, 60);
+
+        GameObject load = Child(map, "LoadPlayer", false);
+        for (int i = 1; i <= 4; i++) Child(load, "LoadPlayer_" + i).transform.localPosition = new Vector3(i * 2 - 5, 0, 0);
+        Add<LoadCharacter>(load);
+        load.SetActive(true);
+
+        GameObject zone = Child(map, "Zone1", false);
+        zone.transform.localPosition = new Vector3(0, 0, 60);
+        BoxCollider area = zone.AddComponent<BoxCollider>();
+        area.size = new Vector3(60, 10, 60);
+        area.isTrigger = true;
+        ReswanMonster spawn = Add<ReswanMonster>(zone);
+        spawn.Point = new GameObject[Define.Define.StageGroup_MonCount];
+        for (int i = 0; i < spawn.Point.Length; i++)
+        {
+            spawn.Point[i] = Child(zone, "Point" + (i + 1));
+            spawn.Point[i].transform.localPosition = new Vector3(i * 3 - 5, 0, 8);
+        }
+        spawn.BossPosition = Child(zone, "BossPosition");
+        spawn.BossPosition.transform.localPosition = new Vector3(0, 0, 14);
+        zone.SetActive(true);
+        return map;
+    }
+
+    static void DungeonScene()
+    {
+        // the scene's baked lightmap slots, which the map's lightmaps fill
+        LightmapSettings.lightmaps = new LightmapData[Define.Define.i_LightMapTextureCnt];
+        GameObject root = Root("DungeonGlobal");
+        DungeonGlobal dungeon = Add<DungeonGlobal>(root);
+
+        GameObject focus = Root("FocusCamera");
+        Add<FocusCamera>(focus);
+        GameObject camera = Child(focus, "DungeonCamera");
+        camera.AddComponent<Camera>();
+        Add<CameraShake>(camera);
+        Add<SmoothLookAt>(camera).enabled = false;
+        focus.SetActive(true);
+
+        foreach (string name in new[] { "AllianceWarCtrl", "BossRoomCtrl", "CoolTimeManager", "ConcentratedFireManger", "SkillRoutineManager", "SkillReservationManager" })
+        {
+            GameObject manager = Root(name);
+            switch (name)
+            {
+                case "AllianceWarCtrl": Add<AllianceWar>(manager); break;
+                case "BossRoomCtrl": Add<BossRoom>(manager); break;
+                case "CoolTimeManager": Add<CoolTimeManager>(manager); break;
+                case "ConcentratedFireManger": Add<ConcentratedFireManager>(manager); break;
+                case "SkillRoutineManager": Add<SkillRoutineManager>(manager); break;
+                case "SkillReservationManager": Add<SkillReservationManager>(manager); break;
+            }
+            manager.SetActive(true);
+        }
+
+        GameObject position = Child(root, "POSITION");
+        for (int i = 1; i <= 4; i++) Child(position, i.ToString()).transform.localPosition = new Vector3(0, 0, (i - 1) * 3);
+        Child(position.transform.FindChild("1").gameObject, "CameraPos").transform.localPosition = new Vector3(-30, 20, 0);
+        dungeon.POSITION = position;
+        dungeon.OutLineMaterial = new Material(Shader.Find("Outlined/Silhouetted Diffuse"));
+        dungeon.OutLineOverlayMaterial = new Material(Shader.Find("Outlined/Silhouette Only"));
+        dungeon.FadeShader = Shader.Find("Transparent/Diffuse");
+        dungeon.DIR_SIGNAL = Child(root, "DIR_SIGNAL", false);
+        dungeon.Targeting_EFF = Child(root, "Targeting_EFF", false);
+        foreach (string effect in new[] { "EFF_MyCre", "Miss", "Critical", "Default_Hit_EFF", "LVUP_EFF", "CREATE_EFF", "BOSS_REGEN", "EFF_AngryAura" })
+        {
+            GameObject go = Resources.Load("Effects/" + effect) as GameObject;
+            typeof(DungeonGlobal).GetField(effect).SetValue(dungeon, go);
+        }
+
+        // the interface: a 2D root whose camera holds the dungeon's HUD and its end display
+        GameObject ui = Root("UI Root (2D)");
+        GameObject uiCamera = Child(ui, "Camera");
+        uiCamera.AddComponent<Camera>();
+        uiCamera.AddComponent<UICamera>();
+        GameObject anchor = Child(uiCamera, "Anchor");
+        GameObject hud = Child(anchor, "DungeonUI");
+        dungeon.LV_POS = hud;
+        GameObject main = Child(hud, "MainUI");
+        main.AddComponent<UIPanel>();
+        Child(main, "Speed").AddComponent<UIButtonMessage>();
+        dungeon.Blind = Child(hud, "Blind", false);
+        dungeon.BOSS_EXIT_POPUP = Child(hud, "BossExitPopup");
+        dungeon.BossAppar = Child(hud, "BossAppar", false);
+        dungeon.TouchPopup = Child(hud, "TouchPopup", false);
+        dungeon.IC_BUFF_EXP = Child(hud, "IC_BUFF_EXP");
+        dungeon.IC_BUFF_EXP.AddComponent<UISprite>();
+        dungeon.IC_BUFF_GOLD = Child(hud, "IC_BUFF_GOLD");
+        dungeon.IC_BUFF_GOLD.AddComponent<UISprite>();
+        dungeon.IC_BUFF_SPEED = Child(hud, "IC_BUFF_SPEED");
+        dungeon.IC_BUFF_SPEED.AddComponent<UISprite>();
+        dungeon.test_dunStartBtn = Child(hud, "TestStart", false);
+        dungeon.tuto_Btn_Auto = Press(main, "Auto", root, "DungeonAutoOnOff");
+        dungeon.tuto_Btn_Auto.AddComponent<UISprite>();
+        dungeon.tuto_Btn_GameSpeed = Child(main, "Speed");
+        dungeon.DungeonSpeedBTN = dungeon.tuto_Btn_GameSpeed.AddComponent<UISprite>();
+        dungeon.label_mapName = Text(hud, "MapName");
+        dungeon.label_RemainTime = Text(hud, "RemainTime");
+        dungeon.Pause_Btn = Child(main, "Pause");
+        dungeon.Conti_mode_exit_Btn = Child(main, "ContiExit", false);
+        dungeon.Conti_remainText = Child(main, "ContiRemain", false);
+        dungeon.UI_Bar_ORG = Child(hud, "Bar", false);
+        Hero(main);
+        Combo(hud);
+
+        GameObject boss = Child(hud, "BossUIHP");
+        boss.AddComponent<UIPanel>();
+        Text(boss, "Name");
+        Child(boss, Define.Define.str_BOSS_UI_HP_BAR).AddComponent<UISlider>();
+        GameObject end = Child(hud, "EndDisplay");
+        foreach (string name in new[] { "ResultUI", "ResultUI_Eff", "ResultUI_AW", "Reward", "LoseUI", "MoveBtn", "looseMovebtn" })
+            Child(end, name);
+        Add<DUN_EXIT>(Child(ui, "DUN_UI"));
+        GameObject tutorial = Child(ui, "Tutorial", false);
+        NewTutorialManger guide = Add<NewTutorialManger>(tutorial);
+        guide.spChar0 = Child(tutorial, "Char0").AddComponent<UISprite>();
+        guide.spChar1 = Child(tutorial, "Char1").AddComponent<UISprite>();
+        guide.MainUICamera = uiCamera.GetComponent<Camera>();
+        tutorial.SetActive(true);
+        ui.SetActive(true);
+        root.SetActive(true);
+    }
+
+    static GameObject Press(GameObject parent, string name, GameObject target, string function)
+    {
+        GameObject go = Child(parent, name);
+        go.AddComponent<BoxCollider>();
+        UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+        message.target = target;
+        message.functionName = function;
+        return go;
+    }
+
+    static UILabel Text(GameObject parent, string name) { return Child(parent, name).AddComponent<UILabel>(); }
+
+    // the combo bar: the skills tapped in a row and the time left to go on
+    static void Combo(GameObject hud)
+    {
+        GameObject go = Child(hud, "ComboSkill", false);
+        ComboSkillManager combo = Add<ComboSkillManager>(go);
+        combo.panel = Child(go, "Panel");
+        combo.spSlot = new UISprite[0];
+        combo.block = Child(go, "Block");
+        combo.btn = Child(go, "Btn").AddComponent<UISprite>();
+        combo.sliderGroup = Child(go, "Slider");
+        combo.sliderBarTween = Child(combo.sliderGroup, "Bar").AddComponent<TweenWidth>();
+        combo.FindEffGroup = Child(go, "FindEff");
+        GameObject slot = Child(go, "ComboSlot", false);
+        slot.AddComponent<UISprite>();
+        Child(slot, "Back").AddComponent<UISprite>();
+        Text(Child(slot, "ReserveImage"), "lbReserveCount");
+        Add<ComboSkillSlot>(slot);
+        slot.SetActive(true);
+        go.SetActive(true);
+    }
+
+    // the hero's portrait: its skill buttons, each with its cooldown and the skill it links
+    static void Hero(GameObject main)
+    {
+        GameObject user = Child(main, "User", false);
+        Child(Child(user, "BG_ICON"), "Icon").AddComponent<UISprite>();
+        user.transform.FindChild("BG_ICON").gameObject.AddComponent<UISprite>();
+        Child(user.transform.FindChild("BG_ICON").gameObject, "HP_bar").AddComponent<UISlider>();
+        Child(user, "DarkTent");
+        foreach (string name in new[] { "SK1", "SK2" })
+        {
+            GameObject button = Child(user, name, false);
+            button.AddComponent<UISprite>();
+            Child(button, "Back").AddComponent<UISprite>();
+            Text(button, "lbSkillComboP");
+            Text(Child(button, "ReserveImage"), "lbReserveCount");
+            Child(button, "comboskillAble");
+            Child(button, "ManaShortTxt");
+            Add<CoolTime>(button);
+            Add<LinkSkill>(button);
+            button.SetActive(true);
+        }
+        StateUI state = Add<StateUI>(user);
+        state.Pet = new Transform[0];
+        user.SetActive(true);
+    }
+}

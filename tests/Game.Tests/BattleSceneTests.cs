@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using SimpleJSON;
+using UnityEngine;
+using Xunit;
+
+// The start's battle scenes run through the frame loop from their builders, the end of a battle
+// answered by a local listener standing in as the game server.
+public class BattleSceneTests : IDisposable
+{
+	readonly HttpListener listener = new HttpListener();
+	readonly List<string> requests = new List<string>();
+	readonly string savedBaseUrl = NetworkConnect.baseUrl;
+
+	public BattleSceneTests()
+	{
+		Host.Reset();
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		NetworkConnect.baseUrl = "http://127.0.0.1:" + port + "/";
+		listener.Prefixes.Add(NetworkConnect.baseUrl);
+		listener.Start();
+		new Thread(Serve) { IsBackground = true }.Start();
+		Scenes.Register();
+	}
+
+	public void Dispose()
+	{
+		listener.Close();
+		NetworkConnect.baseUrl = savedBaseUrl;
+	}
+
+	// the dungeon's end: the clear code it sent, answered with the rewards as the server gives them
+	void Serve()
+	{
+		while (true)
+		{
+			HttpListenerContext ctx;
+			try { ctx = listener.GetContext(); } catch (Exception) { return; }
+			string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+			lock (requests) requests.Add(ctx.Request.Url.AbsolutePath.Trim('/') + " " + body);
+			byte[] bytes = Encoding.UTF8.GetBytes("{\"response_code\":100,\"response_message\":{\"char_info\":{\"GetExp\":10,\"GetGold\":20}}}");
+			ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+			ctx.Response.Close();
+		}
+	}
+
+	// WorldData and the tables as the login leaves them: a level 5 warrior alone in deck 1
+	static void LoggedIn()
+	{
+		bool loaded = false;
+		XMLSingleton tables = Singleton<XMLSingleton>.Instance;
+		tables.StartCoroutine(tables.DownloadXML(() => loaded = true));
+		Host.RunUntil(() => loaded, 5f);
+		PlayerData player = Singleton<WorldData>.Instance.m_playerData;
+		player.Init();
+		player.m_charData.SetCurChar(Define.JobClass.Warr);
+		CharJobData job = player.m_charData.GetCurJobData();
+		job.Level = 5;
+		job.isHaved = true;
+		job.SetTableIndex();
+		player.m_deckData.SetDeckData(1, new ResponseData { isOK = true, responseCode = 100, node = JSON.Parse("{\"pos1_info\":\"char\",\"pos2_info\":\"0\",\"pos3_info\":\"0\",\"pos4_info\":\"0\"}") });
+		player.m_addStatGuageData.SetXMLData();
+		player.LastClearDunIndex = 0;
+	}
+
+	[Fact]
+	public void TheDungeonSpawnsItsMonstersTheHeroFightsThemAndTheEndIsReportedToTheServer()
+	{
+		LoggedIn();
+		Global.DungeonIndex = 1;
+		DungeonGlobal.m_gDunType = Define.DungeonType.NORMAL;
+		Host.RunUntil(() => false, 0.1f);
+		var enumerator = DungeonGlobal.SetDungeonInPetData();
+		while (enumerator.MoveNext()) { }
+		EnterLoadPage.Loading_Number = Define.Loading_Scene.Loading_Dungeon_Scene;
+		Application.LoadLevel("Dungeon");
+
+		Host.RunUntil(() => Global.Dungeon_Start, 10f);
+		GameObject auto = GameObject.Find("UI Root (2D)/Camera/Anchor/DungeonUI/MainUI/Auto");
+		UICamera.Click(auto);
+		UICamera.Click(auto);
+		Assert.True(Host.RunUntil(() => DungeonGlobal.Monsters.Count > 0, 30f));
+		Assert.True(Host.RunUntil(() => requests.Count > 0, 300f));
+		Assert.StartsWith("DUNGEON_DUNGEONOUT clear_code=1&dungeon_index=1", requests[0]);
+	}
+}
