@@ -176,9 +176,7 @@ public static partial class Scenes
         boss.AddComponent<UIPanel>();
         Text(boss, "Name");
         Child(boss, Define.Define.str_BOSS_UI_HP_BAR).AddComponent<UISlider>();
-        GameObject end = Child(hud, "EndDisplay");
-        foreach (string name in new[] { "ResultUI", "ResultUI_Eff", "ResultUI_AW", "Reward", "LoseUI", "MoveBtn", "looseMovebtn" })
-            Child(end, name);
+        EndDisplay(hud);
         Add<DUN_EXIT>(Child(ui, "DUN_UI"));
         GameObject tutorial = Child(ui, "Tutorial", false);
         NewTutorialManger guide = Add<NewTutorialManger>(tutorial);
@@ -201,6 +199,31 @@ public static partial class Scenes
     }
 
     static UILabel Text(GameObject parent, string name) { return Child(parent, name).AddComponent<UILabel>(); }
+
+    // the end of a dungeon: the result with each fighter's experience bar, the reward and the way out
+    static void EndDisplay(GameObject hud)
+    {
+        GameObject end = Child(hud, "EndDisplay");
+        foreach (string name in new[] { "ResultUI_Eff", "LoseUI", "MoveBtn", "looseMovebtn" })
+            Child(end, name);
+        GameObject result = Child(end, "ResultUI");
+        Text(Child(result, "Exp"), "ExpValue");
+        Text(Child(result, "Gold"), "GoldValue");
+        for (int i = 1; i <= 4; i++)
+        {
+            GameObject bar = Child(result, "ExpBar" + i);
+            bar.AddComponent<UISlider>();
+            Text(bar, "Lv");
+            Text(bar, "ExpValue");
+            Child(bar, "Icon").AddComponent<UISprite>();
+            Child(bar, "Rank").AddComponent<UISprite>();
+            Child(Child(bar, "LevelUPShow"), "test_LevelUP");
+        }
+        GameObject aw = Child(end, "ResultUI_AW");
+        Text(Child(aw, "Gold"), "GoldValue");
+        Text(Child(aw, "Score"), "ScoreValue");
+        Child(Child(end, "Reward"), "reward");
+    }
 
     // the combo bar: the skills tapped in a row and the time left to go on
     static void Combo(GameObject hud)

@@ -46,7 +46,10 @@ public class BattleSceneTests : IDisposable
 			try { ctx = listener.GetContext(); } catch (Exception) { return; }
 			string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
 			lock (requests) requests.Add(ctx.Request.Url.AbsolutePath.Trim('/') + " " + body);
-			byte[] bytes = Encoding.UTF8.GetBytes("{\"response_code\":100,\"response_message\":{\"char_info\":{\"GetExp\":10,\"GetGold\":20}}}");
+			byte[] bytes = Encoding.UTF8.GetBytes("{\"response_code\":100,\"response_message\":{"
+				+ "\"exp_info\":{\"Level\":1,\"Exp\":15,\"JobLevel\":5,\"JobExp\":415,\"JobLevelMaxExp\":500},"
+				+ "\"dungeon_reward\":{\"DRT_RewCExp\":15,\"DRT_RewMoney\":75,\"DRT_RewItem\":0,\"DRT_RewCard\":0},"
+				+ "\"quest_clear\":{\"isClear\":0},\"daily_quest\":{\"isClear\":0}}}");
 			ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
 			ctx.Response.Close();
 		}
@@ -90,5 +93,7 @@ public class BattleSceneTests : IDisposable
 		Assert.True(Host.RunUntil(() => DungeonGlobal.Monsters.Count > 0, 30f));
 		Assert.True(Host.RunUntil(() => requests.Count > 0, 300f));
 		Assert.StartsWith("DUNGEON_DUNGEONOUT clear_code=1&dungeon_index=1", requests[0]);
+		Assert.True(Host.RunUntil(() => Singleton<WorldData>.Instance.m_playerData.Gold == 75, 10f));
+		Assert.Equal(1, Singleton<WorldData>.Instance.m_playerData.LastClearDunIndex);
 	}
 }
