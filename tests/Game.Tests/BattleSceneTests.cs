@@ -62,8 +62,8 @@ public class BattleSceneTests : IDisposable
 		XMLSingleton tables = Singleton<XMLSingleton>.Instance;
 		tables.StartCoroutine(tables.DownloadXML(() => loaded = true));
 		Host.RunUntil(() => loaded, 5f);
+		Singleton<WorldData>.isInit = false;  // a fresh start of the game
 		PlayerData player = Singleton<WorldData>.Instance.m_playerData;
-		player.Init();
 		player.m_charData.SetCurChar(Define.JobClass.Warr);
 		CharJobData job = player.m_charData.GetCurJobData();
 		job.Level = 5;
