@@ -8,6 +8,7 @@ public static partial class Scenes
     static void RegisterBattles()
     {
         Host.RegisterScene("Dungeon", DungeonScene);
+        Host.RegisterScene("Colosseum", ColosseumScene);
         Resources.RegisterPrefab(Define.PATH.MAP_DATA + "Dungeon", DungeonMap);
         foreach (string job in new[] { "Warrior", "Hunter", "Wizard" })
             Resources.RegisterPrefab("Character/" + job, () => Creature(job, "Player", true));
@@ -47,6 +48,10 @@ public static partial class Scenes
             Player player = Add<Player>(root);
             player.RunEFF = Child(root, "RunEFF");
             creature = player;
+            PVPPlayer fighter = Add<PVPPlayer>(root);
+            fighter.SkinnedMesh = new[] { body };
+            fighter.MeshRen = new MeshRenderer[0];
+            fighter.enabled = false;
         }
         else
         {
@@ -64,30 +69,30 @@ public static partial class Scenes
     static GameObject DungeonMap()
     {
         GameObject map = Root("Dungeon");
-        map.AddComponent<BoxCollider>().size = new Vector3(400, 1, 400);
+        map.AddComponent<BoxCollider>().size = new Vector3(2000, 1, 2000);
         GameObject way = Child(map, "WayPoint");
         GameObject group = Child(way, "WayPoint_Group1");
-        for (int i = 1; i <= 4; i++) Child(group, i.ToString()).transform.localPosition = new Vector3(0, 0, 60);
+        for (int i = 1; i <= 4; i++) Child(group, i.ToString()).transform.localPosition = new Vector3(0, 0, 600);
 
         GameObject load = Child(map, "LoadPlayer", false);
-        for (int i = 1; i <= 4; i++) Child(load, "LoadPlayer_" + i).transform.localPosition = new Vector3(i * 2 - 5, 0, 0);
+        for (int i = 1; i <= 4; i++) Child(load, "LoadPlayer_" + i).transform.localPosition = new Vector3(i * 30 - 75, 0, 0);
         Add<LoadCharacter>(load);
         load.SetActive(true);
 
         GameObject zone = Child(map, "Zone1", false);
-        zone.transform.localPosition = new Vector3(0, 0, 60);
+        zone.transform.localPosition = new Vector3(0, 0, 600);
         BoxCollider area = zone.AddComponent<BoxCollider>();
-        area.size = new Vector3(60, 10, 60);
+        area.size = new Vector3(600, 100, 600);
         area.isTrigger = true;
         ReswanMonster spawn = Add<ReswanMonster>(zone);
         spawn.Point = new GameObject[Define.Define.StageGroup_MonCount];
         for (int i = 0; i < spawn.Point.Length; i++)
         {
             spawn.Point[i] = Child(zone, "Point" + (i + 1));
-            spawn.Point[i].transform.localPosition = new Vector3(i * 3 - 5, 0, 8);
+            spawn.Point[i].transform.localPosition = new Vector3(i * 40 - 60, 0, 80);
         }
         spawn.BossPosition = Child(zone, "BossPosition");
-        spawn.BossPosition.transform.localPosition = new Vector3(0, 0, 14);
+        spawn.BossPosition.transform.localPosition = new Vector3(0, 0, 140);
         zone.SetActive(true);
         return map;
     }
@@ -123,8 +128,8 @@ public static partial class Scenes
         }
 
         GameObject position = Child(root, "POSITION");
-        for (int i = 1; i <= 4; i++) Child(position, i.ToString()).transform.localPosition = new Vector3(0, 0, (i - 1) * 3);
-        Child(position.transform.FindChild("1").gameObject, "CameraPos").transform.localPosition = new Vector3(-30, 20, 0);
+        for (int i = 1; i <= 4; i++) Child(position, i.ToString()).transform.localPosition = new Vector3(0, 0, (i - 1) * 30);
+        Child(position.transform.FindChild("1").gameObject, "CameraPos").transform.localPosition = new Vector3(-300, 200, 0);
         dungeon.POSITION = position;
         dungeon.OutLineMaterial = new Material(Shader.Find("Outlined/Silhouetted Diffuse"));
         dungeon.OutLineOverlayMaterial = new Material(Shader.Find("Outlined/Silhouette Only"));
@@ -270,5 +275,111 @@ public static partial class Scenes
         StateUI state = Add<StateUI>(user);
         state.Pet = new Transform[0];
         user.SetActive(true);
+    }
+
+    // the arena: its camera rig and door, the two sides' places, the HUD of each fighter, the timer
+    // and the result panel
+    static void ColosseumScene()
+    {
+        GameObject root = Root("ColGlobal");
+        ColGlobal arena = Add<ColGlobal>(root);
+        GameObject rig = Root("BZ_CA01");
+        rig.AddComponent<Animation>();
+        arena.MainCamera = Child(Child(rig, "Camera_MV"), "Main Camera").AddComponent<Camera>();
+        rig.SetActive(true);
+        arena.Door = Child(root, "Door");
+        arena.Door.AddComponent<Animation>();
+        GameObject manager = Root("CoolTimeManager");
+        Add<CoolTimeManager>(manager);
+        manager.SetActive(true);
+
+        arena.My_Position = Places(root, "My_Position", -300);
+        arena.Em_Position = Places(root, "Em_Position", 300);
+        arena.Ending_Position = Places(root, "Ending_Position", 0);
+        arena.My_StayPoint = Places(root, "My_StayPoint", -60);
+        arena.Em_StayPoint = Places(root, "Em_StayPoint", 60);
+        arena.unvisibleGameObject = new System.Collections.Generic.List<GameObject>();
+        arena.list_outOfCam_HideGameObject = new System.Collections.Generic.List<GameObject>();
+        arena.wallMaterial = new Material(Shader.Find("Transparent/Diffuse"));
+        foreach (string effect in new[] { "EFF_AngryAura_red", "EFF_AngryAura_blue", "AGIUP", "HEAL", "STUN", "DONTMOVE", "FREEZE", "SLEEP", "EFF_MyCre", "Critical", "Temp", "Fear", "Default_Hit_EFF", "Miss" })
+            typeof(ColGlobal).GetField(effect).SetValue(arena, Resources.Load("Effects/" + effect) as GameObject);
+
+        GameObject ui = Root("UI Root (2D)");
+        GameObject uiCamera = Child(ui, "UICamera");
+        uiCamera.AddComponent<Camera>();
+        uiCamera.AddComponent<UICamera>();
+        GameObject pvp = Child(uiCamera, "PVPUI");
+        GameObject huds = Child(pvp, "HUDList");
+        for (int i = 0; i < 8; i++)
+        {
+            PVPHUD hud = Hud(huds, (i < 4 ? "My" : "Em") + (i % 4 + 1));
+            (i < 4 ? arena.HUD_My : arena.HUD_Enemy).Add(hud);
+        }
+        arena.lbMyName = Text(pvp, "MyName");
+        arena.lbEnemyName = Text(pvp, "EnemyName");
+        arena.PSImage = Child(pvp, "PSImage", false);
+        arena.CountSprite = Child(pvp, "Count").AddComponent<UISprite>();
+        arena.lbTimer = Text(pvp, "Timer");
+        arena.lbTimer.gameObject.SetActive(false);
+        arena.testBtn = Child(pvp, "TestStart").AddComponent<ColTest>();
+        arena.testAutoBtn = Child(pvp, "TestAuto");
+        arena.FriendResult = Child(pvp, "FriendResult", false);
+        Child(arena.FriendResult, "Result_Victory", false);
+
+        GameObject result = Child(pvp, "ResultPanel", false);
+        PVPResultPanel panel = Add<PVPResultPanel>(result);
+        panel.lbBeforeScore = Text(result, "BeforeScore");
+        panel.lbGetScore = Text(result, "GetScore");
+        panel.lbTotalScore = Text(result, "TotalScore");
+        panel.lbAgainWin = Text(result, "AgainWin");
+        panel.btnExit = Press(result, "Btn_Exit", root, "onExit").GetComponent<UIButtonMessage>();
+        panel.btnRestart = Press(result, "Btn_Restart", root, "onRestart").GetComponent<UIButtonMessage>();
+        panel.spWin = Child(result, "Win", false);
+        panel.spLose = Child(result, "Lose", false);
+        arena.ResultPanel = panel;
+
+        GameObject exit = Child(ui, "DUN_UI", false);
+        Add<DUN_EXIT>(exit);
+        PVPExitWindow window = Add<PVPExitWindow>(exit);
+        window.PausePopup = Child(exit, "PausePopup", false);
+        window.PauseBtn = Child(exit, "PauseBtn");
+        exit.SetActive(true);
+        ui.SetActive(true);
+        root.SetActive(true);
+    }
+
+    // four numbered places, one per battle position, in a row across the arena
+    static GameObject Places(GameObject root, string name, float z)
+    {
+        GameObject places = Child(root, name);
+        places.transform.localPosition = new Vector3(0, 0, z);
+        for (int i = 1; i <= 4; i++) Child(places, i.ToString()).transform.localPosition = new Vector3(i * 40 - 100, 0, 0);
+        return places;
+    }
+
+    // one fighter's HUD: icon with level and rank, its two skills, its health and its dead mark
+    static PVPHUD Hud(GameObject list, string name)
+    {
+        GameObject hud = Child(list, name, false);
+        GameObject icon = Child(hud, "Icon");
+        icon.AddComponent<UISprite>();
+        Text(icon, "Label");
+        Child(Child(icon, "RankObj"), "Rank").AddComponent<UISprite>();
+        Child(hud, "Dead").AddComponent<UISprite>();
+        foreach (string skill in new[] { "Skill/SK1", "Skill2/SK2" })
+        {
+            string[] path = skill.Split('/');
+            GameObject button = hud.transform.Find(path[0]) == null ? Child(hud, path[0]) : hud.transform.Find(path[0]).gameObject;
+            button.AddComponent<BoxCollider>();
+            GameObject sprite = Child(button, path[1]);
+            sprite.AddComponent<UISprite>();
+            Child(sprite, "BackGround").AddComponent<UISprite>();
+            Text(sprite, "lbSkillP");
+            Text(sprite, "CoolTimeText");
+        }
+        Child(hud, "HPBAR").AddComponent<UISlider>();
+        PVPHUD component = Add<PVPHUD>(hud);
+        hud.SetActive(true);
+        return component;
     }
 }

@@ -46,10 +46,11 @@ public class BattleSceneTests : IDisposable
 			try { ctx = listener.GetContext(); } catch (Exception) { return; }
 			string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
 			lock (requests) requests.Add(ctx.Request.Url.AbsolutePath.Trim('/') + " " + body);
-			byte[] bytes = Encoding.UTF8.GetBytes("{\"response_code\":100,\"response_message\":{"
-				+ "\"exp_info\":{\"Level\":1,\"Exp\":15,\"JobLevel\":5,\"JobExp\":415,\"JobLevelMaxExp\":500},"
+			byte[] bytes = Encoding.UTF8.GetBytes("{\"response_code\":100,\"response_message\":" + (ctx.Request.Url.AbsolutePath.EndsWith("BATTLE_RESULT")
+				? "{\"Battle_point\":{\"beforePoint\":1000,\"acquirePoint\":20,\"victories\":1,\"victory_point\":0}}}"
+				: "{\"exp_info\":{\"Level\":1,\"Exp\":15,\"JobLevel\":5,\"JobExp\":415,\"JobLevelMaxExp\":500},"
 				+ "\"dungeon_reward\":{\"DRT_RewCExp\":15,\"DRT_RewMoney\":75,\"DRT_RewItem\":0,\"DRT_RewCard\":0},"
-				+ "\"quest_clear\":{\"isClear\":0},\"daily_quest\":{\"isClear\":0}}}");
+				+ "\"quest_clear\":{\"isClear\":0},\"daily_quest\":{\"isClear\":0}}}"));
 			ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
 			ctx.Response.Close();
 		}
@@ -95,5 +96,29 @@ public class BattleSceneTests : IDisposable
 		Assert.StartsWith("DUNGEON_DUNGEONOUT clear_code=1&dungeon_index=1", requests[0]);
 		Assert.True(Host.RunUntil(() => Singleton<WorldData>.Instance.m_playerData.Gold == 75, 10f));
 		Assert.Equal(1, Singleton<WorldData>.Instance.m_playerData.LastClearDunIndex);
+	}
+
+	[Fact]
+	public void TheColosseumPutsBothTeamsInTheArenaAndTheirFightsResultIsReportedToTheServer()
+	{
+		LoggedIn();
+		Singleton<WorldData>.Instance.m_playerData.NickName = "Hero";
+		// the rival search's answer, as the arena window reads it: a level 1 hunter alone
+		EventPetBattle window = new GameObject("PetBattle").AddComponent<EventPetBattle>();
+		window.enabled = false;
+		ColGlobal.clearPVP_Info();
+		window.setMyPVPData(ColGlobal.addMyTeamInfo);
+		window.setPVPData(JSON.Parse("{\"pos1_info\":\"char\",\"pos2_info\":\"0\",\"pos3_info\":\"0\",\"pos4_info\":\"0\","
+			+ "\"char_info\":{\"job_index\":11,\"job_level\":1,\"job_value\":0,"
+			+ "\"scroll1\":0,\"scroll2\":0,\"scroll3\":0,\"scroll4\":0,\"scroll5\":0,\"scroll6\":0,\"scroll7\":0}}"), ColGlobal.addEnemyTeamInfo);
+		ColGlobal.rivalData.setData(2002, "Rival");
+		EnterLoadPage.Loading_Number = Define.Loading_Scene.Loading_Colosseum_Scene;
+		Application.LoadLevel("Colosseum");
+
+		Assert.True(Host.RunUntil(() => requests.Count > 0, 400f));
+		// the warrior outfights the level 1 hunter: a win (0) against the rival found
+		Assert.Equal("BATTLE_RESULT result=0&rival_UserCode=2002", requests[0]);
+		Assert.True(Host.RunUntil(() => ColGlobal.Col_Global.ResultPanel.gameObject.activeSelf, 10f));
+		Assert.Equal(1020, Singleton<WorldData>.Instance.m_playerData.BattlePoint);
 	}
 }
