@@ -1,5 +1,6 @@
-// Stand-in for the game server's dungeon requests: entering a dungeon and its end, answered from the
-// form the client sent, with each player's experience and gold kept in memory by the session's UserCode.
+// Stand-in for the game server's battle requests: entering a dungeon and its end, the arena's rival
+// search and its result, answered from the form the client sent, with each player's dungeon experience
+// and gold and arena points kept in memory by the session's UserCode.
 using System.Collections.Concurrent;
 
 static class Dungeon
@@ -7,10 +8,10 @@ static class Dungeon
     // what a player has earned in dungeons: starts as a new character
     sealed class Progress
     {
-        public int Level = 1, Exp, JobLevel = 1, JobExp, Gold;
+        public int Level = 1, Exp, JobLevel = 1, JobExp, Gold, BattlePoint = 1000, Victories;
     }
 
-    const int EXP_PER_LEVEL = 100;
+    const int EXP_PER_LEVEL = 100, RIVAL_CODE = 2;
     static readonly ConcurrentDictionary<string, Progress> players = new ConcurrentDictionary<string, Progress>();
 
     // the game's answer: {"response_code": N, "response_message": data}; 100 is success
@@ -18,6 +19,8 @@ static class Dungeon
         Results.Json(new Dictionary<string, object> { ["response_code"] = 100, ["response_message"] = data });
 
     static Dictionary<string, object> NotCleared() => new Dictionary<string, object> { ["isClear"] = 0 };
+
+    static Progress Player(HttpRequest request) => players.GetOrAdd(request.Headers["UserCode"].ToString(), _ => new Progress());
 
     public static void MapDungeon(this WebApplication app)
     {
@@ -35,7 +38,7 @@ static class Dungeon
             IFormCollection form = await request.ReadFormAsync();
             int.TryParse(form["clear_code"], out int clearCode);
             int.TryParse(form["dungeon_index"], out int dungeonIndex);
-            Progress p = players.GetOrAdd(request.Headers["UserCode"].ToString(), _ => new Progress());
+            Progress p = Player(request);
             int exp = clearCode == 1 ? 10 + 5 * dungeonIndex : 0;
             int gold = clearCode == 1 ? 50 + 25 * dungeonIndex : 0;
             lock (p)
@@ -62,5 +65,44 @@ static class Dungeon
                 });
             }
         });
-    }
+
+        // the arena's rival: a level 1 hunter alone, the only rival this stand-in knows
+        app.MapPost("/BATTLE_SEARCHBATTLE", () => Answer(new Dictionary<string, object>
+        {
+            ["rival_info"] = new Dictionary<string, object>
+            {
+                ["pos1_info"] = "char", ["pos2_info"] = "0", ["pos3_info"] = "0", ["pos4_info"] = "0",
+                ["char_info"] = new Dictionary<string, object>
+                {
+                    ["job_index"] = 11, ["job_level"] = 1, ["job_value"] = 0,
+                    ["scroll1"] = 0, ["scroll2"] = 0, ["scroll3"] = 0, ["scroll4"] = 0, ["scroll5"] = 0, ["scroll6"] = 0, ["scroll7"] = 0,
+                },
+                ["user_info"] = new Dictionary<string, object> { ["UserCode"] = RIVAL_CODE, ["CharID"] = "Rival" },
+            },
+            ["feather_info"] = new Dictionary<string, object> { ["TotalFeather"] = 0 },
+            ["quest_info"] = NotCleared(),
+        }));
+
+        // the arena's end: result 0 is a win, worth 20 points and one more win in a row; a loss takes 10
+        app.MapPost("/BATTLE_RESULT", async (HttpRequest request) =>
+        {
+            IFormCollection form = await request.ReadFormAsync();
+            bool won = form["result"] == "0";
+            Progress p = Player(request);
+            lock (p)
+            {
+                int before = p.BattlePoint;
+                int acquired = won ? 20 : -Math.Min(10, before);
+                p.BattlePoint += acquired;
+                p.Victories = won ? p.Victories + 1 : 0;
+                return Answer(new Dictionary<string, object>
+                {
+                    ["Battle_point"] = new Dictionary<string, object>
+                    {
+                        ["beforePoint"] = before, ["acquirePoint"] = acquired, ["victories"] = p.Victories, ["victory_point"] = 0,
+                    },
+                });
+            }
+        });
+}
 }
