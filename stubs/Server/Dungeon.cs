@@ -104,5 +104,5 @@ static class Dungeon
                 });
             }
         });
-}
+    }
 }
