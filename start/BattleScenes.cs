@@ -12,8 +12,15 @@ public static partial class Scenes
         Resources.RegisterPrefab(Define.PATH.MAP_DATA + "Dungeon", DungeonMap);
         foreach (string job in new[] { "Warrior", "Hunter", "Wizard" })
             Resources.RegisterPrefab("Character/" + job, () => Creature(job, "Player", true));
-        foreach (string model in new[] { "Slime", "SlimeKing" })
+        foreach (string model in new[] { "Slime", "SlimeKing", "Puppy" })
             Resources.RegisterPrefab("Monster/" + model, () => Creature(model, "Monster", false));
+        // the ring under each of the hero's pets
+        Resources.RegisterPrefab("Effects/EFF_MyCre", () =>
+        {
+            GameObject ring = Root("EFF_MyCre");
+            ring.AddComponent<ParticleSystem>();
+            return ring;
+        });
     }
 
     // a fighter as its model's prefab holds it: agent, body collider, the Range trigger that finds
@@ -37,8 +44,12 @@ public static partial class Scenes
         sphere.isTrigger = true;
         range.AddComponent<CheckMon>().SearchOBJ = root;
         GameObject bar = Child(root, Define.Define.str_BAR);
-        Child(bar, "HPBAR").AddComponent<UISlider>();
-        Child(bar, "MPBAR").AddComponent<UISlider>();
+        foreach (string gauge in new[] { "HPBAR", "MPBAR" })
+        {
+            GameObject slider = Child(bar, gauge);
+            slider.AddComponent<UISlider>();
+            Child(slider, "Foreground").AddComponent<UISprite>();
+        }
         Child(root, "EFF_Shadow01");
         SkinnedMeshRenderer body = Child(root, "Body").AddComponent<SkinnedMeshRenderer>();
         root.AddComponent<Skill>();
@@ -55,8 +66,15 @@ public static partial class Scenes
         }
         else
         {
+            // one model serves as a monster, a pet and an arena fighter; each use drops the other controllers
             Child(root, Define.PATH.MONSTER_TARGET_RING).AddComponent<ParticleSystem>();
             creature = Add<MonScript>(root);
+            foreach (CreatureBase other in new CreatureBase[] { Add<PETCTR>(root), Add<PVPControl>(root) })
+            {
+                other.SkinnedMesh = new[] { body };
+                other.MeshRen = new MeshRenderer[0];
+                other.enabled = false;
+            }
         }
         creature.SkinnedMesh = new[] { body };
         creature.MeshRen = new MeshRenderer[0];
@@ -254,14 +272,33 @@ public static partial class Scenes
     // the hero's portrait: its skill buttons, each with its cooldown and the skill it links
     static void Hero(GameObject main)
     {
-        GameObject user = Child(main, "User", false);
-        Child(Child(user, "BG_ICON"), "Icon").AddComponent<UISprite>();
-        user.transform.FindChild("BG_ICON").gameObject.AddComponent<UISprite>();
-        Child(user.transform.FindChild("BG_ICON").gameObject, "HP_bar").AddComponent<UISlider>();
-        Child(user, "DarkTent");
-        foreach (string name in new[] { "SK1", "SK2" })
+        StateUI hero = Portrait(main, "User", false);
+        var pets = new System.Collections.Generic.List<Transform>();
+        for (int i = 0; i < 3; i++)
         {
-            GameObject button = Child(user, name, false);
+            StateUI pet = Portrait(main, "Pet" + (i + 1), true);
+            pet.enabled = false;
+            Add<LoadDunPet>(pet.gameObject).CheckNum = i;
+            pets.Add(pet.transform);
+        }
+        hero.Pet = pets.ToArray();
+        foreach (Transform t in pets) t.gameObject.SetActive(true);
+        hero.gameObject.SetActive(true);
+    }
+
+    // a fighter's portrait: icon and health, and its two skill buttons, each with its cooldown and
+    // the skill it links (the hero's) or plays (a pet's)
+    static StateUI Portrait(GameObject main, string name, bool pet)
+    {
+        GameObject user = Child(main, name, false);
+        GameObject icon = Child(user, "BG_ICON");
+        icon.AddComponent<UISprite>();
+        Child(icon, "Icon").AddComponent<UISprite>();
+        Child(icon, "HP_bar").AddComponent<UISlider>();
+        Child(user, "DarkTent");
+        foreach (string skill in new[] { "SK1", "SK2" })
+        {
+            GameObject button = Child(user, skill, false);
             button.AddComponent<UISprite>();
             Child(button, "Back").AddComponent<UISprite>();
             Text(button, "lbSkillComboP");
@@ -269,12 +306,13 @@ public static partial class Scenes
             Child(button, "comboskillAble");
             Child(button, "ManaShortTxt");
             Add<CoolTime>(button);
-            Add<LinkSkill>(button);
+            if (pet) Add<UIPetSkill>(button); else Add<LinkSkill>(button);
             button.SetActive(true);
         }
         StateUI state = Add<StateUI>(user);
+        state.isPetUI = pet;
         state.Pet = new Transform[0];
-        user.SetActive(true);
+        return state;
     }
 
     // the arena: its camera rig and door, the two sides' places, the HUD of each fighter, the timer

@@ -48,13 +48,21 @@ static class Dungeon
                 p.Gold += gold;
                 p.Level = 1 + p.Exp / EXP_PER_LEVEL;
                 p.JobLevel = 1 + p.JobExp / EXP_PER_LEVEL;
+                var expInfo = new Dictionary<string, object>
+                {
+                    ["Level"] = p.Level, ["Exp"] = p.Exp,
+                    ["JobLevel"] = p.JobLevel, ["JobExp"] = p.JobExp, ["JobLevelMaxExp"] = p.JobLevel * EXP_PER_LEVEL,
+                };
+                // each battle position's pet: the experience of this run on a first level
+                for (int pos = 1; pos <= 4; pos++)
+                {
+                    expInfo["pos" + pos + "Level"] = 1;
+                    expInfo["pos" + pos + "Exp"] = exp;
+                    expInfo["pos" + pos + "LevelMaxExp"] = EXP_PER_LEVEL;
+                }
                 return Answer(new Dictionary<string, object>
                 {
-                    ["exp_info"] = new Dictionary<string, object>
-                    {
-                        ["Level"] = p.Level, ["Exp"] = p.Exp,
-                        ["JobLevel"] = p.JobLevel, ["JobExp"] = p.JobExp, ["JobLevelMaxExp"] = p.JobLevel * EXP_PER_LEVEL,
-                    },
+                    ["exp_info"] = expInfo,
                     ["dungeon_reward"] = new Dictionary<string, object>
                     {
                         ["DRT_RewCExp"] = exp, ["DRT_RewMoney"] = gold, ["DRT_RewItem"] = 0, ["DRT_RewCard"] = 0,

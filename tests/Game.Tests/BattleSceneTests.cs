@@ -48,7 +48,7 @@ public class BattleSceneTests : IDisposable
 			lock (requests) requests.Add(ctx.Request.Url.AbsolutePath.Trim('/') + " " + body);
 			byte[] bytes = Encoding.UTF8.GetBytes("{\"response_code\":100,\"response_message\":" + (ctx.Request.Url.AbsolutePath.EndsWith("BATTLE_RESULT")
 				? "{\"Battle_point\":{\"beforePoint\":1000,\"acquirePoint\":20,\"victories\":1,\"victory_point\":0}}}"
-				: "{\"exp_info\":{\"Level\":1,\"Exp\":15,\"JobLevel\":5,\"JobExp\":415,\"JobLevelMaxExp\":500},"
+				: "{\"exp_info\":{\"Level\":1,\"Exp\":15,\"JobLevel\":5,\"JobExp\":415,\"JobLevelMaxExp\":500,\"pos2Level\":2,\"pos2Exp\":115,\"pos2LevelMaxExp\":250},"
 				+ "\"dungeon_reward\":{\"DRT_RewCExp\":15,\"DRT_RewMoney\":75,\"DRT_RewItem\":0,\"DRT_RewCard\":0},"
 				+ "\"quest_clear\":{\"isClear\":0},\"daily_quest\":{\"isClear\":0}}}"));
 			ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -56,7 +56,7 @@ public class BattleSceneTests : IDisposable
 		}
 	}
 
-	// WorldData and the tables as the login leaves them: a level 5 warrior alone in deck 1
+	// WorldData and the tables as the login leaves them: a level 5 warrior and a pet in deck 1
 	static void LoggedIn()
 	{
 		bool loaded = false;
@@ -70,7 +70,8 @@ public class BattleSceneTests : IDisposable
 		job.Level = 5;
 		job.isHaved = true;
 		job.SetTableIndex();
-		player.m_deckData.SetDeckData(1, new ResponseData { isOK = true, responseCode = 100, node = JSON.Parse("{\"pos1_info\":\"char\",\"pos2_info\":\"0\",\"pos3_info\":\"0\",\"pos4_info\":\"0\"}") });
+		player.m_petInvenData.AddNewPetItem(501, 201);
+		player.m_deckData.SetDeckData(1, new ResponseData { isOK = true, responseCode = 100, node = JSON.Parse("{\"pos1_info\":\"char\",\"pos2_info\":{\"pet_index\":\"501\"},\"pos3_info\":\"0\",\"pos4_info\":\"0\"}") });
 		player.m_addStatGuageData.SetXMLData();
 		player.LastClearDunIndex = 0;
 	}
@@ -92,10 +93,12 @@ public class BattleSceneTests : IDisposable
 		UICamera.Click(auto);
 		UICamera.Click(auto);
 		Assert.True(Host.RunUntil(() => DungeonGlobal.Monsters.Count > 0, 30f));
+		Assert.Single(DungeonGlobal.Pets);
 		Assert.True(Host.RunUntil(() => requests.Count > 0, 300f));
 		Assert.StartsWith("DUNGEON_DUNGEONOUT clear_code=1&dungeon_index=1", requests[0]);
 		Assert.True(Host.RunUntil(() => Singleton<WorldData>.Instance.m_playerData.Gold == 75, 10f));
 		Assert.Equal(1, Singleton<WorldData>.Instance.m_playerData.LastClearDunIndex);
+		Assert.Equal(2, Singleton<WorldData>.Instance.m_playerData.GetPetByDataIndex(501).Level);
 	}
 
 	[Fact]
