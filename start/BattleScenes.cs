@@ -174,7 +174,8 @@ public static partial class Scenes
         dungeon.Blind = Child(hud, "Blind", false);
         dungeon.BOSS_EXIT_POPUP = Child(hud, "BossExitPopup");
         dungeon.BossAppar = Child(hud, "BossAppar", false);
-        dungeon.TouchPopup = Child(hud, "TouchPopup", false);
+        dungeon.TouchPopup = Press(hud, "TouchPopup", root, "RewardDelay");
+        dungeon.TouchPopup.SetActive(false);
         dungeon.IC_BUFF_EXP = Child(hud, "IC_BUFF_EXP");
         dungeon.IC_BUFF_EXP.AddComponent<UISprite>();
         dungeon.IC_BUFF_GOLD = Child(hud, "IC_BUFF_GOLD");
@@ -199,7 +200,7 @@ public static partial class Scenes
         boss.AddComponent<UIPanel>();
         Text(boss, "Name");
         Child(boss, Define.Define.str_BOSS_UI_HP_BAR).AddComponent<UISlider>();
-        EndDisplay(hud);
+        EndDisplay(hud, root);
         Add<DUN_EXIT>(Child(ui, "DUN_UI"));
         GameObject tutorial = Child(ui, "Tutorial", false);
         NewTutorialManger guide = Add<NewTutorialManger>(tutorial);
@@ -224,11 +225,16 @@ public static partial class Scenes
     static UILabel Text(GameObject parent, string name) { return Child(parent, name).AddComponent<UILabel>(); }
 
     // the end of a dungeon: the result with each fighter's experience bar, the reward and the way out
-    static void EndDisplay(GameObject hud)
+    static void EndDisplay(GameObject hud, GameObject dungeon)
     {
         GameObject end = Child(hud, "EndDisplay");
-        foreach (string name in new[] { "ResultUI_Eff", "LoseUI", "MoveBtn", "looseMovebtn" })
+        foreach (string name in new[] { "ResultUI_Eff", "LoseUI", "looseMovebtn" })
             Child(end, name);
+        GameObject move = Child(end, "MoveBtn");
+        foreach (string[] button in new[] { new[] { "Restart", "Restart" }, new[] { "GoVillage", "GoVillage" }, new[] { "NextDungeon", "SelectDungeon" },
+            new[] { "GoVillageCenter", "GoVillage" }, new[] { "GoVillageLeft", "GoVillage" }, new[] { "RestartRight", "Restart" } })
+            Press(move, button[0], dungeon, button[1]).SetActive(button[0] != "GoVillageCenter" && button[0] != "GoVillageLeft" && button[0] != "RestartRight");
+        Text(move.transform.FindChild("NextDungeon").gameObject, "Child");
         GameObject result = Child(end, "ResultUI");
         Text(Child(result, "Exp"), "ExpValue");
         Text(Child(result, "Gold"), "GoldValue");
