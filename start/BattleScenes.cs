@@ -53,32 +53,26 @@ public static partial class Scenes
         Child(root, "EFF_Shadow01");
         SkinnedMeshRenderer body = Child(root, "Body").AddComponent<SkinnedMeshRenderer>();
         root.AddComponent<Skill>();
-        CreatureBase creature;
+        // one model serves in the dungeon and in the arena, a monster's also as a pet; each use
+        // enables its controller and drops the others
         if (hero)
         {
-            Player player = Add<Player>(root);
-            player.RunEFF = Child(root, "RunEFF");
-            creature = player;
-            PVPPlayer fighter = Add<PVPPlayer>(root);
-            fighter.SkinnedMesh = new[] { body };
-            fighter.MeshRen = new MeshRenderer[0];
-            fighter.enabled = false;
+            Add<Player>(root).RunEFF = Child(root, "RunEFF");
+            Add<PVPPlayer>(root);
         }
         else
         {
-            // one model serves as a monster, a pet and an arena fighter; each use drops the other controllers
             Child(root, Define.PATH.MONSTER_TARGET_RING).AddComponent<ParticleSystem>();
-            creature = Add<MonScript>(root);
-            foreach (CreatureBase other in new CreatureBase[] { Add<PETCTR>(root), Add<PVPControl>(root) })
-            {
-                other.SkinnedMesh = new[] { body };
-                other.MeshRen = new MeshRenderer[0];
-                other.enabled = false;
-            }
+            Add<MonScript>(root);
+            Add<PETCTR>(root);
+            Add<PVPControl>(root);
         }
-        creature.SkinnedMesh = new[] { body };
-        creature.MeshRen = new MeshRenderer[0];
-        creature.enabled = false;
+        foreach (CreatureBase controller in root.GetComponents<CreatureBase>())
+        {
+            controller.SkinnedMesh = new[] { body };
+            controller.MeshRen = new MeshRenderer[0];
+            controller.enabled = false;
+        }
         return root;
     }
 
@@ -119,6 +113,7 @@ public static partial class Scenes
     {
         // the scene's baked lightmap slots, which the map's lightmaps fill
         LightmapSettings.lightmaps = new LightmapData[Define.Define.i_LightMapTextureCnt];
+        Popups();
         GameObject root = Root("DungeonGlobal");
         DungeonGlobal dungeon = Add<DungeonGlobal>(root);
 
@@ -130,20 +125,12 @@ public static partial class Scenes
         Add<SmoothLookAt>(camera).enabled = false;
         focus.SetActive(true);
 
-        foreach (string name in new[] { "AllianceWarCtrl", "BossRoomCtrl", "CoolTimeManager", "ConcentratedFireManger", "SkillRoutineManager", "SkillReservationManager" })
-        {
-            GameObject manager = Root(name);
-            switch (name)
-            {
-                case "AllianceWarCtrl": Add<AllianceWar>(manager); break;
-                case "BossRoomCtrl": Add<BossRoom>(manager); break;
-                case "CoolTimeManager": Add<CoolTimeManager>(manager); break;
-                case "ConcentratedFireManger": Add<ConcentratedFireManager>(manager); break;
-                case "SkillRoutineManager": Add<SkillRoutineManager>(manager); break;
-                case "SkillReservationManager": Add<SkillReservationManager>(manager); break;
-            }
-            manager.SetActive(true);
-        }
+        Manager<AllianceWar>("AllianceWarCtrl");
+        Manager<BossRoom>("BossRoomCtrl");
+        Manager<CoolTimeManager>("CoolTimeManager");
+        Manager<ConcentratedFireManager>("ConcentratedFireManger");
+        Manager<SkillRoutineManager>("SkillRoutineManager");
+        Manager<SkillReservationManager>("SkillReservationManager");
 
         GameObject position = Child(root, "POSITION");
         for (int i = 1; i <= 4; i++) Child(position, i.ToString()).transform.localPosition = new Vector3(0, 0, (i - 1) * 30);
@@ -170,12 +157,10 @@ public static partial class Scenes
         dungeon.LV_POS = hud;
         GameObject main = Child(hud, "MainUI");
         main.AddComponent<UIPanel>();
-        Child(main, "Speed").AddComponent<UIButtonMessage>();
         dungeon.Blind = Child(hud, "Blind", false);
         dungeon.BOSS_EXIT_POPUP = Child(hud, "BossExitPopup");
         dungeon.BossAppar = Child(hud, "BossAppar", false);
-        dungeon.TouchPopup = Press(hud, "TouchPopup", root, "RewardDelay");
-        dungeon.TouchPopup.SetActive(false);
+        dungeon.TouchPopup = Button(hud, "TouchPopup", root, "RewardDelay", false);
         dungeon.IC_BUFF_EXP = Child(hud, "IC_BUFF_EXP");
         dungeon.IC_BUFF_EXP.AddComponent<UISprite>();
         dungeon.IC_BUFF_GOLD = Child(hud, "IC_BUFF_GOLD");
@@ -183,12 +168,12 @@ public static partial class Scenes
         dungeon.IC_BUFF_SPEED = Child(hud, "IC_BUFF_SPEED");
         dungeon.IC_BUFF_SPEED.AddComponent<UISprite>();
         dungeon.test_dunStartBtn = Child(hud, "TestStart", false);
-        dungeon.tuto_Btn_Auto = Press(main, "Auto", root, "DungeonAutoOnOff");
+        dungeon.tuto_Btn_Auto = Button(main, "Auto", root, "DungeonAutoOnOff");
         dungeon.tuto_Btn_Auto.AddComponent<UISprite>();
-        dungeon.tuto_Btn_GameSpeed = Child(main, "Speed");
+        dungeon.tuto_Btn_GameSpeed = Button(main, "Speed", root, "DungeonSpeed");
         dungeon.DungeonSpeedBTN = dungeon.tuto_Btn_GameSpeed.AddComponent<UISprite>();
-        dungeon.label_mapName = Text(hud, "MapName");
-        dungeon.label_RemainTime = Text(hud, "RemainTime");
+        dungeon.label_mapName = Label(hud, "MapName");
+        dungeon.label_RemainTime = Label(hud, "RemainTime");
         dungeon.Pause_Btn = Child(main, "Pause");
         dungeon.Conti_mode_exit_Btn = Child(main, "ContiExit", false);
         dungeon.Conti_remainText = Child(main, "ContiRemain", false);
@@ -198,7 +183,7 @@ public static partial class Scenes
 
         GameObject boss = Child(hud, "BossUIHP");
         boss.AddComponent<UIPanel>();
-        Text(boss, "Name");
+        Label(boss, "Name");
         Child(boss, Define.Define.str_BOSS_UI_HP_BAR).AddComponent<UISlider>();
         EndDisplay(hud, root);
         Add<DUN_EXIT>(Child(ui, "DUN_UI"));
@@ -212,17 +197,14 @@ public static partial class Scenes
         root.SetActive(true);
     }
 
-    static GameObject Press(GameObject parent, string name, GameObject target, string function)
+    // a manager the scene holds on its own root object
+    static T Manager<T>(string name) where T : Component
     {
-        GameObject go = Child(parent, name);
-        go.AddComponent<BoxCollider>();
-        UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-        message.target = target;
-        message.functionName = function;
-        return go;
+        GameObject go = Root(name);
+        T manager = Add<T>(go);
+        go.SetActive(true);
+        return manager;
     }
-
-    static UILabel Text(GameObject parent, string name) { return Child(parent, name).AddComponent<UILabel>(); }
 
     // the end of a dungeon: the result with each fighter's experience bar, the reward and the way out
     static void EndDisplay(GameObject hud, GameObject dungeon)
@@ -233,24 +215,24 @@ public static partial class Scenes
         GameObject move = Child(end, "MoveBtn");
         foreach (string[] button in new[] { new[] { "Restart", "Restart" }, new[] { "GoVillage", "GoVillage" }, new[] { "NextDungeon", "SelectDungeon" },
             new[] { "GoVillageCenter", "GoVillage" }, new[] { "GoVillageLeft", "GoVillage" }, new[] { "RestartRight", "Restart" } })
-            Press(move, button[0], dungeon, button[1]).SetActive(button[0] != "GoVillageCenter" && button[0] != "GoVillageLeft" && button[0] != "RestartRight");
-        Text(move.transform.FindChild("NextDungeon").gameObject, "Child");
+            Button(move, button[0], dungeon, button[1], !button[0].EndsWith("Center") && !button[0].EndsWith("Left") && !button[0].EndsWith("Right"));
+        Label(move.transform.FindChild("NextDungeon").gameObject, "Child");
         GameObject result = Child(end, "ResultUI");
-        Text(Child(result, "Exp"), "ExpValue");
-        Text(Child(result, "Gold"), "GoldValue");
+        Label(Child(result, "Exp"), "ExpValue");
+        Label(Child(result, "Gold"), "GoldValue");
         for (int i = 1; i <= 4; i++)
         {
             GameObject bar = Child(result, "ExpBar" + i);
             bar.AddComponent<UISlider>();
-            Text(bar, "Lv");
-            Text(bar, "ExpValue");
+            Label(bar, "Lv");
+            Label(bar, "ExpValue");
             Child(bar, "Icon").AddComponent<UISprite>();
             Child(bar, "Rank").AddComponent<UISprite>();
             Child(Child(bar, "LevelUPShow"), "test_LevelUP");
         }
         GameObject aw = Child(end, "ResultUI_AW");
-        Text(Child(aw, "Gold"), "GoldValue");
-        Text(Child(aw, "Score"), "ScoreValue");
+        Label(Child(aw, "Gold"), "GoldValue");
+        Label(Child(aw, "Score"), "ScoreValue");
         Child(Child(end, "Reward"), "reward");
     }
 
@@ -269,7 +251,7 @@ public static partial class Scenes
         GameObject slot = Child(go, "ComboSlot", false);
         slot.AddComponent<UISprite>();
         Child(slot, "Back").AddComponent<UISprite>();
-        Text(Child(slot, "ReserveImage"), "lbReserveCount");
+        Label(Child(slot, "ReserveImage"), "lbReserveCount");
         Add<ComboSkillSlot>(slot);
         slot.SetActive(true);
         go.SetActive(true);
@@ -307,8 +289,8 @@ public static partial class Scenes
             GameObject button = Child(user, skill, false);
             button.AddComponent<UISprite>();
             Child(button, "Back").AddComponent<UISprite>();
-            Text(button, "lbSkillComboP");
-            Text(Child(button, "ReserveImage"), "lbReserveCount");
+            Label(button, "lbSkillComboP");
+            Label(Child(button, "ReserveImage"), "lbReserveCount");
             Child(button, "comboskillAble");
             Child(button, "ManaShortTxt");
             Add<CoolTime>(button);
@@ -325,6 +307,7 @@ public static partial class Scenes
     // and the result panel
     static void ColosseumScene()
     {
+        Popups();
         GameObject root = Root("ColGlobal");
         ColGlobal arena = Add<ColGlobal>(root);
         GameObject rig = Root("BZ_CA01");
@@ -333,9 +316,7 @@ public static partial class Scenes
         rig.SetActive(true);
         arena.Door = Child(root, "Door");
         arena.Door.AddComponent<Animation>();
-        GameObject manager = Root("CoolTimeManager");
-        Add<CoolTimeManager>(manager);
-        manager.SetActive(true);
+        Manager<CoolTimeManager>("CoolTimeManager");
 
         arena.My_Position = Places(root, "My_Position", -300);
         arena.Em_Position = Places(root, "Em_Position", 300);
@@ -359,11 +340,11 @@ public static partial class Scenes
             PVPHUD hud = Hud(huds, (i < 4 ? "My" : "Em") + (i % 4 + 1));
             (i < 4 ? arena.HUD_My : arena.HUD_Enemy).Add(hud);
         }
-        arena.lbMyName = Text(pvp, "MyName");
-        arena.lbEnemyName = Text(pvp, "EnemyName");
+        arena.lbMyName = Label(pvp, "MyName");
+        arena.lbEnemyName = Label(pvp, "EnemyName");
         arena.PSImage = Child(pvp, "PSImage", false);
         arena.CountSprite = Child(pvp, "Count").AddComponent<UISprite>();
-        arena.lbTimer = Text(pvp, "Timer");
+        arena.lbTimer = Label(pvp, "Timer");
         arena.lbTimer.gameObject.SetActive(false);
         arena.testBtn = Child(pvp, "TestStart").AddComponent<ColTest>();
         arena.testAutoBtn = Child(pvp, "TestAuto");
@@ -372,12 +353,12 @@ public static partial class Scenes
 
         GameObject result = Child(pvp, "ResultPanel", false);
         PVPResultPanel panel = Add<PVPResultPanel>(result);
-        panel.lbBeforeScore = Text(result, "BeforeScore");
-        panel.lbGetScore = Text(result, "GetScore");
-        panel.lbTotalScore = Text(result, "TotalScore");
-        panel.lbAgainWin = Text(result, "AgainWin");
-        panel.btnExit = Press(result, "Btn_Exit", root, "onExit").GetComponent<UIButtonMessage>();
-        panel.btnRestart = Press(result, "Btn_Restart", root, "onRestart").GetComponent<UIButtonMessage>();
+        panel.lbBeforeScore = Label(result, "BeforeScore");
+        panel.lbGetScore = Label(result, "GetScore");
+        panel.lbTotalScore = Label(result, "TotalScore");
+        panel.lbAgainWin = Label(result, "AgainWin");
+        panel.btnExit = Button(result, "Btn_Exit", root, "onExit").GetComponent<UIButtonMessage>();
+        panel.btnRestart = Button(result, "Btn_Restart", root, "onRestart").GetComponent<UIButtonMessage>();
         panel.spWin = Child(result, "Win", false);
         panel.spLose = Child(result, "Lose", false);
         arena.ResultPanel = panel;
@@ -407,19 +388,18 @@ public static partial class Scenes
         GameObject hud = Child(list, name, false);
         GameObject icon = Child(hud, "Icon");
         icon.AddComponent<UISprite>();
-        Text(icon, "Label");
+        Label(icon, "Label");
         Child(Child(icon, "RankObj"), "Rank").AddComponent<UISprite>();
         Child(hud, "Dead").AddComponent<UISprite>();
-        foreach (string skill in new[] { "Skill/SK1", "Skill2/SK2" })
+        foreach (string[] skill in new[] { new[] { "Skill", "SK1" }, new[] { "Skill2", "SK2" } })
         {
-            string[] path = skill.Split('/');
-            GameObject button = hud.transform.Find(path[0]) == null ? Child(hud, path[0]) : hud.transform.Find(path[0]).gameObject;
+            GameObject button = Child(hud, skill[0]);
             button.AddComponent<BoxCollider>();
-            GameObject sprite = Child(button, path[1]);
+            GameObject sprite = Child(button, skill[1]);
             sprite.AddComponent<UISprite>();
             Child(sprite, "BackGround").AddComponent<UISprite>();
-            Text(sprite, "lbSkillP");
-            Text(sprite, "CoolTimeText");
+            Label(sprite, "lbSkillP");
+            Label(sprite, "CoolTimeText");
         }
         Child(hud, "HPBAR").AddComponent<UISlider>();
         PVPHUD component = Add<PVPHUD>(hud);
