@@ -37,7 +37,7 @@ public class BattleSceneTests : IDisposable
 		NetworkConnect.baseUrl = savedBaseUrl;
 	}
 
-	// the dungeon's end: the clear code it sent, answered with the rewards as the server gives them
+	// a battle's end: the dungeon's answered with its rewards, the arena's with its points
 	void Serve()
 	{
 		while (true)
@@ -82,9 +82,8 @@ public class BattleSceneTests : IDisposable
 		LoggedIn();
 		Global.DungeonIndex = 1;
 		DungeonGlobal.m_gDunType = Define.DungeonType.NORMAL;
-		Host.RunUntil(() => false, 0.1f);
-		var enumerator = DungeonGlobal.SetDungeonInPetData();
-		while (enumerator.MoveNext()) { }
+		// the party as the dungeon's entry hands it on once the server let the player in
+		for (var entry = DungeonGlobal.SetDungeonInPetData(); entry.MoveNext(); ) { }
 		EnterLoadPage.Loading_Number = Define.Loading_Scene.Loading_Dungeon_Scene;
 		Application.LoadLevel("Dungeon");
 
