@@ -57,7 +57,9 @@ public static partial class Scenes
         // enables its controller and drops the others
         if (hero)
         {
-            Add<Player>(root).RunEFF = Child(root, "RunEFF");
+            Player player = Add<Player>(root);
+            player.RunEFF = Child(root, "RunEFF");
+            player.RING = Child(root, "RING");
             Add<PVPPlayer>(root);
         }
         else

@@ -63,7 +63,11 @@ public class BattleSceneTests : IDisposable
 		XMLSingleton tables = Singleton<XMLSingleton>.Instance;
 		tables.StartCoroutine(tables.DownloadXML(() => loaded = true));
 		Host.RunUntil(() => loaded, 5f);
-		Singleton<WorldData>.isInit = false;  // a fresh start of the game
+		// a fresh start of the game: new player data, no battle on, auto play off
+		Singleton<WorldData>.isInit = false;
+		Global.Dungeon_Start = Global.Dungeon_Reward = false;
+		DungeonGlobal.DUNGEONAUTO = false;
+		DungeonGlobal.Half_Auto = true;
 		PlayerData player = Singleton<WorldData>.Instance.m_playerData;
 		player.m_charData.SetCurChar(Define.JobClass.Warr);
 		CharJobData job = player.m_charData.GetCurJobData();
@@ -76,8 +80,8 @@ public class BattleSceneTests : IDisposable
 		player.LastClearDunIndex = 0;
 	}
 
-	[Fact]
-	public void TheDungeonSpawnsItsMonstersTheHeroFightsThemAndTheEndIsReportedToTheServer()
+	// dungeon 1 entered as the login left the player, monsters met with the auto button on
+	void EnterDungeon()
 	{
 		LoggedIn();
 		Global.DungeonIndex = 1;
@@ -93,11 +97,30 @@ public class BattleSceneTests : IDisposable
 		UICamera.Click(auto);
 		Assert.True(Host.RunUntil(() => DungeonGlobal.Monsters.Count > 0, 30f));
 		Assert.Single(DungeonGlobal.Pets);
+	}
+
+	[Fact]
+	public void TheDungeonSpawnsItsMonstersTheHeroFightsThemAndTheEndIsReportedToTheServer()
+	{
+		EnterDungeon();
+
 		Assert.True(Host.RunUntil(() => requests.Count > 0, 300f));
 		Assert.StartsWith("DUNGEON_DUNGEONOUT clear_code=1&dungeon_index=1", requests[0]);
 		Assert.True(Host.RunUntil(() => Singleton<WorldData>.Instance.m_playerData.Gold == 75, 10f));
 		Assert.Equal(1, Singleton<WorldData>.Instance.m_playerData.LastClearDunIndex);
 		Assert.Equal(2, Singleton<WorldData>.Instance.m_playerData.GetPetByDataIndex(501).Level);
+	}
+
+	[Fact]
+	public void AHeroKilledInTheDungeonReportsAFailureAndCountsTheDeath()
+	{
+		EnterDungeon();
+		DungeonGlobal.P_CTR.NOW_HP = 1;
+
+		Assert.True(Host.RunUntil(() => requests.Count > 0, 300f));
+		Assert.StartsWith("DUNGEON_DUNGEONOUT clear_code=2&dungeon_index=1", requests[0]);
+		Assert.Equal(1, Singleton<WorldData>.Instance.m_playerData.DeathCnt);
+		Assert.Equal(0, Singleton<WorldData>.Instance.m_playerData.LastClearDunIndex);
 	}
 
 	[Fact]
