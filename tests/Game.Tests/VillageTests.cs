@@ -12,7 +12,7 @@ using Xunit;
 
 // The start's scenes from the login to the village, each request answered by a local listener
 // standing in as the proxy and the game server.
-public class VillageTests : IDisposable
+public partial class VillageTests : IDisposable
 {
 	LocalServer server;
 
