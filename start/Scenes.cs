@@ -7,6 +7,7 @@ public static partial class Scenes
     public static void Register()
     {
         Host.RegisterScene("Logo", Logo);
+        RegisterBattles();
         Host.RegisterScene("Login", LoginScene);
         Host.RegisterScene("Loading", LoadingScene);
         Host.RegisterScene("NewCreateCharacter", NewCreateCharacterScene);
