@@ -24,7 +24,8 @@ public static partial class Scenes
     }
 
     // a fighter as its model's prefab holds it: agent, body collider, the Range trigger that finds
-    // targets, the bar over its head and the effect points; the hero's components or a monster's
+    // targets, the bar over its head and the effect points; the hero's components (and the face the
+    // character screens change) or a monster's
     static GameObject Creature(string name, string tag, bool hero)
     {
         GameObject root = Root(name);
@@ -60,6 +61,7 @@ public static partial class Scenes
             Player player = Add<Player>(root);
             player.RunEFF = Child(root, "RunEFF");
             player.RING = Child(root, "RING");
+            Child(root, "Face").AddComponent<SkinnedMeshRenderer>();
             Add<PVPPlayer>(root);
         }
         else
