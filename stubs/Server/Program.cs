@@ -208,6 +208,8 @@ foreach (string empty in new[] { "OTHER_SKILLHASH", "PRESENT_FROMPRESENTLIST", "
     "DECK_SHOWMYPETINFO", "DECK_GETDECKSTAT", "PET_GETDECKPETINFO", "PET_RESEARCHPETCOLLECTION" })
     app.MapPost("/" + empty, (HttpRequest request) => Session(request) != null ? Answer(100) : Answer(105));
 
+app.MapDungeon();
+
 app.Run();
 
 class Account
