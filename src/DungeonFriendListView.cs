@@ -347,7 +347,7 @@ public class DungeonFriendListView : Singleton<DungeonFriendListView>
 
 		// Friends can be picked only in normal play; in replay modes the rows are dimmed and their
 		// colliders disabled.
-		if (EventDungeon._EventDungeon.m_replyType == REPLAY_TYPE.Normal)
+		if (EventDungeon._EventDungeon.m_replyType == REPLAY_TYPE.None)
 		{
 			curItem.collider.enabled = true;
 			curItem.FindChild("Dark").gameObject.SetActive(false);

@@ -38,10 +38,7 @@ public static partial class Scenes
     static GameObject Button(GameObject parent, string name, GameObject target, string function, bool active = true)
     {
         GameObject go = Child(parent, name, active);
-        go.AddComponent<BoxCollider>();
-        UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-        message.target = target;
-        message.functionName = function;
+        Message(go, target, function);
         return go;
     }
 

@@ -142,6 +142,7 @@ public static partial class Scenes
         Child(dungeon, "IC_Navi", false);
         dungeons.conti_normalItem = Child(dungeon, "Conti", false);
         Labels(dungeons.conti_normalItem, "Five/Name", "Five/NeedGold", "Ten/Name", "Ten/NeedGold");
+        DungeonChoice(anchor, dungeons);
 
         Shop(anchor, main);
         Inventory(anchor, main);
