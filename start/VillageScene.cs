@@ -149,6 +149,7 @@ public static partial class Scenes
         Presents(anchor, main);
         Friends(anchor, main);
         Manager(anchor, main);
+        ArenaChoice(anchor, main);
     }
 
     static UIAtlas Atlas(string name)

@@ -1,17 +1,17 @@
-// Stand-in for the game server's battle requests: entering a dungeon and its end, the arena's rival
-// search and its result, answered from the form the client sent, with each player's dungeon experience
-// and gold and arena points kept in memory by the session's UserCode.
+// Stand-in for the game server's battle requests: entering a dungeon and its end and the arena's
+// result, answered from the form the client sent, with each player's dungeon experience and gold and
+// arena points kept in memory by the session's UserCode.
 using System.Collections.Concurrent;
 
 static class Dungeon
 {
     // what a player has earned in dungeons: starts as a new character
-    sealed class Progress
+    internal sealed class Progress
     {
-        public int Level = 1, Exp, JobLevel = 1, JobExp, Gold, BattlePoint = 1000, Victories;
+        public int Level = 1, Exp, JobLevel = 1, JobExp, Gold, BattlePoint = 1000, Victories, Wins, Losses, BattleKey = 5;
     }
 
-    const int EXP_PER_LEVEL = 100, RIVAL_CODE = 2;
+    const int EXP_PER_LEVEL = 100;
     static readonly ConcurrentDictionary<string, Progress> players = new ConcurrentDictionary<string, Progress>();
 
     // the game's answer: {"response_code": N, "response_message": data}; 100 is success
@@ -20,7 +20,8 @@ static class Dungeon
 
     static Dictionary<string, object> NotCleared() => new Dictionary<string, object> { ["isClear"] = 0 };
 
-    static Progress Player(HttpRequest request) => players.GetOrAdd(request.Headers["UserCode"].ToString(), _ => new Progress());
+    internal static Progress Player(HttpRequest request) => Of(request.Headers["UserCode"].ToString());
+    internal static Progress Of(string userCode) => players.GetOrAdd(userCode, _ => new Progress());
 
     public static void MapDungeon(this WebApplication app)
     {
@@ -74,23 +75,6 @@ static class Dungeon
             }
         });
 
-        // the arena's rival: a level 1 hunter alone, the only rival this stand-in knows
-        app.MapPost("/BATTLE_SEARCHBATTLE", () => Answer(new Dictionary<string, object>
-        {
-            ["rival_info"] = new Dictionary<string, object>
-            {
-                ["pos1_info"] = "char", ["pos2_info"] = "0", ["pos3_info"] = "0", ["pos4_info"] = "0",
-                ["char_info"] = new Dictionary<string, object>
-                {
-                    ["job_index"] = 11, ["job_level"] = 1, ["job_value"] = 0,
-                    ["scroll1"] = 0, ["scroll2"] = 0, ["scroll3"] = 0, ["scroll4"] = 0, ["scroll5"] = 0, ["scroll6"] = 0, ["scroll7"] = 0,
-                },
-                ["user_info"] = new Dictionary<string, object> { ["UserCode"] = RIVAL_CODE, ["CharID"] = "Rival" },
-            },
-            ["feather_info"] = new Dictionary<string, object> { ["TotalFeather"] = 0 },
-            ["quest_info"] = NotCleared(),
-        }));
-
         // the arena's end: result 0 is a win, worth 20 points and one more win in a row; a loss takes 10
         app.MapPost("/BATTLE_RESULT", async (HttpRequest request) =>
         {
@@ -103,6 +87,7 @@ static class Dungeon
                 int acquired = won ? 20 : -Math.Min(10, before);
                 p.BattlePoint += acquired;
                 p.Victories = won ? p.Victories + 1 : 0;
+                if (won) p.Wins++; else p.Losses++;
                 return Answer(new Dictionary<string, object>
                 {
                     ["Battle_point"] = new Dictionary<string, object>

@@ -205,17 +205,21 @@ app.MapPost("/QUEST_SHOWMYQUESTLIST", (HttpRequest request) => Session(request) 
 // what the lobby lists for a new player: nothing yet
 foreach (string empty in new[] { "OTHER_SKILLHASH", "PRESENT_FROMPRESENTLIST", "QUEST_CONTINUINGLIST",
     "SECRETDUN_SEARCHSECRET", "QUEST_SEARCHTUTORIAL", "FRIEND_MYFRIENDLIST", "CHAT_GETUESRCHANNEL",
-    "DECK_SHOWMYPETINFO", "DECK_GETDECKSTAT", "PET_GETDECKPETINFO", "PET_RESEARCHPETCOLLECTION" })
+    "DECK_SHOWMYPETINFO", "PET_GETDECKPETINFO", "PET_RESEARCHPETCOLLECTION" })
     app.MapPost("/" + empty, (HttpRequest request) => Session(request) != null ? Answer(100) : Answer(105));
 
 app.MapDungeon();
+
+app.MapArena(accounts, Session);
 
 app.Run();
 
 class Account
 {
     public string Id, Password, Token, CharID;
-    public int UserCode, Job, Level = 1, Exp, Gold = 1000, Diamond = 10, Energy = 20, Heart = 0;
+    // a new account's village level comes from the setting VILLAGE_LEVEL (default 1), so a run can
+    // start at the level that opens the arena (9)
+    public int UserCode, Job, Level = int.TryParse(Environment.GetEnvironmentVariable("VILLAGE_LEVEL"), out int level) ? level : 1, Exp, Gold = 1000, Diamond = 10, Energy = 20, Heart = 0;
     // by the item's own index (DataIndex): the table index and amount
     public Dictionary<int, (int Index, int Amount)> Items = new();
     // the buff potions by their item index
