@@ -46,7 +46,7 @@ object MyInfo(Account a)
     var info = Goods(a);
     foreach (var (key, value) in new Dictionary<string, object>
     {
-        ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GroupKey"] = 5, ["inven_cnt"] = 30, ["pet_cnt"] = 30, ["MainDeck"] = 1, ["battle_key"] = 5, ["MaxBattleKey"] = 5,
+        ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GroupKey"] = 5, ["inven_cnt"] = 30, ["pet_cnt"] = 30, ["MainDeck"] = 1, ["battle_key"] = Dungeon.Of(a.UserCode.ToString()).BattleKey, ["MaxBattleKey"] = 5,
     }) info[key] = value;
     if (a.CharID != null) info["CharID"] = a.CharID;
     return info;
