@@ -5,7 +5,7 @@ using System.Collections.Concurrent;
 
 static class Dungeon
 {
-    // what a player has earned in dungeons: starts as a new character
+    // what a player has earned in dungeons and the arena, and its battle keys: starts as a new character
     internal sealed class Progress
     {
         public int Level = 1, Exp, JobLevel = 1, JobExp, Gold, BattlePoint = 1000, Victories, Wins, Losses, BattleKey = 5;
@@ -20,7 +20,7 @@ static class Dungeon
 
     static Dictionary<string, object> NotCleared() => new Dictionary<string, object> { ["isClear"] = 0 };
 
-    internal static Progress Player(HttpRequest request) => Of(request.Headers["UserCode"].ToString());
+    static Progress Player(HttpRequest request) => Of(request.Headers["UserCode"].ToString());
     internal static Progress Of(string userCode) => players.GetOrAdd(userCode, _ => new Progress());
 
     public static void MapDungeon(this WebApplication app)
