@@ -46,7 +46,7 @@ object MyInfo(Account a)
     var info = Goods(a);
     foreach (var (key, value) in new Dictionary<string, object>
     {
-        ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GroupKey"] = 5, ["inven_cnt"] = 30, ["pet_cnt"] = 30, ["MainDeck"] = 1, ["battle_key"] = 5, ["MaxBattleKey"] = 5,
+        ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GroupKey"] = 5, ["inven_cnt"] = 30, ["pet_cnt"] = 30, ["MainDeck"] = 1, ["battle_key"] = Dungeon.Of(a.UserCode.ToString()).BattleKey, ["MaxBattleKey"] = 5,
     }) info[key] = value;
     if (a.CharID != null) info["CharID"] = a.CharID;
     return info;
@@ -205,17 +205,21 @@ app.MapPost("/QUEST_SHOWMYQUESTLIST", (HttpRequest request) => Session(request) 
 // what the lobby lists for a new player: nothing yet
 foreach (string empty in new[] { "OTHER_SKILLHASH", "PRESENT_FROMPRESENTLIST", "QUEST_CONTINUINGLIST",
     "SECRETDUN_SEARCHSECRET", "QUEST_SEARCHTUTORIAL", "FRIEND_MYFRIENDLIST", "CHAT_GETUESRCHANNEL",
-    "DECK_SHOWMYPETINFO", "DECK_GETDECKSTAT", "PET_GETDECKPETINFO", "PET_RESEARCHPETCOLLECTION" })
+    "DECK_SHOWMYPETINFO", "PET_GETDECKPETINFO", "PET_RESEARCHPETCOLLECTION" })
     app.MapPost("/" + empty, (HttpRequest request) => Session(request) != null ? Answer(100) : Answer(105));
 
 app.MapDungeon();
+
+app.MapArena(accounts, Session);
 
 app.Run();
 
 class Account
 {
     public string Id, Password, Token, CharID;
-    public int UserCode, Job, Level = 1, Exp, Gold = 1000, Diamond = 10, Energy = 20, Heart = 0;
+    // a new account's village level comes from the setting VILLAGE_LEVEL (default 1), so a run can
+    // start at the level that opens the arena (9)
+    public int UserCode, Job, Level = int.TryParse(Environment.GetEnvironmentVariable("VILLAGE_LEVEL"), out int level) ? level : 1, Exp, Gold = 1000, Diamond = 10, Energy = 20, Heart = 0;
     // by the item's own index (DataIndex): the table index and amount
     public Dictionary<int, (int Index, int Amount)> Items = new();
     // the buff potions by their item index
