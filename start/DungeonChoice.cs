@@ -70,9 +70,13 @@ public static partial class Scenes
         Sprites(step, "UI_Dungeon/Btn_EnterDungeon/IC");
         Message(Node(step, "UI_Dungeon/Btn_EnterDungeon"), button, "OnDungeonFriend");
         foreach (string other in new[] { "UI_Association", "UI_DayDungeon", "UI_PVP", "UI_Secret" }) Child(step, other, false);
-        Node(dungeons.conti_normalItem, "None").AddComponent<ReplayData>().replayType = REPLAY_TYPE.None;
-        Node(dungeons.conti_normalItem, "Five/Impossible").transform.parent.gameObject.AddComponent<ReplayData>().replayType = REPLAY_TYPE.Five_Replay;
-        Node(dungeons.conti_normalItem, "Ten/Impossible").transform.parent.gameObject.AddComponent<ReplayData>().replayType = REPLAY_TYPE.Ten_Replay;
+        foreach (REPLAY_TYPE runs in new[] { REPLAY_TYPE.None, REPLAY_TYPE.Five_Replay, REPLAY_TYPE.Ten_Replay })
+        {
+            GameObject choice = Node(dungeons.conti_normalItem, runs == REPLAY_TYPE.None ? "None" : runs == REPLAY_TYPE.Five_Replay ? "Five" : "Ten");
+            choice.AddComponent<ReplayData>().replayType = runs;
+            Message(choice, button, "OnClickReplayDungeon");
+            if (runs != REPLAY_TYPE.None) Child(choice, "Impossible");
+        }
         dungeons.m_ReplayCheck = Child(dungeons.conti_normalItem, "Check");
 
         HelperChoice(anchor);
@@ -107,6 +111,7 @@ public static partial class Scenes
         view.UI_SelectBuffItem = Child(view.Window, "BuffItem");
         Labels(view.UI_SelectBuffItem, "UseCotiMode", "Btn_AllUse/Label");
         Sprites(view.UI_SelectBuffItem, "Btn_AllUse/Sprite");
+        Message(Node(view.UI_SelectBuffItem, "Btn_AllUse"), root, "onAllUse");
         view.buff_gold = Potion(view.UI_SelectBuffItem, "Gold");
         view.buff_exp = Potion(view.UI_SelectBuffItem, "Exp");
         view.buff_speed = Potion(view.UI_SelectBuffItem, "Speed");
