@@ -1,39 +1,59 @@
 // Stand-in for the game server's battle requests: entering a dungeon and its end and the arena's
-// result, answered from the form the client sent, with each player's dungeon experience and gold and
-// arena points kept in memory by the session's UserCode.
+// result, answered from the form the client sent, with each player's dungeon experience and gold,
+// last cleared stage and arena points kept in memory by the session's UserCode.
 using System.Collections.Concurrent;
+using System.Xml.Linq;
 
 static class Dungeon
 {
     // what a player has earned in dungeons and the arena, and its battle keys: starts as a new character
     internal sealed class Progress
     {
-        public int Level = 1, Exp, JobLevel = 1, JobExp, Gold, BattlePoint = 1000, Victories, Wins, Losses, BattleKey = 5;
+        public int Level = 1, Exp, JobLevel = 1, JobExp, Gold, LastClear, BattlePoint = 1000, Victories, Wins, Losses, BattleKey = 5;
     }
 
     const int EXP_PER_LEVEL = 100;
     static readonly ConcurrentDictionary<string, Progress> players = new ConcurrentDictionary<string, Progress>();
 
     // the game's answer: {"response_code": N, "response_message": data}; 100 is success
-    static IResult Answer(object data) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = 100, ["response_message"] = data });
+    static IResult Answer(object data, int code = 100) =>
+        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data });
 
     static Dictionary<string, object> NotCleared() => new Dictionary<string, object> { ["isClear"] = 0 };
 
     static Progress Player(HttpRequest request) => Of(request.Headers["UserCode"].ToString());
     internal static Progress Of(string userCode) => players.GetOrAdd(userCode, _ => new Progress());
 
-    public static void MapDungeon(this WebApplication app)
+    public static void MapDungeon(this WebApplication app, Func<HttpRequest, Account> session)
     {
-        // entering: no speed boost unlocked, no feather found, no quest done on the way in
-        app.MapPost("/DUNGEON_DUNGEONIN", () => Answer(new Dictionary<string, object>
-        {
-            ["enable"] = new Dictionary<string, object> { ["enable"] = 0 },
-            ["feather_info"] = new Dictionary<string, object> { ["GetFeather"] = 0, ["TotalFeather"] = 0 },
-            ["quest_info"] = NotCleared(),
-        }));
+        // the energy each stage takes, from the game's map table (read from where run.sh starts this)
+        var useEnergy = XDocument.Load(Path.Combine("src", "Resources", "XML", "MapInlevTable.xml")).Root.Elements("Row")
+            .ToDictionary(row => (int)row.Element("MLT_Index"), row => (int)row.Element("MLT_UseEng"));
 
-        // the end: a clear (code 1) earns experience and gold by the dungeon's index, a failure nothing
+        // entering: the stage's energy comes off the account's, too little for it is refused (101);
+        // no speed boost unlocked, no feather found, no quest done on the way in
+        app.MapPost("/DUNGEON_DUNGEONIN", async (HttpRequest request) =>
+        {
+            Account a = session(request);
+            if (a == null) return Answer(new object[0], 105);
+            IFormCollection form = await request.ReadFormAsync();
+            int.TryParse(form["dungeon_index"], out int dungeonIndex);
+            lock (a)
+            {
+                int cost = useEnergy.GetValueOrDefault(dungeonIndex);
+                if (a.Energy < cost) return Answer(new object[0], 101);
+                a.Energy -= cost;
+            }
+            return Answer(new Dictionary<string, object>
+            {
+                ["enable"] = new Dictionary<string, object> { ["enable"] = 0 },
+                ["feather_info"] = new Dictionary<string, object> { ["GetFeather"] = 0, ["TotalFeather"] = 0 },
+                ["quest_info"] = NotCleared(),
+            });
+        });
+
+        // the end: a clear (code 1) earns experience and gold by the dungeon's index and is the last
+        // cleared stage if none later was; a failure earns nothing
         app.MapPost("/DUNGEON_DUNGEONOUT", async (HttpRequest request) =>
         {
             IFormCollection form = await request.ReadFormAsync();
@@ -47,6 +67,7 @@ static class Dungeon
                 p.Exp += exp;
                 p.JobExp += exp;
                 p.Gold += gold;
+                if (clearCode == 1) p.LastClear = Math.Max(p.LastClear, dungeonIndex);
                 p.Level = 1 + p.Exp / EXP_PER_LEVEL;
                 p.JobLevel = 1 + p.JobExp / EXP_PER_LEVEL;
                 var expInfo = new Dictionary<string, object>

@@ -47,6 +47,7 @@ object MyInfo(Account a)
     foreach (var (key, value) in new Dictionary<string, object>
     {
         ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GroupKey"] = 5, ["inven_cnt"] = 30, ["pet_cnt"] = 30, ["MainDeck"] = 1, ["battle_key"] = Dungeon.Of(a.UserCode.ToString()).BattleKey, ["MaxBattleKey"] = 5,
+        ["LastClearDunIndex1"] = Dungeon.Of(a.UserCode.ToString()).LastClear,
     }) info[key] = value;
     if (a.CharID != null) info["CharID"] = a.CharID;
     return info;
@@ -208,7 +209,7 @@ foreach (string empty in new[] { "OTHER_SKILLHASH", "PRESENT_FROMPRESENTLIST", "
     "DECK_SHOWMYPETINFO", "PET_GETDECKPETINFO", "PET_RESEARCHPETCOLLECTION" })
     app.MapPost("/" + empty, (HttpRequest request) => Session(request) != null ? Answer(100) : Answer(105));
 
-app.MapDungeon();
+app.MapDungeon(Session);
 
 app.MapArena(accounts, Session);
 
