@@ -384,7 +384,7 @@ public static partial class Scenes
         GameObject go = Child(anchor, "UIManager", false);
         UIManager ui = Add<UIManager>(go);
         ui.Main_InvenButton = anchor.transform.FindChild("MainIconUI/Btn_Inventory").gameObject;
-        ui.Effect_Position = GameObject.Find("UI Root (2D)/Camera_3/Effect_Position");
+        ui.Effect_Position = anchor.transform.root.Find("Camera_3/Effect_Position").gameObject;
         ui.UI_CreStrengthenView = Child(go, "CreStrengthen", false);
         ui.UI_DividView = Child(go, "Divid", false);
         ui.UI_CreSellView = Child(go, "CreSell", false);
@@ -406,6 +406,7 @@ public static partial class Scenes
         ui.UI_PetGachaInfoView = Window<GachaInfoView_Pet>(go, "PetGachaInfo");
         At<UIButtonMessage>(ui.UI_PetGachaInfoView.gameObject, "Btn_Ok");
         Labels(ui.UI_PetGachaInfoView.gameObject, "Name");
+        GachaWindows(ui, anchor);
 
         CharacterManager(ui, go, main);
 

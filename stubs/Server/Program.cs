@@ -62,9 +62,9 @@ object CharInfo(Account a) => new Dictionary<string, object>
     ["Job_voc"] = a.Job, ["JobIndex"] = a.Job, ["JobLevel"] = a.Level, ["JobMaxLevel"] = 50, ["JobExp"] = a.Exp, ["Job_value"] = 1,
 };
 object Energy(Account a) => new { Energy = a.Energy, remain_time = 300, restCnt = 0, rest_time = 0 };
-object FreeMerchant() => new Dictionary<string, object>
+object FreeMerchant(Account a) => new Dictionary<string, object>
 {
-    ["9000Enable"] = 1, ["9101Enable"] = 1, ["6001Enable"] = 1, ["6101Enable"] = 1, ["6201Enable"] = 1,
+    ["9000Enable"] = Gacha.FreeLeft(a, 9000) ? 1 : 0, ["9101Enable"] = Gacha.FreeLeft(a, 9101) ? 1 : 0, ["6001Enable"] = 1, ["6101Enable"] = 1, ["6201Enable"] = 1,
 };
 
 app.MapPost("/SYSTEM_VERSION_CHECK", () => Answer(100, version));
@@ -107,7 +107,7 @@ app.MapPost("/SYSTEM_LOGIN_", async (HttpRequest request) =>
         // the account's data comes before its character: the slot counts hold for a new character too
         ["resultMyInfo"] = new[] { MyInfo(a) },
         ["result_skillGroup"] = new object[0],
-        ["resultMerchantFree"] = new[] { FreeMerchant() },
+        ["resultMerchantFree"] = new[] { FreeMerchant(a) },
         ["resultCheckEnergy"] = Energy(a),
         ["resultCharMyInfo"] = hasChar ? new[] { CharInfo(a) } : new object[0],
         ["result_pocket"] = new { result_pocket = 3600, result_enable = 0 },
@@ -147,7 +147,7 @@ app.MapPost("/CHAR_GETMYINFO", (HttpRequest request) => Session(request) is Acco
     ? Answer(100, new[] { new { Job = a.Job.ToString(), CharID = a.CharID, CharLevel = a.Level.ToString(), CharExp = a.Exp.ToString(), EquipWeapon = 0, EquipArmor = 0, EquipGem = 0 } })
     : Answer(105));
 app.MapPost("/GARMUN_CHECKENERGY", (HttpRequest request) => Session(request) is Account a ? Answer(100, Energy(a)) : Answer(105));
-app.MapPost("/MERCHANT_GETFREE", (HttpRequest request) => Session(request) != null ? Answer(100, new[] { FreeMerchant() }) : Answer(105));
+app.MapPost("/MERCHANT_GETFREE", (HttpRequest request) => Session(request) is Account a ? Answer(100, new[] { FreeMerchant(a) }) : Answer(105));
 
 // the shop: each item of the game's item table (read from where run.sh starts this) that has a
 // price, on the tab of its kind: gachas (14, 15) on 1, buff potions (9) on 2, gold and energy (16, 17) on 3
@@ -205,12 +205,14 @@ app.MapPost("/QUEST_SHOWMYQUESTLIST", (HttpRequest request) => Session(request) 
 // what the lobby lists for a new player: nothing yet
 foreach (string empty in new[] { "OTHER_SKILLHASH", "PRESENT_FROMPRESENTLIST", "QUEST_CONTINUINGLIST",
     "SECRETDUN_SEARCHSECRET", "QUEST_SEARCHTUTORIAL", "FRIEND_MYFRIENDLIST", "CHAT_GETUESRCHANNEL",
-    "DECK_SHOWMYPETINFO", "PET_GETDECKPETINFO", "PET_RESEARCHPETCOLLECTION" })
+    "PET_GETDECKPETINFO", "PET_RESEARCHPETCOLLECTION" })
     app.MapPost("/" + empty, (HttpRequest request) => Session(request) != null ? Answer(100) : Answer(105));
 
 app.MapDungeon();
 
 app.MapArena(accounts, Session);
+
+app.MapGacha(Session);
 
 app.Run();
 

@@ -1,0 +1,89 @@
+// Stand-in for the game server's draws in the shop: a pet draw (GACHA_PETGACHA) or an item draw
+// (GACHA_GETGACHA) priced in diamonds by the game's item table, the first of each kind that the
+// merchant marks free (9000, 9101) given free; the pet or item is picked at random from the
+// game's pet and item tables and kept with the account, which lists its pets (DECK_SHOWMYPETINFO).
+using System.Collections.Concurrent;
+using System.Xml.Linq;
+
+static class Gacha
+{
+    const int FREE_TIME = 86400;
+    static readonly int[] FREE_DRAWS = { 9000, 9101 };
+
+    // the pets each account has (by their own index: the table index), and the free draws it has used
+    static readonly ConcurrentDictionary<int, Dictionary<int, int>> pets = new();
+    static readonly ConcurrentDictionary<int, HashSet<int>> freeUsed = new();
+
+    // whether the account still has the free draw of that index
+    public static bool FreeLeft(Account a, int index) => !freeUsed.TryGetValue(a.UserCode, out HashSet<int> used) || !used.Contains(index);
+
+    static IResult Answer(int code, object data = null) =>
+        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
+
+    public static void MapGacha(this WebApplication app, Func<HttpRequest, Account> session)
+    {
+        XElement[] Rows(string table) => XDocument.Load(Path.Combine("src", "Resources", "XML", table + ".xml")).Root.Elements("Row").ToArray();
+        var items = Rows("ItemList").ToDictionary(row => (int)row.Element("IT_Index"));
+        int[] petPool = Rows("PetXml").Select(row => (int)row.Element("Cre_Index")).ToArray();
+        // what an item draw gives: the equipment and materials (kinds below the shop's potions, 9)
+        int[] itemPool = items.Values.Where(row => (int)row.Element("IT_ItemKind") < 9).Select(row => (int)row.Element("IT_Index")).ToArray();
+
+        // takes a draw's price from the account, or nothing for its free draw; false when it cannot pay
+        bool Pay(Account a, int index)
+        {
+            HashSet<int> used = freeUsed.GetOrAdd(a.UserCode, _ => new HashSet<int>());
+            if (FREE_DRAWS.Contains(index) && used.Add(index)) return true;
+            int price = (int)items[index].Element("IT_BuyCash");
+            if (a.Diamond < price) return false;
+            a.Diamond -= price;
+            return true;
+        }
+
+        // one draw of the kind (14 pets, 15 items) the asked index has in the item table; a draw not
+        // sold or not paid for is refused (101)
+        void Draw(string url, int kind, Func<Account, Dictionary<string, object>> give) => app.MapPost(url, async (HttpRequest request) =>
+        {
+            Account a = session(request);
+            if (a == null) return Answer(105);
+            var form = await request.ReadFormAsync();
+            int.TryParse(form["ItemIndex"], out int index);
+            if (!items.TryGetValue(index, out XElement row) || (int)row.Element("IT_ItemKind") != kind) return Answer(101);
+            Dictionary<string, object> info;
+            lock (a)
+            {
+                if (!Pay(a, index)) return Answer(101);
+                info = give(a);
+            }
+            info["Diamond"] = a.Diamond;
+            info["GarmunMoney"] = a.Gold;
+            info["Love"] = a.Heart;
+            info["freeTime"] = FREE_TIME;
+            return Answer(100, new Dictionary<string, object> { ["gacha_info"] = info, ["quest_info"] = new Dictionary<string, object> { ["isClear"] = 0 } });
+        });
+
+        Draw("/GACHA_PETGACHA", 14, a =>
+        {
+            Dictionary<int, int> mine = pets.GetOrAdd(a.UserCode, _ => new Dictionary<int, int>());
+            int dataIndex = mine.Keys.DefaultIfEmpty(0).Max() + 1;
+            mine[dataIndex] = petPool[Random.Shared.Next(petPool.Length)];
+            return new Dictionary<string, object> { ["DataIndex"] = dataIndex, ["Cre_Index"] = mine[dataIndex] };
+        });
+
+        // an item that stacks (IT_ItemOverlap) joins the one the account has
+        Draw("/GACHA_GETGACHA", 15, a =>
+        {
+            int itemIndex = itemPool[Random.Shared.Next(itemPool.Length)];
+            int dataIndex = (int)items[itemIndex].Element("IT_ItemOverlap") > 0
+                ? a.Items.FirstOrDefault(item => item.Value.Index == itemIndex).Key : 0;
+            if (dataIndex == 0) dataIndex = a.Items.Keys.DefaultIfEmpty(0).Max() + 1;
+            a.Items[dataIndex] = (itemIndex, a.Items.TryGetValue(dataIndex, out var held) ? held.Amount + 1 : 1);
+            return new Dictionary<string, object> { ["DataIndex"] = dataIndex, ["ItemIndex"] = itemIndex };
+        });
+
+        // the account's pets, at their first level
+        app.MapPost("/DECK_SHOWMYPETINFO", (HttpRequest request) => session(request) is Account a
+            ? Answer(100, pets.GetOrAdd(a.UserCode, _ => new Dictionary<int, int>())
+                .Select(pet => new { id = pet.Key, PetIndex = pet.Value, PetLevel = 1, PetExp = 0, Strengthen = 0, StrengthenPoint = 0 }))
+            : Answer(105));
+    }
+}
