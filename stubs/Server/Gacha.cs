@@ -17,6 +17,11 @@ static class Gacha
     // whether the account still has the free draw of that index
     public static bool FreeLeft(Account a, int index) => !freeUsed.TryGetValue(a.UserCode, out HashSet<int> used) || !used.Contains(index);
 
+    // the shop's items, a free draw the account still has marked free now (its time below zero)
+    public static IEnumerable<Dictionary<string, object>> WithFreeDraws(Account a, IEnumerable<Dictionary<string, object>> shop) =>
+        shop.Select(item => FREE_DRAWS.Contains((int)item["NTT_BuyItem"]) && FreeLeft(a, (int)item["NTT_BuyItem"])
+            ? new Dictionary<string, object>(item) { [item["NTT_BuyItem"] + "Time"] = -1 } : item);
+
     static IResult Answer(int code, object data = null) =>
         Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 

@@ -62,9 +62,10 @@ object CharInfo(Account a) => new Dictionary<string, object>
     ["Job_voc"] = a.Job, ["JobIndex"] = a.Job, ["JobLevel"] = a.Level, ["JobMaxLevel"] = 50, ["JobExp"] = a.Exp, ["Job_value"] = 1,
 };
 object Energy(Account a) => new { Energy = a.Energy, remain_time = 300, restCnt = 0, rest_time = 0 };
+// the merchant's free offers, each 0 while it is free: the first pet and item draws until used
 object FreeMerchant(Account a) => new Dictionary<string, object>
 {
-    ["9000Enable"] = Gacha.FreeLeft(a, 9000) ? 1 : 0, ["9101Enable"] = Gacha.FreeLeft(a, 9101) ? 1 : 0, ["6001Enable"] = 1, ["6101Enable"] = 1, ["6201Enable"] = 1,
+    ["9000Enable"] = Gacha.FreeLeft(a, 9000) ? 0 : 1, ["9101Enable"] = Gacha.FreeLeft(a, 9101) ? 0 : 1, ["6001Enable"] = 1, ["6101Enable"] = 1, ["6201Enable"] = 1,
 };
 
 app.MapPost("/SYSTEM_VERSION_CHECK", () => Answer(100, version));
@@ -160,11 +161,11 @@ var shop = itemTable.Values
     .Select(row => new Dictionary<string, object>
     {
         ["NTT_Index"] = shopTabs[(int)row.Element("IT_ItemKind")], ["NTT_BuyItem"] = (int)row.Element("IT_Index"), ["NTT_Amount"] = 1,
-        // seconds to the next free one, for the items the merchant gives free now and then (none is free now)
+        // seconds to the next free one, for the items the merchant gives free now and then (none is free now but the free draws, see Gacha)
         [(int)row.Element("IT_Index") + "Time"] = 86400,
     })
     .ToArray();
-app.MapPost("/MERCHANT_LOADITEM", (HttpRequest request) => Session(request) != null ? Answer(100, shop) : Answer(105));
+app.MapPost("/MERCHANT_LOADITEM", (HttpRequest request) => Session(request) is Account a ? Answer(100, Gacha.WithFreeDraws(a, shop)) : Answer(105));
 
 // a buff potion bought with gold: the price comes off the account's gold and the potion is added
 // to its count (experience 6001, gold 6101, iron 6201); what it cannot pay or is not sold is refused (101)
