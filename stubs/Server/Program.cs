@@ -63,9 +63,10 @@ object CharInfo(Account a) => new Dictionary<string, object>
     ["Job_voc"] = a.Job, ["JobIndex"] = a.Job, ["JobLevel"] = a.Level, ["JobMaxLevel"] = 50, ["JobExp"] = a.Exp, ["Job_value"] = 1,
 };
 object Energy(Account a) => new { Energy = a.Energy, remain_time = 300, restCnt = 0, rest_time = 0 };
-object FreeMerchant() => new Dictionary<string, object>
+// the merchant's free offers, each 0 while it is free: the first pet and item draws until used
+object FreeMerchant(Account a) => new Dictionary<string, object>
 {
-    ["9000Enable"] = 1, ["9101Enable"] = 1, ["6001Enable"] = 1, ["6101Enable"] = 1, ["6201Enable"] = 1,
+    ["9000Enable"] = Gacha.FreeLeft(a, 9000) ? 0 : 1, ["9101Enable"] = Gacha.FreeLeft(a, 9101) ? 0 : 1, ["6001Enable"] = 1, ["6101Enable"] = 1, ["6201Enable"] = 1,
 };
 
 app.MapPost("/SYSTEM_VERSION_CHECK", () => Answer(100, version));
@@ -108,7 +109,7 @@ app.MapPost("/SYSTEM_LOGIN_", async (HttpRequest request) =>
         // the account's data comes before its character: the slot counts hold for a new character too
         ["resultMyInfo"] = new[] { MyInfo(a) },
         ["result_skillGroup"] = new object[0],
-        ["resultMerchantFree"] = new[] { FreeMerchant() },
+        ["resultMerchantFree"] = new[] { FreeMerchant(a) },
         ["resultCheckEnergy"] = Energy(a),
         ["resultCharMyInfo"] = hasChar ? new[] { CharInfo(a) } : new object[0],
         ["result_pocket"] = new { result_pocket = 3600, result_enable = 0 },
@@ -148,7 +149,7 @@ app.MapPost("/CHAR_GETMYINFO", (HttpRequest request) => Session(request) is Acco
     ? Answer(100, new[] { new { Job = a.Job.ToString(), CharID = a.CharID, CharLevel = a.Level.ToString(), CharExp = a.Exp.ToString(), EquipWeapon = 0, EquipArmor = 0, EquipGem = 0 } })
     : Answer(105));
 app.MapPost("/GARMUN_CHECKENERGY", (HttpRequest request) => Session(request) is Account a ? Answer(100, Energy(a)) : Answer(105));
-app.MapPost("/MERCHANT_GETFREE", (HttpRequest request) => Session(request) != null ? Answer(100, new[] { FreeMerchant() }) : Answer(105));
+app.MapPost("/MERCHANT_GETFREE", (HttpRequest request) => Session(request) is Account a ? Answer(100, new[] { FreeMerchant(a) }) : Answer(105));
 
 // the shop: each item of the game's item table (read from where run.sh starts this) that has a
 // price, on the tab of its kind: gachas (14, 15) on 1, buff potions (9) on 2, gold and energy (16, 17) on 3
@@ -161,11 +162,11 @@ var shop = itemTable.Values
     .Select(row => new Dictionary<string, object>
     {
         ["NTT_Index"] = shopTabs[(int)row.Element("IT_ItemKind")], ["NTT_BuyItem"] = (int)row.Element("IT_Index"), ["NTT_Amount"] = 1,
-        // seconds to the next free one, for the items the merchant gives free now and then (none is free now)
+        // seconds to the next free one, for the items the merchant gives free now and then (none is free now but the free draws, see Gacha)
         [(int)row.Element("IT_Index") + "Time"] = 86400,
     })
     .ToArray();
-app.MapPost("/MERCHANT_LOADITEM", (HttpRequest request) => Session(request) != null ? Answer(100, shop) : Answer(105));
+app.MapPost("/MERCHANT_LOADITEM", (HttpRequest request) => Session(request) is Account a ? Answer(100, Gacha.WithFreeDraws(a, shop)) : Answer(105));
 
 // a buff potion bought with gold: the price comes off the account's gold and the potion is added
 // to its count (experience 6001, gold 6101, iron 6201); what it cannot pay or is not sold is refused (101)
@@ -206,12 +207,14 @@ app.MapPost("/QUEST_SHOWMYQUESTLIST", (HttpRequest request) => Session(request) 
 // what the lobby lists for a new player: nothing yet
 foreach (string empty in new[] { "OTHER_SKILLHASH", "PRESENT_FROMPRESENTLIST", "QUEST_CONTINUINGLIST",
     "SECRETDUN_SEARCHSECRET", "QUEST_SEARCHTUTORIAL", "FRIEND_MYFRIENDLIST", "CHAT_GETUESRCHANNEL",
-    "DECK_SHOWMYPETINFO", "PET_GETDECKPETINFO", "PET_RESEARCHPETCOLLECTION" })
+    "PET_GETDECKPETINFO", "PET_RESEARCHPETCOLLECTION" })
     app.MapPost("/" + empty, (HttpRequest request) => Session(request) != null ? Answer(100) : Answer(105));
 
 app.MapDungeon(Session);
 
 app.MapArena(accounts, Session);
+
+app.MapGacha(Session);
 
 app.Run();
 
