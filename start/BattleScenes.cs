@@ -132,7 +132,7 @@ public static partial class Scenes
         Manager<AllianceWar>("AllianceWarCtrl");
         Manager<BossRoom>("BossRoomCtrl");
         Manager<CoolTimeManager>("CoolTimeManager");
-        Manager<ConcentratedFireManager>("ConcentratedFireManger");
+        ConcentratedFireManager fire = Manager<ConcentratedFireManager>("ConcentratedFireManger");
         Manager<SkillRoutineManager>("SkillRoutineManager");
         Manager<SkillReservationManager>("SkillReservationManager");
 
@@ -184,6 +184,14 @@ public static partial class Scenes
         dungeon.UI_Bar_ORG = Child(hud, "Bar", false);
         Hero(main);
         Combo(hud);
+        // the buttons the first tutorial dungeon turns off and back on
+        dungeon.tuto_Btn_Skill1 = main.transform.FindChild("User/SK1").gameObject.AddComponent<UIButtonMessage>();
+        dungeon.tuto_Btn_Skill2 = main.transform.FindChild("User/SK2").gameObject.AddComponent<UIButtonMessage>();
+        dungeon.tuto_Btn_Skill = new UIButtonMessage[0];
+        dungeon.tuto_Btn_SocialSkill = Child(main, "Social");
+        dungeon.tuto_Btn_Menu_exit = Child(main, "MenuExit");
+        fire.effToggleBtn = Add<EffectToggleBtn>(Child(main, "FireToggle"));
+        Label(Child(fire.effToggleBtn.gameObject, "ReserveImage"), "lbReserveCount");
 
         GameObject boss = Child(hud, "BossUIHP");
         boss.AddComponent<UIPanel>();
@@ -196,6 +204,15 @@ public static partial class Scenes
         guide.spChar0 = Child(tutorial, "Char0").AddComponent<UISprite>();
         guide.spChar1 = Child(tutorial, "Char1").AddComponent<UISprite>();
         guide.MainUICamera = uiCamera.GetComponent<Camera>();
+        // the first tutorial dungeon's steps: a talk tapped on, an arrow on a button, and the skip
+        guide.Window = Child(tutorial, "Window", false);
+        guide.TalkPopup = Button(guide.Window, "Talk", tutorial, "skipText", false);
+        guide.talkLabel = Label(guide.TalkPopup, "Text");
+        guide.btnArrow = Button(guide.Window, "Arrow", tutorial, "onClickArrow", false);
+        Child(guide.btnArrow, "wrap_circle");
+        guide.excuteButtonList = new[] { null, dungeon.tuto_Btn_Auto.GetComponent<UIButtonMessage>() };
+        guide.btnSkip = Child(tutorial, "Btn_Skip", false);
+        guide.btnSkipEffect = Child(guide.btnSkip, "Effect", false);
         tutorial.SetActive(true);
         ui.SetActive(true);
         root.SetActive(true);
@@ -249,6 +266,7 @@ public static partial class Scenes
         combo.spSlot = new UISprite[0];
         combo.block = Child(go, "Block");
         combo.btn = Child(go, "Btn").AddComponent<UISprite>();
+        combo.btn.gameObject.AddComponent<UIButtonMessage>();
         combo.sliderGroup = Child(go, "Slider");
         combo.sliderBarTween = Child(combo.sliderGroup, "Bar").AddComponent<TweenWidth>();
         combo.FindEffGroup = Child(go, "FindEff");

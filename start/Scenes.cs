@@ -12,9 +12,6 @@ public static partial class Scenes
         Host.RegisterScene("Loading", LoadingScene);
         Host.RegisterScene("NewCreateCharacter", NewCreateCharacterScene);
         Host.RegisterScene("POPOVillage", VillageScene);
-        // the first tutorial dungeon's tables (its steps, pets and grade-6 classes) are not
-        // shipped: the game's own switch sends a new character on to the village instead
-        NewTutorialManger.FORCED_SKIP_TUTODUNGEON = true;
     }
 
     // a component added to an object that is still off, so Awake sees its fields filled

@@ -102,7 +102,7 @@ app.MapPost("/SYSTEM_LOGIN_", async (HttpRequest request) =>
         ["result_array"] = new
         {
             UserCode = a.UserCode, token = a.Token, enterCode = 1, now = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"),
-            @char = hasChar ? 1 : 0, tutorial_cnt = 0, today_present = 1, retGcnt = 0, retTimer = 0,
+            @char = hasChar ? 1 : 0, tutorial_cnt = Tutorial.Count(a), today_present = 1, retGcnt = 0, retTimer = 0,
         },
         // the account's data comes before its character: the slot counts hold for a new character too
         ["resultMyInfo"] = new[] { MyInfo(a) },
@@ -211,6 +211,8 @@ foreach (string empty in new[] { "OTHER_SKILLHASH", "PRESENT_FROMPRESENTLIST", "
 app.MapDungeon();
 
 app.MapArena(accounts, Session);
+
+app.MapTutorial(Session);
 
 app.Run();
 

@@ -126,7 +126,8 @@ public partial class VillageTests : IDisposable
 
 		Assert.Contains("job=2&CharID=Hero", server.Sent("CHAR_CREATECHAR").Single());
 		Assert.Equal("Loading", Application.loadedLevelName);
-		Assert.Equal(Define.Loading_Scene.Loading_POPOVillage_Scene, EnterLoadPage.Loading_Number);
+		// a new character goes first to the tutorial dungeon
+		Assert.Equal(Define.Loading_Scene.Loading_Dungeon_Scene, EnterLoadPage.Loading_Number);
 	}
 
 	[Fact]
