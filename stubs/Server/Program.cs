@@ -104,7 +104,7 @@ app.MapPost("/SYSTEM_LOGIN_", async (HttpRequest request) =>
         ["result_array"] = new
         {
             UserCode = a.UserCode, token = a.Token, enterCode = 1, now = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"),
-            @char = hasChar ? 1 : 0, tutorial_cnt = 0, today_present = 1, retGcnt = 0, retTimer = 0,
+            @char = hasChar ? 1 : 0, tutorial_cnt = Tutorial.Count(a), today_present = 1, retGcnt = 0, retTimer = 0,
         },
         // the account's data comes before its character: the slot counts hold for a new character too
         ["resultMyInfo"] = new[] { MyInfo(a) },
@@ -215,6 +215,7 @@ app.MapDungeon(Session);
 app.MapArena(accounts, Session);
 
 app.MapGacha(Session);
+app.MapTutorial(Session);
 
 app.Run();
 
