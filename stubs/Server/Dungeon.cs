@@ -1,6 +1,7 @@
 // Stand-in for the game server's battle requests: entering a dungeon and its end and the arena's
-// result, answered from the form the client sent, with each player's dungeon experience and gold,
-// last cleared stage and arena points kept in memory by the session's UserCode.
+// result, answered from the form the client sent, with each player's dungeon experience, last
+// cleared stage and arena points kept in memory by the session's UserCode (the gold earned goes to
+// the account).
 using System.Collections.Concurrent;
 using System.Xml.Linq;
 
@@ -9,7 +10,7 @@ static class Dungeon
     // what a player has earned in dungeons and the arena, and its battle keys: starts as a new character
     internal sealed class Progress
     {
-        public int Level = 1, Exp, JobLevel = 1, JobExp, Gold, LastClear, BattlePoint = 1000, Victories, Wins, Losses, BattleKey = 5;
+        public int Level = 1, Exp, JobLevel = 1, JobExp, LastClear, BattlePoint = 1000, Victories, Wins, Losses, BattleKey = 5;
     }
 
     const int EXP_PER_LEVEL = 100;
@@ -60,13 +61,15 @@ static class Dungeon
             int.TryParse(form["clear_code"], out int clearCode);
             int.TryParse(form["dungeon_index"], out int dungeonIndex);
             Progress p = Player(request);
+            Account a = session(request);
             int exp = clearCode == 1 ? 10 + 5 * dungeonIndex : 0;
             int gold = clearCode == 1 ? 50 + 25 * dungeonIndex : 0;
+            // the gold goes to the account, which the login answer reports
+            if (a != null) lock (a) a.Gold += gold;
             lock (p)
             {
                 p.Exp += exp;
                 p.JobExp += exp;
-                p.Gold += gold;
                 if (clearCode == 1) p.LastClear = Math.Max(p.LastClear, dungeonIndex);
                 p.Level = 1 + p.Exp / EXP_PER_LEVEL;
                 p.JobLevel = 1 + p.JobExp / EXP_PER_LEVEL;
