@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Starts the game server stand-in on 127.0.0.1 and the game, whose requests reach it through the
-# HTTP_PROXY setting; typed commands go to the game (see README). Ends the stand-in on exit.
+# HTTP_PROXY setting; typed commands go to the game (see README), and a scene's name opens that
+# scene first. Ends the stand-in on exit.
 set -euo pipefail
 cd "$(dirname "$0")"
 PORT="${SERVER_PORT:-18080}"
@@ -13,4 +14,4 @@ for i in $(seq 50); do
   (echo > /dev/tcp/127.0.0.1/"$PORT") 2>/dev/null && break
   sleep 0.1
 done
-HTTP_PROXY="http://127.0.0.1:$PORT" dotnet start/bin/Debug/net10.0/Start.dll
+HTTP_PROXY="http://127.0.0.1:$PORT" dotnet start/bin/Debug/net10.0/Start.dll "$@"

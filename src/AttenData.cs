@@ -437,6 +437,7 @@ public class GenData
 public class GroupData
 {
     public GenData[] arrMon;
+    public GroupData() { } // for the table packer: it builds the object with this, then sets its fields
     public GroupData(int in_monCount) {
         // Every slot gets its own GenData, so no slot is null and every monIndex starts at 0.
         arrMon = Enumerable.Range( 0, in_monCount ).Select( ignored =>
@@ -510,6 +511,7 @@ public class StageData : MapLoadData { //GameData_Dungeon.cs
     public int MRT_LV_Max;
 
     public StageData(int in_groupCount, int in_monCount) : base(in_groupCount, in_monCount) {}
+    public StageData() : base(0, 0) {} // for the table packer: it builds the object with this, then sets its fields
 
     public int getMonLevel() {
         // The int overload of Random.Range excludes its maximum, so the +1 makes MRT_LV_Max
@@ -728,6 +730,7 @@ public class AllianceMapData : MapLoadData
 
 
     public AllianceMapData(int in_groupCount, int in_monCount) : base(in_groupCount, in_monCount) { }
+    public AllianceMapData() : base(0, 0) { } // for the table packer: it builds the object with this, then sets its fields
     
     /// <summary>
     /// The int is cast to AW_LEVEL. Any value other than EASY, NORMAL or HARD returns 1 instead of

@@ -94,7 +94,7 @@ public class XMLExporter : Singleton<XMLExporter>
                 // no text encoding and no length prefix.
                 BinaryWriter bw = new BinaryWriter(sw.BaseStream);
                 bw.Write(m_Data);
-                bw.Close();
+                bw.Flush();
                 sw.Close();
                 log("create success List<T>: " + path + ", org count : " + data.Count);
             }
@@ -124,7 +124,7 @@ public class XMLExporter : Singleton<XMLExporter>
                 byte[] m_Data = packer.Pack(data);
                 BinaryWriter bw = new BinaryWriter(sw.BaseStream);
                 bw.Write(m_Data);
-                bw.Close();
+                bw.Flush();
                 sw.Close();
                 log("create success Dictionary<int, T>: " + path + ", org count : " + data.Count);
             }
@@ -152,7 +152,7 @@ public class XMLExporter : Singleton<XMLExporter>
                 byte[] m_Data = packer.Pack(data);
                 BinaryWriter bw = new BinaryWriter(sw.BaseStream);
                 bw.Write(m_Data);
-                bw.Close();
+                bw.Flush();
                 sw.Close();
                 log("create success Dictionary<uint, T>: " + path + ", org count : " + data.Count);
             }
@@ -180,7 +180,7 @@ public class XMLExporter : Singleton<XMLExporter>
                 byte[] m_Data = packer.Pack(data);
                 BinaryWriter bw = new BinaryWriter(sw.BaseStream);
                 bw.Write(m_Data);
-                bw.Close();
+                bw.Flush();
                 sw.Close();
                 log("create success Dictionary<uint, T>: " + path + ", org count : " + data.Count);
             }

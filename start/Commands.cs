@@ -28,11 +28,30 @@ static class Commands
             break;
         case "type":
             {
-                GameObject go = Find(parts[1]);
-                UIInput input = go == null ? null : go.GetComponent<UIInput>();
-                if (input != null) input.value = parts.Length > 2 ? parts[2] : "";
-                else if (go != null) Console.WriteLine("no input field at " + parts[1]);
+                // the path may hold spaces too: it is the longest start of the rest that names an object
+                string rest = string.Join(" ", parts.Skip(1));
+                int cut = rest.Length;
+                GameObject go = null;
+                while (go == null && cut > 0)
+                {
+                    go = GameObject.Find(rest.Substring(0, cut));
+                    if (go == null) cut = rest.LastIndexOf(' ', cut - 1);
+                }
+                if (go == null) { Find(parts[1]); break; }
+                UIInput input = go.GetComponent<UIInput>();
+                if (input != null) input.value = rest.Substring(cut).Trim();
+                else Console.WriteLine("no input field at " + rest.Substring(0, cut));
             }
+            break;
+        case "press":
+            // the OnGUI button with that text, pressed in the next frame's pass
+            GUI.Press(string.Join(" ", parts.Skip(1)));
+            Host.Frame();
+            break;
+        case "fill":
+            // OnGUI text field number N of the pass (as screen numbers them); "\n" types a new line
+            GUI.Fill(int.Parse(parts[1]), parts.Length > 2 ? parts[2].Replace("\\n", "\n") : "");
+            Host.Frame();
             break;
         case "key":
             Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true));
@@ -44,8 +63,16 @@ static class Commands
         case "screen":
             Screen();
             break;
+        case "load":
+            // opens a scene, as the editor opens a test scene
+            Application.LoadLevel(parts[1]);
+            Host.Frame();
+            break;
+        case "export":
+            Export.Run();
+            break;
         default:
-            Console.WriteLine("commands: click PATH | type PATH TEXT | key NAME | wait SECONDS | screen | bot NAME | quit");
+            Console.WriteLine("commands: click PATH | type PATH TEXT | press TEXT | fill N TEXT | key NAME | wait SECONDS | screen | bot NAME | load SCENE | export | quit");
             break;
         }
         return true;
@@ -64,6 +91,7 @@ static class Commands
         Console.WriteLine("scene " + Application.loadedLevelName);
         foreach (GameObject go in GameObject.FindObjectsOfType<GameObject>().Where(g => g.transform.parent == null))
             Print(go.transform, "");
+        foreach (string control in GUI.Shown) Console.WriteLine("gui " + control);
     }
 
     static void Print(Transform t, string parent)

@@ -1,5 +1,5 @@
 // The start: does the engine host's part (Unity's player) and no more. It registers a builder
-// for each scene the game loads, loads "Logo", runs frames and reads typed commands, the touch
+// for each scene the game loads, loads "Logo" (or the scene named on its command line), runs frames and reads typed commands, the touch
 // and keyboard stand-in, on standard input.
 using System;
 using System.Collections.Concurrent;
@@ -9,10 +9,12 @@ using UnityEngine;
 
 static class Program
 {
-    static int Main()
+    static int Main(string[] args)
     {
         Scenes.Register();
-        Application.LoadLevel("Logo");
+        // as the engine's player opens the first scene; a scene's name opens that one instead, as
+        // the editor opens a test scene
+        Application.LoadLevel(args.Length > 0 ? args[0] : "Logo");
 
         var commands = new BlockingCollection<string>();
         var reader = new Thread(() =>

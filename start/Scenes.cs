@@ -8,6 +8,7 @@ public static partial class Scenes
     {
         Host.RegisterScene("Logo", Logo);
         RegisterBattles();
+        RegisterDevTools();
         Host.RegisterScene("Login", LoginScene);
         Host.RegisterScene("Loading", LoadingScene);
         Host.RegisterScene("NewCreateCharacter", NewCreateCharacterScene);

@@ -87,6 +87,7 @@ public static partial class Scenes
         relax.AppExit = Child(relax.gameObject, "AppExit", false);
 
         LobbyWindows(anchor, main, background);
+        Cheat(anchor, main);
         root.SetActive(true);
     }
 

@@ -22,6 +22,25 @@ static class Gacha
         shop.Select(item => FREE_DRAWS.Contains((int)item["NTT_BuyItem"]) && FreeLeft(a, (int)item["NTT_BuyItem"])
             ? new Dictionary<string, object>(item) { [item["NTT_BuyItem"] + "Time"] = -1 } : item);
 
+    // gives the account an amount of the item of that item table row, the caller holding its lock:
+    // an item that stacks (IT_ItemOverlap) joins the one the account has, any other comes one by
+    // one; the account's own indexes (DataIndex) of what it got
+    public static int[] Give(Account a, XElement item, int amount)
+    {
+        int itemIndex = (int)item.Element("IT_Index");
+        int newIndex = a.Items.Keys.DefaultIfEmpty(0).Max() + 1;
+        if ((int)item.Element("IT_ItemOverlap") > 0)
+        {
+            int dataIndex = a.Items.FirstOrDefault(held => held.Value.Index == itemIndex).Key;
+            if (dataIndex == 0) dataIndex = newIndex;
+            a.Items[dataIndex] = (itemIndex, a.Items.TryGetValue(dataIndex, out var held) ? held.Amount + amount : amount);
+            return new[] { dataIndex };
+        }
+        int[] given = Enumerable.Range(newIndex, amount).ToArray();
+        foreach (int dataIndex in given) a.Items[dataIndex] = (itemIndex, 1);
+        return given;
+    }
+
     static IResult Answer(int code, object data = null) =>
         Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
@@ -74,15 +93,11 @@ static class Gacha
             return new Dictionary<string, object> { ["DataIndex"] = dataIndex, ["Cre_Index"] = mine[dataIndex] };
         });
 
-        // an item that stacks (IT_ItemOverlap) joins the one the account has
+        // one item of the pool, given as Give gives it
         Draw("/GACHA_GETGACHA", 15, a =>
         {
             int itemIndex = itemPool[Random.Shared.Next(itemPool.Length)];
-            int dataIndex = (int)items[itemIndex].Element("IT_ItemOverlap") > 0
-                ? a.Items.FirstOrDefault(item => item.Value.Index == itemIndex).Key : 0;
-            if (dataIndex == 0) dataIndex = a.Items.Keys.DefaultIfEmpty(0).Max() + 1;
-            a.Items[dataIndex] = (itemIndex, a.Items.TryGetValue(dataIndex, out var held) ? held.Amount + 1 : 1);
-            return new Dictionary<string, object> { ["DataIndex"] = dataIndex, ["ItemIndex"] = itemIndex };
+            return new Dictionary<string, object> { ["DataIndex"] = Give(a, items[itemIndex], 1).Single(), ["ItemIndex"] = itemIndex };
         });
 
         // the account's pets, at their first level

@@ -119,11 +119,11 @@ app.MapPost("/SYSTEM_LOGIN_", async (HttpRequest request) =>
     });
 });
 
-// the test bots' login
+// the test bots' and the test account's login, whose wrong password is 101
 app.MapPost("/SYSTEM_LOGIN", async (HttpRequest request) =>
 {
     var (code, a) = await LogIn(request);
-    return code != 100 ? Answer(code) : Answer(100, new { UserCode = a.UserCode, token = a.Token, @char = a.CharID != null ? 1 : 0 });
+    return code != 100 ? Answer(code == 103 ? 101 : code) : Answer(100, new { UserCode = a.UserCode, token = a.Token, @char = a.CharID != null ? 1 : 0, job_voc = a.Job });
 });
 
 // a character: one per account, its name not taken by another (104)
@@ -216,6 +216,7 @@ app.MapArena(accounts, Session);
 
 app.MapGacha(Session);
 app.MapTutorial(Session);
+app.MapDevTools(accounts, Session);
 
 app.Run();
 

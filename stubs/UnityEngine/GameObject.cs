@@ -52,6 +52,7 @@ namespace UnityEngine
             {
                 string path = name.TrimStart('/');
                 int cut = path.IndexOf('/');
+                if (cut < 0) return Host.Live().FirstOrDefault(go => go.transform.parent == null && go.name == path && go.activeInHierarchy);
                 foreach (var go in Host.Live())
                     if (go.transform.parent == null && go.activeInHierarchy && go.name == path.Substring(0, cut))
                     {

@@ -43,12 +43,13 @@ namespace UnityEngine
             PlayerPrefs.Forget();
             Resources.Forget();
             Input.Forget();
+            GUI.Forget();
         }
 
         /// <summary>The builder of a scene's root objects; as in a loaded scene, their Awake and OnEnable run once it has built them all.</summary>
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
-        /// <summary>One frame: Start, FixedUpdate steps, Update, coroutines, Invokes, LateUpdate, end of frame, destroys, level load.
+        /// <summary>One frame: Start, FixedUpdate steps, Update, coroutines, Invokes, LateUpdate, OnGUI, end of frame, destroys, level load.
         /// While a WWW request is in flight the frame first waits up to 2 s of real time for it, so a
         /// local server's answer comes within a frame however busy the machine is.</summary>
         public static void Frame()
@@ -79,6 +80,7 @@ namespace UnityEngine
                 if (inv.owner) Invoke(inv.owner, inv.method, null);
             }
             foreach (var b in behaviours) if (Runs(b)) Call(b, "LateUpdate");
+            GUI.Pass(() => { foreach (var b in behaviours) if (Runs(b)) Call(b, "OnGUI"); });
             StepCoroutines(true);
             foreach (var d in doomed.ToArray())
                 if (d.Value <= Time.time) { doomed.Remove(d); DestroyNow(d.Key); }

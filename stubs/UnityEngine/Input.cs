@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input, Event, GUI and GUIStyle: a headless player's keys are pressed by the host; it has no touches or drawn GUI.
+// Stand-in for UnityEngine.Input, Event, GUI and GUIStyle: a headless player's keys are pressed by the host; it has no touches, and the GUI is pressed and filled by typed commands.
 namespace UnityEngine
 {
     public static class Input
@@ -37,14 +37,51 @@ namespace UnityEngine
         public GUIStyle button = new GUIStyle();
     }
 
-    // OnGUI is not called by this host; these answer as an untouched GUI would
+    // The host calls OnGUI once a frame; the typed commands press a button by its text and fill a
+    // text field by its number in the pass (GUI.Press, GUI.Fill); each pass's controls are kept in
+    // Shown for the start's screen.
     public static class GUI
     {
         public static GUISkin skin = new GUISkin();
         public static Color contentColor = Color.white;
-        public static bool Button(Rect position, string text) { return false; }
-        public static void Label(Rect position, string text) { }
-        public static void Label(Rect position, string text, GUIStyle style) { }
-        public static string TextField(Rect position, string text) { return text; }
+        public static readonly System.Collections.Generic.List<string> Shown = new System.Collections.Generic.List<string>();
+        static readonly System.Collections.Generic.List<string> next = new System.Collections.Generic.List<string>();
+        static readonly System.Collections.Generic.Dictionary<int, string> typed = new System.Collections.Generic.Dictionary<int, string>();
+        static string pressed;
+        static int fields;
+
+        /// <summary>The button with this text answers true in the next pass.</summary>
+        public static void Press(string text) { pressed = text; }
+        /// <summary>The next pass's text field number <paramref name="field"/> (from 1) answers this text.</summary>
+        public static void Fill(int field, string text) { typed[field] = text; }
+        internal static void Pass(System.Action onGUI)
+        {
+            next.Clear();
+            fields = 0;
+            onGUI();
+            pressed = null;
+            typed.Clear();
+            Shown.Clear();
+            Shown.AddRange(next);
+        }
+        internal static void Forget() { pressed = null; typed.Clear(); Shown.Clear(); }
+
+        public static bool Button(Rect position, string text)
+        {
+            next.Add("button \"" + text + "\"");
+            if (pressed != text) return false;
+            pressed = null;
+            return true;
+        }
+        public static void Label(Rect position, string text) { next.Add("label \"" + text + "\""); }
+        public static void Label(Rect position, string text, GUIStyle style) { Label(position, text); }
+        public static string TextField(Rect position, string text)
+        {
+            int field = ++fields;
+            string value;
+            if (typed.TryGetValue(field, out value)) text = value;
+            next.Add("field " + field + " [" + text + "]");
+            return text;
+        }
     }
 }
