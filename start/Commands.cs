@@ -39,7 +39,10 @@ static class Commands
                 }
                 if (go == null) { Find(parts[1]); break; }
                 UIInput input = go.GetComponent<UIInput>();
+                UIPopupList popup = go.GetComponent<UIPopupList>();
                 if (input != null) input.value = rest.Substring(cut).Trim();
+                // a drop-down list: the entry with that text is chosen, as a touch on it would
+                else if (popup != null) { popup.value = rest.Substring(cut).Trim(); Host.Frame(); }
                 else Console.WriteLine("no input field at " + rest.Substring(0, cut));
             }
             break;

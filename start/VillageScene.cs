@@ -152,6 +152,10 @@ public static partial class Scenes
         Friends(anchor, main);
         Manager(anchor, main);
         ArenaChoice(anchor, main);
+        ItemSell(anchor);
+        ItemStrengthen(anchor);
+        ItemEquip(anchor);
+        ItemMake(anchor);
     }
 
     static UIAtlas Atlas(string name)
@@ -384,7 +388,8 @@ public static partial class Scenes
 
         GameObject go = Child(anchor, "UIManager", false);
         UIManager ui = Add<UIManager>(go);
-        ui.Main_InvenButton = anchor.transform.FindChild("MainIconUI/Btn_Inventory").gameObject;
+        // the main screen's inventory button is where the inventory's code takes its messages
+        ui.Main_InvenButton = anchor.transform.FindChild("Inventory").gameObject;
         ui.Effect_Position = anchor.transform.root.Find("Camera_3/Effect_Position").gameObject;
         ui.UI_CreStrengthenView = Child(go, "CreStrengthen", false);
         ui.UI_DividView = Child(go, "Divid", false);

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIPopupList: a drop-down of items; choosing one calls onChange with current set to the list.
+// Stand-in for NGUI's UIPopupList: a drop-down of items; choosing one calls onChange with current set to the list (the start's `type` chooses one by its text).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,18 +11,22 @@ public class UIPopupList : MonoBehaviour
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	string mSelected;
+	bool mExecuting;
 
+	// each choice calls onChange, a choice made by the same value too; one made while onChange runs
+	// is kept without calling it again
 	public string value
 	{
 		get { return mSelected; }
 		set
 		{
-			if (mSelected == value) return;
 			mSelected = value;
+			if (mExecuting) return;
+			mExecuting = true;
 			UIPopupList before = current;
 			current = this;
 			try { EventDelegate.Execute(onChange); }
-			finally { current = before; }
+			finally { current = before; mExecuting = false; }
 		}
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for the game server's battle requests: entering a dungeon and its end and the arena's
-// result, answered from the form the client sent, with each player's dungeon experience, last
-// cleared stage and arena points kept in memory by the session's UserCode (the gold earned goes to
-// the account).
+// result, answered from the form the client sent, with each player's class experience, last
+// cleared stage and arena points kept in memory by the session's UserCode (the gold and experience
+// earned go to the account).
 using System.Collections.Concurrent;
 using System.Xml.Linq;
 
@@ -10,7 +10,7 @@ static class Dungeon
     // what a player has earned in dungeons and the arena, and its battle keys: starts as a new character
     internal sealed class Progress
     {
-        public int Level = 1, Exp, JobLevel = 1, JobExp, LastClear, BattlePoint = 1000, Victories, Wins, Losses, BattleKey = 5;
+        public int JobLevel = 1, JobExp, LastClear, BattlePoint = 1000, Victories, Wins, Losses, BattleKey = 5;
     }
 
     const int EXP_PER_LEVEL = 100;
@@ -64,18 +64,24 @@ static class Dungeon
             Account a = session(request);
             int exp = clearCode == 1 ? 10 + 5 * dungeonIndex : 0;
             int gold = clearCode == 1 ? 50 + 25 * dungeonIndex : 0;
-            // the gold goes to the account, which the login answer reports
-            if (a != null) lock (a) a.Gold += gold;
+            // the gold and the experience go to the account, which the login answer reports; its
+            // level never drops below the one it has (a new account's comes from VILLAGE_LEVEL)
+            int level = 1, totalExp = exp;
+            if (a != null) lock (a)
+            {
+                a.Gold += gold;
+                a.Exp += exp;
+                a.Level = Math.Max(a.Level, 1 + a.Exp / EXP_PER_LEVEL);
+                (level, totalExp) = (a.Level, a.Exp);
+            }
             lock (p)
             {
-                p.Exp += exp;
                 p.JobExp += exp;
                 if (clearCode == 1) p.LastClear = Math.Max(p.LastClear, dungeonIndex);
-                p.Level = 1 + p.Exp / EXP_PER_LEVEL;
                 p.JobLevel = 1 + p.JobExp / EXP_PER_LEVEL;
                 var expInfo = new Dictionary<string, object>
                 {
-                    ["Level"] = p.Level, ["Exp"] = p.Exp,
+                    ["Level"] = level, ["Exp"] = totalExp,
                     ["JobLevel"] = p.JobLevel, ["JobExp"] = p.JobExp, ["JobLevelMaxExp"] = p.JobLevel * EXP_PER_LEVEL,
                 };
                 // each battle position's pet: the experience of this run on a first level

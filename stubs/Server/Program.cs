@@ -46,7 +46,7 @@ object MyInfo(Account a)
     var info = Goods(a);
     foreach (var (key, value) in new Dictionary<string, object>
     {
-        ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GroupKey"] = 5, ["inven_cnt"] = 30, ["pet_cnt"] = 30, ["MainDeck"] = 1, ["battle_key"] = Dungeon.Of(a.UserCode.ToString()).BattleKey, ["MaxBattleKey"] = 5,
+        ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GroupKey"] = 5, ["inven_cnt"] = Items.Slots(a)[0], ["pet_cnt"] = Items.Slots(a)[1], ["MainDeck"] = 1, ["battle_key"] = Dungeon.Of(a.UserCode.ToString()).BattleKey, ["MaxBattleKey"] = 5,
         ["LastClearDunIndex1"] = Dungeon.Of(a.UserCode.ToString()).LastClear,
     }) info[key] = value;
     if (a.CharID != null) info["CharID"] = a.CharID;
@@ -61,6 +61,8 @@ Dictionary<string, object> Goods(Account a) => new Dictionary<string, object>
 object CharInfo(Account a) => new Dictionary<string, object>
 {
     ["Job_voc"] = a.Job, ["JobIndex"] = a.Job, ["JobLevel"] = a.Level, ["JobMaxLevel"] = 50, ["JobExp"] = a.Exp, ["Job_value"] = 1,
+    // what the character wears (the items' own indexes, 0 for none)
+    ["slot_weapon1"] = Items.Worn(a, Items.WEAPON), ["slot_armor1"] = Items.Worn(a, Items.ARMOR), ["slot_ability1"] = Items.Worn(a, Items.GEM),
 };
 object Energy(Account a) => new { Energy = a.Energy, remain_time = 300, restCnt = 0, rest_time = 0 };
 // the merchant's free offers, each 0 while it is free: the first pet and item draws until used
@@ -146,7 +148,7 @@ app.MapPost("/CHAR_CREATECHAR", async (HttpRequest request) =>
 
 app.MapPost("/GARMUN_GETMYINFO", (HttpRequest request) => Session(request) is Account a ? Answer(100, new[] { MyInfo(a) }) : Answer(105));
 app.MapPost("/CHAR_GETMYINFO", (HttpRequest request) => Session(request) is Account a
-    ? Answer(100, new[] { new { Job = a.Job.ToString(), CharID = a.CharID, CharLevel = a.Level.ToString(), CharExp = a.Exp.ToString(), EquipWeapon = 0, EquipArmor = 0, EquipGem = 0 } })
+    ? Answer(100, new[] { new { Job = a.Job.ToString(), CharID = a.CharID, CharLevel = a.Level.ToString(), CharExp = a.Exp.ToString(), EquipWeapon = Items.Worn(a, Items.WEAPON), EquipArmor = Items.Worn(a, Items.ARMOR), EquipGem = Items.Worn(a, Items.GEM) } })
     : Answer(105));
 app.MapPost("/GARMUN_CHECKENERGY", (HttpRequest request) => Session(request) is Account a ? Answer(100, Energy(a)) : Answer(105));
 app.MapPost("/MERCHANT_GETFREE", (HttpRequest request) => Session(request) is Account a ? Answer(100, new[] { FreeMerchant(a) }) : Answer(105));
@@ -187,11 +189,6 @@ app.MapPost("/MERCHANT_PURCHASEITEM", async (HttpRequest request) =>
     return Answer(100, new { purchase_info = Goods(a) });
 });
 
-// the account's items, in the inventory's form
-app.MapPost("/ITEM_SHOWMYINVENTORY", (HttpRequest request) => Session(request) is Account a
-    ? Answer(100, a.Items.Select(item => new { DataIndex = item.Key, ItemIndex = item.Value.Index, Amount = item.Value.Amount, EquippedPos = 0, Strengthening = 0 }))
-    : Answer(105));
-
 // the account's classes: the one its character has
 app.MapPost("/JOB_JOBINFO", (HttpRequest request) => Session(request) is Account a
     ? Answer(100, a.CharID != null ? new[] { CharInfo(a) } : new object[0])
@@ -217,6 +214,7 @@ app.MapArena(accounts, Session);
 app.MapGacha(Session);
 app.MapTutorial(Session);
 app.MapDevTools(accounts, Session);
+app.MapItems(itemTable, Session);
 
 app.Run();
 

@@ -58,7 +58,8 @@ namespace UnityEngine
         public Transform Find(string name)
         {
             Transform t = this;
-            foreach (var part in name.Split('/'))
+            // an empty name between slashes (a path ending in "/") is skipped
+            foreach (var part in name.Split(new[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries))
             {
                 t = t.children.FirstOrDefault(c => c.name == part);
                 if (t == null) return null;
