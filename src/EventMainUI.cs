@@ -78,6 +78,7 @@ public class EventMainUI : MonoBehaviour
 
 		m_dailyCashBox = GameObject.Find("UI Root (2D)/Camera_2/Anchor/MainIconUI/ImageMain/Group_Icon/Icon/IC_DailyCash").GetComponent<EventDailyCash>();
 		m_dailyCashBox.Init();
+        m_pocketMoney.Init();
         GameDebug.Log("GetMyInfo API Start");
       // Runs alongside the profile fetch, so it may first draw stale or default player values
       // before Garmun_GetMyInfo redraws them.

@@ -156,6 +156,15 @@ public static partial class Scenes
         ItemStrengthen(anchor);
         ItemEquip(anchor);
         ItemMake(anchor);
+        PetDeck(anchor);
+        PetStrengthen(anchor);
+        PetSell(anchor);
+        ClassWindows(anchor);
+        SkillWindows(anchor);
+        ShopTabs(anchor);
+        GoodsIcons(anchor);
+        QuestWindows(anchor);
+        CouponAttendance(anchor);
     }
 
     static UIAtlas Atlas(string name)

@@ -1,5 +1,5 @@
 // Stand-in for the game server's arena requests: the ranking, the player's record and battle keys,
-// the team deck, and the rival search, which answers another account the server keeps (the one
+// and the rival search, which answers another account the server keeps (the one
 // nearest in battle points) with its character's class and level from the game's job table.
 using System.Collections.Concurrent;
 using System.Xml.Linq;
@@ -51,11 +51,6 @@ static class Arena
             });
         });
 
-        // the team deck: the character at the first place, no pets yet
-        app.MapPost("/DECK_GETDECKSTAT", (HttpRequest request) => session(request) != null
-            ? Answer(100, new Dictionary<string, object> { ["pos1_info"] = "char", ["pos2_info"] = "0", ["pos3_info"] = "0", ["pos4_info"] = "0" })
-            : Answer(105));
-
         // a search spends a battle key; with none left it is refused (101); with no other character
         // the answer has no rival and the client asks for the key back
         app.MapPost("/BATTLE_SEARCHBATTLE", (HttpRequest request) =>
@@ -71,7 +66,7 @@ static class Arena
                 .OrderBy(o => Math.Abs(Of(o).BattlePoint - p.BattlePoint)).ThenBy(o => o.UserCode).FirstOrDefault();
             var answer = new Dictionary<string, object>
             {
-                ["feather_info"] = new Dictionary<string, object> { ["TotalFeather"] = 0 },
+                ["feather_info"] = new Dictionary<string, object> { ["TotalFeather"] = VillageGoods.Feathers(a) },
                 ["quest_info"] = new Dictionary<string, object> { ["isClear"] = 0 },
             };
             if (rival != null) answer["rival_info"] = new Dictionary<string, object>

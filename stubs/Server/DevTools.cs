@@ -1,9 +1,9 @@
-// Stand-in for the game server's answers to the developer tools: the cheat panel's item grant
-// (OTHER_INSERTITEM), the operators' reward to a user by number (test/send_reward), the tooltips'
-// item and skill lookups (ITEM_GETITEMINFO, ITEM_GETITEMINFOXML, SKILL_GETSKILLINFO), the store
-// test's purchase payload (MERCHANT_GETPAYLOAD) and the test scene's alliance war area clear
-// (GROUP_GROUPOUT), answered from the game's item, skill and alliance map tables and kept with the
-// account.
+// Stand-in for the game server's answers to the developer tools: the cheat panel's item or pet
+// grant (OTHER_INSERTITEM), the operators' reward to a user by number (test/send_reward), the
+// tooltips' item and skill lookups (ITEM_GETITEMINFO, ITEM_GETITEMINFOXML, SKILL_GETSKILLINFO), the
+// store test's purchase payload (MERCHANT_GETPAYLOAD) and the test scene's alliance war area clear
+// (GROUP_GROUPOUT), answered from the game's item, pet, skill and alliance map tables and kept with
+// the account.
 using System.Collections.Concurrent;
 using System.Xml.Linq;
 
@@ -30,12 +30,15 @@ static class DevTools
         int Int(XElement row, string column) => int.TryParse((string)row.Element(column), out int value) ? value : 0;
         float Float(XElement row, string column) => float.TryParse((string)row.Element(column), System.Globalization.CultureInfo.InvariantCulture, out float value) ? value : 0f;
 
-        // the amount of an item of the item table added to the account; an item the table lacks or
-        // an amount below 1 is refused (101); the answer lists the account's entries it went into
+        // the amount of an item of the item table added to the account, or, for an index of the pet
+        // table that the item table lacks, that many pets of it; another index or an amount below 1
+        // is refused (101); the answer lists the account's entries it went into
         IResult Grant(Account a, string itemField, string amountField)
         {
             int.TryParse(itemField, out int index);
             int.TryParse(amountField, out int amount);
+            if (!items.ContainsKey(index) && Pets.IsPet(index) && amount >= 1)
+                lock (a) return Answer(100, Pets.Give(a, index, amount).Select(dataIndex => new { DataIndex = dataIndex, Cre_Index = index }).ToArray());
             if (!items.TryGetValue(index, out XElement item) || amount < 1) return Answer(101);
             lock (a)
                 return Answer(100, Gacha.Give(a, item, amount)

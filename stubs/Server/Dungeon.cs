@@ -31,30 +31,33 @@ static class Dungeon
         var useEnergy = XDocument.Load(Path.Combine("src", "Resources", "XML", "MapInlevTable.xml")).Root.Elements("Row")
             .ToDictionary(row => (int)row.Element("MLT_Index"), row => (int)row.Element("MLT_UseEng"));
 
-        // entering: the stage's energy comes off the account's, too little for it is refused (101);
-        // no speed boost unlocked, no feather found, no quest done on the way in
+        // entering with a deck (1 to 3), whose pets go in: the stage's energy comes off the
+        // account's, too little for it or another deck is refused (101); no speed boost unlocked, the
+        // feathers found (VillageGoods), no quest done on the way in
         app.MapPost("/DUNGEON_DUNGEONIN", async (HttpRequest request) =>
         {
             Account a = session(request);
             if (a == null) return Answer(new object[0], 105);
             IFormCollection form = await request.ReadFormAsync();
             int.TryParse(form["dungeon_index"], out int dungeonIndex);
+            int.TryParse(form["deck"], out int deck);
             lock (a)
             {
                 int cost = useEnergy.GetValueOrDefault(dungeonIndex);
-                if (a.Energy < cost) return Answer(new object[0], 101);
+                if (a.Energy < cost || !Pets.Enter(a, deck)) return Answer(new object[0], 101);
                 a.Energy -= cost;
             }
             return Answer(new Dictionary<string, object>
             {
                 ["enable"] = new Dictionary<string, object> { ["enable"] = 0 },
-                ["feather_info"] = new Dictionary<string, object> { ["GetFeather"] = 0, ["TotalFeather"] = 0 },
+                ["feather_info"] = VillageGoods.FindFeathers(a),
                 ["quest_info"] = NotCleared(),
             });
         });
 
         // the end: a clear (code 1) earns experience and gold by the dungeon's index and is the last
-        // cleared stage if none later was; a failure earns nothing
+        // cleared stage if none later was, and the pets it was entered with share the experience; a
+        // failure earns nothing
         app.MapPost("/DUNGEON_DUNGEONOUT", async (HttpRequest request) =>
         {
             IFormCollection form = await request.ReadFormAsync();
@@ -67,12 +70,14 @@ static class Dungeon
             // the gold and the experience go to the account, which the login answer reports; its
             // level never drops below the one it has (a new account's comes from VILLAGE_LEVEL)
             int level = 1, totalExp = exp;
+            Dictionary<string, object> pets = new();
             if (a != null) lock (a)
             {
                 a.Gold += gold;
                 a.Exp += exp;
                 a.Level = Math.Max(a.Level, 1 + a.Exp / EXP_PER_LEVEL);
                 (level, totalExp) = (a.Level, a.Exp);
+                pets = Pets.Gain(a, exp);
             }
             lock (p)
             {
@@ -84,13 +89,8 @@ static class Dungeon
                     ["Level"] = level, ["Exp"] = totalExp,
                     ["JobLevel"] = p.JobLevel, ["JobExp"] = p.JobExp, ["JobLevelMaxExp"] = p.JobLevel * EXP_PER_LEVEL,
                 };
-                // each battle position's pet: the experience of this run on a first level
-                for (int pos = 1; pos <= 4; pos++)
-                {
-                    expInfo["pos" + pos + "Level"] = 1;
-                    expInfo["pos" + pos + "Exp"] = exp;
-                    expInfo["pos" + pos + "LevelMaxExp"] = EXP_PER_LEVEL;
-                }
+                // each battle position's pet, as it is after this run
+                foreach (var (key, value) in pets) expInfo[key] = value;
                 return Answer(new Dictionary<string, object>
                 {
                     ["exp_info"] = expInfo,

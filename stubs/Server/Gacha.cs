@@ -1,7 +1,7 @@
 // Stand-in for the game server's draws in the shop: a pet draw (GACHA_PETGACHA) or an item draw
 // (GACHA_GETGACHA) priced in diamonds by the game's item table, the first of each kind that the
 // merchant marks free (9000, 9101) given free; the pet or item is picked at random from the
-// game's pet and item tables and kept with the account, which lists its pets (DECK_SHOWMYPETINFO).
+// game's pet and item tables and kept with the account (its pets as Pets keeps them).
 using System.Collections.Concurrent;
 using System.Xml.Linq;
 
@@ -10,8 +10,7 @@ static class Gacha
     const int FREE_TIME = 86400;
     static readonly int[] FREE_DRAWS = { 9000, 9101 };
 
-    // the pets each account has (by their own index: the table index), and the free draws it has used
-    static readonly ConcurrentDictionary<int, Dictionary<int, int>> pets = new();
+    // the free draws each account has used
     static readonly ConcurrentDictionary<int, HashSet<int>> freeUsed = new();
 
     // whether the account still has the free draw of that index
@@ -87,10 +86,8 @@ static class Gacha
 
         Draw("/GACHA_PETGACHA", 14, a =>
         {
-            Dictionary<int, int> mine = pets.GetOrAdd(a.UserCode, _ => new Dictionary<int, int>());
-            int dataIndex = mine.Keys.DefaultIfEmpty(0).Max() + 1;
-            mine[dataIndex] = petPool[Random.Shared.Next(petPool.Length)];
-            return new Dictionary<string, object> { ["DataIndex"] = dataIndex, ["Cre_Index"] = mine[dataIndex] };
+            int petIndex = petPool[Random.Shared.Next(petPool.Length)];
+            return new Dictionary<string, object> { ["DataIndex"] = Pets.Give(a, petIndex, 1).Single(), ["Cre_Index"] = petIndex };
         });
 
         // one item of the pool, given as Give gives it
@@ -99,11 +96,5 @@ static class Gacha
             int itemIndex = itemPool[Random.Shared.Next(itemPool.Length)];
             return new Dictionary<string, object> { ["DataIndex"] = Give(a, items[itemIndex], 1).Single(), ["ItemIndex"] = itemIndex };
         });
-
-        // the account's pets, at their first level
-        app.MapPost("/DECK_SHOWMYPETINFO", (HttpRequest request) => session(request) is Account a
-            ? Answer(100, pets.GetOrAdd(a.UserCode, _ => new Dictionary<int, int>())
-                .Select(pet => new { id = pet.Key, PetIndex = pet.Value, PetLevel = 1, PetExp = 0, Strengthen = 0, StrengthenPoint = 0 }))
-            : Answer(105));
     }
 }

@@ -45,7 +45,7 @@ static class Items
     }
 
     // takes an amount of the account's item away, the caller holding its lock
-    static void Take(Account a, int dataIndex, int amount)
+    public static void Take(Account a, int dataIndex, int amount)
     {
         var (index, held) = a.Items[dataIndex];
         if (held > amount) a.Items[dataIndex] = (index, held - amount);

@@ -46,8 +46,9 @@ object MyInfo(Account a)
     var info = Goods(a);
     foreach (var (key, value) in new Dictionary<string, object>
     {
-        ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GroupKey"] = 5, ["inven_cnt"] = Items.Slots(a)[0], ["pet_cnt"] = Items.Slots(a)[1], ["MainDeck"] = 1, ["battle_key"] = Dungeon.Of(a.UserCode.ToString()).BattleKey, ["MaxBattleKey"] = 5,
-        ["LastClearDunIndex1"] = Dungeon.Of(a.UserCode.ToString()).LastClear,
+        ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GroupKey"] = 5, ["inven_cnt"] = Items.Slots(a)[0], ["pet_cnt"] = Items.Slots(a)[1], ["MainDeck"] = Pets.MainDeck(a), ["battle_key"] = Dungeon.Of(a.UserCode.ToString()).BattleKey, ["MaxBattleKey"] = 5,
+        ["LastClearDunIndex1"] = Dungeon.Of(a.UserCode.ToString()).LastClear, ["feather_cnt"] = VillageGoods.Feathers(a), ["BattleGetPoint"] = a.BattleCoin,
+        ["present"] = Quests.Presents(a),
     }) info[key] = value;
     if (a.CharID != null) info["CharID"] = a.CharID;
     return info;
@@ -57,12 +58,6 @@ Dictionary<string, object> Goods(Account a) => new Dictionary<string, object>
 {
     ["GarmunMoney"] = a.Gold, ["Diamond"] = a.Diamond, ["Love"] = a.Heart, ["Energy"] = a.Energy,
     ["expPotionCnt"] = a.Potions[6001], ["goldPotionCnt"] = a.Potions[6101], ["speedPotionCnt"] = a.Potions[6201],
-};
-object CharInfo(Account a) => new Dictionary<string, object>
-{
-    ["Job_voc"] = a.Job, ["JobIndex"] = a.Job, ["JobLevel"] = a.Level, ["JobMaxLevel"] = 50, ["JobExp"] = a.Exp, ["Job_value"] = 1,
-    // what the character wears (the items' own indexes, 0 for none)
-    ["slot_weapon1"] = Items.Worn(a, Items.WEAPON), ["slot_armor1"] = Items.Worn(a, Items.ARMOR), ["slot_ability1"] = Items.Worn(a, Items.GEM),
 };
 object Energy(Account a) => new { Energy = a.Energy, remain_time = 300, restCnt = 0, rest_time = 0 };
 // the merchant's free offers, each 0 while it is free: the first pet and item draws until used
@@ -94,6 +89,20 @@ async Task<(int, Account)> LogIn(HttpRequest request)
     return (100, account);
 }
 
+// attendance: each day of this server's clock on which an account logs in counts once; the login
+// answers the day it reached in the month of the attendance table (today_present, from 1)
+var attended = new ConcurrentDictionary<Account, (DateTime Last, int Days)>();
+int attendanceDays = XDocument.Load(Path.Combine("src", "Resources", "XML", "AttenCheckTable.xml")).Root.Elements("Row").Max(row => (int)row.Element("ACT_Day"));
+int Attend(Account a)
+{
+    lock (a)
+    {
+        var (last, days) = attended.GetValueOrDefault(a);
+        if (last != DateTime.Today) attended[a] = (DateTime.Today, ++days);
+        return (days - 1) % attendanceDays + 1;
+    }
+}
+
 // the game's login: session, account and character in one answer
 app.MapPost("/SYSTEM_LOGIN_", async (HttpRequest request) =>
 {
@@ -106,16 +115,17 @@ app.MapPost("/SYSTEM_LOGIN_", async (HttpRequest request) =>
         ["result_array"] = new
         {
             UserCode = a.UserCode, token = a.Token, enterCode = 1, now = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"),
-            @char = hasChar ? 1 : 0, tutorial_cnt = Tutorial.Count(a), today_present = 1, retGcnt = 0, retTimer = 0,
+            @char = hasChar ? 1 : 0, tutorial_cnt = Tutorial.Count(a), today_present = Attend(a), retGcnt = VillageGoods.GoldBoxCount(a), retTimer = VillageGoods.GoldBoxTimer(a),
         },
         // the account's data comes before its character: the slot counts hold for a new character too
         ["resultMyInfo"] = new[] { MyInfo(a) },
-        ["result_skillGroup"] = new object[0],
+        ["result_skillGroup"] = Classes.ComboSkills(a),
         ["resultMerchantFree"] = new[] { FreeMerchant(a) },
         ["resultCheckEnergy"] = Energy(a),
-        ["resultCharMyInfo"] = hasChar ? new[] { CharInfo(a) } : new object[0],
-        ["result_pocket"] = new { result_pocket = 3600, result_enable = 0 },
-        ["resultHotTimeInfo"] = new { EventID1 = 0, EventID2 = 0 },
+        // the class the character plays, its level, strength, skills and what it wears
+        ["resultCharMyInfo"] = hasChar ? new[] { Classes.Info(a) } : new object[0],
+        ["result_pocket"] = VillageGoods.Pocket(a),
+        ["resultHotTimeInfo"] = VillageGoods.HotTime(a),
         ["result_purchase"] = new { retPack = 0, remainCnt = 0, retEnable = 1, remainSec = 0, remainDay = 0 },
         ["resultNextPackage"] = new { thisWeek_package = 0, nextWeek_package = 0, remainTime = 0 },
     });
@@ -148,7 +158,7 @@ app.MapPost("/CHAR_CREATECHAR", async (HttpRequest request) =>
 
 app.MapPost("/GARMUN_GETMYINFO", (HttpRequest request) => Session(request) is Account a ? Answer(100, new[] { MyInfo(a) }) : Answer(105));
 app.MapPost("/CHAR_GETMYINFO", (HttpRequest request) => Session(request) is Account a
-    ? Answer(100, new[] { new { Job = a.Job.ToString(), CharID = a.CharID, CharLevel = a.Level.ToString(), CharExp = a.Exp.ToString(), EquipWeapon = Items.Worn(a, Items.WEAPON), EquipArmor = Items.Worn(a, Items.ARMOR), EquipGem = Items.Worn(a, Items.GEM) } })
+    ? Answer(100, new[] { new { Job = a.Job.ToString(), CharID = a.CharID, CharLevel = Classes.Progress(a).Level.ToString(), CharExp = Classes.Progress(a).Exp.ToString(), EquipWeapon = Items.Worn(a, Items.WEAPON), EquipArmor = Items.Worn(a, Items.ARMOR), EquipGem = Items.Worn(a, Items.GEM) } })
     : Answer(105));
 app.MapPost("/GARMUN_CHECKENERGY", (HttpRequest request) => Session(request) is Account a ? Answer(100, Energy(a)) : Answer(105));
 app.MapPost("/MERCHANT_GETFREE", (HttpRequest request) => Session(request) is Account a ? Answer(100, new[] { FreeMerchant(a) }) : Answer(105));
@@ -168,10 +178,11 @@ var shop = itemTable.Values
         [(int)row.Element("IT_Index") + "Time"] = 86400,
     })
     .ToArray();
-app.MapPost("/MERCHANT_LOADITEM", (HttpRequest request) => Session(request) is Account a ? Answer(100, Gacha.WithFreeDraws(a, shop)) : Answer(105));
+app.MapPost("/MERCHANT_LOADITEM", (HttpRequest request) => Session(request) is Account a ? Answer(100, Gacha.WithFreeDraws(a, shop.Concat(Shop.Offers(a)))) : Answer(105));
 
 // a buff potion bought with gold: the price comes off the account's gold and the potion is added
-// to its count (experience 6001, gold 6101, iron 6201); what it cannot pay or is not sold is refused (101)
+// to its count (experience 6001, gold 6101, iron 6201); gold and energy as Shop charges them; what it
+// cannot pay or is not sold is refused (101)
 app.MapPost("/MERCHANT_PURCHASEITEM", async (HttpRequest request) =>
 {
     Account a = Session(request);
@@ -180,7 +191,7 @@ app.MapPost("/MERCHANT_PURCHASEITEM", async (HttpRequest request) =>
     int.TryParse(form["item_index"], out int index);
     lock (a)
     {
-        if (!a.Potions.ContainsKey(index)) return Answer(101);
+        if (!a.Potions.ContainsKey(index)) return Shop.Charge(a, index) ? Answer(100, new { purchase_info = Goods(a) }) : Answer(101);
         int price = (int)itemTable[index].Element("IT_BuyMoney");
         if (a.Gold < price) return Answer(101);
         a.Gold -= price;
@@ -189,22 +200,9 @@ app.MapPost("/MERCHANT_PURCHASEITEM", async (HttpRequest request) =>
     return Answer(100, new { purchase_info = Goods(a) });
 });
 
-// the account's classes: the one its character has
-app.MapPost("/JOB_JOBINFO", (HttpRequest request) => Session(request) is Account a
-    ? Answer(100, a.CharID != null ? new[] { CharInfo(a) } : new object[0])
-    : Answer(105));
-
-// the quests: each basic quest (group 1) of the game's quest table with the account's progress, none yet
-var quests = XDocument.Load(Path.Combine("src", "Resources", "XML", "AchieveQuest.xml")).Root.Elements("Row")
-    .Where(row => (int)row.Element("QM_Group") == 1).ToArray();
-app.MapPost("/QUEST_SHOWMYQUESTLIST", (HttpRequest request) => Session(request) != null
-    ? Answer(100, quests.Select(row => new { QM_Index = (int)row.Element("QM_Index"), QM_Kind = (int)row.Element("QM_Kind"), QM_Count = (int)row.Element("QM_Count"), no_cnt = 0 }))
-    : Answer(105));
-
 // what the lobby lists for a new player: nothing yet
-foreach (string empty in new[] { "OTHER_SKILLHASH", "PRESENT_FROMPRESENTLIST", "QUEST_CONTINUINGLIST",
-    "SECRETDUN_SEARCHSECRET", "QUEST_SEARCHTUTORIAL", "FRIEND_MYFRIENDLIST", "CHAT_GETUESRCHANNEL",
-    "PET_GETDECKPETINFO", "PET_RESEARCHPETCOLLECTION" })
+foreach (string empty in new[] {
+    "SECRETDUN_SEARCHSECRET", "QUEST_SEARCHTUTORIAL", "FRIEND_MYFRIENDLIST", "CHAT_GETUESRCHANNEL" })
     app.MapPost("/" + empty, (HttpRequest request) => Session(request) != null ? Answer(100) : Answer(105));
 
 app.MapDungeon(Session);
@@ -215,6 +213,11 @@ app.MapGacha(Session);
 app.MapTutorial(Session);
 app.MapDevTools(accounts, Session);
 app.MapItems(itemTable, Session);
+app.MapClasses(itemTable, Session);
+app.MapPets(itemTable, Session);
+app.MapVillageGoods(itemTable, Session);
+app.MapShop(itemTable, Session);
+app.MapQuests(itemTable, Session);
 
 app.Run();
 
@@ -223,7 +226,7 @@ class Account
     public string Id, Password, Token, CharID;
     // a new account's village level comes from the setting VILLAGE_LEVEL (default 1), so a run can
     // start at the level that opens the arena (9)
-    public int UserCode, Job, Level = int.TryParse(Environment.GetEnvironmentVariable("VILLAGE_LEVEL"), out int level) ? level : 1, Exp, Gold = 1000, Diamond = 10, Energy = 20, Heart = 0;
+    public int UserCode, Job, Level = int.TryParse(Environment.GetEnvironmentVariable("VILLAGE_LEVEL"), out int level) ? level : 1, Exp, Gold = 1000, Diamond = 10, Energy = 20, Heart = 0, BattleCoin;
     // by the item's own index (DataIndex): the table index and amount
     public Dictionary<int, (int Index, int Amount)> Items = new();
     // the buff potions by their item index
