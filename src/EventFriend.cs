@@ -267,7 +267,7 @@ public class EventFriend : MonoBehaviour {
 		if (r.isOK) {
 			if(err == 100)
 			{
-				string name = obj.transform.parent.FindChild("name").GetComponent<UILabel>().text;
+				string name = obj.transform.parent.FindChild("FriendName").GetComponent<UILabel>().text;
 				MsgBox.show(name + LanguageManager.Instance.GetTextValue("code.130"), "null");
 				
 				// Removes by code from the local list only after the server confirms, then redraws

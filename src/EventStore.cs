@@ -2135,7 +2135,7 @@ public class EventStore : MonoBehaviour
                     EventMainUI.em.OnMainRobbyNavimation();
                 }
 
-                SetShopList(WORLD_DEFINE.STORE_TYPE.BUFFITEM);
+                SetShopList(tapType);
             }
             else
             {

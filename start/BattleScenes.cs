@@ -10,6 +10,11 @@ public static partial class Scenes
         Host.RegisterScene("Dungeon", DungeonScene);
         Host.RegisterScene("Colosseum", ColosseumScene);
         Resources.RegisterPrefab(Define.PATH.MAP_DATA + "Dungeon", DungeonMap);
+        // the boss dungeon's map and the camera work of its boss (the boss table's prefab)
+        Resources.RegisterPrefab(Define.PATH.MAP_DATA + "BossDungeon", BossDungeonMap);
+        Resources.RegisterPrefab("BossCam/BossCam10001", BossCamera);
+        // the reward card that the dungeon scene refers to, a prefab too
+        Resources.RegisterPrefab("UI/RewardItem", RewardItem);
         foreach (string job in new[] { "Warrior", "Hunter", "Wizard" })
             Resources.RegisterPrefab("Character/" + job, () => Creature(job, "Player", true));
         foreach (string model in new[] { "Slime", "SlimeKing", "Puppy" })
@@ -67,7 +72,8 @@ public static partial class Scenes
         else
         {
             Child(root, Define.PATH.MONSTER_TARGET_RING).AddComponent<ParticleSystem>();
-            Add<MonScript>(root);
+            // a boss's opening clip, which a boss dungeon plays
+            Add<MonScript>(root).arrBossStartAni = new[] { "13" };
             Add<PETCTR>(root);
             Add<PVPControl>(root);
         }
@@ -84,16 +90,7 @@ public static partial class Scenes
     // point and one monster zone with four spawn points and the boss's place
     static GameObject DungeonMap()
     {
-        GameObject map = Root("Dungeon");
-        map.AddComponent<BoxCollider>().size = new Vector3(2000, 1, 2000);
-        GameObject way = Child(map, "WayPoint");
-        GameObject group = Child(way, "WayPoint_Group1");
-        for (int i = 1; i <= 4; i++) Child(group, i.ToString()).transform.localPosition = new Vector3(0, 0, 600);
-
-        GameObject load = Child(map, "LoadPlayer", false);
-        for (int i = 1; i <= 4; i++) Child(load, "LoadPlayer_" + i).transform.localPosition = new Vector3(i * 30 - 75, 0, 0);
-        Add<LoadCharacter>(load);
-        load.SetActive(true);
+        GameObject map = MapGround("Dungeon");
 
         GameObject zone = Child(map, "Zone1", false);
         zone.transform.localPosition = new Vector3(0, 0, 600);
@@ -111,6 +108,64 @@ public static partial class Scenes
         spawn.BossPosition.transform.localPosition = new Vector3(0, 0, 140);
         zone.SetActive(true);
         return map;
+    }
+
+    // a map's ground, the way points each battle position walks to and the hero's load point
+    static GameObject MapGround(string name)
+    {
+        GameObject map = Root(name);
+        map.AddComponent<BoxCollider>().size = new Vector3(2000, 1, 2000);
+        GameObject way = Child(map, "WayPoint");
+        GameObject group = Child(way, "WayPoint_Group1");
+        for (int i = 1; i <= 4; i++) Child(group, i.ToString()).transform.localPosition = new Vector3(0, 0, 600);
+
+        GameObject load = Child(map, "LoadPlayer", false);
+        for (int i = 1; i <= 4; i++) Child(load, "LoadPlayer_" + i).transform.localPosition = new Vector3(i * 30 - 75, 0, 0);
+        Add<LoadCharacter>(load);
+        load.SetActive(true);
+        return map;
+    }
+
+    // the boss dungeon's map: no monster zone, the boss's place, where BossDungeon brings the boss
+    // of the boss table
+    static GameObject BossDungeonMap()
+    {
+        GameObject map = MapGround("BossDungeon");
+        Add<BossDungeon>(Child(map, "Boss")).transform.localPosition = new Vector3(0, 0, 700);
+        return map;
+    }
+
+    // a boss's camera work: the opening with its camera, whose clip's event BossDirct turns into a
+    // zoom and a shake of the dungeon's camera, and the closing
+    static GameObject BossCamera()
+    {
+        GameObject root = Root("BossCam10001");
+        GameObject start = Child(root, "StartAni");
+        Clip(start, 2f, "ZoomInShake", 0.5f);
+        Child(start, "Camera").AddComponent<Camera>();
+        Add<BossDirct>(start);
+        Clip(Child(root, "EndAni"), 1f);
+        return root;
+    }
+
+    // an object's animation with one clip of that length, and its event at a time into it
+    static void Clip(GameObject go, float length, string function = null, float time = 0f)
+    {
+        AnimationClip clip = new AnimationClip { length = length };
+        if (function != null) clip.AddEvent(new UnityEngine.AnimationEvent { functionName = function, time = time });
+        Animation animation = go.AddComponent<Animation>();
+        animation.AddClip(clip, go.name);
+        animation.clip = clip;
+    }
+
+    // a reward card of the dungeon's end: a pet's icon and rank or an item's slot, and the name
+    static GameObject RewardItem()
+    {
+        GameObject card = Root("RewardItem");
+        Sprites(card, "CreatureReward/Icon", "CreatureReward/Icon/Rank");
+        Slot(card, "ItemReward/Slot");
+        Labels(card, "NameBox/value");
+        return card;
     }
 
     static void DungeonScene()
@@ -181,6 +236,7 @@ public static partial class Scenes
         dungeon.Pause_Btn = Child(main, "Pause");
         dungeon.Conti_mode_exit_Btn = Child(main, "ContiExit", false);
         dungeon.Conti_remainText = Child(main, "ContiRemain", false);
+        Label(dungeon.Conti_remainText, "Name");
         dungeon.UI_Bar_ORG = Child(hud, "Bar", false);
         Hero(main);
         Combo(hud);
@@ -188,7 +244,10 @@ public static partial class Scenes
         dungeon.tuto_Btn_Skill1 = main.transform.FindChild("User/SK1").gameObject.AddComponent<UIButtonMessage>();
         dungeon.tuto_Btn_Skill2 = main.transform.FindChild("User/SK2").gameObject.AddComponent<UIButtonMessage>();
         dungeon.tuto_Btn_Skill = new UIButtonMessage[0];
-        dungeon.tuto_Btn_SocialSkill = Child(main, "Social");
+        // the friend helper's button, which calls the friend chosen before the dungeon
+        dungeon.tuto_Btn_SocialSkill = Button(main, "Social", null, "OnClickSocialSkill");
+        dungeon.tuto_Btn_SocialSkill.AddComponent<UISprite>();
+        dungeon.SocialSkill = Add<SocialSkill>(dungeon.tuto_Btn_SocialSkill);
         dungeon.tuto_Btn_Menu_exit = Child(main, "MenuExit");
         fire.effToggleBtn = Add<EffectToggleBtn>(Child(main, "FireToggle"));
         Label(Child(fire.effToggleBtn.gameObject, "ReserveImage"), "lbReserveCount");
@@ -198,6 +257,7 @@ public static partial class Scenes
         Label(boss, "Name");
         Child(boss, Define.Define.str_BOSS_UI_HP_BAR).AddComponent<UISlider>();
         EndDisplay(hud, root);
+        dungeon.prefab_RewadITEM = Resources.Load("UI/RewardItem") as GameObject;
         Add<DUN_EXIT>(Child(ui, "DUN_UI"));
         GameObject tutorial = Child(ui, "Tutorial", false);
         NewTutorialManger guide = Add<NewTutorialManger>(tutorial);
@@ -372,6 +432,8 @@ public static partial class Scenes
         arena.testAutoBtn = Child(pvp, "TestAuto");
         arena.FriendResult = Child(pvp, "FriendResult", false);
         Child(arena.FriendResult, "Result_Victory", false);
+        Button(arena.FriendResult, "Btn_Exit", root, "onExit");
+        Button(arena.FriendResult, "Btn_Restart", root, "onFriendBattleRestart");
 
         GameObject result = Child(pvp, "ResultPanel", false);
         PVPResultPanel panel = Add<PVPResultPanel>(result);
@@ -390,6 +452,7 @@ public static partial class Scenes
         PVPExitWindow window = Add<PVPExitWindow>(exit);
         window.PausePopup = Child(exit, "PausePopup", false);
         window.PauseBtn = Child(exit, "PauseBtn");
+        PauseWindow(window, uiCamera);
         exit.SetActive(true);
         ui.SetActive(true);
         root.SetActive(true);

@@ -20,12 +20,10 @@ public static partial class Scenes
         Button(listener.panel, "Btn_Close", coupon, "Close");
         Button(right, "Btn_Coupon", main, "ShowCoupon");
 
-        // the attendance book from its button: the 28 days EventRollBook labels with their rewards,
-        // and the check marks of the days after the first week, which the village holds
+        // the attendance book from its button: the 28 days EventRollBook labels with their rewards
         Button(right, "Btn_RoolBook", right, "showRoolBook");
         EventRollBook book = Add<EventRollBook>(ui.RoolBook);
         book.RewardCount = Child(ui.RoolBook, "RewardCount");
         for (int day = 1; day <= 28; day++) Label(book.RewardCount, day.ToString());
-        for (int day = 8; day <= 28; day++) Child(ui.RoolBookCheckGroup, "Day" + day, false);
     }
 }

@@ -15,12 +15,10 @@ public static partial class Scenes
         GameObject detail = anchor.transform.FindChild("PetInven/CreInvenUI/TeamManager/DetailInfoBtn").gameObject;
 
         // the action finds its window as its child "window", which the material list's code reaches
-        // as UIManager's strengthen view: that view is put there
-        GameObject action = Child(anchor, "EventCreatureAction");
+        // as UIManager's strengthen view
+        GameObject action = anchor.transform.FindChild("EventCreatureAction").gameObject;
         Add<EventCreatureAction>(action);
         GameObject window = ui.UI_CreStrengthenView;
-        window.transform.parent = action.transform;
-        window.name = "window";
         Message(Node(detail, "Btn_Strengthen"), action, "onShow");
         Message(Node(detail, "Btn_Evolution"), action, "onCombineShow");
         // the back button's text, which the window names
@@ -66,7 +64,6 @@ public static partial class Scenes
         GameObject trencend = anchor.transform.FindChild("EventTrencend").gameObject;
         Message(Node(detail, "Btn_Over"), trencend, "onShow");
         GameObject over = trencend.transform.FindChild("window").gameObject;
-        over.SetActive(false);
         foreach (string stat in new[] { "V_MinATK", "V_MaxATK", "V_HP", "V_MP", "V_Def", "V_Acc", "V_Agi", "V_Cri" })
             Labels(over, "BeforeStatus/" + stat, "AfterStatus/" + stat);
         Button(over, "Btn_Trencend", trencend, "onMsgBoxShow");

@@ -31,11 +31,11 @@ static class Program
             // while nobody types, the game goes on at its own pace
             if (!commands.TryTake(out line, (int)(Host.FrameTime * 1000)))
             {
-                if (commands.IsCompleted) return 0;
+                if (commands.IsCompleted || Host.Quitting) return 0;
                 Host.RunUntil(() => false, Host.FrameTime);
                 continue;
             }
-            if (!Commands.Run(line.Trim())) return 0;
+            if (!Commands.Run(line.Trim()) || Host.Quitting) return 0;
         }
     }
 }

@@ -12,7 +12,7 @@ public static partial class Scenes
         store.EFF_CardOpen = Child(anchor, "EFF_CardOpen", false);
 
         // ten pets: each card's cover, icon, rank and name; the button that opens them all, which the
-        // code turns into the one that draws again (ReOpen) once they are open
+        // code turns into the one that draws again (ReOpen) once they are open, and the one that closes
         GameObject pets = store.UI_TenCreatureView;
         pets.AddComponent<Animation>();
         for (int i = 1; i <= 10; i++)
@@ -24,6 +24,7 @@ public static partial class Scenes
         }
         store.Btn_Basic = Button(pets, "Btn_Basic", button, "MultiOpen");
         store.Btn_RePurchase = Button(pets, "ReOpen", button, "RePurchase", false);
+        Button(pets, "Btn_Ok", button, "TengachaOK");
 
         // ten items: each card's cover, slot and name, and the button that opens them, then closes
         GameObject items = store.GachaList;

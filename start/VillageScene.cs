@@ -74,7 +74,7 @@ public static partial class Scenes
         ui.DeathRewardUI = Child(main, "DeathReward", false);
         ui.RoolBook = Child(main, "RoolBook", false);
         ui.RoolBookCheckGroup = Child(ui.RoolBook, "Checks");
-        for (int day = 1; day <= 7; day++) Child(ui.RoolBookCheckGroup, "Day" + day, false);
+        for (int day = 1; day <= 28; day++) Child(ui.RoolBookCheckGroup, "Day" + day, false);
         ui.toastManager = Add<ToastManager>(Child(main, "Toast"));
         ui.toastManager.toast = Child(ui.toastManager.gameObject, "Box", false);
         ui.toastManager.lbText = Label(ui.toastManager.toast, "Text");
@@ -165,6 +165,11 @@ public static partial class Scenes
         GoodsIcons(anchor);
         QuestWindows(anchor);
         CouponAttendance(anchor);
+        DungeonKinds(anchor);
+        SpecialDungeons(anchor);
+        OptionWindows(anchor);
+        FriendWindows(anchor);
+        FriendVisit(anchor);
     }
 
     static UIAtlas Atlas(string name)
@@ -390,6 +395,7 @@ public static partial class Scenes
     {
         GameObject trencend = Child(anchor, "EventTrencend");
         Add<EventTrencend>(trencend);
+        Child(trencend, "window", false);
         Labels(trencend, "window/InfoData/StoneValue", "window/InfoData/PriceValue", "window/CreStone/count", "window/CreOver/name", "window/CreOver/str");
         Sprites(trencend, "window/CreOver/Icon");
         Node(trencend, "window/BeforeStatus");
@@ -400,7 +406,8 @@ public static partial class Scenes
         // the main screen's inventory button is where the inventory's code takes its messages
         ui.Main_InvenButton = anchor.transform.FindChild("Inventory").gameObject;
         ui.Effect_Position = anchor.transform.root.Find("Camera_3/Effect_Position").gameObject;
-        ui.UI_CreStrengthenView = Child(go, "CreStrengthen", false);
+        // the pets' strengthen view is the window of the action that fills it
+        ui.UI_CreStrengthenView = Child(Child(anchor, "EventCreatureAction"), "window", false);
         ui.UI_DividView = Child(go, "Divid", false);
         ui.UI_CreSellView = Child(go, "CreSell", false);
         ui.UI_ItemSellView = Child(go, "ItemSell", false);

@@ -1,4 +1,4 @@
-// Stand-in for the SendBird chat window: shows the connected channel's messages in its text list; the system list holds notices.
+// Stand-in for the SendBird chat window: shows the connected channel's messages in its text list; the system list holds notices; what is typed into its input field is sent on the channel.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,6 +6,7 @@ public class SendBirdCustomUI : MonoBehaviour
 {
 	public MessageList textList;
 	public MessageList systemList;
+	public UIInput inputField;
 
 	void Awake()
 	{
@@ -24,11 +25,24 @@ public class SendBirdCustomUI : MonoBehaviour
 
 	void OnDisable() { SendBird.MessageReceived -= textList.Add; }
 
-	/// <summary>Lines of text shown in order.</summary>
+	/// <summary>Sends what is typed as a message on the connected channel and empties the field.</summary>
+	public void OnClickSend()
+	{
+		if (inputField == null || string.IsNullOrEmpty(inputField.value)) return;
+		SendBird.SendMessage(inputField.value);
+		inputField.value = string.Empty;
+	}
+
+	/// <summary>Lines of text shown in order, one a line on the list's label when it has one.</summary>
 	public class MessageList : MonoBehaviour
 	{
 		public List<string> lines = new List<string>();
 
-		public void Add(string text) { lines.Add(text); }
+		public void Add(string text)
+		{
+			lines.Add(text);
+			UILabel label = GetComponent<UILabel>();
+			if (label != null) label.text = string.Join("\n", lines);
+		}
 	}
 }

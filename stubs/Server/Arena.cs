@@ -11,6 +11,11 @@ static class Arena
     static IResult Answer(int code, object data = null) =>
         Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
+    // the characters by battle points, highest first, and an account's place among them (from 1)
+    static Account[] Ranking(IEnumerable<Account> accounts) =>
+        accounts.Where(a => a.CharID != null).OrderByDescending(a => Dungeon.Of(a.UserCode.ToString()).BattlePoint).ThenBy(a => a.UserCode).ToArray();
+    public static int Rank(IEnumerable<Account> accounts, Account a) => Array.IndexOf(Ranking(accounts), a) + 1;
+
     public static void MapArena(this WebApplication app, ConcurrentDictionary<string, Account> accounts, Func<HttpRequest, Account> session)
     {
         // the first class (grade 0) of each job in the job table
@@ -20,9 +25,8 @@ static class Arena
             .ToDictionary(g => g.Key, g => g.Min(row => (int)row.Element("JT_Index")));
 
         Dungeon.Progress Of(Account a) => Dungeon.Of(a.UserCode.ToString());
-        // the characters by battle points, highest first
-        Account[] Ranking() => accounts.Values.Where(a => a.CharID != null).OrderByDescending(a => Of(a).BattlePoint).ThenBy(a => a.UserCode).ToArray();
-        int Rank(Account a) => Array.IndexOf(Ranking(), a) + 1;
+        Account[] Ranking() => Arena.Ranking(accounts.Values);
+        int Rank(Account a) => Arena.Rank(accounts.Values, a);
 
         app.MapPost("/GARMUN_GETRANK", async (HttpRequest request) =>
         {

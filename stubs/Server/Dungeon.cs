@@ -25,6 +25,51 @@ static class Dungeon
     static Progress Player(HttpRequest request) => Of(request.Headers["UserCode"].ToString());
     internal static Progress Of(string userCode) => players.GetOrAdd(userCode, _ => new Progress());
 
+    // a dungeon's end for the account (none without a session) of that user code: the gold and the
+    // experience go to the account, which the login answer reports, its level never dropping below
+    // the one it has (a new account's comes from VILLAGE_LEVEL), and the pets it was entered with share
+    // the experience; a clear counts for the quests of dungeons played, and its stage, when one is
+    // given, is the last cleared one if none later was; the end's answer, its reward with the item
+    // given, if any (its table index and its own index)
+    internal static Dictionary<string, object> End(Account a, string userCode, bool cleared, int exp, int gold, int? stage = null, int item = 0, int itemData = 0)
+    {
+        Progress p = Of(userCode);
+        int level = 1, totalExp = exp;
+        Dictionary<string, object> pets = new();
+        if (a != null) lock (a)
+        {
+            a.Gold += gold;
+            a.Exp += exp;
+            a.Level = Math.Max(a.Level, 1 + a.Exp / EXP_PER_LEVEL);
+            (level, totalExp) = (a.Level, a.Exp);
+            pets = Pets.Gain(a, exp);
+        }
+        Quests.Counted quest = Quests.Count(a, Quests.PLAY_DUNGEON, cleared ? 1 : 0);
+        lock (p)
+        {
+            p.JobExp += exp;
+            if (cleared && stage != null && DungeonKinds.Later(stage.Value, p.LastClear)) p.LastClear = stage.Value;
+            p.JobLevel = 1 + p.JobExp / EXP_PER_LEVEL;
+            var expInfo = new Dictionary<string, object>
+            {
+                ["Level"] = level, ["Exp"] = totalExp,
+                ["JobLevel"] = p.JobLevel, ["JobExp"] = p.JobExp, ["JobLevelMaxExp"] = p.JobLevel * EXP_PER_LEVEL,
+            };
+            // each battle position's pet, as it is after this run
+            foreach (var (key, value) in pets) expInfo[key] = value;
+            var reward = new Dictionary<string, object> { ["DRT_RewCExp"] = exp, ["DRT_RewMoney"] = gold, ["DRT_RewItem"] = item, ["DRT_RewCard"] = 0 };
+            if (item != 0) reward["Item_DataIndex"] = itemData;
+            return new Dictionary<string, object>
+            {
+                ["exp_info"] = expInfo,
+                ["dungeon_reward"] = reward,
+                ["quest_clear"] = quest.Clear,
+                ["daily_quest"] = quest.Daily,
+                ["quest_info"] = quest.Info,
+            };
+        }
+    }
+
     public static void MapDungeon(this WebApplication app, Func<HttpRequest, Account> session)
     {
         // the energy each stage takes, from the game's map table (read from where run.sh starts this)
@@ -56,53 +101,15 @@ static class Dungeon
         });
 
         // the end: a clear (code 1) earns experience and gold by the dungeon's index and is the last
-        // cleared stage if none later was, and the pets it was entered with share the experience; a
-        // failure earns nothing
+        // cleared stage if none later was; a failure earns nothing
         app.MapPost("/DUNGEON_DUNGEONOUT", async (HttpRequest request) =>
         {
             IFormCollection form = await request.ReadFormAsync();
             int.TryParse(form["clear_code"], out int clearCode);
             int.TryParse(form["dungeon_index"], out int dungeonIndex);
-            Progress p = Player(request);
-            Account a = session(request);
             int exp = clearCode == 1 ? 10 + 5 * dungeonIndex : 0;
             int gold = clearCode == 1 ? 50 + 25 * dungeonIndex : 0;
-            // the gold and the experience go to the account, which the login answer reports; its
-            // level never drops below the one it has (a new account's comes from VILLAGE_LEVEL)
-            int level = 1, totalExp = exp;
-            Dictionary<string, object> pets = new();
-            if (a != null) lock (a)
-            {
-                a.Gold += gold;
-                a.Exp += exp;
-                a.Level = Math.Max(a.Level, 1 + a.Exp / EXP_PER_LEVEL);
-                (level, totalExp) = (a.Level, a.Exp);
-                pets = Pets.Gain(a, exp);
-            }
-            lock (p)
-            {
-                p.JobExp += exp;
-                if (clearCode == 1) p.LastClear = Math.Max(p.LastClear, dungeonIndex);
-                p.JobLevel = 1 + p.JobExp / EXP_PER_LEVEL;
-                var expInfo = new Dictionary<string, object>
-                {
-                    ["Level"] = level, ["Exp"] = totalExp,
-                    ["JobLevel"] = p.JobLevel, ["JobExp"] = p.JobExp, ["JobLevelMaxExp"] = p.JobLevel * EXP_PER_LEVEL,
-                };
-                // each battle position's pet, as it is after this run
-                foreach (var (key, value) in pets) expInfo[key] = value;
-                return Answer(new Dictionary<string, object>
-                {
-                    ["exp_info"] = expInfo,
-                    ["dungeon_reward"] = new Dictionary<string, object>
-                    {
-                        ["DRT_RewCExp"] = exp, ["DRT_RewMoney"] = gold, ["DRT_RewItem"] = 0, ["DRT_RewCard"] = 0,
-                    },
-                    ["quest_clear"] = NotCleared(),
-                    ["daily_quest"] = NotCleared(),
-                    ["quest_info"] = NotCleared(),
-                });
-            }
+            return Answer(End(session(request), request.Headers["UserCode"].ToString(), clearCode == 1, exp, gold, dungeonIndex));
         });
 
         // the arena's end: result 0 is a win, worth 20 points and one more win in a row; a loss takes 10

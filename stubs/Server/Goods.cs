@@ -1,12 +1,13 @@
 // Stand-in for the game server's goods of the village: the feathers an account finds on entering a
 // dungeon and spends in the feather shop (OTHER_FEATHER_BUY: a pet, an item or gold of the game's
 // feather shop table) or on exchanging soul stones (OTHER_FEATHER_CHANGESOULSTONE); the gold box
-// (OTHER_GETGOLDBOX), the pocket money (OTHER_GETNEWPOCKETMONEY), the daily cash box
-// (OTHER_GETDAILYCASH2) and the hot times, whose times the login reports. The times are kept per
-// account on the stand-in's clock, in days that start at the account's first login; the setting
-// GOODS_CLOCK makes that clock run that many times as fast (default 1), so that a run may shorten
-// the waits, and the answers give the client its waits in its own seconds. What the account cannot
-// pay, or asks before its time, is refused (101).
+// (OTHER_GETGOLDBOX), the daily cash box (OTHER_GETDAILYCASH2), the pocket money
+// (OTHER_GETNEWPOCKETMONEY: a hidden box sent to the present box) and the hot times, whose times the
+// login reports. The times are kept per account on the stand-in's clock, in days that start at the
+// account's first login; the setting GOODS_CLOCK makes that clock run that many times as fast
+// (default 1), so that a run may shorten the waits, and the answers give the client its waits in its
+// own seconds. What the account cannot pay, or asks before its time, is refused (101); the pocket
+// money asked before its time answers result 0, as the client reads it.
 using System.Collections.Concurrent;
 using System.Xml.Linq;
 
@@ -19,6 +20,9 @@ static class VillageGoods
     // says has passed)
     const int GOLD_BOX = 500, GOLD_BOXES = 5, CLIENT_HOUR = 3600;
     static readonly TimeSpan HOUR = TimeSpan.FromHours(1), DAY = TimeSpan.FromDays(1);
+    // the pocket money, each hour: an item draw (9101) sent to the present box, where the client shows
+    // it under the pocket money's title (division2 19, its code.611) and opens it as a hidden box
+    const int POCKET_BOX = 9101, POCKET_MONEY = 19;
     // the soul stones (5200 and the class) and what an exchange takes: each stone exchanged costs ten
     // feathers and two stones make one
     const int SOUL_STONES = 5200, CLASSES = 6, FEATHERS_PER_STONE = 10, STONES_PER_STONE = 2;
@@ -51,6 +55,7 @@ static class VillageGoods
     static int GoldBoxes(Kept k) => k.GoldBoxTaken != null && Day(k, k.GoldBoxTaken.Value) == Day(k, Now) ? k.GoldBoxes : 0;
     static TimeSpan GoldBoxWait(Kept k) => k.GoldBoxTaken == null ? TimeSpan.Zero : k.GoldBoxTaken.Value + HOUR - Now;
 
+    // the account's feathers
     public static int Feathers(Account a)
     {
         lock (a) return Of(a).Feathers;
@@ -172,6 +177,19 @@ static class VillageGoods
             {
                 ["retCode"] = 1, ["retMoney"] = GOLD_BOX, ["retGcnt"] = k.GoldBoxes, ["retTimer"] = CLIENT_HOUR - ClientSeconds(GoldBoxWait(k)),
             });
+        });
+
+        // the pocket money, once its hour has passed: its box goes to the present box and the next hour
+        // starts (result 1); before, result 0
+        Map("/OTHER_GETNEWPOCKETMONEY", (a, k, form) =>
+        {
+            bool due = k.PocketFrom + HOUR <= Now;
+            if (due)
+            {
+                k.PocketFrom = Now;
+                Quests.Send(a, POCKET_BOX, 1, POCKET_MONEY);
+            }
+            return Answer(100, new Dictionary<string, object> { ["result"] = due ? 1 : 0 });
         });
 
         // the daily cash box of a package bought: none is ever bought here (billing answers unpaid), so

@@ -62,7 +62,8 @@ static class Items
         int Int(XElement row, string column) => (int?)row.Element(column) ?? 0;
         XElement Row(Account a, int dataIndex) => items[a.Items[dataIndex].Index];
         bool Wearable(XElement row) => new[] { WEAPON, ARMOR, GEM }.Contains(Int(row, "IT_ItemKind"));
-        object Quest() => new Dictionary<string, object> { ["isClear"] = 0 };
+        // the action counts for the quests of its kind: the answer's note of a quest it completes
+        object Quest(Account a, int kind) => Quests.Count(a, kind, 1).Info;
 
         // an action on the account's items: the form read (the inventory's list is asked without
         // one), the session's account locked while it changes; no session is 105
@@ -134,7 +135,7 @@ static class Items
                 {
                     ["strengthen"] = item.Strength, ["percentage"] = item.Percentage, ["GarmunMoney"] = a.Gold, ["item_xml"] = a.Items[mother].Index, ["item_index"] = mother,
                 },
-                ["quest_info"] = Quest(),
+                ["quest_info"] = Quest(a, Quests.ITEM_STRENGTHEN),
             });
         });
 
@@ -157,7 +158,7 @@ static class Items
             return Answer(100, new Dictionary<string, object>
             {
                 ["upgrade_info"] = new Dictionary<string, object> { ["ItemIndex"] = Int(next, "IT_Index"), ["DataIndex"] = dataIndex, ["GarmunMoney"] = a.Gold },
-                ["quest_info"] = Quest(),
+                ["quest_info"] = Quest(a, Quests.ITEM_REVOLUTION),
             });
         });
 

@@ -73,6 +73,18 @@ static class Pets
     // the account's main deck, which the login reports
     public static int MainDeck(Account a) => Of(a).MainDeck;
 
+    // what each place of the account's main deck holds, as other players see it: the character
+    // (Char), a pet's table index, grade, level and strength, or nothing (Index 0)
+    public static (bool Char, int Index, int Grade, int Level, int Strength)[] MainTeam(Account a)
+    {
+        lock (a)
+        {
+            Kept k = Of(a);
+            return Places(k, k.MainDeck).Select(held => k.Pets.TryGetValue(held, out Pet pet)
+                ? (false, pet.Index, Grade(pet), pet.Level, pet.Strength) : (held == CHAR, 0, 0, 0, 0)).ToArray();
+        }
+    }
+
     // gives the account an amount of new pets of that table index, the caller holding its lock; their
     // own indexes (DataIndex)
     public static int[] Give(Account a, int index, int amount)

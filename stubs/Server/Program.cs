@@ -48,7 +48,8 @@ object MyInfo(Account a)
     {
         ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GroupKey"] = 5, ["inven_cnt"] = Items.Slots(a)[0], ["pet_cnt"] = Items.Slots(a)[1], ["MainDeck"] = Pets.MainDeck(a), ["battle_key"] = Dungeon.Of(a.UserCode.ToString()).BattleKey, ["MaxBattleKey"] = 5,
         ["LastClearDunIndex1"] = Dungeon.Of(a.UserCode.ToString()).LastClear, ["feather_cnt"] = VillageGoods.Feathers(a), ["BattleGetPoint"] = a.BattleCoin,
-        ["present"] = Quests.Presents(a),
+        ["present"] = Quests.Presents(a), ["RecommendCnt"] = Friends.Recommended(a), ["rest_mode"] = Options.Mode(a),
+        ["DailyDungeon"] = SpecialDungeons.DayRunsLeft(a),
     }) info[key] = value;
     if (a.CharID != null) info["CharID"] = a.CharID;
     return info;
@@ -59,7 +60,7 @@ Dictionary<string, object> Goods(Account a) => new Dictionary<string, object>
     ["GarmunMoney"] = a.Gold, ["Diamond"] = a.Diamond, ["Love"] = a.Heart, ["Energy"] = a.Energy,
     ["expPotionCnt"] = a.Potions[6001], ["goldPotionCnt"] = a.Potions[6101], ["speedPotionCnt"] = a.Potions[6201],
 };
-object Energy(Account a) => new { Energy = a.Energy, remain_time = 300, restCnt = 0, rest_time = 0 };
+object Energy(Account a) => new { Energy = a.Energy, remain_time = 300, restCnt = Options.Points(a), rest_time = Options.Time(a) };
 // the merchant's free offers, each 0 while it is free: the first pet and item draws until used
 object FreeMerchant(Account a) => new Dictionary<string, object>
 {
@@ -85,6 +86,7 @@ async Task<(int, Account)> LogIn(HttpRequest request)
     if (!accounts.TryGetValue(form["id"].ToString(), out Account account)) return (102, null);
     if (account.Password != form["pwd"]) return (103, null);
     account.Token = Guid.NewGuid().ToString("N");
+    account.LastLogin = DateTime.Now;
     sessions[account.UserCode] = account;
     return (100, account);
 }
@@ -202,10 +204,12 @@ app.MapPost("/MERCHANT_PURCHASEITEM", async (HttpRequest request) =>
 
 // what the lobby lists for a new player: nothing yet
 foreach (string empty in new[] {
-    "SECRETDUN_SEARCHSECRET", "QUEST_SEARCHTUTORIAL", "FRIEND_MYFRIENDLIST", "CHAT_GETUESRCHANNEL" })
+    "QUEST_SEARCHTUTORIAL" })
     app.MapPost("/" + empty, (HttpRequest request) => Session(request) != null ? Answer(100) : Answer(105));
 
 app.MapDungeon(Session);
+app.MapDungeonKinds(Session);
+app.MapSpecialDungeons(itemTable, Session);
 
 app.MapArena(accounts, Session);
 
@@ -218,12 +222,17 @@ app.MapPets(itemTable, Session);
 app.MapVillageGoods(itemTable, Session);
 app.MapShop(itemTable, Session);
 app.MapQuests(itemTable, Session);
+app.MapFriends(accounts, Session);
+app.MapOptions(accounts, itemTable, Session);
+app.MapFriendVisit(accounts, Session);
 
 app.Run();
 
 class Account
 {
     public string Id, Password, Token, CharID;
+    // the time of the account's last login, which the friend lists show
+    public DateTime LastLogin;
     // a new account's village level comes from the setting VILLAGE_LEVEL (default 1), so a run can
     // start at the level that opens the arena (9)
     public int UserCode, Job, Level = int.TryParse(Environment.GetEnvironmentVariable("VILLAGE_LEVEL"), out int level) ? level : 1, Exp, Gold = 1000, Diamond = 10, Energy = 20, Heart = 0, BattleCoin;

@@ -5,7 +5,9 @@
 // progress (QUEST_CONTINUINGLIST). A quest that reaches its count is done, the next of its chain
 // (QM_Link) goes on, and its reward goes to the present box, which also gets the day's present at
 // the account's first visit of the day; the box's presents are listed (PRESENT_FROMPRESENTLIST) for
-// 72 hours and each taken one (PRESENT_TAKEPRESENT) is handed to the account.
+// 72 hours and each taken one (PRESENT_TAKEPRESENT) is handed to the account, goods to its goods as
+// the client adds them; a hidden box (PRESENT_GETHIDDENBOX) gives what the shop's draw of its kind
+// gives. Other stand-ins send presents too (Send).
 using System.Collections.Concurrent;
 using System.Xml.Linq;
 
@@ -18,8 +20,17 @@ static class Quests
     const int NORMAL = 1, SPECIAL = 2, DAILY = 3;
     // what a present is (the client's division2): an achievement's or a quest's reward, the day's present
     const int ACHIEVEMENT_REWARD = 1, QUEST_REWARD = 2, DAY_PRESENT = 18;
-    // the day's present: one Gold Potion (the item table has no gold or diamond row to give)
-    const int DAY_ITEM = 6101, DAY_AMOUNT = 1;
+    // the day's present: gold (the item index the client adds to its gold, its Goods_Type.Gold)
+    const int DAY_ITEM = 8104, DAY_AMOUNT = 1000;
+    // the goods the client adds to its counts, not to its items, by the item index it reads them from
+    // (its Goods_Type): gold and the gold box, diamonds and coins, hearts and love gems, energy
+    static readonly Dictionary<int, Action<Account, int>> GOODS = new()
+    {
+        [8104] = (a, n) => a.Gold += n, [9013] = (a, n) => a.Gold += n, [8102] = (a, n) => a.Diamond += n, [8105] = (a, n) => a.Diamond += n,
+        [8101] = (a, n) => a.Heart += n, [8106] = (a, n) => a.Heart += n, [8103] = (a, n) => a.Energy += n, [8107] = (a, n) => a.Energy += n, [8108] = (a, n) => a.Energy += n,
+    };
+    // the hidden boxes' kinds in the item table: a pet draw's and an item draw's
+    const int PET_BOX = 14, ITEM_BOX = 15;
     const int PRESENT_HOURS = 72;
 
     class Present { public int Id, Item, Amount, Division1, Division2; public DateTime Sent; }
@@ -63,6 +74,9 @@ static class Quests
         k.Box.Add(new Present { Id = k.LastPresent, Item = item, Amount = amount, Division1 = division1, Division2 = division2, Sent = DateTime.Now });
     }
 
+    // a present sent to the account's box by another stand-in, the caller holding its lock
+    public static void Send(Account a, int item, int amount, int division2) => Give(a, Of(a), item, amount, 0, division2);
+
     // the presents of the box not yet expired
     static IEnumerable<Present> Waiting(Kept k) => k.Box.Where(p => p.Sent.AddHours(PRESENT_HOURS) > DateTime.Now);
 
@@ -96,8 +110,9 @@ static class Quests
             k.Counts[kind] = k.Counts.GetValueOrDefault(kind) + n;
             k.DailyCounts[kind] = k.DailyCounts.GetValueOrDefault(kind) + n;
             // a done quest's next one may have reached its count already
-            for (XElement row; (row = Current(k).FirstOrDefault(row => Int(row, "QM_Kind") == kind && !k.Done.Contains(Int(row, "QM_Index"))
-                && Progress(k.Counts, row) >= Int(row, "QM_Count"))) != null; )
+            XElement row;
+            while ((row = Current(k).FirstOrDefault(quest => Int(quest, "QM_Kind") == kind && !k.Done.Contains(Int(quest, "QM_Index"))
+                && Progress(k.Counts, quest) >= Int(quest, "QM_Count"))) != null)
             {
                 k.Done.Add(Int(row, "QM_Index"));
                 Give(a, k, Int(row, "QM_RewardKind"), Int(row, "QM_RewardCount"), Int(row, "QM_Index"), ACHIEVEMENT_REWARD);
@@ -107,13 +122,14 @@ static class Quests
                     ["QM_RewardKind"] = Int(row, "QM_RewardKind"), ["QM_RewardCount"] = Int(row, "QM_RewardCount"),
                 };
             }
-            foreach (XElement row in Daily().Where(row => Int(row, "QM_Kind") == kind && !k.DailyDone.Contains(Int(row, "QM_Index")) && Progress(k.DailyCounts, row) >= Int(row, "QM_Count")))
+            foreach (XElement quest in Daily().Where(quest => Int(quest, "QM_Kind") == kind && !k.DailyDone.Contains(Int(quest, "QM_Index"))
+                && Progress(k.DailyCounts, quest) >= Int(quest, "QM_Count")).ToArray())
             {
-                k.DailyDone.Add(Int(row, "QM_Index"));
-                Give(a, k, Int(row, "QM_RewardKind"), Int(row, "QM_RewardCount"), Int(row, "QM_Index"), QUEST_REWARD);
+                k.DailyDone.Add(Int(quest, "QM_Index"));
+                Give(a, k, Int(quest, "QM_RewardKind"), Int(quest, "QM_RewardCount"), Int(quest, "QM_Index"), QUEST_REWARD);
                 daily ??= new Dictionary<string, object>
                 {
-                    ["isClear"] = 1, ["quest_index"] = Int(row, "QM_Index"), ["item_index"] = Int(row, "QM_RewardKind"), ["item_amount"] = Int(row, "QM_RewardCount"),
+                    ["isClear"] = 1, ["quest_index"] = Int(quest, "QM_Index"), ["item_index"] = Int(quest, "QM_RewardKind"), ["item_amount"] = Int(quest, "QM_RewardCount"),
                 };
             }
         }
@@ -141,6 +157,12 @@ static class Quests
             var form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
             lock (a) return act(a, form);
         });
+        // the present of the box asked for (present_index), none when it is not there or expired
+        Present Asked(Kept k, IFormCollection form) => Waiting(k).FirstOrDefault(waiting => waiting.Id.ToString() == form["present_index"]);
+        // what the shop's draws give: a pet of the pet table, or an equipment or material (kinds below
+        // the potions, 9) of the item table
+        int[] pets = XDocument.Load(Path.Combine("src", "Resources", "XML", "PetXml.xml")).Root.Elements("Row").Select(row => Int(row, "Cre_Index")).ToArray();
+        int[] drawn = items.Values.Where(row => Int(row, "IT_ItemKind") < 9).Select(row => Int(row, "IT_Index")).ToArray();
         Dictionary<string, object> Row(XElement row, Dictionary<int, int> counts) => new()
         {
             ["QM_Index"] = Int(row, "QM_Index"), ["QM_Group"] = Int(row, "QM_Group"), ["QM_Kind"] = Int(row, "QM_Kind"), ["QM_Count"] = Int(row, "QM_Count"), ["no_cnt"] = Progress(counts, row),
@@ -177,18 +199,40 @@ static class Quests
             ["division1"] = p.Division1, ["division2"] = p.Division2, ["sendTime"] = p.Sent.ToString("yyyy-MM-dd HH:mm:ss"),
         }).ToArray()));
 
-        // a present of the box (present_index) handed to the account as the client files it: a
-        // stacking item joins the one the account has, another goes under the present's number; one
-        // not in the box, or expired, is refused (101)
+        // a present of the box (present_index) handed to the account as the client files it: goods
+        // added to the account's, a stacking item joins the one the account has, another goes under
+        // the present's number; one not in the box, or expired, is refused (101)
         Map("/PRESENT_TAKEPRESENT", (a, form) =>
         {
             Kept k = Of(a);
-            Present p = Waiting(k).FirstOrDefault(p => p.Id.ToString() == form["present_index"]);
+            Present p = Asked(k, form);
             if (p == null || !items.TryGetValue(p.Item, out XElement item)) return Answer(101);
             k.Box.Remove(p);
-            if (a.Items.ContainsKey(p.Id) || Int(item, "IT_ItemOverlap") > 0 && a.Items.Values.Any(held => held.Index == p.Item)) Gacha.Give(a, item, p.Amount);
+            if (GOODS.TryGetValue(p.Item, out var add)) add(a, p.Amount);
+            else if (a.Items.ContainsKey(p.Id) || Int(item, "IT_ItemOverlap") > 0 && a.Items.Values.Any(held => held.Index == p.Item)) Gacha.Give(a, item, p.Amount);
             else a.Items[p.Id] = (p.Item, p.Amount);
             return Answer(100, new Dictionary<string, object> { ["item_kind"] = p.Item, ["amount"] = p.Amount });
+        });
+
+        // a hidden box of the box (present_index) opened: a pet draw's gives a pet, an item draw's an
+        // item, at random as the shop's draws give them; a present not in the box, or not a hidden box,
+        // is refused (101)
+        Map("/PRESENT_GETHIDDENBOX", (a, form) =>
+        {
+            Kept k = Of(a);
+            Present p = Asked(k, form);
+            if (p == null || !items.TryGetValue(p.Item, out XElement box) || Int(box, "IT_ItemKind") is not (PET_BOX or ITEM_BOX)) return Answer(101);
+            k.Box.Remove(p);
+            int pet = Int(box, "IT_ItemKind") == PET_BOX ? pets[Random.Shared.Next(pets.Length)] : 0, item = pet == 0 ? drawn[Random.Shared.Next(drawn.Length)] : 0;
+            return Answer(100, new Dictionary<string, object>
+            {
+                ["hiddenbox_info"] = new Dictionary<string, object>
+                {
+                    ["Item_xml_index"] = item, ["Item_DataIndex"] = item == 0 ? 0 : Gacha.Give(a, items[item], 1).Single(),
+                    ["Pet_xml_index"] = pet, ["Pet_DataIndex"] = pet == 0 ? 0 : Pets.Give(a, pet, 1).Single(), ["amount"] = 1,
+                },
+                ["quest_info"] = NONE,
+            });
         });
     }
 }

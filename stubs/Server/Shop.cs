@@ -16,8 +16,8 @@ using System.Xml.Linq;
 
 static class Shop
 {
-    // item kinds (IT_ItemKind): gold, energy, a diamond pack
-    const int GOLD = 16, ENERGY = 17, DIAMONDS = 20;
+    // item kinds (IT_ItemKind): gold, energy
+    const int GOLD = 16, ENERGY = 17;
     // the shop's tabs (NTT_Index)
     const int GACHA_TAB = 1, DIAMOND_TAB = 4, PACKAGE_TAB = 5;
     const int BATTLE_DRAW = 9106;

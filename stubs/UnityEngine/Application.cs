@@ -30,7 +30,8 @@ namespace UnityEngine
         public static void LoadLevel(string name) { Host.LoadLevel(name); }
         public static AsyncOperation LoadLevelAsync(string name) { return Host.LoadLevel(name); }
 
-        public static void Quit() { Debug.Log("Application.Quit"); }
+        // the player closes: the host (the start's program) ends after this frame
+        public static void Quit() { Debug.Log("Application.Quit"); Host.Quitting = true; }
         public static void CancelQuit() { }
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
     }

@@ -24,6 +24,9 @@ namespace UnityEngine
 
         class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
+        /// <summary>Set by Application.Quit: the host ends its run.</summary>
+        public static bool Quitting;
+
         /// <summary>Seconds of simulated time per frame.</summary>
         public static float FrameTime = 1 / 30f;
 
@@ -32,7 +35,7 @@ namespace UnityEngine
         {
             foreach (var go in scene.ToArray()) DestroyNow(go);
             scene.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
-            pendingLevel = null; pendingLoad = null; loadedLevel = ""; fixedTime = 0; waking = null;
+            pendingLevel = null; pendingLoad = null; loadedLevel = ""; fixedTime = 0; waking = null; Quitting = false;
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
             Time.frameCount = 0; Time.timeScale = 1f;
             string old = Application.persistentDataPathOverride;
