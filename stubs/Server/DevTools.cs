@@ -9,8 +9,8 @@ using System.Xml.Linq;
 
 static class DevTools
 {
-    // the payload last given to each account for each product
-    static readonly ConcurrentDictionary<(int UserCode, string Sku), string> payloads = new();
+    // the payload last given to each account for each product, which the shop checks a receipt against
+    internal static readonly ConcurrentDictionary<(int UserCode, string Sku), string> payloads = new();
 
     static IResult Answer(int code, object data = null) =>
         Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });

@@ -82,6 +82,8 @@ static class Friends
                     bool sent = k.HeartSent.TryGetValue(o.UserCode, out DateTime time);
                     row["heartSendTime"] = sent ? Time(time) : "";
                     row["enable"] = sent && time.Date == DateTime.Today ? 0 : 1;
+                    // a friend can always be called as a dungeon's helper
+                    row["sommonable"] = 1;
                     return row;
                 }).ToArray());
             }

@@ -10,7 +10,6 @@
 // used or a receipt that does not hold is refused (101); a receipt credited before is answered
 // 100003, which the client takes as already credited.
 using System.Collections.Concurrent;
-using System.Reflection;
 using System.Text.Json;
 using System.Xml.Linq;
 
@@ -40,10 +39,6 @@ static class Shop
     static Dictionary<int, XElement> items;
 
     static int Int(XElement row, string column) => (int?)row.Element(column) ?? 0;
-
-    // the payloads MERCHANT_GETPAYLOAD gave, by account and product, which the developer tools keep
-    static ConcurrentDictionary<(int UserCode, string Sku), string> Payloads() =>
-        (ConcurrentDictionary<(int UserCode, string Sku), string>)typeof(DevTools).GetField("payloads", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
     // what the shop sells the account besides the item kinds the catalogue lists by their price: the
     // battle coin draw and the tutorial draws it has not used on the gacha tab, and the store's products
@@ -172,7 +167,7 @@ static class Shop
             catch (JsonException) { return Answer(101); }
             string Field(string name) => receipt.ValueKind == JsonValueKind.Object && receipt.TryGetProperty(name, out JsonElement value) ? value.ToString() : null;
             if (Field("productId") != sku || Field("orderId") != orderId || Field("purchaseToken") != form["purchase_token"]) return Answer(101);
-            if (!Payloads().TryGetValue((a.UserCode, sku), out string payload) || Field("developerPayload") != payload) return Answer(101);
+            if (!DevTools.payloads.TryGetValue((a.UserCode, sku), out string payload) || Field("developerPayload") != payload) return Answer(101);
             if (!credited.TryAdd(orderId, true)) return Answer(100003);
             lock (a) a.Diamond += Int(items[index], "IT_ItemValue");
             return Answer(100, new Dictionary<string, object> { ["freeTime"] = 0 });
