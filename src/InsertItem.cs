@@ -43,7 +43,7 @@ public class InsertItem : MonoBehaviour {
                 // int.Parse throws if the label is not a whole number; the request has already
                 // been sent by then.
                 ItemData d = XMLSingleton.Instance.FindItemList(int.Parse(xmlLabel.text));
-                if (d.name != null) 
+                if (d != null && d.name != null) 
                 {
                     Debug.Log(d.name);
                 }

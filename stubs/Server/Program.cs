@@ -60,7 +60,8 @@ Dictionary<string, object> Goods(Account a) => new Dictionary<string, object>
     ["GarmunMoney"] = a.Gold, ["Diamond"] = a.Diamond, ["Love"] = a.Heart, ["Energy"] = a.Energy,
     ["expPotionCnt"] = a.Potions[6001], ["goldPotionCnt"] = a.Potions[6101], ["speedPotionCnt"] = a.Potions[6201],
 };
-object Energy(Account a) => new { Energy = a.Energy, remain_time = 300, restCnt = Options.Points(a), rest_time = Options.Time(a) };
+// remain_time: the seconds to the next energy point (a full period while the account is full)
+object Energy(Account a) => new { Energy = a.Energy, remain_time = a.Energy < a.MaxEnergy ? (int)Math.Ceiling((a.EnergyTime.AddSeconds(Account.EnergySeconds) - DateTime.UtcNow).TotalSeconds) : Account.EnergySeconds, restCnt = Options.Points(a), rest_time = Options.Time(a) };
 // the merchant's free offers, each 0 while it is free: the first pet and item draws until used
 object FreeMerchant(Account a) => new Dictionary<string, object>
 {
@@ -235,7 +236,42 @@ class Account
     public DateTime LastLogin;
     // a new account's village level comes from the setting VILLAGE_LEVEL (default 1), so a run can
     // start at the level that opens the arena (9)
-    public int UserCode, Job, Level = int.TryParse(Environment.GetEnvironmentVariable("VILLAGE_LEVEL"), out int level) ? level : 1, Exp, Gold = 1000, Diamond = 10, Energy = 20, Heart = 0, BattleCoin;
+    public int UserCode, Job, Level = int.TryParse(Environment.GetEnvironmentVariable("VILLAGE_LEVEL"), out int level) ? level : 1, Exp, Gold = 1000, Diamond = 10, Heart = 0, BattleCoin;
+    // energy refills on the server's clock, one each period up to the maximum as the client counts
+    // it (PlayerData.MaxEnergy: level / 3 + 20); the period is the client's 300 s (WorldData
+    // CheckEnergy), or the setting ENERGY_SECONDS so a run can wait less. The clock runs from the
+    // time energy went below the maximum (a full account's is kept at now); each read adds the
+    // periods passed since
+    public static readonly int EnergySeconds = int.TryParse(Environment.GetEnvironmentVariable("ENERGY_SECONDS"), out int seconds) ? seconds : 300;
+    int energy = 20;
+    public DateTime EnergyTime = DateTime.UtcNow;
+    public int MaxEnergy => Level / 3 + 20;
+    public int Energy
+    {
+        get
+        {
+            lock (this)
+            {
+                int points = (int)((DateTime.UtcNow - EnergyTime).TotalSeconds / EnergySeconds);
+                if (energy >= MaxEnergy) EnergyTime = DateTime.UtcNow;
+                else if (points > 0)
+                {
+                    energy = Math.Min(MaxEnergy, energy + points);
+                    EnergyTime = EnergyTime.AddSeconds(points * EnergySeconds);
+                }
+                return energy;
+            }
+        }
+        set
+        {
+            lock (this)
+            {
+                // the refills due before the change; a full account's clock starts now
+                _ = Energy;
+                energy = value;
+            }
+        }
+    }
     // by the item's own index (DataIndex): the table index and amount
     public Dictionary<int, (int Index, int Amount)> Items = new();
     // the buff potions by their item index
