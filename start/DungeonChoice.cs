@@ -46,22 +46,7 @@ public static partial class Scenes
 
         // the chosen stage: its boss, the rewards, the energy it takes and the start
         DungeonInfoWindow info = dungeons.dungeonInfoWindow = At<DungeonInfoWindow>(map, "Info");
-        info.spBossIcon = At<UISprite>(info.gameObject, "Boss");
-        Sprites(info.spBossIcon.gameObject, "Rank");
-        info.lbBossName = At<UILabel>(info.gameObject, "BossName");
-        info.lbHP = At<UILabel>(info.gameObject, "HP");
-        info.lbMinATK = At<UILabel>(info.gameObject, "MinATK");
-        info.lbMaxATK = At<UILabel>(info.gameObject, "MaxATK");
-        info.lbDEF = At<UILabel>(info.gameObject, "DEF");
-        info.lbRequireEnergy = At<UILabel>(info.gameObject, "Energy");
-        info.objReward = new GameObject[8];
-        for (int i = 0; i < info.objReward.Length; i++)
-        {
-            GameObject reward = info.objReward[i] = Child(Node(info.gameObject, "Reward"), "Icon" + (i + 1), false);
-            reward.AddComponent<ChildIndex>();
-            Slot(reward, "Slot");
-            Sprites(reward, "PetIcon", "PetIcon/Rank");
-        }
+        DungeonInfo(info);
         info.startBtn = Button(info.gameObject, "Btn_Start", button, "OnNormalDungeonTeamManager").AddComponent<UIButton>();
 
         // the entry step: one run, five or ten, and the way on to the helper choice
@@ -120,6 +105,28 @@ public static partial class Scenes
     }
 
     // a tap on an object already built: its collider and the message it sends
+    // a stage's info window (the dungeon map's and the navigator's): the boss, its stats, the energy
+    // and the eight reward icons
+    static void DungeonInfo(DungeonInfoWindow info)
+    {
+        info.spBossIcon = At<UISprite>(info.gameObject, "Boss");
+        Sprites(info.spBossIcon.gameObject, "Rank");
+        info.lbBossName = At<UILabel>(info.gameObject, "BossName");
+        info.lbHP = At<UILabel>(info.gameObject, "HP");
+        info.lbMinATK = At<UILabel>(info.gameObject, "MinATK");
+        info.lbMaxATK = At<UILabel>(info.gameObject, "MaxATK");
+        info.lbDEF = At<UILabel>(info.gameObject, "DEF");
+        info.lbRequireEnergy = At<UILabel>(info.gameObject, "Energy");
+        info.objReward = new GameObject[8];
+        for (int i = 0; i < info.objReward.Length; i++)
+        {
+            GameObject reward = info.objReward[i] = Child(Node(info.gameObject, "Reward"), "Icon" + (i + 1), false);
+            reward.AddComponent<ChildIndex>();
+            Slot(reward, "Slot");
+            Sprites(reward, "PetIcon", "PetIcon/Rank");
+        }
+    }
+
     static void Message(GameObject go, GameObject target, string function)
     {
         go.AddComponent<BoxCollider>();

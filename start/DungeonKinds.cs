@@ -56,21 +56,7 @@ public static partial class Scenes
         }
 
         DungeonInfoWindow info = navigator.dungeonInfoWindow = Window<DungeonInfoWindow>(go, "DungeonInfo");
-        info.spBossIcon = At<UISprite>(info.gameObject, "Boss");
-        info.lbBossName = At<UILabel>(info.gameObject, "BossName");
-        info.lbHP = At<UILabel>(info.gameObject, "HP");
-        info.lbMinATK = At<UILabel>(info.gameObject, "MinATK");
-        info.lbMaxATK = At<UILabel>(info.gameObject, "MaxATK");
-        info.lbDEF = At<UILabel>(info.gameObject, "DEF");
-        info.lbRequireEnergy = At<UILabel>(info.gameObject, "Energy");
-        info.objReward = new GameObject[8];
-        for (int i = 0; i < info.objReward.Length; i++)
-        {
-            GameObject reward = info.objReward[i] = Child(Node(info.gameObject, "Reward"), "Icon" + (i + 1), false);
-            reward.AddComponent<ChildIndex>();
-            Slot(reward, "Slot");
-            Sprites(reward, "PetIcon");
-        }
+        DungeonInfo(info);
         info.startBtn = Button(info.gameObject, "Btn_Start", go, "onClickDungeon").AddComponent<UIButton>();
 
         Button(Node(anchor, "Collection/Collect/CollectionInfo"), "Btn_Navi", go, "showGetCreatureDungeonList");
