@@ -3,13 +3,11 @@
 // nearest in battle points) with its character's class and level from the game's job table.
 using System.Collections.Concurrent;
 using System.Xml.Linq;
+using static Api;
 
 static class Arena
 {
     const int MAX_RANK = 20;
-
-    static IResult Answer(int code, object data = null) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
     // the characters by battle points, highest first, and an account's place among them (from 1)
     static Account[] Ranking(IEnumerable<Account> accounts) =>

@@ -11,6 +11,7 @@
 // anything else it cannot do with 101.
 using System.Collections.Concurrent;
 using System.Xml.Linq;
+using static Api;
 
 static class Classes
 {
@@ -123,9 +124,6 @@ static class Classes
 
     // the skill stone of a skill kind (the client's Functions.GetSkillStoneIndex), 0 for none
     static int SkillStone(int capa) => capa is >= 1 and <= 5 ? SKILL_STONE + capa : 0;
-
-    static IResult Answer(int code, object data = null) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
     public static void MapClasses(this WebApplication app, Dictionary<int, XElement> itemTable, Func<HttpRequest, Account> session)
     {

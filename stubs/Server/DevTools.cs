@@ -6,14 +6,12 @@
 // the account.
 using System.Collections.Concurrent;
 using System.Xml.Linq;
+using static Api;
 
 static class DevTools
 {
     // the payload last given to each account for each product, which the shop checks a receipt against
     internal static readonly ConcurrentDictionary<(int UserCode, string Sku), string> payloads = new();
-
-    static IResult Answer(int code, object data = null) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
     public static void MapDevTools(this WebApplication app, ConcurrentDictionary<string, Account> accounts, Func<HttpRequest, Account> session)
     {

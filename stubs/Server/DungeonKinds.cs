@@ -2,15 +2,13 @@
 // from the game's map table, and the order of the stages that the last cleared one follows (a later
 // group, or a later stage of the same group, as the client keeps it), which the dungeon's end uses.
 using System.Xml.Linq;
+using static Api;
 
 static class DungeonKinds
 {
     // the game's map table (read from where run.sh starts this), by MLT_Index
     static readonly Dictionary<int, XElement> maps = XDocument.Load(Path.Combine("src", "Resources", "XML", "MapInlevTable.xml")).Root
         .Elements("Row").ToDictionary(row => (int)row.Element("MLT_Index"));
-
-    static IResult Answer(int code, object data = null) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
     // whether a cleared stage comes after the last cleared one: a higher group, or a higher index in
     // the same group (so the north land's stages, 193 on, follow its limit stage 20012); a stage the

@@ -6,6 +6,7 @@
 // belongs in (CHAT_GETUESRCHANNEL: the one its chat was in when it first asked). Who is whose friend
 // is Friends'; the classes, pets and ranks are those the other stand-ins keep.
 using System.Collections.Concurrent;
+using static Api;
 
 static class FriendVisit
 {
@@ -15,9 +16,6 @@ static class FriendVisit
 
     // each account's chat channel by user code
     static readonly ConcurrentDictionary<int, string> channels = new();
-
-    static IResult Answer(int code, object data = null) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
     public static void MapFriendVisit(this WebApplication app, ConcurrentDictionary<string, Account> accounts, Func<HttpRequest, Account> session)
     {

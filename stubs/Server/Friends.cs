@@ -6,6 +6,7 @@
 // to the friend's hearts (FRIEND_HEARTSEND), and the player who brought one to the game, named in the
 // options (FRIEND_RECOMMENDINGFRIEND), counted in that player's data (RecommendCnt).
 using System.Collections.Concurrent;
+using static Api;
 
 static class Friends
 {
@@ -41,9 +42,6 @@ static class Friends
     {
         lock (kept) return Of(a.UserCode).Recommended;
     }
-
-    static IResult Answer(int code, object data = null) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
     static string Time(DateTime time) => time.ToString("yyyy-MM-dd HH:mm:ss");
 

@@ -4,6 +4,7 @@
 // game's pet and item tables and kept with the account (its pets as Pets keeps them).
 using System.Collections.Concurrent;
 using System.Xml.Linq;
+using static Api;
 
 static class Gacha
 {
@@ -39,9 +40,6 @@ static class Gacha
         foreach (int dataIndex in given) a.Items[dataIndex] = (itemIndex, 1);
         return given;
     }
-
-    static IResult Answer(int code, object data = null) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
     public static void MapGacha(this WebApplication app, Func<HttpRequest, Account> session)
     {

@@ -10,6 +10,7 @@
 // money asked before its time answers result 0, as the client reads it.
 using System.Collections.Concurrent;
 using System.Xml.Linq;
+using static Api;
 
 static class VillageGoods
 {
@@ -106,9 +107,6 @@ static class VillageGoods
         }
         return info;
     }
-
-    static IResult Answer(int code, object data = null) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
     public static void MapVillageGoods(this WebApplication app, Dictionary<int, XElement> items, Func<HttpRequest, Account> session)
     {

@@ -7,6 +7,7 @@
 // pay or does not hold is refused (101), which the client shows as an error.
 using System.Collections.Concurrent;
 using System.Xml.Linq;
+using static Api;
 
 static class Items
 {
@@ -51,9 +52,6 @@ static class Items
         if (held > amount) a.Items[dataIndex] = (index, held - amount);
         else if (a.Items.Remove(dataIndex)) kept.GetOrAdd(a.UserCode, _ => new()).Remove(dataIndex);
     }
-
-    static IResult Answer(int code, object data = null) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
     public static void MapItems(this WebApplication app, Dictionary<int, XElement> itemTable, Func<HttpRequest, Account> session)
     {

@@ -7,6 +7,7 @@
 // account's rest points come from the setting REST_POINTS (default 0), so a run can draw at once.
 using System.Collections.Concurrent;
 using System.Xml.Linq;
+using static Api;
 
 static class Options
 {
@@ -50,9 +51,6 @@ static class Options
             return rest.Resting && rest.Points < MAX_POINTS ? (int)(DateTime.UtcNow - rest.Since).TotalSeconds : 0;
         }
     }
-
-    static IResult Answer(int code, object data = null) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
     public static void MapOptions(this WebApplication app, ConcurrentDictionary<string, Account> accounts, Dictionary<int, XElement> itemTable, Func<HttpRequest, Account> session)
     {

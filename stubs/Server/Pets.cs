@@ -13,6 +13,7 @@
 // the client shows as an error.
 using System.Collections.Concurrent;
 using System.Xml.Linq;
+using static Api;
 
 static class Pets
 {
@@ -137,9 +138,6 @@ static class Pets
         }
         return info;
     }
-
-    static IResult Answer(int code, object data = null) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
     public static void MapPets(this WebApplication app, Dictionary<int, XElement> items, Func<HttpRequest, Account> session)
     {

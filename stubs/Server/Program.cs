@@ -4,6 +4,7 @@
 // memory; each answer is built from what the client sent.
 using System.Collections.Concurrent;
 using System.Xml.Linq;
+using static Api;
 
 var builder = WebApplication.CreateBuilder(args);
 builder.Logging.ClearProviders();
@@ -30,8 +31,6 @@ var sessions = new ConcurrentDictionary<int, Account>();
 int lastUserCode = 1000;
 var version = new { version_code = 1, description = 1, connect = 1, msg = "", bundle_ver = "1.0.0" };
 
-// the game's answer: {"response_code": N, "response_message": data}; 100 is success
-IResult Answer(int code, object data = null) => Results.Json(new { response_code = code, response_message = data ?? new object[0] });
 
 // the account of the session headers that the client sends after login
 Account Session(HttpRequest request)
@@ -276,4 +275,11 @@ class Account
     public Dictionary<int, (int Index, int Amount)> Items = new();
     // the buff potions by their item index
     public Dictionary<int, int> Potions = new() { [6001] = 0, [6101] = 0, [6201] = 0 };
+}
+
+// the game's answer: {"response_code": N, "response_message": data}; 100 is success
+static class Api
+{
+    public static IResult Answer(int code, object data = null) =>
+        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 }

@@ -10,6 +10,7 @@
 // gives. Other stand-ins send presents too (Send).
 using System.Collections.Concurrent;
 using System.Xml.Linq;
+using static Api;
 
 static class Quests
 {
@@ -141,9 +142,6 @@ static class Quests
     {
         lock (a) return Waiting(Of(a)).Count();
     }
-
-    static IResult Answer(int code, object data = null) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
     public static void MapQuests(this WebApplication app, Dictionary<int, XElement> itemTable, Func<HttpRequest, Account> session)
     {

@@ -12,6 +12,7 @@
 using System.Collections.Concurrent;
 using System.Text.Json;
 using System.Xml.Linq;
+using static Api;
 
 static class Shop
 {
@@ -78,9 +79,6 @@ static class Shop
         else a.Energy += Int(row, "IT_ItemValue");
         return true;
     }
-
-    static IResult Answer(int code, object data = null) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
     public static void MapShop(this WebApplication app, Dictionary<int, XElement> itemTable, Func<HttpRequest, Account> session)
     {

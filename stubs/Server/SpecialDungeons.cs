@@ -13,6 +13,7 @@
 // own is open is 2211, as the client reads it.
 using System.Collections.Concurrent;
 using System.Xml.Linq;
+using static Api;
 
 static class SpecialDungeons
 {
@@ -71,9 +72,6 @@ static class SpecialDungeons
     {
         lock (a) return RunsLeft(Of(a));
     }
-
-    static IResult Answer(int code, object data = null) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
 
     static string Time(DateTime time) => time.ToString("yyyy-MM-dd HH:mm:ss");
 
