@@ -975,10 +975,9 @@ public class EventAssociation : Singleton<EventAssociation>
                     int temp = i % 20;
                     Transform obj = AssociationRankUI.transform.FindChild("RankList/UIGrid").GetChild(temp);
 
-                    // A row is hidden once i reaches Count - 1, so the last entry in the list is
-                    // never shown. With 25 entries, page 2 shows indexes 20 to 23 and hides rows
-                    // for 24 and above.
-                    if (i >= List_All.Count - 1)
+                    // A row is hidden once i reaches Count. With 25 entries, page 2 shows indexes
+                    // 20 to 24 and hides the rows after them.
+                    if (i >= List_All.Count)
                     {
                         obj.gameObject.SetActive(false);
                     }
@@ -1009,7 +1008,7 @@ public class EventAssociation : Singleton<EventAssociation>
                     int temp = i % 20;
                     Transform obj = AssociationRankUI.transform.FindChild("RankList/UIGrid").GetChild(temp);
 
-                    if (i >= List_Royal.Count - 1)
+                    if (i >= List_Royal.Count)
                     {
                         obj.gameObject.SetActive(false);
                     }
@@ -1029,7 +1028,7 @@ public class EventAssociation : Singleton<EventAssociation>
                     int temp = i % 20;
                     Transform obj = AssociationRankUI.transform.FindChild("RankList/UIGrid").GetChild(temp);
 
-                    if (i >= List_Hunter.Count - 1)
+                    if (i >= List_Hunter.Count)
                     {
                         obj.gameObject.SetActive(false);
                     }
@@ -1049,7 +1048,7 @@ public class EventAssociation : Singleton<EventAssociation>
                     int temp = i % 20;
                     Transform obj = AssociationRankUI.transform.FindChild("RankList/UIGrid").GetChild(temp);
 
-                    if (i >= List_Devil.Count - 1)
+                    if (i >= List_Devil.Count)
                     {
                         obj.gameObject.SetActive(false);
                     }

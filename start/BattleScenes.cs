@@ -274,6 +274,8 @@ public static partial class Scenes
         guide.btnSkip = Child(tutorial, "Btn_Skip", false);
         guide.btnSkipEffect = Child(guide.btnSkip, "Effect", false);
         tutorial.SetActive(true);
+        // the alliance war's parts (start/Alliance.cs)
+        AllianceWarScene();
         ui.SetActive(true);
         root.SetActive(true);
     }

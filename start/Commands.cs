@@ -83,9 +83,24 @@ static class Commands
 
     static GameObject Find(string path)
     {
-        GameObject go = GameObject.Find(path);
+        GameObject go = path.Contains('#') ? Nth(path) : GameObject.Find(path);
         if (go == null) Console.WriteLine("nothing at " + path);
         return go;
+    }
+
+    // a path with a part "NAME#N": the Nth of the children named NAME (from 1), as a touch picks one
+    // of a row of copies that share their name
+    static GameObject Nth(string path)
+    {
+        int mark = path.IndexOf('#');
+        int start = path.LastIndexOf('/', mark);
+        int end = path.IndexOf('/', mark);
+        GameObject parent = GameObject.Find(path.Substring(0, start));
+        string name = path.Substring(start + 1, mark - start - 1);
+        if (parent == null || !int.TryParse(path.Substring(mark + 1, (end < 0 ? path.Length : end) - mark - 1), out int n)) return null;
+        Transform child = Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i))
+            .Where(c => c.name == name && c.gameObject.activeSelf).Skip(n - 1).FirstOrDefault();
+        return child == null || end < 0 ? child?.gameObject : child.Find(path.Substring(end + 1))?.gameObject;
     }
 
     // the active objects, as paths, with the text of their labels

@@ -1,9 +1,9 @@
 // Stand-in for the game server's answers to the developer tools: the cheat panel's item or pet
 // grant (OTHER_INSERTITEM), the operators' reward to a user by number (test/send_reward), the
 // tooltips' item and skill lookups (ITEM_GETITEMINFO, ITEM_GETITEMINFOXML, SKILL_GETSKILLINFO), the
-// store test's purchase payload (MERCHANT_GETPAYLOAD) and the test scene's alliance war area clear
-// (GROUP_GROUPOUT), answered from the game's item, pet, skill and alliance map tables and kept with
-// the account.
+// store test's purchase payload (MERCHANT_GETPAYLOAD), answered from the game's item, pet and skill
+// tables and kept with the account; the test scene's alliance war area clear (GROUP_GROUPOUT) is
+// Alliance's.
 using System.Collections.Concurrent;
 using System.Xml.Linq;
 using static Api;
@@ -18,11 +18,6 @@ static class DevTools
         XElement[] Rows(string table) => XDocument.Load(Path.Combine("src", "Resources", "XML", table + ".xml")).Root.Elements("Row").ToArray();
         var items = Rows("ItemList").ToDictionary(row => (int)row.Element("IT_Index"));
         var skills = Rows("SkillTable").ToDictionary(row => (int)row.Element("ST_Index"));
-        // each alliance war area (its kingdom's, guild's and demons' one) to its map row
-        var areas = Rows("AlMapGeneTable")
-            .SelectMany(row => new[] { "AMIT_KingDun", "AMIT_GuildDun", "AMIT_DemonDun" }.Select(side => (Area: Int(row, side), Row: row)))
-            .Where(area => area.Area != 0)
-            .GroupBy(area => area.Area).ToDictionary(g => g.Key, g => g.First().Row);
 
         // a number column as XMLSingleton reads it: 0 when the row lacks it
         int Int(XElement row, string column) => int.TryParse((string)row.Element(column), out int value) ? value : 0;
@@ -101,25 +96,6 @@ static class DevTools
             if (string.IsNullOrEmpty(sku)) return Answer(101);
             string payload = payloads[(a.UserCode, sku)] = Guid.NewGuid().ToString("N");
             return Answer(100, new Dictionary<string, object> { ["payload"] = payload });
-        });
-
-        // an alliance war area's end: a clear (result 1) earns the area's gold and score of the
-        // difficulty (0 easy, 1 normal, 2 hard), the gold going to the account; the table has no
-        // experience column, so none is earned; a failure (0) earns nothing; an area the table lacks,
-        // or another result or difficulty, is refused (101)
-        app.MapPost("/GROUP_GROUPOUT", async (HttpRequest request) =>
-        {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            var form = await request.ReadFormAsync();
-            int.TryParse(form["area_index"], out int area);
-            if (!int.TryParse(form["result"], out int result) || result < 0 || result > 1) return Answer(101);
-            if (!int.TryParse(form["difficulty"], out int difficulty) || difficulty < 0 || difficulty > 2) return Answer(101);
-            if (!areas.TryGetValue(area, out XElement row)) return Answer(101);
-            int gold = result == 1 ? Int(row, "AMIT_" + (difficulty + 1) + "LVRewMoney") : 0;
-            int score = result == 1 ? Int(row, "AMIT_Score" + (difficulty + 1)) : 0;
-            lock (a) a.Gold += gold;
-            return Answer(100, new Dictionary<string, object> { ["money"] = gold, ["score"] = score });
         });
     }
 }

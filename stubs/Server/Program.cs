@@ -45,7 +45,7 @@ object MyInfo(Account a)
     var info = Goods(a);
     foreach (var (key, value) in new Dictionary<string, object>
     {
-        ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GroupKey"] = 5, ["inven_cnt"] = Items.Slots(a)[0], ["pet_cnt"] = Items.Slots(a)[1], ["MainDeck"] = Pets.MainDeck(a), ["battle_key"] = Dungeon.Of(a.UserCode.ToString()).BattleKey, ["MaxBattleKey"] = 5,
+        ["GarmunLevel"] = a.Level, ["GarmunExp"] = a.Exp, ["GroupKey"] = Alliance.Keys(a), ["GroupType"] = Alliance.Type(a), ["GroupPoint"] = Alliance.Points(a), ["inven_cnt"] = Items.Slots(a)[0], ["pet_cnt"] = Items.Slots(a)[1], ["MainDeck"] = Pets.MainDeck(a), ["battle_key"] = Dungeon.Of(a.UserCode.ToString()).BattleKey, ["MaxBattleKey"] = 5,
         ["LastClearDunIndex1"] = Dungeon.Of(a.UserCode.ToString()).LastClear, ["feather_cnt"] = VillageGoods.Feathers(a), ["BattleGetPoint"] = a.BattleCoin,
         ["present"] = Quests.Presents(a), ["RecommendCnt"] = Friends.Recommended(a), ["rest_mode"] = Options.Mode(a),
         ["DailyDungeon"] = SpecialDungeons.DayRunsLeft(a),
@@ -225,6 +225,7 @@ app.MapQuests(itemTable, Session);
 app.MapFriends(accounts, Session);
 app.MapOptions(accounts, itemTable, Session);
 app.MapFriendVisit(accounts, Session);
+app.MapAlliance(Session);
 
 app.Run();
 
