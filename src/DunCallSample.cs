@@ -59,10 +59,18 @@ public class DunCallSample : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Downloads each bundle of AssetbundleManager's update list from the build's CDN folder.
+	/// Reads the CDN's patch list and downloads each bundle of AssetbundleManager's update list
+	/// from the build's CDN folder.
 	/// </summary>
 	public IEnumerator DownloadAssetbundles()
 	{
+		WWW list = new WWW(ServerInfoManager.Instance.Domain + ServerInfoManager.Instance.CDNPath + PatchListManager.FILE);
+		yield return list;
+		if (string.IsNullOrEmpty(list.error))
+		{
+			PatchListManager.Read(list.text);
+		}
+		System.IO.Directory.CreateDirectory(CDNInfoManager.Instance.DataPath);
 		AssetbundleManager.Load();
 		foreach (KeyValuePair<string, AssetHashInfo> temp in AssetbundleManager.UpdateList)
 		{

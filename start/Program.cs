@@ -12,6 +12,13 @@ static class Program
     static int Main(string[] args)
     {
         Scenes.Register();
+        // CDN_BUILD=1 runs a build made with the CDN download on: bundles and the tables' binary form
+        // come from the CDN at the start
+        if (Environment.GetEnvironmentVariable("CDN_BUILD") == "1")
+        {
+            DunCallSample._VerCDN = true;
+            XMLSingleton.readType = TABLE_READ_TYPE.LIVE_BIN;
+        }
         // as the engine's player opens the first scene; a scene's name opens that one instead, as
         // the editor opens a test scene
         Application.LoadLevel(args.Length > 0 ? args[0] : "Logo");

@@ -225,6 +225,7 @@ app.MapQuests(itemTable, Session);
 app.MapFriends(accounts, Session);
 app.MapOptions(accounts, itemTable, Session);
 app.MapFriendVisit(accounts, Session);
+app.MapCdn();
 
 app.Run();
 

@@ -77,7 +77,8 @@ namespace UnityEngine
         public int renderQueue = 2000;
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { shader = source.shader; properties = new Dictionary<string, object>(source.properties); }
-        internal Material() { }
+        // a blank material draws with the default shader
+        internal Material() { shader = Shader.Find("Diffuse"); }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }

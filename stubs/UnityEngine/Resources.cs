@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources, TextAsset, AssetBundle and Caching: text assets from the output's Resources folder, blank placeholders for art.
+// Stand-in for UnityEngine.Resources, TextAsset, AssetBundle and Caching: text assets from the output's Resources folder, blank placeholders for art, bundles in the CDN stand-in's form.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,6 +46,22 @@ namespace UnityEngine
             return Placeholder(type, Path.GetFileName(path));
         }
 
+        // a bundle's art: the prefab the start registered at its path, else a blank one carrying the
+        // components that the bundle names (the game's own types, found by name)
+        internal static Object Art(string path, Type type, string[] components)
+        {
+            Object art = Find(path, type);
+            foreach (string component in components)
+                if (art is GameObject go)
+                {
+                    Component added = go.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(component)).First(t => t != null));
+                    // as a prefab's component is read back: its array fields empty, not missing
+                    foreach (var field in added.GetType().GetFields().Where(f => f.FieldType.IsArray && f.GetValue(added) == null))
+                        field.SetValue(added, Array.CreateInstance(field.FieldType.GetElementType(), 0));
+                }
+            return art;
+        }
+
         // missing art: an empty prefab for GameObject loads, a blank instance of any other asset type
         internal static Object Placeholder(Type type, string name)
         {
@@ -76,19 +92,54 @@ namespace UnityEngine
         public override string ToString() { return text; }
     }
 
-    // a bundle file cannot be read here: it holds no assets
+    // a bundle file as the CDN stand-in writes it: a count, then each asset's name, the resource path
+    // of its art (a prefab the start registered, else blank), the components its prefab carries (by
+    // type name, comma-separated) and the length and bytes of a text asset (-1 for art); anything
+    // else is not a bundle
     public class AssetBundle : Object
     {
-        public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path) } : null; }
-        public bool Contains(string name) { return false; }
-        public Object Load(string name) { return null; }
-        public Object Load(string name, Type type) { return null; }
+        readonly Dictionary<string, (string Path, string Components, byte[] Bytes)> assets = new Dictionary<string, (string, string, byte[])>();
+        readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        internal static AssetBundle Read(byte[] data, string name)
+        {
+            var bundle = new AssetBundle { name = name };
+            try
+            {
+                using (var reader = new BinaryReader(new MemoryStream(data), Encoding.UTF8))
+                    for (int count = reader.ReadInt32(); count > 0; count--)
+                    {
+                        string asset = reader.ReadString(), path = reader.ReadString(), components = reader.ReadString();
+                        int length = reader.ReadInt32();
+                        bundle.assets[asset] = (path, components, length < 0 ? null : reader.ReadBytes(length));
+                    }
+            }
+            catch (Exception) { return null; }
+            return bundle;
+        }
+
+        public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? Read(File.ReadAllBytes(path), Path.GetFileName(path)) : null; }
+        public bool Contains(string name) { return assets.ContainsKey(name); }
+        public Object Load(string name) { return Load(name, typeof(Object)); }
+        public Object Load(string name, Type type)
+        {
+            if (destroyed || !assets.TryGetValue(name, out var asset)) return null;
+            if (loaded.TryGetValue(name, out var done) && done) return done;
+            if (asset.Bytes != null) return loaded[name] = new TextAsset(asset.Bytes) { name = name };
+            return loaded[name] = Resources.Art(asset.Path, type, asset.Components.Split(',', StringSplitOptions.RemoveEmptyEntries));
+        }
         public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
     }
 
+    // the downloads LoadFromCacheOrDownload keeps, a folder of the data folder
     public static class Caching
     {
+        internal static string Folder { get { return Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "Cache")).FullName; } }
         public static bool ready { get { return true; } }
-        public static bool CleanCache() { return true; }
+        public static bool CleanCache()
+        {
+            foreach (string file in Directory.GetFiles(Folder)) File.Delete(file);
+            return true;
+        }
     }
 }

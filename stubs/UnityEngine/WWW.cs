@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW and WWWForm: real HTTP through HttpClient, sent through the proxy that the HTTP_PROXY setting names when the request is made (this machine's addresses go direct).
+// Stand-in for UnityEngine.WWW and WWWForm: real HTTP through HttpClient, sent through the proxy that the HTTP_PROXY setting names when the request is made (this machine's addresses go direct); a download is logged, and LoadFromCacheOrDownload keeps each file by address and version in the data folder's cache.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,15 +34,19 @@ namespace UnityEngine
         readonly Task task;
         byte[] body = new byte[0];
         string failure;
+        // where a download from the cache's address goes once it is done
+        string cacheFile;
 
         public string url { get; private set; }
 
         public WWW(string url) : this(url, null, null) { }
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
         public WWW(string url, byte[] postData) : this(url, postData, null) { }
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData, headers, null) { }
+        WWW(string url, byte[] postData, Dictionary<string, string> headers, string cacheFile)
         {
             this.url = url;
+            this.cacheFile = cacheFile;
             var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
             if (postData != null)
             {
@@ -68,6 +72,12 @@ namespace UnityEngine
                 {
                     body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                     if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    else if (request.Method == HttpMethod.Get) Console.WriteLine("WWW downloaded " + url + " (" + body.Length + " bytes)");
+                    if (failure == null && cacheFile != null)
+                    {
+                        foreach (string older in System.IO.Directory.GetFiles(Caching.Folder, System.IO.Path.GetFileNameWithoutExtension(cacheFile) + ".*")) System.IO.File.Delete(older);
+                        System.IO.File.WriteAllBytes(cacheFile, body);
+                    }
                 }
             }
             catch (Exception e) { failure = e.InnerException?.Message ?? e.Message; }
@@ -82,14 +92,32 @@ namespace UnityEngine
             if (tasks.Length > 0) Task.WaitAny(tasks, ms);
         }
 
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+        WWW(string url, byte[] cached, bool fromCache)
+        {
+            this.url = url;
+            body = cached;
+            task = Task.CompletedTask;
+        }
+
+        // the file of this address and version when the cache holds it, else a download that the
+        // cache keeps (in place of the address's other versions)
+        public static WWW LoadFromCacheOrDownload(string url, int version)
+        {
+            string file = System.IO.Path.Combine(Caching.Folder, Convert.ToHexString(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(url))) + "." + version);
+            if (System.IO.File.Exists(file))
+            {
+                Console.WriteLine("WWW " + url + " version " + version + " from the cache");
+                return new WWW(url, System.IO.File.ReadAllBytes(file), true);
+            }
+            return new WWW(url, null, null, file);
+        }
 
         public bool isDone { get { return task.IsCompleted; } }
         public float progress { get { return isDone ? 1f : 0.5f; } }
         public string error { get { return isDone ? failure : null; } }
         public byte[] bytes { get { return isDone ? body : new byte[0]; } }
         public string text { get { return isDone ? Encoding.UTF8.GetString(body) : ""; } }
-        public AssetBundle assetBundle { get { return isDone && failure == null ? new AssetBundle() : null; } }
+        public AssetBundle assetBundle { get { return isDone && failure == null ? AssetBundle.Read(body, url) : null; } }
         public void Dispose() { }
     }
 

@@ -17,6 +17,8 @@ sealed class LocalServer : IDisposable
 	readonly string savedBaseUrl = NetworkConnect.baseUrl;
 	public readonly List<string> Requests = new List<string>();
 	public readonly List<Dictionary<string, string>> Headers = new List<Dictionary<string, string>>();
+	// a file served as it is for its endpoint (a CDN's), where it gives one
+	public Func<string, byte[]> Files = endpoint => null;
 
 	public string ProxyUrl { get { return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port; } }
 	public string BaseUrl { get { return ProxyUrl + "/"; } }
@@ -64,7 +66,7 @@ sealed class LocalServer : IDisposable
 					Headers.Add(headers);
 					text = answer(endpoint);
 				}
-				byte[] payload = Encoding.UTF8.GetBytes(text ?? string.Empty);
+				byte[] payload = Files(endpoint) ?? Encoding.UTF8.GetBytes(text ?? string.Empty);
 				byte[] reply = Encoding.ASCII.GetBytes((text == null ? "HTTP/1.1 500 Internal Server Error" : "HTTP/1.1 200 OK")
 					+ "\r\nContent-Type: application/json\r\nContent-Length: " + payload.Length + "\r\n\r\n");
 				stream.Write(reply, 0, reply.Length);
