@@ -32,11 +32,15 @@ static class Cdn
             ["/Dungeons/Dungeons.unity3d"] = Art("MAPS/", Column("MapInlevTable", "MLT_File"))
                 .Concat(Art("MAPS/", Column("MapInlevTable", "MLT_LightMapName"), "MapDataMeshRender")).ToArray(),
             ["/Textures/Loading.unity3d"] = Art("Texture/", Enumerable.Range(0, 8).Select(i => "Loading" + i)).ToArray(),
+            ["/Textures/Shop.unity3d"] = Art("Texture/", new[] { "oneday", "oneday_en" }).ToArray(),
             ["/Atlases/Items.unity3d"] = Art("Atlas/", new[] { "at_Item_WEAPON", "at_Item_DRESS", "at_Item_ABILITY", "at_Item_ETC", "At_Pet" }, "UIAtlas").ToArray(),
             ["/Effects/Creature.unity3d"] = Art("Effects/Creature/", new[] { "Job_OFF", "Job_DEF", "Job_REC", "Job_Tighten", "Job_Weaken" }).ToArray(),
             // a boss's arrival, named after its model
             ["/Effects/Boss.unity3d"] = Art("Effects/Boss/", Column("Monster", "MT_Model").Select(model => model + "_Regeon")).ToArray(),
-            ["/Effects/Robby.unity3d"] = Art("Effects/Robby/", new[] { "GoldBoxStar" }).ToArray(),
+            // the lobby's effects and the pets' rank marks
+            ["/Effects/Robby.unity3d"] = Art("Effects/Robby/", new[] { "GoldBoxStar", "Streng_ING", "EV_ING", "EV_ING2", "EV_SUC", "EV_FAIL", "EV_Gacha", "EV_ItemGacha" }
+                .Concat(Enumerable.Range(1, 7).Select(rank => "Rank0" + rank))).ToArray(),
+            ["/Effects/SC.unity3d"] = Art("Effects/SC/", new[] { "Ready_SC" }).ToArray(),
         };
         // the scenes the game loads from the CDN's Maps folder, each a bundle of its own
         var scenes = new Dictionary<string, string>
