@@ -226,6 +226,7 @@ app.MapFriends(accounts, Session);
 app.MapOptions(accounts, itemTable, Session);
 app.MapFriendVisit(accounts, Session);
 app.MapAlliance(Session);
+app.MapCdn();
 
 app.Run();
 
