@@ -71,6 +71,8 @@ static class Arena
                 ["feather_info"] = new Dictionary<string, object> { ["TotalFeather"] = VillageGoods.Feathers(a) },
                 ["quest_info"] = new Dictionary<string, object> { ["isClear"] = 0 },
             };
+            // a fight with a rival earns one battle coin, as the client counts it when the rival comes
+            if (rival != null) lock (a) a.BattleCoin++;
             if (rival != null) answer["rival_info"] = new Dictionary<string, object>
             {
                 ["pos1_info"] = "char", ["pos2_info"] = "0", ["pos3_info"] = "0", ["pos4_info"] = "0",

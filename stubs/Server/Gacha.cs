@@ -1,5 +1,5 @@
 // Stand-in for the game server's draws in the shop: a pet draw (GACHA_PETGACHA) or an item draw
-// (GACHA_GETGACHA) priced in diamonds by the game's item table, the first of each kind that the
+// (GACHA_GETGACHA), of one or of ten (9001, 9102), priced in diamonds by the game's item table, the first of each kind that the
 // merchant marks free (9000, 9101) given free; the pet or item is picked at random from the
 // game's pet and item tables and kept with the account (its pets as Pets keeps them).
 using System.Collections.Concurrent;
@@ -60,8 +60,10 @@ static class Gacha
             return true;
         }
 
-        // one draw of the kind (14 pets, 15 items) the asked index has in the item table; a draw not
-        // sold or not paid for is refused (101)
+        // a draw of the kind (14 pets, 15 items) the asked index has in the item table, as many as its
+        // IT_ItemValue; a draw not sold or not paid for is refused (101). One draw's answer holds the
+        // goods beside what it gave; a draw of more lists each (gacha_info), the goods apart (extra_info) and
+        // its quest notes as a list
         void Draw(string url, int kind, Func<Account, Dictionary<string, object>> give) => app.MapPost(url, async (HttpRequest request) =>
         {
             Account a = session(request);
@@ -69,17 +71,21 @@ static class Gacha
             var form = await request.ReadFormAsync();
             int.TryParse(form["ItemIndex"], out int index);
             if (!items.TryGetValue(index, out XElement row) || (int)row.Element("IT_ItemKind") != kind) return Answer(101);
-            Dictionary<string, object> info;
+            int count = (int)row.Element("IT_ItemValue");
+            Dictionary<string, object>[] drawn;
             lock (a)
             {
                 if (!Pay(a, index)) return Answer(101);
-                info = give(a);
+                drawn = Enumerable.Range(0, count).Select(_ => give(a)).ToArray();
             }
+            Dictionary<string, object> info = count == 1 ? drawn[0] : new Dictionary<string, object>();
+            var quest = new Dictionary<string, object> { ["isClear"] = 0 };
             info["Diamond"] = a.Diamond;
             info["GarmunMoney"] = a.Gold;
             info["Love"] = a.Heart;
+            if (count > 1) return Answer(100, new Dictionary<string, object> { ["gacha_info"] = drawn, ["extra_info"] = info, ["quest_info"] = new[] { quest } });
             info["freeTime"] = FREE_TIME;
-            return Answer(100, new Dictionary<string, object> { ["gacha_info"] = info, ["quest_info"] = new Dictionary<string, object> { ["isClear"] = 0 } });
+            return Answer(100, new Dictionary<string, object> { ["gacha_info"] = info, ["quest_info"] = quest });
         });
 
         Draw("/GACHA_PETGACHA", 14, a =>

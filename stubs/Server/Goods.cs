@@ -1,7 +1,7 @@
 // Stand-in for the game server's goods of the village: the feathers an account finds on entering a
 // dungeon and spends in the feather shop (OTHER_FEATHER_BUY: a pet, an item or gold of the game's
 // feather shop table) or on exchanging soul stones (OTHER_FEATHER_CHANGESOULSTONE); the gold box
-// (OTHER_GETGOLDBOX), the daily cash box (OTHER_GETDAILYCASH2), the pocket money
+// (OTHER_GETGOLDBOX), the daily cash box of a package bought (OTHER_GETDAILYCASH2), the pocket money
 // (OTHER_GETNEWPOCKETMONEY: a hidden box sent to the present box) and the hot times, whose times the
 // login reports. The times are kept per account on the stand-in's clock, in days that start at the
 // account's first login; the setting GOODS_CLOCK makes that clock run that many times as fast
@@ -14,6 +14,9 @@ using static Api;
 
 static class VillageGoods
 {
+    // a package's daily cash box: 24 boxes, the first with the purchase, then one a day after the last
+    // for 30 days; each sends diamonds (a thirtieth of the package's) and gold to the present box
+    const int PACKAGE_BOXES = 24, PACKAGE_DAYS = 30, DIAMOND = 8102, GOLD = 8104, BOX_GOLD = 1000;
     // the feathers each dungeon entry finds
     const int FEATHERS_FOUND = 10;
     // a gold box each hour after the last, the first at once, up to five on each of the account's days,
@@ -37,7 +40,7 @@ static class VillageGoods
     // what the stand-in keeps of an account's goods: its feathers, when it was first seen (its first
     // login, where its days start), the gold boxes taken on the day of the last and when, and since when
     // it waits for its pocket money
-    class Kept { public int Feathers, GoldBoxes; public DateTime First, PocketFrom; public DateTime? GoldBoxTaken; }
+    class Kept { public int Feathers, GoldBoxes, Package, PackageBoxes; public DateTime First, PocketFrom, PackageBought, PackageBox; public DateTime? GoldBoxTaken; }
     static readonly ConcurrentDictionary<int, Kept> kept = new();
 
     // the stand-in's clock for the goods: the real one, GOODS_CLOCK times as fast
@@ -85,6 +88,36 @@ static class VillageGoods
         {
             int wait = ClientSeconds(Of(a).PocketFrom + HOUR - Now);
             return new Dictionary<string, object> { ["result_pocket"] = wait, ["result_enable"] = wait == 0 ? 1 : 0 };
+        }
+    }
+
+    // a package bought through the store: its first box comes with it, the next a day later
+    public static void BuyPackage(Account a, int index)
+    {
+        lock (a)
+        {
+            Kept k = Of(a);
+            k.Package = index;
+            k.PackageBoxes = 1;
+            k.PackageBought = k.PackageBox = Now;
+        }
+    }
+
+    // the login's package (result_purchase): the one bought (retPack, 0 for none), its boxes left, whether
+    // its next box is there now (retEnable 0), the seconds until it is, and the package's days left
+    public static object Purchase(Account a)
+    {
+        lock (a)
+        {
+            Kept k = Of(a);
+            int days = PACKAGE_DAYS - (int)((Now - k.PackageBought) / DAY);
+            if (k.Package != 0 && (days <= 0 || k.PackageBoxes >= PACKAGE_BOXES)) k.Package = 0;
+            int wait = ClientSeconds(k.PackageBox + DAY - Now);
+            return new Dictionary<string, object>
+            {
+                ["retPack"] = k.Package, ["remainCnt"] = k.Package == 0 ? 0 : PACKAGE_BOXES - k.PackageBoxes, ["retEnable"] = k.Package != 0 && wait == 0 ? 0 : 1,
+                ["remainSec"] = wait, ["remainDay"] = k.Package == 0 ? 0 : days,
+            };
         }
     }
 
@@ -190,8 +223,23 @@ static class VillageGoods
             return Answer(100, new Dictionary<string, object> { ["result"] = due ? 1 : 0 });
         });
 
-        // the daily cash box of a package bought: none is ever bought here (billing answers unpaid), so
-        // there is none to open
-        Map("/OTHER_GETDAILYCASH2", (a, k, form) => Answer(101));
+        // the daily cash box of the package bought, once its day has passed: its diamonds and gold go to
+        // the present box, the next day starts, and the last box ends the package (CompleteFlag 1); no
+        // package (billing answers unpaid unless a test says otherwise) or a box before its time is 101
+        Map("/OTHER_GETDAILYCASH2", (a, k, form) =>
+        {
+            if (k.Package == 0 || k.PackageBox + DAY > Now) return Answer(101);
+            int diamonds = Int(items[k.Package], "IT_ItemValue") / PACKAGE_DAYS;
+            Quests.Send(a, DIAMOND, diamonds, 0);
+            Quests.Send(a, GOLD, BOX_GOLD, 0);
+            k.PackageBox = Now;
+            bool last = ++k.PackageBoxes >= PACKAGE_BOXES;
+            if (last) k.Package = 0;
+            return Answer(100, new Dictionary<string, object>
+            {
+                ["CompleteFlag"] = last ? 1 : 0, ["remainSec"] = ClientSeconds(DAY), ["Item1_Index"] = DIAMOND, ["Item1_Amount"] = diamonds,
+                ["Item2_Index"] = GOLD, ["Item2_Amount"] = BOX_GOLD,
+            });
+        });
     }
 }

@@ -128,8 +128,9 @@ app.MapPost("/SYSTEM_LOGIN_", async (HttpRequest request) =>
         ["resultCharMyInfo"] = hasChar ? new[] { Classes.Info(a) } : new object[0],
         ["result_pocket"] = VillageGoods.Pocket(a),
         ["resultHotTimeInfo"] = VillageGoods.HotTime(a),
-        ["result_purchase"] = new { retPack = 0, remainCnt = 0, retEnable = 1, remainSec = 0, remainDay = 0 },
-        ["resultNextPackage"] = new { thisWeek_package = 0, nextWeek_package = 0, remainTime = 0 },
+        // the package the account bought, its daily cash box, and the week's packages
+        ["result_purchase"] = VillageGoods.Purchase(a),
+        ["resultNextPackage"] = Shop.WeekPackages(),
     });
 });
 

@@ -3,7 +3,8 @@
 // MERCHANT_PURCHASEITEM, and energy for hearts: GACHA_BUYENERGYBYLOVE), the battle coin draw
 // (GACHA_BATTLEGACHA), the tutorial's draws (QUEST_GACHATUTORIAL), and the store's products on the
 // diamond and package tabs, whose Google Play receipt (MERCHANT_GETRTOCKEN) must carry the payload
-// MERCHANT_GETPAYLOAD gave the account for that product; a diamond purchase without a receipt
+// MERCHANT_GETPAYLOAD gave the account for that product (a package starts its daily cash box, which
+// the login reports with the week's packages); a diamond purchase without a receipt
 // (ITEM_PURCHASE_DIAMOND) is refused. Prices are the item table's, the first of gold, diamonds,
 // hearts and battle coins that a row has, as the client shows them; the gold, energy or diamonds a
 // row of kind 16, 17 or 20 brings is its IT_ItemValue. What the account cannot pay, a draw it has
@@ -16,8 +17,9 @@ using static Api;
 
 static class Shop
 {
-    // item kinds (IT_ItemKind): gold, energy
-    const int GOLD = 16, ENERGY = 17;
+    // item kinds (IT_ItemKind): gold, energy; and the quest kinds (QM_Kind) of buying them, as the game
+    // names them in GooglePlayServiceManager.QuestType
+    const int GOLD = 16, ENERGY = 17, BUY_ENERGY = 21, BUY_GOLD = 22;
     // the shop's tabs (NTT_Index)
     const int GACHA_TAB = 1, DIAMOND_TAB = 4, PACKAGE_TAB = 5;
     const int BATTLE_DRAW = 9106;
@@ -54,8 +56,18 @@ static class Shop
             }));
     }
 
-    // takes the price of a row of gold or energy from the account and gives its gold or energy, the
-    // caller holding the account's lock; false when it is not such a row or the account cannot pay
+    // the login's packages of the week (resultNextPackage): the package tab's product this week and the
+    // next, and the seconds to the week's end (Monday)
+    public static object WeekPackages()
+    {
+        int package = PRODUCTS.First(product => product.Value.Tab == PACKAGE_TAB).Key;
+        DateTime now = DateTime.Now, end = now.Date.AddDays(((int)DayOfWeek.Monday - (int)now.DayOfWeek + 6) % 7 + 1);
+        return new Dictionary<string, object> { ["thisWeek_package"] = package, ["nextWeek_package"] = package, ["remainTime"] = (int)(end - now).TotalSeconds };
+    }
+
+    // takes the price of a row of gold or energy from the account and gives its gold or energy, counted
+    // for the quests of buying them, the caller holding the account's lock; false when it is not such a
+    // row or the account cannot pay
     public static bool Charge(Account a, int index)
     {
         if (!items.TryGetValue(index, out XElement row) || Int(row, "IT_ItemKind") is not (GOLD or ENERGY)) return false;
@@ -77,6 +89,7 @@ static class Shop
         else return false;
         if (Int(row, "IT_ItemKind") == GOLD) a.Gold += Int(row, "IT_ItemValue");
         else a.Energy += Int(row, "IT_ItemValue");
+        Quests.Count(a, Int(row, "IT_ItemKind") == GOLD ? BUY_GOLD : BUY_ENERGY, 1);
         return true;
     }
 
@@ -168,6 +181,7 @@ static class Shop
             if (!DevTools.payloads.TryGetValue((a.UserCode, sku), out string payload) || Field("developerPayload") != payload) return Answer(101);
             if (!credited.TryAdd(orderId, true)) return Answer(100003);
             lock (a) a.Diamond += Int(items[index], "IT_ItemValue");
+            if (PRODUCTS[index].Tab == PACKAGE_TAB) VillageGoods.BuyPackage(a, index);
             return Answer(100, new Dictionary<string, object> { ["freeTime"] = 0 });
         });
 

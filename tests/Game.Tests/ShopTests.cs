@@ -42,7 +42,7 @@ public partial class VillageTests
 		Click(Anchor + "MainIconUI/Btn_Shop");
 		Click(Anchor + "Shop/Tabs/Tap_Gacha");
 		Assert.Equal("X 25", Label(Anchor + "Shop/BG_BattleCoin/battlecoin_value"));
-		Assert.Equal("10", Label(ShopItem + "1/Price/Label"));
+		Assert.Equal("1", Label(ShopItem + "1/Price/Label"));
 
 		Click(ShopItem + "1/Price");
 		Click("/Popup/MsgBox/Box/BtnYes");
@@ -51,7 +51,7 @@ public partial class VillageTests
 		Assert.Equal("Iron Ore X1", Label(Anchor + "UIManager/ItemGachaInfo/AniBox/Name"));
 		// the shop is hidden behind the draw's result
 		Transform coins = GameObject.Find(Anchor + "MainIconUI/Btn_Shop").GetComponent<EventStore>().SHOP.transform.FindChild("BG_BattleCoin/battlecoin_value");
-		Assert.Equal("X 15", coins.GetComponent<UILabel>().text);
+		Assert.Equal("X 24", coins.GetComponent<UILabel>().text);
 	}
 
 	[Fact]
