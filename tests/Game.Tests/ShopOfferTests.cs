@@ -2,16 +2,18 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The shop's ten-pet draw and a package bought through the store, as the start's village scene joins
-// them, each request answered by the local listener of the village tests.
+// The shop's ten-pet and ten-item draws and a package bought through the store, as the start's village
+// scene joins them, each request answered by the local listener of the village tests.
 public partial class VillageTests
 {
 	[Fact]
-	public void TheTenPetDrawShowsEachPetOnItsCardAndTheGoodsApart()
+	public void TheTenDrawsShowEachPetAndItemOnItsCardAndTheGoodsApart()
 	{
 		string pets = string.Join(",", Enumerable.Range(0, 10).Select(i => "{\"DataIndex\":" + (70 + i) + ",\"Cre_Index\":" + (i < 9 ? 227 : 138) + "}"));
-		StartVillage(endpoint => endpoint == "MERCHANT_LOADITEM" ? LocalServer.Answer(100, "[{\"NTT_Index\":1,\"NTT_BuyItem\":9001,\"NTT_Amount\":1}]")
+		string items = string.Join(",", Enumerable.Range(0, 10).Select(i => "{\"DataIndex\":" + (80 + i) + ",\"ItemIndex\":" + (i < 9 ? 5001 : 1001) + "}"));
+		StartVillage(endpoint => endpoint == "MERCHANT_LOADITEM" ? LocalServer.Answer(100, "[{\"NTT_Index\":1,\"NTT_BuyItem\":9001,\"NTT_Amount\":1},{\"NTT_Index\":1,\"NTT_BuyItem\":9102,\"NTT_Amount\":1}]")
 			: endpoint == "GACHA_PETGACHA" ? LocalServer.Answer(100, "{\"gacha_info\":[" + pets + "],\"extra_info\":{\"Diamond\":50,\"GarmunMoney\":1000,\"Love\":0},\"quest_info\":[{\"isClear\":0}]}")
+			: endpoint == "GACHA_GETGACHA" ? LocalServer.Answer(100, "{\"gacha_info\":[" + items + "],\"extra_info\":{\"Diamond\":20,\"GarmunMoney\":1000,\"Love\":0},\"quest_info\":[{\"isClear\":0}]}")
 			: LocalServer.Answer(100));
 		Click(Anchor + "MainIconUI/Btn_Shop");
 		Click(Anchor + "Shop/Tabs/Tap_Gacha");
@@ -26,6 +28,15 @@ public partial class VillageTests
 		Assert.Equal(50, WorldData.Instance.m_playerData.Diamond);
 		Assert.True(store.Btn_Basic.activeSelf);
 		Assert.NotNull(WorldData.Instance.m_playerData.m_petInvenData.GetPetByDataIndex(79));
+		Click(Anchor + "TenCreatureView/Btn_Ok");
+
+		Click(ShopItem + "2/Price");
+		Click("/Popup/MsgBox/Box/BtnYes");
+		Host.Run(3f);
+		Assert.Equal("GACHA_GETGACHA ItemIndex=9102", server.Sent("GACHA_GETGACHA").Single());
+		Assert.Equal("Bronze Sword", Label(Anchor + "GachaList/View/Item_10/NameBox/Name"));
+		Assert.Equal(20, WorldData.Instance.m_playerData.Diamond);
+		Assert.Equal(1001, WorldData.Instance.m_playerData.GetInvenItemByDataIndex(89).itemData.index);
 	}
 
 	[Fact]
