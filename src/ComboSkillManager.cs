@@ -107,7 +107,7 @@ public class ComboSkillManager : Singleton<ComboSkillManager> {
 		else if ( spSlot.Length == list_ShowingskillData.Count ) {
 			ResetSlot();
 			useSkillData = Singleton<XMLSingleton>.Instance.FindSkillList( list_comboData[0].sk_use );
-			bool isChangeList = Singleton<WorldData>.Instance.m_playerData.m_comboSkillData.AddNewUnlock( list_comboData[0].index );
+			bool isChangeList = Singleton<WorldData>.Instance.m_playerData.m_comboSkillData.AddNewUnlock( list_comboData[0].sk_use );
 			if ( isChangeList ) {
 				ShowFindSkill();
 			}
