@@ -1,7 +1,8 @@
 // The village's arena (PVP) window, as the scene file would hold it: its button on the main screen,
 // the ranking's rows, the player's rank, record, points and battle keys, and the search that finds a
-// rival and takes the player's deck into the Colosseum; the pet inventory's menu it closes and the
-// navigator that reopens it after the arena's restart.
+// rival and takes the player's deck into the Colosseum; the rank rewards, the deck and the battle
+// coin shop; the pet inventory's menu it closes and the navigator that reopens it after the arena's
+// restart.
 using UnityEngine;
 
 public static partial class Scenes
@@ -30,6 +31,14 @@ public static partial class Scenes
         arena.lbRemainBattleKey = Label(info, "BattleKey");
         Button(info, "Btn_Search", root, "GetRival");
         arena.Rank_Reward = Child(window, "RankReward", false);
+
+        // the window's other buttons: the rank rewards and their close, the team's deck (the entry
+        // step's arena part, whose search finds a rival as the window's does) and the battle coin shop
+        Button(window, "Btn_RankReward", root, "OnClickRankReward");
+        Button(arena.Rank_Reward, "Btn_Close", root, "OnClickRankRewardClose");
+        Button(window, "Btn_Deck", root, "showTeamDeck");
+        Button(Node(anchor, "DungeonEnterStep/UI_PVP"), "Btn_Search", root, "GetRival");
+        Button(window, "Btn_BattleShop", root, "showBattleShop");
 
         // what reopens this window when the player comes back from the arena's restart
         Add<StrengthenNavigator>(Child(anchor, "Navigator"));

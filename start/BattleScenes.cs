@@ -45,7 +45,9 @@ public static partial class Scenes
             clip.AddEvent(new UnityEngine.AnimationEvent { functionName = hero ? "SendDamage" : "SendPlayer", time = 0.5f });
             clips.AddClip(clip, swing);
         }
+        // the target finder's sphere, which a touch's ray passes through
         GameObject range = Child(root, Define.Define.str_Range);
+        range.layer = LayerMask.NameToLayer("Ignore Raycast");
         SphereCollider sphere = range.AddComponent<SphereCollider>();
         sphere.isTrigger = true;
         range.AddComponent<CheckMon>().SearchOBJ = root;
@@ -94,6 +96,8 @@ public static partial class Scenes
 
         GameObject zone = Child(map, "Zone1", false);
         zone.transform.localPosition = new Vector3(0, 0, 600);
+        // the zone's trigger, which a touch's ray passes through
+        zone.layer = LayerMask.NameToLayer("Ignore Raycast");
         BoxCollider area = zone.AddComponent<BoxCollider>();
         area.size = new Vector3(600, 100, 600);
         area.isTrigger = true;
@@ -179,6 +183,7 @@ public static partial class Scenes
         GameObject focus = Root("FocusCamera");
         Add<FocusCamera>(focus);
         GameObject camera = Child(focus, "DungeonCamera");
+        camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         Add<CameraShake>(camera);
         Add<SmoothLookAt>(camera).enabled = false;
@@ -229,27 +234,46 @@ public static partial class Scenes
         dungeon.test_dunStartBtn = Child(hud, "TestStart", false);
         dungeon.tuto_Btn_Auto = Button(main, "Auto", root, "DungeonAutoOnOff");
         dungeon.tuto_Btn_Auto.AddComponent<UISprite>();
+        // the auto button's glow, on while the team plays by itself
+        Child(dungeon.tuto_Btn_Auto, "AUTO", false);
+        dungeon.AUTOBTN = Add<EffectToggleBtn>(dungeon.tuto_Btn_Auto);
         dungeon.tuto_Btn_GameSpeed = Button(main, "Speed", root, "DungeonSpeed");
         dungeon.DungeonSpeedBTN = dungeon.tuto_Btn_GameSpeed.AddComponent<UISprite>();
         dungeon.label_mapName = Label(hud, "MapName");
         dungeon.label_RemainTime = Label(hud, "RemainTime");
-        dungeon.Pause_Btn = Child(main, "Pause");
+        // the pause button and its popup: stay, or leave the run for the village
+        GameObject exit = Child(ui, "DUN_UI", false);
+        DUN_EXIT pause = Add<DUN_EXIT>(exit);
+        dungeon.Pause_Btn = Button(main, "Pause", exit, "POPUPVIEW");
+        pause.PausePopup = Child(exit, "PausePopup", false);
+        Button(pause.PausePopup, "Btn_Continue", exit, "POPUPHIDE");
+        Button(pause.PausePopup, "Btn_Exit", root, "GoVillage");
+        exit.SetActive(true);
+        dungeon.Btn_HalfMode = Button(main, "HalfMode", root, "DungeonHalfOnOff");
+        dungeon.Btn_HalfMode.AddComponent<UISprite>();
         dungeon.Conti_mode_exit_Btn = Child(main, "ContiExit", false);
         dungeon.Conti_remainText = Child(main, "ContiRemain", false);
         Label(dungeon.Conti_remainText, "Name");
         dungeon.UI_Bar_ORG = Child(hud, "Bar", false);
         Hero(main);
         Combo(hud);
+        Rage(main, hud);
         // the buttons the first tutorial dungeon turns off and back on
-        dungeon.tuto_Btn_Skill1 = main.transform.FindChild("User/SK1").gameObject.AddComponent<UIButtonMessage>();
-        dungeon.tuto_Btn_Skill2 = main.transform.FindChild("User/SK2").gameObject.AddComponent<UIButtonMessage>();
+        dungeon.tuto_Btn_Skill1 = main.transform.FindChild("User/SK1").GetComponent<UIButtonMessage>();
+        dungeon.tuto_Btn_Skill2 = main.transform.FindChild("User/SK2").GetComponent<UIButtonMessage>();
+        dungeon.tuto_Btn_Angry = main.transform.FindChild("Angry/Point/Back").GetComponent<UIButtonMessage>();
         dungeon.tuto_Btn_Skill = new UIButtonMessage[0];
         // the friend helper's button, which calls the friend chosen before the dungeon
         dungeon.tuto_Btn_SocialSkill = Button(main, "Social", null, "OnClickSocialSkill");
         dungeon.tuto_Btn_SocialSkill.AddComponent<UISprite>();
         dungeon.SocialSkill = Add<SocialSkill>(dungeon.tuto_Btn_SocialSkill);
         dungeon.tuto_Btn_Menu_exit = Child(main, "MenuExit");
-        fire.effToggleBtn = Add<EffectToggleBtn>(Child(main, "FireToggle"));
+        // the concentrated fire: a tap opens a short slowed window in which a tapped monster
+        // becomes the team's target
+        GameObject toggle = Button(main, "FireToggle", fire.gameObject, "delay_Time_CF");
+        toggle.AddComponent<UISprite>();
+        Child(toggle, "AUTO", false);
+        fire.effToggleBtn = Add<EffectToggleBtn>(toggle);
         Label(Child(fire.effToggleBtn.gameObject, "ReserveImage"), "lbReserveCount");
 
         GameObject boss = Child(hud, "BossUIHP");
@@ -258,7 +282,6 @@ public static partial class Scenes
         Child(boss, Define.Define.str_BOSS_UI_HP_BAR).AddComponent<UISlider>();
         EndDisplay(hud, root);
         dungeon.prefab_RewadITEM = Resources.Load("UI/RewardItem") as GameObject;
-        Add<DUN_EXIT>(Child(ui, "DUN_UI"));
         GameObject tutorial = Child(ui, "Tutorial", false);
         NewTutorialManger guide = Add<NewTutorialManger>(tutorial);
         guide.spChar0 = Child(tutorial, "Char0").AddComponent<UISprite>();
@@ -291,8 +314,12 @@ public static partial class Scenes
     static void EndDisplay(GameObject hud, GameObject dungeon)
     {
         GameObject end = Child(hud, "EndDisplay");
-        foreach (string name in new[] { "ResultUI_Eff", "LoseUI", "looseMovebtn" })
+        foreach (string name in new[] { "ResultUI_Eff", "LoseUI" })
             Child(end, name);
+        // a defeat's ways to the windows that strengthen the team, its equipment and its skills
+        GameObject loose = Child(end, DungeonGlobal.STR_LOOSE_MOV_BTN);
+        foreach (string button in new[] { "TeamSTR", "EquipSTR", "SkillSTR" })
+            Button(loose, button, dungeon, button);
         GameObject move = Child(end, "MoveBtn");
         foreach (string[] button in new[] { new[] { "Restart", "Restart" }, new[] { "GoVillage", "GoVillage" }, new[] { "NextDungeon", "SelectDungeon" },
             new[] { "GoVillageCenter", "GoVillage" }, new[] { "GoVillageLeft", "GoVillage" }, new[] { "RestartRight", "Restart" } })
@@ -323,7 +350,9 @@ public static partial class Scenes
         GameObject go = Child(hud, "ComboSkill", false);
         ComboSkillManager combo = Add<ComboSkillManager>(go);
         combo.panel = Child(go, "Panel");
-        combo.spSlot = new UISprite[0];
+        // the three skills of a combo, one slot each
+        combo.spSlot = new UISprite[3];
+        for (int i = 0; i < combo.spSlot.Length; i++) combo.spSlot[i] = Child(combo.panel, "Slot" + (i + 1)).AddComponent<UISprite>();
         combo.block = Child(go, "Block");
         combo.btn = Child(go, "Btn").AddComponent<UISprite>();
         combo.btn.gameObject.AddComponent<UIButtonMessage>();
@@ -336,6 +365,21 @@ public static partial class Scenes
         Label(Child(slot, "ReserveImage"), "lbReserveCount");
         Add<ComboSkillSlot>(slot);
         slot.SetActive(true);
+        go.SetActive(true);
+    }
+
+    // the rage gauge, whose icon takes a tap once the gauge is full, and the place its cutscene plays
+    static void Rage(GameObject main, GameObject hud)
+    {
+        GameObject go = Child(main, "Angry", false);
+        AngrySkill rage = Add<AngrySkill>(go);
+        GameObject point = Child(go, "Point");
+        point.AddComponent<UISlider>();
+        Button(point, "Back", go, "AngrySkillActive").AddComponent<UISprite>();
+        Child(go, "Full", false);
+        Child(go, "Nomal");
+        rage.AngryUI = Child(hud, "AngryUI", false);
+        rage.AngPlay = Child(go, "AngPlay", false);
         go.SetActive(true);
     }
 
@@ -376,6 +420,7 @@ public static partial class Scenes
             Child(button, "comboskillAble");
             Child(button, "ManaShortTxt");
             Add<CoolTime>(button);
+            Message(button, button, "SkillUse");
             if (pet) Add<UIPetSkill>(button); else Add<LinkSkill>(button);
             button.SetActive(true);
         }

@@ -26,6 +26,16 @@ static class Commands
                 if (go != null) { UICamera.Click(go); Host.Frame(); }
             }
             break;
+        case "touch":
+            {
+                // a touch on a thing of the 3D world (a monster): where the main camera shows the top of its collider
+                GameObject go = Find(string.Join(" ", parts.Skip(1)));
+                if (go == null || Camera.main == null) break;
+                Collider body = go.GetComponent<Collider>();
+                Input.Touch(() => Camera.main.WorldToScreenPoint(body != null ? body.bounds.center + Vector3.up * body.bounds.extents.y : go.transform.position));
+                Host.Frame(); Host.Frame();
+            }
+            break;
         case "type":
             {
                 // the path may hold spaces too: it is the longest start of the rest that names an object
@@ -75,7 +85,7 @@ static class Commands
             Export.Run();
             break;
         default:
-            Console.WriteLine("commands: click PATH | type PATH TEXT | press TEXT | fill N TEXT | key NAME | wait SECONDS | screen | bot NAME | load SCENE | export | quit");
+            Console.WriteLine("commands: click PATH | touch PATH | type PATH TEXT | press TEXT | fill N TEXT | key NAME | wait SECONDS | screen | bot NAME | load SCENE | export | quit");
             break;
         }
         return true;

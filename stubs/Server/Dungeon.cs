@@ -77,8 +77,9 @@ static class Dungeon
             .ToDictionary(row => (int)row.Element("MLT_Index"), row => (int)row.Element("MLT_UseEng"));
 
         // entering with a deck (1 to 3), whose pets go in: the stage's energy comes off the
-        // account's, too little for it or another deck is refused (101); no speed boost unlocked, the
-        // feathers found (VillageGoods), no quest done on the way in
+        // account's, and each buff potion chosen (gold_div, exp_div, speed_div 1) one of that potion;
+        // too little energy, a potion not held or another deck is refused (101); no speed boost
+        // unlocked, the feathers found (VillageGoods), no quest done on the way in
         app.MapPost("/DUNGEON_DUNGEONIN", async (HttpRequest request) =>
         {
             Account a = session(request);
@@ -86,11 +87,14 @@ static class Dungeon
             IFormCollection form = await request.ReadFormAsync();
             int.TryParse(form["dungeon_index"], out int dungeonIndex);
             int.TryParse(form["deck"], out int deck);
+            int[] potions = new[] { ("exp_div", 6001), ("gold_div", 6101), ("speed_div", 6201) }
+                .Where(p => form[p.Item1] == "1").Select(p => p.Item2).ToArray();
             lock (a)
             {
                 int cost = useEnergy.GetValueOrDefault(dungeonIndex);
-                if (a.Energy < cost || !Pets.Enter(a, deck)) return Answer(new object[0], 101);
+                if (a.Energy < cost || potions.Any(p => a.Potions[p] == 0) || !Pets.Enter(a, deck)) return Answer(new object[0], 101);
                 a.Energy -= cost;
+                foreach (int p in potions) a.Potions[p]--;
             }
             return Answer(new Dictionary<string, object>
             {

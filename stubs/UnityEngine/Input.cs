@@ -1,20 +1,25 @@
-// Stand-in for UnityEngine.Input, Event, GUI and GUIStyle: a headless player's keys are pressed by the host; it has no touches, and the GUI is pressed and filled by typed commands.
+// Stand-in for UnityEngine.Input, Event, GUI and GUIStyle: a headless player's keys and touches are made by the host, and the GUI is pressed and filled by typed commands.
 namespace UnityEngine
 {
     public static class Input
     {
         public static IMECompositionMode imeCompositionMode { get; set; }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static Vector3 mousePosition { get { return finger == null ? Vector3.zero : finger(); } }
+        static System.Func<Vector3> finger;
         static readonly System.Collections.Generic.Dictionary<KeyCode, int> pressed = new System.Collections.Generic.Dictionary<KeyCode, int>();
+        static int touched = -1;
         /// <summary>The host's keyboard: the key goes down and up again during the next frame.</summary>
         public static void Press(KeyCode key) { pressed[key] = Time.frameCount + 1; }
-        internal static void Forget() { pressed.Clear(); }
+        /// <summary>The host's touch on a thing the screen shows (its screen point, asked each frame, as the finger stays on it):
+        /// the finger goes down during the next frame and up during the one after.</summary>
+        public static void Touch(System.Func<Vector3> position) { finger = position; touched = Time.frameCount + 1; }
+        internal static void Forget() { pressed.Clear(); touched = -1; finger = null; }
         static bool During(KeyCode key) { int frame; return pressed.TryGetValue(key, out frame) && frame == Time.frameCount; }
         public static bool GetKey(KeyCode key) { return During(key); }
         public static bool GetKeyUp(KeyCode key) { return During(key); }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        public static bool GetMouseButton(int button) { return button == 0 && Time.frameCount == touched; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == touched; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && Time.frameCount == touched + 1; }
     }
 
     public class Event

@@ -12,6 +12,8 @@ namespace UnityEngine
         // half the size of the box this collider fills around its centre, before the object's scale
         internal virtual Vector3 Extents { get { return new Vector3(0.5f, 0.5f, 0.5f); } }
         public Vector3 center = Vector3.zero;
+        // the box in world space
+        public Bounds bounds { get { Physics.Box(this, out Vector3 min, out Vector3 max); return new Bounds((min + max) * 0.5f, max - min); } }
     }
     public class BoxCollider : Collider
     {
@@ -115,7 +117,7 @@ namespace UnityEngine
             for (int i = 0; i < 3; i++) if (aMax[i] < bMin[i] || bMax[i] < aMin[i]) return false;
             return true;
         }
-        static void Box(Collider c, out Vector3 min, out Vector3 max)
+        internal static void Box(Collider c, out Vector3 min, out Vector3 max)
         {
             Vector3 s = c.transform.lossyScale, e = c.Extents, mid = c.transform.TransformPoint(c.center);
             Vector3 half = new Vector3(Math.Abs(e.x * s.x), Math.Abs(e.y * s.y), Math.Abs(e.z * s.z));
