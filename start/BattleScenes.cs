@@ -43,6 +43,8 @@ public static partial class Scenes
         {
             AnimationClip clip = new AnimationClip();
             clip.AddEvent(new UnityEngine.AnimationEvent { functionName = hero ? "SendDamage" : "SendPlayer", time = 0.5f });
+            // the hero's skills tell it that they are cast, which counts them in the combo bar
+            if (hero && swing.StartsWith("SK")) clip.AddEvent(new UnityEngine.AnimationEvent { functionName = "SK_EFF_ACTIVE", time = 0.1f });
             clips.AddClip(clip, swing);
         }
         // the target finder's sphere, which a touch's ray passes through
@@ -361,10 +363,15 @@ public static partial class Scenes
         combo.sliderGroup = Child(go, "Slider");
         combo.sliderBarTween = Child(combo.sliderGroup, "Bar").AddComponent<TweenWidth>();
         combo.FindEffGroup = Child(go, "FindEff");
-        GameObject slot = Child(go, "ComboSlot", false);
+        // the effect of a combo found, which hides itself at its clip's end
+        Clip(combo.FindEffGroup, 1f, "OnFinishShowFindSkill", 1f);
+        Add<FindComboSkillEffHandler>(combo.FindEffGroup);
+        // named as the hero's combo clip, which the hero plays by the tapped button's name
+        GameObject slot = Child(go, "SK_COMBO", false);
         slot.AddComponent<UISprite>();
         Child(slot, "Back").AddComponent<UISprite>();
         Label(Child(slot, "ReserveImage"), "lbReserveCount");
+        slot.AddComponent<CoolTime>();
         Add<ComboSkillSlot>(slot);
         slot.SetActive(true);
         go.SetActive(true);

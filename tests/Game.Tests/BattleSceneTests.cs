@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -104,8 +105,9 @@ public class BattleSceneTests : IDisposable
 	{
 		EnterDungeon();
 
-		Assert.True(Host.RunUntil(() => requests.Count > 0, 300f));
-		Assert.StartsWith("DUNGEON_DUNGEONOUT clear_code=1&dungeon_index=1", requests[0]);
+		// the hero's skills also find a combo, which its end sends first
+		Assert.True(Host.RunUntil(() => requests.Any(r => r.StartsWith("DUNGEON_DUNGEONOUT")), 300f));
+		Assert.StartsWith("DUNGEON_DUNGEONOUT clear_code=1&dungeon_index=1", requests.First(r => r.StartsWith("DUNGEON_DUNGEONOUT")));
 		Assert.True(Host.RunUntil(() => Singleton<WorldData>.Instance.m_playerData.Gold == 75, 10f));
 		Assert.Equal(1, Singleton<WorldData>.Instance.m_playerData.LastClearDunIndex);
 		Assert.Equal(2, Singleton<WorldData>.Instance.m_playerData.GetPetByDataIndex(501).Level);

@@ -23,10 +23,6 @@ public partial class VillageTests
 		// the last run played on full auto, as the tutorial leaves it, so the dungeon starts on it
 		DungeonGlobal.Half_Auto = false;
 		DungeonGlobal.DUNGEONAUTO = true;
-		// the hero's skill clips tell the hero when a skill is cast, as the model's clips do
-		Animation clips = ((GameObject)Resources.Load("Character/Warrior")).GetComponent<Animation>();
-		foreach (string skill in new[] { "SK1", "SK2" })
-			clips.GetClip(skill).AddEvent(new UnityEngine.AnimationEvent { functionName = "SK_EFF_ACTIVE", time = 0.1f });
 
 		Click(Anchor + "MainIconUI/Btn_Dungeon");
 		Click(Anchor + "DungeonType/Type_Normal");
@@ -34,11 +30,6 @@ public partial class VillageTests
 		Click(Anchor + "DungeonEnterStep/UI_Dungeon/Btn_EnterDungeon");
 		Click(Anchor + "DungeonFriend/Window/Btn_Enter");
 		Host.RunUntil(() => Application.loadedLevelName == "Dungeon", 10f);
-		// the combo bar's three places for the skills cast in a row, and its find effect's clip
-		ComboSkillManager bar = GameObject.Find("/UI Root (2D)/Camera/Anchor/DungeonUI/ComboSkill").GetComponent<ComboSkillManager>();
-		bar.spSlot = Enumerable.Range(1, 3).Select(i => new GameObject("Slot" + i).AddComponent<UISprite>()).ToArray();
-		foreach (UISprite slot in bar.spSlot) slot.transform.parent = bar.transform;
-		bar.FindEffGroup.AddComponent<Animation>();
 		Host.RunUntil(() => server.Sent("QUEST_LINKSKILLREWARD").Any(), 300f);
 
 		Assert.Equal("QUEST_LINKSKILLREWARD skill_index[]=9001", server.Sent("QUEST_LINKSKILLREWARD").Single());
