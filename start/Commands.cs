@@ -19,6 +19,10 @@ static class Commands
         case "wait":
             Host.RunUntil(() => false, float.Parse(parts[1], CultureInfo.InvariantCulture));
             break;
+        case "sleep":
+            // real time passes, no frames: the server stand-in's clocks run on it
+            System.Threading.Thread.Sleep(TimeSpan.FromSeconds(double.Parse(parts[1], CultureInfo.InvariantCulture)));
+            break;
         case "click":
             {
                 // the whole rest of the line, as a path may hold spaces ("/UI Root (2D)/...")
@@ -75,7 +79,7 @@ static class Commands
             Export.Run();
             break;
         default:
-            Console.WriteLine("commands: click PATH | type PATH TEXT | press TEXT | fill N TEXT | key NAME | wait SECONDS | screen | bot NAME | load SCENE | export | quit");
+            Console.WriteLine("commands: click PATH | type PATH TEXT | press TEXT | fill N TEXT | key NAME | wait SECONDS | sleep SECONDS | screen | bot NAME | load SCENE | export | quit");
             break;
         }
         return true;
