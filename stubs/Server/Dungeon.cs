@@ -4,6 +4,7 @@
 // earned go to the account).
 using System.Collections.Concurrent;
 using System.Xml.Linq;
+using static Api;
 
 static class Dungeon
 {
@@ -15,10 +16,6 @@ static class Dungeon
 
     const int EXP_PER_LEVEL = 100;
     static readonly ConcurrentDictionary<string, Progress> players = new ConcurrentDictionary<string, Progress>();
-
-    // the game's answer: {"response_code": N, "response_message": data}; 100 is success
-    static IResult Answer(object data, int code = 100) =>
-        Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data });
 
     static Dictionary<string, object> NotCleared() => new Dictionary<string, object> { ["isClear"] = 0 };
 
@@ -82,17 +79,17 @@ static class Dungeon
         app.MapPost("/DUNGEON_DUNGEONIN", async (HttpRequest request) =>
         {
             Account a = session(request);
-            if (a == null) return Answer(new object[0], 105);
+            if (a == null) return Answer(105);
             IFormCollection form = await request.ReadFormAsync();
             int.TryParse(form["dungeon_index"], out int dungeonIndex);
             int.TryParse(form["deck"], out int deck);
             lock (a)
             {
                 int cost = useEnergy.GetValueOrDefault(dungeonIndex);
-                if (a.Energy < cost || !Pets.Enter(a, deck)) return Answer(new object[0], 101);
+                if (a.Energy < cost || !Pets.Enter(a, deck)) return Answer(101);
                 a.Energy -= cost;
             }
-            return Answer(new Dictionary<string, object>
+            return Answer(100, new Dictionary<string, object>
             {
                 ["enable"] = new Dictionary<string, object> { ["enable"] = 0 },
                 ["feather_info"] = VillageGoods.FindFeathers(a),
@@ -109,7 +106,7 @@ static class Dungeon
             int.TryParse(form["dungeon_index"], out int dungeonIndex);
             int exp = clearCode == 1 ? 10 + 5 * dungeonIndex : 0;
             int gold = clearCode == 1 ? 50 + 25 * dungeonIndex : 0;
-            return Answer(End(session(request), request.Headers["UserCode"].ToString(), clearCode == 1, exp, gold, dungeonIndex));
+            return Answer(100, End(session(request), request.Headers["UserCode"].ToString(), clearCode == 1, exp, gold, dungeonIndex));
         });
 
         // the arena's end: result 0 is a win, worth 20 points and one more win in a row; a loss takes 10
@@ -125,7 +122,7 @@ static class Dungeon
                 p.BattlePoint += acquired;
                 p.Victories = won ? p.Victories + 1 : 0;
                 if (won) p.Wins++; else p.Losses++;
-                return Answer(new Dictionary<string, object>
+                return Answer(100, new Dictionary<string, object>
                 {
                     ["Battle_point"] = new Dictionary<string, object>
                     {
