@@ -1,12 +1,27 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 // A player's progress as the start's scenes join them: the stage a dungeon's end clears opens the
-// daily quests, and the level its experience reaches shows again after logging out and in, each
-// request answered by the village tests' listener as the server stand-in keeps the account.
+// daily quests, the level its experience reaches shows again after logging out and in, and an entry
+// without the energy is refused; each request answered by the village tests' listener as the server
+// stand-in keeps the account.
 public partial class VillageTests
 {
+	// the village of a logged-in player (whose cleared tutorials the entry's guide fetches), with room
+	// for a dungeon's finds and the hero alone in its deck, answer giving the other requests' answers
+	PlayerData DungeonVillage(Func<string, string> answer)
+	{
+		Login.UserCode = 1;
+		StartVillage(endpoint => endpoint == "DECK_GETDECKSTAT"
+			? LocalServer.Answer(100, "{\"pos1_info\":\"char\",\"pos2_info\":\"0\",\"pos3_info\":\"0\",\"pos4_info\":\"0\"}")
+			: answer(endpoint));
+		PlayerData player = WorldData.Instance.m_playerData;
+		player.m_petInvenData.SlotCount = 30;
+		return player;
+	}
+
 	[Fact]
 	public void ClearingTheEighthStageOpensTheDailyQuestsAndItsLevelStaysAfterANewLogin()
 	{
@@ -20,10 +35,7 @@ public partial class VillageTests
 			return LocalServer.Answer(100, "{\"exp_info\":{\"Level\":2,\"Exp\":150,\"JobLevel\":2,\"JobExp\":150,\"JobLevelMaxExp\":200},"
 				+ "\"dungeon_reward\":{\"DRT_RewCExp\":150,\"DRT_RewMoney\":250,\"DRT_RewItem\":0,\"DRT_RewCard\":0},\"quest_clear\":{\"isClear\":0},\"daily_quest\":{\"isClear\":0},\"quest_info\":{\"isClear\":0}}");
 		}
-		Login.UserCode = 1;
-		StartVillage(endpoint => endpoint == "DECK_GETDECKSTAT"
-			? LocalServer.Answer(100, "{\"pos1_info\":\"char\",\"pos2_info\":\"0\",\"pos3_info\":\"0\",\"pos4_info\":\"0\"}")
-			: endpoint == "DUNGEON_DUNGEONIN"
+		PlayerData player = DungeonVillage(endpoint => endpoint == "DUNGEON_DUNGEONIN"
 			? LocalServer.Answer(100, "{\"enable\":{\"enable\":0},\"feather_info\":{\"GetFeather\":0,\"TotalFeather\":0},\"quest_info\":{\"isClear\":0}}")
 			: endpoint == "DUNGEON_DUNGEONOUT" ? End()
 			: endpoint == "QUEST_SHOWMYDAILYQUEST"
@@ -32,10 +44,8 @@ public partial class VillageTests
 			? LocalServer.Answer(100, "{\"result_array\":{\"UserCode\":1,\"token\":\"t1\",\"char\":1,\"tutorial_cnt\":1,\"today_present\":1},"
 				+ "\"resultMyInfo\":[{\"CharID\":\"Hero\",\"inven_cnt\":12,\"GarmunLevel\":" + level + ",\"LastClearDunIndex1\":" + cleared + "}],\"resultCharMyInfo\":[{\"Job_voc\":1,\"Job_value\":1}]}")
 			: LocalServer.Answer(100));
-		PlayerData player = WorldData.Instance.m_playerData;
-		player.m_petInvenData.SlotCount = 30;
 		player.LastClearDunIndex = cleared;
-		// a warrior the hero's table row is found for, auto play off
+		// a warrior the hero's table row is found for, and auto play off
 		CharJobData job = player.m_charData.GetCurJobData();
 		job.isHaved = true;
 		job.SetTableIndex();
@@ -56,6 +66,7 @@ public partial class VillageTests
 		Click(Anchor + "DungeonFriend/Window/Btn_Enter");
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "Dungeon" && Global.Dungeon_Start, 20f));
 		Assert.Contains("dungeon_index=8", server.Sent("DUNGEON_DUNGEONIN").Single());
+		// half auto, then full auto
 		Click("/UI Root (2D)/Camera/Anchor/DungeonUI/MainUI/Auto");
 		Click("/UI Root (2D)/Camera/Anchor/DungeonUI/MainUI/Auto");
 		Assert.True(Host.RunUntil(() => GameObject.Find("/UI Root (2D)/Camera/Anchor/DungeonUI/TouchPopup") != null, 300f));
@@ -86,6 +97,24 @@ public partial class VillageTests
 		Host.Run(3f);
 		Assert.Equal("2", Label(Anchor + "MainIconUI/Profile/Level"));
 		Assert.Equal(8, player.LastClearDunIndex);
+		Login.UserCode = 0;
+	}
+
+	[Fact]
+	public void AnEntryRefusedForTooLittleEnergyShowsTheGamesMessageAndTakesNone()
+	{
+		PlayerData player = DungeonVillage(endpoint => endpoint == "DUNGEON_DUNGEONIN" ? LocalServer.Answer(101) : LocalServer.Answer(100));
+		player.Energy = 3;
+		Click(Anchor + "MainIconUI/Btn_Dungeon");
+		Click(Anchor + "DungeonType/Type_Normal");
+		Click(Anchor + "DungeonInfo/Info/Btn_Start");
+		Click(Anchor + "DungeonEnterStep/UI_Dungeon/Btn_EnterDungeon");
+		ClickAndWait(Anchor + "DungeonFriend/Window/Btn_Enter");
+		Host.Run(3f);
+
+		Assert.Equal("Error : 101", Label("/Popup/MsgBox/Box/Message"));
+		Assert.Equal("POPOVillage", Application.loadedLevelName);
+		Assert.Equal(3, player.Energy);
 		Login.UserCode = 0;
 	}
 }
