@@ -170,6 +170,7 @@ public static partial class Scenes
         OptionWindows(anchor);
         FriendWindows(anchor);
         FriendVisit(anchor);
+        Tutorials(anchor);
     }
 
     static UIAtlas Atlas(string name)

@@ -202,11 +202,6 @@ app.MapPost("/MERCHANT_PURCHASEITEM", async (HttpRequest request) =>
     return Answer(100, new { purchase_info = Goods(a) });
 });
 
-// what the lobby lists for a new player: nothing yet
-foreach (string empty in new[] {
-    "QUEST_SEARCHTUTORIAL" })
-    app.MapPost("/" + empty, (HttpRequest request) => Session(request) != null ? Answer(100) : Answer(105));
-
 app.MapDungeon(Session);
 app.MapDungeonKinds(Session);
 app.MapSpecialDungeons(itemTable, Session);
@@ -214,7 +209,7 @@ app.MapSpecialDungeons(itemTable, Session);
 app.MapArena(accounts, Session);
 
 app.MapGacha(Session);
-app.MapTutorial(Session);
+app.MapTutorial(itemTable, Session);
 app.MapDevTools(accounts, Session);
 app.MapItems(itemTable, Session);
 app.MapClasses(itemTable, Session);

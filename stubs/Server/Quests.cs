@@ -25,7 +25,7 @@ static class Quests
     const int DAY_ITEM = 8104, DAY_AMOUNT = 1000;
     // the goods the client adds to its counts, not to its items, by the item index it reads them from
     // (its Goods_Type): gold and the gold box, diamonds and coins, hearts and love gems, energy
-    static readonly Dictionary<int, Action<Account, int>> GOODS = new()
+    internal static readonly Dictionary<int, Action<Account, int>> GOODS = new()
     {
         [8104] = (a, n) => a.Gold += n, [9013] = (a, n) => a.Gold += n, [8102] = (a, n) => a.Diamond += n, [8105] = (a, n) => a.Diamond += n,
         [8101] = (a, n) => a.Heart += n, [8106] = (a, n) => a.Heart += n, [8103] = (a, n) => a.Energy += n, [8107] = (a, n) => a.Energy += n, [8108] = (a, n) => a.Energy += n,
