@@ -4,17 +4,17 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The village's tutorials (the lobby's after a cleared stage, the level-up guide) as the start's
-// village scene joins them, each request answered by the local listener of the village tests.
+// The village's tutorials (the lobby's after a cleared stage, the one before the second stage and in it,
+// the level-up guide) as the start's village scene joins them, each request answered by the local
+// listener of the village tests.
 public partial class VillageTests
 {
 	const string Tutorial = Anchor + "Tutorial/";
 
 	// the tutorials the game keeps for as long as it runs, forgotten so that the village asks the
-	// server for the cleared ones again, for a logged in player (the guide stays off without one)
+	// server for the cleared ones again
 	static void ForgetTutorials()
 	{
-		Login.UserCode = 1;
 		NewTutorialManger.clearedIndexList.Clear();
 		foreach (string list in new[] { "list_SaveWaitUID", "currentRewardDataList" })
 			((IList)typeof(NewTutorialManger).GetField(list, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
@@ -36,6 +36,8 @@ public partial class VillageTests
 	[Fact]
 	public void TheLobbyTutorialAfterTheFirstClearPointsAtTheBookSavesAndShowsItsReward()
 	{
+		// a logged-in player: the guide stays off without one
+		Login.UserCode = 1;
 		ForgetTutorials();
 		StartVillage(endpoint => endpoint == "QUEST_TUTORIALCOMPLETE" ? Completed("10") : LocalServer.Answer(100));
 		ComeBack(1, 1);
@@ -52,6 +54,7 @@ public partial class VillageTests
 		Assert.Equal(10, WorldData.Instance.m_playerData.Heart);
 		Click(Tutorial + "RewardPanel/Btn_Close");
 		Assert.Null(GameObject.Find(Tutorial + "RewardPanel"));
+		ForgetTutorials();
 		Login.UserCode = 0;
 	}
 
@@ -59,6 +62,7 @@ public partial class VillageTests
 	public void TheLevelUpGuideShowsAtTheLevelItWaitsForAndNotOnceTheServerListsItCleared()
 	{
 		// the lobby's tutorial of the first clear done: the level-up guide of level 2 comes next
+		Login.UserCode = 1;
 		ForgetTutorials();
 		StartVillage(endpoint => endpoint == "QUEST_SEARCHTUTORIAL" ? LocalServer.Answer(100, "[{\"SaveIndex\":16842752}]")
 			: endpoint == "QUEST_TUTORIALCOMPLETE" ? Completed("20") : LocalServer.Answer(100));
@@ -81,12 +85,14 @@ public partial class VillageTests
 		ComeBack(1, 2);
 		Assert.Null(GameObject.Find(Tutorial + "Window"));
 		Assert.Empty(server.Sent("QUEST_TUTORIALCOMPLETE"));
+		ForgetTutorials();
 		Login.UserCode = 0;
 	}
 
 	[Fact]
 	public void TheTutorialBeforeTheSecondStageTalksBeforeTheDungeonLoadsAndIsSavedWithTheDungeonsOwn()
 	{
+		Login.UserCode = 1;
 		ForgetTutorials();
 		StartVillage(endpoint => endpoint == "QUEST_SEARCHTUTORIAL" ? LocalServer.Answer(100, "[{\"SaveIndex\":16842752}]")
 			: endpoint == "DECK_GETDECKSTAT" ? LocalServer.Answer(100, "{\"pos1_info\":\"char\"}")
@@ -102,7 +108,7 @@ public partial class VillageTests
 		Click(Anchor + "DungeonFriend/Window/Btn_Enter");
 
 		// two talks in the village, then the dungeon, whose own talk saves both
-		Assert.True(Host.RunUntil(() => GameObject.Find(Tutorial + "Window/Talk") != null, 10f), string.Join("\n", server.Requests));
+		Assert.True(Host.RunUntil(() => GameObject.Find(Tutorial + "Window/Talk") != null, 10f));
 		Host.Run(5f);
 		Assert.Equal("Stage 1-2 has stronger monsters. Your team grows with every fight.", Label(Tutorial + "Window/Talk/Text"));
 		Click(Tutorial + "Window/Talk");
@@ -113,6 +119,7 @@ public partial class VillageTests
 		Assert.True(Host.RunUntil(() => GameObject.Find(Guide + "Talk") != null, 20f));
 		Host.Run(2f);
 		Assert.Equal(new[] { "tutorial_index=33685504", "tutorial_index=50462720" }, server.Sent("QUEST_TUTORIALCOMPLETE").Select(sent => sent.Split(' ')[1]).OrderBy(sent => sent));
+		ForgetTutorials();
 		Login.UserCode = 0;
 	}
 }
