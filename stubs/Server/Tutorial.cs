@@ -13,7 +13,8 @@ static class Tutorial
     public static int Count(Account a) => cleared.TryGetValue(a.UserCode, out var keys) ? keys.Count : 0;
 
     static XElement[] Rows(string table) => XDocument.Load(Path.Combine("src", "Resources", "XML", table + ".xml")).Root.Elements("Row").ToArray();
-    static int Int(XElement row, string column) => (int?)row.Element(column) ?? 0;
+    // a number column, 0 when the row or the column is missing
+    static int Int(XElement row, string column) => (int?)row?.Element(column) ?? 0;
 
     public static void MapTutorial(this WebApplication app, Dictionary<int, XElement> itemTable, Func<HttpRequest, Account> session)
     {
@@ -38,11 +39,11 @@ static class Tutorial
             if (!uint.TryParse(form["tutorial_index"], out uint key) || !steps.Contains(key)) return Answer(101);
             if (!cleared.GetOrAdd(a.UserCode, _ => new()).TryAdd(key, true)) return Answer(8625);
             var answer = new Dictionary<string, object>();
+            XElement row = rewards.GetValueOrDefault(key);
             lock (a)
                 for (int i = 1; i <= 3; i++)
                 {
-                    XElement row = rewards.GetValueOrDefault(key);
-                    int kind = row == null ? 0 : Int(row, "TT_Reward" + i), index = row == null ? 0 : Int(row, "TT_R_Index" + i), amount = row == null ? 0 : Int(row, "TT_amount" + i);
+                    int kind = Int(row, "TT_Reward" + i), index = Int(row, "TT_R_Index" + i), amount = Int(row, "TT_amount" + i);
                     int dataIndex = kind == 2 ? Pets.Give(a, index, 1)[0]
                         : kind == 1 && Quests.GOODS.TryGetValue(index, out var add) ? Add(add, a, amount)
                         : kind == 1 ? Gacha.Give(a, itemTable[index], amount)[0] : 0;
