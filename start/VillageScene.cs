@@ -171,6 +171,7 @@ public static partial class Scenes
         FriendWindows(anchor);
         FriendVisit(anchor);
         Alliance(anchor);
+        Tutorials(anchor);
     }
 
     static UIAtlas Atlas(string name)
