@@ -143,14 +143,7 @@ static class Classes
 
         // an action on the account: the form read (a list is asked without one), the session's
         // account locked while it changes; no session is 105
-        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapPost(url, async (HttpRequest request) =>
-        {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            var form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
-            lock (a) return act(a, form);
-        });
-        int Field(IFormCollection form, string name) => int.TryParse(form[name], out int value) ? value : 0;
+        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapAccount(session, url, act);
 
         // makes a class of the account the played one; the one played before keeps its level and
         // experience, which the dungeons give to the played one

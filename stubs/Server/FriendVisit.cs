@@ -20,14 +20,7 @@ static class FriendVisit
     public static void MapFriendVisit(this WebApplication app, ConcurrentDictionary<string, Account> accounts, Func<HttpRequest, Account> session)
     {
         // a request of the session's account with its form; no session is 105
-        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapPost(url, async (HttpRequest request) =>
-        {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            var form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
-            return act(a, form);
-        });
-        int Field(IFormCollection form, string name) => int.TryParse(form[name], out int value) ? value : 0;
+        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapAccount(session, url, act, locked: false);
         // another account with a character, by user code
         Account Player(Account a, int userCode) => accounts.Values.FirstOrDefault(o => o.UserCode == userCode && o.CharID != null && o != a);
 

@@ -49,14 +49,7 @@ static class Friends
     {
         // a request of the session's account with its form (the lists are asked without one); no
         // session is 105
-        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapPost(url, async (HttpRequest request) =>
-        {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            var form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
-            return act(a, form);
-        });
-        int Field(IFormCollection form, string name) => int.TryParse(form[name], out int value) ? value : 0;
+        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapAccount(session, url, act, locked: false);
         // another account with a character, by user code or by character name
         Account Player(Account a, int userCode) => accounts.Values.FirstOrDefault(o => o.UserCode == userCode && o.CharID != null && o != a);
         Account Named(Account a, string name) => accounts.Values.FirstOrDefault(o => o.CharID != null && o.CharID == name && o != a);

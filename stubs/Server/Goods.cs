@@ -155,14 +155,7 @@ static class VillageGoods
 
         // an action on the account's goods: the form read, the session's account locked while it
         // changes; no session is 105
-        void Map(string url, Func<Account, Kept, IFormCollection, IResult> act) => app.MapPost(url, async (HttpRequest request) =>
-        {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            var form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
-            lock (a) return act(a, Of(a), form);
-        });
-        int Field(IFormCollection form, string name) => int.TryParse(form[name], out int value) ? value : 0;
+        void Map(string url, Func<Account, Kept, IFormCollection, IResult> act) => app.MapAccount(session, url, (a, form) => act(a, Of(a), form));
 
         // a thing of the feather shop (part, its item index) for its price in feathers: a pet tab's
         // gives a pet of the pet table at random, an item tab's the item, a gold tab's its amount of gold

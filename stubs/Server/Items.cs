@@ -65,14 +65,7 @@ static class Items
 
         // an action on the account's items: the form read (the inventory's list is asked without
         // one), the session's account locked while it changes; no session is 105
-        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapPost(url, async (HttpRequest request) =>
-        {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            var form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
-            lock (a) return act(a, form);
-        });
-        int Field(IFormCollection form, string name) => int.TryParse(form[name], out int value) ? value : 0;
+        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapAccount(session, url, act);
 
         Map("/ITEM_SHOWMYINVENTORY", (a, form) => Answer(100, a.Items.Select(held => new Dictionary<string, object>
         {

@@ -55,13 +55,7 @@ static class Options
     public static void MapOptions(this WebApplication app, ConcurrentDictionary<string, Account> accounts, Dictionary<int, XElement> itemTable, Func<HttpRequest, Account> session)
     {
         // a request of the session's account, its form read; no session is 105
-        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapPost(url, async (HttpRequest request) =>
-        {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            var form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
-            return act(a, form);
-        });
+        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapAccount(session, url, act, locked: false);
 
         Map("/SYSTEM_UNSUBSCRIBE", (a, form) =>
         {

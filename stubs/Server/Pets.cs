@@ -153,14 +153,7 @@ static class Pets
 
         // an action on the account's pets and decks: the form read (the lists are asked without one),
         // the session's account locked while it changes; no session is 105
-        RouteHandlerBuilder Map(string url, Func<Account, Kept, IFormCollection, IResult> act) => app.MapPost(url, async (HttpRequest request) =>
-        {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            var form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
-            lock (a) return act(a, Of(a), form);
-        });
-        int Field(IFormCollection form, string name) => int.TryParse(form[name], out int value) ? value : 0;
+        void Map(string url, Func<Account, Kept, IFormCollection, IResult> act) => app.MapAccount(session, url, (a, form) => act(a, Of(a), form));
 
         Map("/DECK_SHOWMYPETINFO", (a, k, form) => Answer(100, k.Pets.Select(pet => Entry(pet.Key, pet.Value)).ToArray()));
 

@@ -280,4 +280,18 @@ static class Api
 {
     public static IResult Answer(int code, object data = null) =>
         Results.Json(new Dictionary<string, object> { ["response_code"] = code, ["response_message"] = data ?? new object[0] });
+
+    // a request of the session's account: the form read (a list is asked without one), the account
+    // locked while it changes where the area asks that; no session is 105
+    public static void MapAccount(this WebApplication app, Func<HttpRequest, Account> session, string url, Func<Account, IFormCollection, IResult> act, bool locked = true) => app.MapPost(url, async (HttpRequest request) =>
+    {
+        Account a = session(request);
+        if (a == null) return Answer(105);
+        var form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
+        if (!locked) return act(a, form);
+        lock (a) return act(a, form);
+    });
+
+    // an int field of the form, 0 where it is missing or no number
+    public static int Field(IFormCollection form, string name) => int.TryParse(form[name], out int value) ? value : 0;
 }

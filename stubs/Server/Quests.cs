@@ -148,13 +148,7 @@ static class Quests
         items = itemTable;
 
         // a request of the session's account, its form read, the account locked; no session is 105
-        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapPost(url, async (HttpRequest request) =>
-        {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            var form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
-            lock (a) return act(a, form);
-        });
+        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapAccount(session, url, act);
         // the present of the box asked for (present_index), none when it is not there or expired
         Present Asked(Kept k, IFormCollection form) => Waiting(k).FirstOrDefault(waiting => waiting.Id.ToString() == form["present_index"]);
         // what the shop's draws give: a pet of the pet table, or an equipment or material (kinds below

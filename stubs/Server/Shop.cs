@@ -102,12 +102,7 @@ static class Shop
         object Quest() => new Dictionary<string, object> { ["isClear"] = 0 };
 
         // a request of the session's account, its form read when it sends one; no session is 105
-        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapPost(url, async (HttpRequest request) =>
-        {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            return act(a, request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty);
-        });
+        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapAccount(session, url, act, locked: false);
 
         // energy for hearts: the energy row of the table that has a heart price (the client sends no index)
         XElement energyForHearts = items.Values.First(row => Int(row, "IT_ItemKind") == ENERGY && Int(row, "IT_BuyHeart") > 0);

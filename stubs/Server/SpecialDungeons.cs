@@ -85,14 +85,7 @@ static class SpecialDungeons
 
         // a request of the session's account with its form (the secret list and opening are asked
         // without one), the account locked while it changes; no session is 105
-        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapPost(url, async (HttpRequest request) =>
-        {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            var form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
-            lock (a) return act(a, form);
-        });
-        int Field(IFormCollection form, string name) => int.TryParse(form[name], out int value) ? value : 0;
+        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapAccount(session, url, act);
 
         // a dungeon's entry: the stage's energy comes off the account's and the deck sent goes in; too
         // little energy or another deck is false; the entry's answer otherwise
