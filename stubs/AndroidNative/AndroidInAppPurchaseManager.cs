@@ -17,6 +17,12 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
 	public AndroidInventory inventory = new AndroidInventory();
 
+	/// <summary>A new start of the app (Host.Reset): no screen of the last one listens any more.</summary>
+	internal static void Restart()
+	{
+		ActionBillingSetupFinished = ActionRetrieveProducsFinished = ActionProductPurchased = ActionProductConsumed = delegate { };
+	}
+
 	private readonly List<string> skus = new List<string>();
 
 	public void AddProduct(string SKU)

@@ -30,10 +30,11 @@ namespace UnityEngine
         /// <summary>Seconds of simulated time per frame.</summary>
         public static float FrameTime = 1 / 30f;
 
-        /// <summary>Ends every object at once, sets the clock back to 0 and the random numbers to their first, forgets loaded resources and pressed keys and gives PlayerPrefs a fresh empty data folder.</summary>
+        /// <summary>Ends every object at once, sets the clock back to 0 and the random numbers to their first, forgets the billing plug-in's listeners, loaded resources and pressed keys and gives PlayerPrefs a fresh empty data folder.</summary>
         public static void Reset()
         {
             Random.Restart();
+            global::AndroidInAppPurchaseManager.Restart();
             foreach (var go in scene.ToArray()) DestroyNow(go);
             scene.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
             pendingLevel = null; pendingLoad = null; loadedLevel = ""; fixedTime = 0; waking = null; Quitting = false;
