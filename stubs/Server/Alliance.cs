@@ -73,17 +73,13 @@ static class Alliance
     public static void MapAlliance(this WebApplication app, Func<HttpRequest, Account> session)
     {
         // a group type the table names: 1 kingdom, 2 guild (hunters), 3 demons
-        async Task<int> GroupType(HttpRequest request)
-        {
-            var form = await request.ReadFormAsync();
-            return int.TryParse(form["group_type"], out int type) && type >= 1 && type <= 3 ? type : 0;
-        }
+        int GroupType(IFormCollection form) => int.TryParse(form["group_type"], out int type) && type >= 1 && type <= 3 ? type : 0;
+        // the alliance's requests lock the account where they change it
+        void Map(string url, Func<Account, IFormCollection, IResult> act) => app.MapAccount(session, url, act, locked: false);
 
-        app.MapPost("/GROUP_JOINGROUP", async (HttpRequest request) =>
+        Map("/GROUP_JOINGROUP", (a, form) =>
         {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            int type = await GroupType(request);
+            int type = GroupType(form);
             lock (a)
             {
                 if (type == 0 || Of(a) != null) return Answer(101);
@@ -93,11 +89,9 @@ static class Alliance
         });
 
         // before the week of the last join or change has ended: 101
-        app.MapPost("/GROUP_CHANGEGROUP", async (HttpRequest request) =>
+        Map("/GROUP_CHANGEGROUP", (a, form) =>
         {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            int type = await GroupType(request);
+            int type = GroupType(form);
             lock (a)
             {
                 Member m = Of(a);
@@ -109,18 +103,13 @@ static class Alliance
             return Answer(100);
         });
 
-        app.MapPost("/GROUP_SHOWMAPINFO", (HttpRequest request) => session(request) == null ? Answer(105)
-            : Answer(100, areas.Keys.OrderBy(area => area).Select(area => new { MapNo = area, sieze = Owner(area) }).ToArray()));
+        Map("/GROUP_SHOWMAPINFO", (a, form) => Answer(100, areas.Keys.OrderBy(area => area).Select(area => new { MapNo = area, sieze = Owner(area) }).ToArray()));
 
         // each alliance's points in all areas
-        app.MapPost("/GROUP_SHOWGROUPPOINT", (HttpRequest request) => session(request) == null ? Answer(105)
-            : Answer(100, Enumerable.Range(1, 3).Select(type => new { GroupType = type, GroupPoint = areaPoints.Values.Sum(points => points[type]) }).ToArray()));
+        Map("/GROUP_SHOWGROUPPOINT", (a, form) => Answer(100, Enumerable.Range(1, 3).Select(type => new { GroupType = type, GroupPoint = areaPoints.Values.Sum(points => points[type]) }).ToArray()));
 
-        app.MapPost("/GROUP_SHOWAREAINFO", async (HttpRequest request) =>
+        Map("/GROUP_SHOWAREAINFO", (a, form) =>
         {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            var form = await request.ReadFormAsync();
             int.TryParse(form["area_index"], out int area);
             if (!areas.ContainsKey(area)) return Answer(101);
             int[] points = areaPoints.GetValueOrDefault(area, new int[4]);
@@ -133,21 +122,16 @@ static class Alliance
         });
 
         // the keys and the seconds of the key period that have passed (none while full)
-        app.MapPost("/GROUP_CHECKGROUPKEY", (HttpRequest request) =>
+        Map("/GROUP_CHECKGROUPKEY", (a, form) =>
         {
-            Account a = session(request);
-            if (a == null) return Answer(105);
             int keys = Keys(a);
             lock (a)
                 return Answer(100, new { GroupKey = keys, remain_time = keys >= MAX_KEYS ? 0 : (int)(DateTime.UtcNow - Of(a).KeyTime).TotalSeconds });
         });
 
         // a battle in an area of the table, for a member with a key, which it takes
-        app.MapPost("/GROUP_GROUPIN", async (HttpRequest request) =>
+        Map("/GROUP_GROUPIN", (a, form) =>
         {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            var form = await request.ReadFormAsync();
             int.TryParse(form["area_index"], out int area);
             int keys = Keys(a);
             lock (a)
@@ -168,11 +152,8 @@ static class Alliance
         // and its alliance's in the area; the table has no experience column, so none is earned; a
         // failure (0) earns nothing; an area the table lacks, or another result or difficulty, is
         // refused (101)
-        app.MapPost("/GROUP_GROUPOUT", async (HttpRequest request) =>
+        Map("/GROUP_GROUPOUT", (a, form) =>
         {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            var form = await request.ReadFormAsync();
             int.TryParse(form["area_index"], out int area);
             if (!int.TryParse(form["result"], out int result) || result < 0 || result > 1) return Answer(101);
             if (!int.TryParse(form["difficulty"], out int difficulty) || difficulty < 0 || difficulty > 2) return Answer(101);
@@ -194,11 +175,8 @@ static class Alliance
         });
 
         // the members by points (division 0 all, 1 to 3 one alliance's), and the account's place
-        app.MapPost("/GROUP_GROUPRANK", async (HttpRequest request) =>
+        Map("/GROUP_GROUPRANK", (a, form) =>
         {
-            Account a = session(request);
-            if (a == null) return Answer(105);
-            var form = await request.ReadFormAsync();
             if (!int.TryParse(form["division"], out int division) || division < 0 || division > 3) return Answer(101);
             var ranked = members.ToArray().Select(kv => (Account: kv.Key, Type: Type(kv.Key), Points: Points(kv.Key)))
                 .Where(m => division == 0 || m.Type == division)
