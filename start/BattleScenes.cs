@@ -359,7 +359,6 @@ public static partial class Scenes
         for (int i = 0; i < combo.spSlot.Length; i++) combo.spSlot[i] = Child(combo.panel, "Slot" + (i + 1)).AddComponent<UISprite>();
         combo.block = Child(go, "Block");
         combo.btn = Child(go, "Btn").AddComponent<UISprite>();
-        combo.btn.gameObject.AddComponent<UIButtonMessage>();
         combo.sliderGroup = Child(go, "Slider");
         combo.sliderBarTween = Child(combo.sliderGroup, "Bar").AddComponent<TweenWidth>();
         combo.FindEffGroup = Child(go, "FindEff");
@@ -373,6 +372,8 @@ public static partial class Scenes
         Label(Child(slot, "ReserveImage"), "lbReserveCount");
         slot.AddComponent<CoolTime>();
         Add<ComboSkillSlot>(slot);
+        // the button a completed combo shows fires it, as the hero's skill buttons do theirs
+        Message(combo.btn.gameObject, slot, "SkillUse");
         slot.SetActive(true);
         go.SetActive(true);
     }
