@@ -13,7 +13,7 @@ public partial class VillageTests
 		StartVillage(endpoint => endpoint == "JOB_JOBINFO"
 			? LocalServer.Answer(100, "[{\"Job_voc\":1,\"JobIndex\":1,\"JobLevel\":5,\"JobMaxLevel\":50,\"JobExp\":0,\"Job_value\":1}]")
 			: endpoint == "DECK_GETDECKSTAT"
-			? LocalServer.Answer(100, "{\"pos1_info\":\"char\",\"pos2_info\":\"0\",\"pos3_info\":\"0\",\"pos4_info\":\"0\"}")
+			? DeckStat
 			: endpoint == "BATTLE_SEARCHBATTLE"
 			? LocalServer.Answer(100, "{\"rival_info\":{\"pos1_info\":\"0\",\"pos2_info\":\"char\",\"pos3_info\":\"0\",\"pos4_info\":\"0\","
 				+ "\"char_info\":{\"job_index\":11,\"job_level\":3,\"job_value\":0},\"user_info\":{\"UserCode\":2002,\"CharID\":\"Rival\"}},"

@@ -11,9 +11,9 @@ public partial class VillageTests
 		// a logged-in player, whose cleared tutorials the guide fetches before the entry goes on
 		Login.UserCode = 1;
 		StartVillage(endpoint => endpoint == "DECK_GETDECKSTAT"
-			? LocalServer.Answer(100, "{\"pos1_info\":\"char\",\"pos2_info\":\"0\",\"pos3_info\":\"0\",\"pos4_info\":\"0\"}")
+			? DeckStat
 			: endpoint == "DUNGEON_DUNGEONIN"
-			? LocalServer.Answer(100, "{\"enable\":{\"enable\":0},\"feather_info\":{\"GetFeather\":0,\"TotalFeather\":0},\"quest_info\":{\"isClear\":0}}")
+			? Entered
 			: LocalServer.Answer(100));
 		WorldData.Instance.m_playerData.m_petInvenData.SlotCount = 30;
 

@@ -14,9 +14,9 @@ public partial class VillageTests
 		return endpoint == "JOB_JOBINFO"
 			? LocalServer.Answer(100, "[{\"Job_voc\":1,\"JobIndex\":1,\"JobLevel\":5,\"JobMaxLevel\":50,\"JobExp\":0,\"Job_value\":1}]")
 			: endpoint == "DECK_GETDECKSTAT"
-			? LocalServer.Answer(100, "{\"pos1_info\":\"char\",\"pos2_info\":\"0\",\"pos3_info\":\"0\",\"pos4_info\":\"0\"}")
+			? DeckStat
 			: endpoint == "DUNGEON_DUNGEONIN"
-			? LocalServer.Answer(100, "{\"enable\":{\"enable\":0},\"feather_info\":{\"GetFeather\":0,\"TotalFeather\":0},\"quest_info\":{\"isClear\":0}}")
+			? Entered
 			: endpoint == "DUNGEON_DUNGEONOUT"
 			? LocalServer.Answer(100, "{\"exp_info\":{\"Level\":1,\"Exp\":0,\"JobLevel\":1,\"JobExp\":0,\"JobLevelMaxExp\":100},"
 				+ "\"dungeon_reward\":{\"DRT_RewCExp\":0,\"DRT_RewMoney\":0,\"DRT_RewItem\":0,\"DRT_RewCard\":0},\"quest_clear\":{\"isClear\":0},\"daily_quest\":{\"isClear\":0}}")

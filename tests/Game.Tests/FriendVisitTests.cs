@@ -48,8 +48,8 @@ public partial class VillageTests
 		StartVillage(endpoint => endpoint == "FRIEND_MYFRIENDLIST" ? Ann
 			: endpoint == "VISIT_GETFRIENDSTAT" ? LocalServer.Answer(100, "{\"friend_info\":{\"pos1_info\":\"char\",\"pos2_info\":{\"pet_xml\":227,\"pet_level\":2,\"pet_strengthen\":1},"
 				+ "\"pos3_info\":\"0\",\"pos4_info\":\"0\",\"char_info\":{\"job_index\":12,\"job_voc\":2,\"job_value\":1,\"job_level\":3},\"user_info\":{\"UserCode\":1002,\"CharID\":\"Ann\"}}}")
-			: endpoint == "DECK_GETDECKSTAT" ? LocalServer.Answer(100, "{\"pos1_info\":\"char\",\"pos2_info\":\"0\",\"pos3_info\":\"0\",\"pos4_info\":\"0\"}")
-			: endpoint == "DUNGEON_DUNGEONIN" ? LocalServer.Answer(100, "{\"enable\":{\"enable\":0},\"feather_info\":{\"GetFeather\":0,\"TotalFeather\":0},\"quest_info\":{\"isClear\":0}}")
+			: endpoint == "DECK_GETDECKSTAT" ? DeckStat
+			: endpoint == "DUNGEON_DUNGEONIN" ? Entered
 			: endpoint == "DUNGEON_USEFRIEND" ? LocalServer.Answer(100, "{\"quest_info\":{\"isClear\":0}}")
 			: LocalServer.Answer(100));
 		PlayerData player = WorldData.Instance.m_playerData;

@@ -11,7 +11,7 @@ public partial class VillageTests
 	[Fact]
 	public void ASwordEquippedFromTheHerosCardShowsOnItsPlaceWithItsOptionAndTakenOffLeavesItEmpty()
 	{
-		StartVillage(endpoint => endpoint == "DECK_GETDECKSTAT" ? LocalServer.Answer(100, "{\"pos1_info\":\"char\",\"pos2_info\":\"0\",\"pos3_info\":\"0\",\"pos4_info\":\"0\"}")
+		StartVillage(endpoint => endpoint == "DECK_GETDECKSTAT" ? DeckStat
 			: endpoint == "JOB_JOBINFO" ? LocalServer.Answer(100, "[{\"Job_voc\":1,\"JobIndex\":1,\"JobLevel\":1,\"JobMaxLevel\":50,\"JobExp\":0,\"Job_value\":1}]")
 			: endpoint == "ITEM_SHOWMYINVENTORY" ? LocalServer.Answer(100, "[{\"DataIndex\":11,\"ItemIndex\":1001,\"Amount\":1,\"EquippedPos\":0,\"Strengthening\":0,\"percentage\":0}]")
 			: endpoint == "ITEM_EQUIPPED" ? LocalServer.Answer(100, "{\"extra_info\":{\"GarmunMoney\":600}}")

@@ -117,7 +117,7 @@ public partial class VillageTests
 	public void AnArenaFightIsGivenUpFromItsPauseAfterItsOptionsAndLeadsBackToTheVillage()
 	{
 		StartVillage(endpoint => endpoint == "DECK_GETDECKSTAT"
-			? LocalServer.Answer(100, "{\"pos1_info\":\"char\",\"pos2_info\":\"0\",\"pos3_info\":\"0\",\"pos4_info\":\"0\"}")
+			? DeckStat
 			: endpoint == "BATTLE_SEARCHBATTLE"
 			? LocalServer.Answer(100, "{\"rival_info\":{\"pos1_info\":\"char\",\"pos2_info\":\"0\",\"pos3_info\":\"0\",\"pos4_info\":\"0\","
 				+ "\"char_info\":{\"job_index\":11,\"job_level\":3,\"job_value\":0},\"user_info\":{\"UserCode\":2002,\"CharID\":\"Rival\"}},"

@@ -17,7 +17,7 @@ public partial class VillageTests
 		switch (endpoint)
 		{
 		case "DECK_SHOWMYPETINFO": return LocalServer.Answer(100, "[{\"id\":21,\"PetIndex\":138,\"PetLevel\":3,\"PetExp\":0,\"Strengthen\":0,\"StrengthenPoint\":0},{\"id\":22,\"PetIndex\":227,\"PetLevel\":5,\"PetExp\":0,\"Strengthen\":2,\"StrengthenPoint\":0},{\"id\":23,\"PetIndex\":201,\"PetLevel\":1,\"PetExp\":0,\"Strengthen\":0,\"StrengthenPoint\":0}]");
-		case "DECK_GETDECKSTAT": return LocalServer.Answer(100, "{\"pos1_info\":\"char\",\"pos2_info\":\"0\",\"pos3_info\":\"0\",\"pos4_info\":\"0\"}");
+		case "DECK_GETDECKSTAT": return DeckStat;
 		case "JOB_JOBINFO": return LocalServer.Answer(100, "[{\"Job_voc\":1,\"JobIndex\":1,\"JobLevel\":1,\"JobMaxLevel\":50,\"JobExp\":0,\"Job_value\":1}]");
 		}
 		return LocalServer.Answer(100);

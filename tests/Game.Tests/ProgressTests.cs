@@ -15,7 +15,7 @@ public partial class VillageTests
 	{
 		Login.UserCode = 1;
 		StartVillage(endpoint => endpoint == "DECK_GETDECKSTAT"
-			? LocalServer.Answer(100, "{\"pos1_info\":\"char\",\"pos2_info\":\"0\",\"pos3_info\":\"0\",\"pos4_info\":\"0\"}")
+			? DeckStat
 			: answer(endpoint));
 		PlayerData player = WorldData.Instance.m_playerData;
 		player.m_petInvenData.SlotCount = 30;
@@ -36,7 +36,7 @@ public partial class VillageTests
 				+ "\"dungeon_reward\":{\"DRT_RewCExp\":150,\"DRT_RewMoney\":250,\"DRT_RewItem\":0,\"DRT_RewCard\":0},\"quest_clear\":{\"isClear\":0},\"daily_quest\":{\"isClear\":0},\"quest_info\":{\"isClear\":0}}");
 		}
 		PlayerData player = DungeonVillage(endpoint => endpoint == "DUNGEON_DUNGEONIN"
-			? LocalServer.Answer(100, "{\"enable\":{\"enable\":0},\"feather_info\":{\"GetFeather\":0,\"TotalFeather\":0},\"quest_info\":{\"isClear\":0}}")
+			? Entered
 			: endpoint == "DUNGEON_DUNGEONOUT" ? End()
 			: endpoint == "QUEST_SHOWMYDAILYQUEST"
 			? LocalServer.Answer(100, "[{\"QM_Index\":1001,\"QM_Group\":3,\"QM_Kind\":1,\"QM_Count\":5,\"no_cnt\":1,\"complete\":0}]")

@@ -13,7 +13,7 @@ public partial class VillageTests
 	[Fact]
 	public void AHerosSkillLevelledTakesItsStonesAndItsResetGivesThemBack()
 	{
-		StartVillage(endpoint => endpoint == "DECK_GETDECKSTAT" ? LocalServer.Answer(100, "{\"pos1_info\":\"char\",\"pos2_info\":\"0\",\"pos3_info\":\"0\",\"pos4_info\":\"0\"}")
+		StartVillage(endpoint => endpoint == "DECK_GETDECKSTAT" ? DeckStat
 			: endpoint == "JOB_JOBINFO" ? LocalServer.Answer(100, "[{\"Job_voc\":1,\"JobIndex\":2,\"Job_value\":1,\"JobStrengthen\":0,\"JobLevel\":1,\"JobMaxLevel\":15,\"JobExp\":0,\"passive_strengthen\":0,\"skill1_strengthen\":0,\"skill2_strengthen\":0}]")
 			: endpoint == "ITEM_SHOWMYINVENTORY" ? LocalServer.Answer(100, "[{\"DataIndex\":31,\"ItemIndex\":5301,\"Amount\":5}]")
 			: endpoint == "OTHER_SKILLSTRENGTHEN" ? LocalServer.Answer(100, "{\"strengthen_info\":{\"GarmunMoney\":500,\"Strengthen\":1},\"quest_info\":{\"isClear\":0}}")
