@@ -59,7 +59,7 @@ namespace UnityEngine
         /// local server's answer comes within a frame however busy the machine is.</summary>
         public static void Frame()
         {
-            WWW.WaitForAny(2000);
+            WWW.WaitForAll(2000);
             Time.frameCount++;
             Time.unscaledDeltaTime = FrameTime;
             Time.realtimeSinceStartup += FrameTime;

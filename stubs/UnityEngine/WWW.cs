@@ -29,9 +29,13 @@ namespace UnityEngine
                 return client;
             }
         }
+        // the requests not yet seen finished at a frame's start
         static readonly List<WWW> inFlight = new List<WWW>();
 
         readonly Task task;
+        // finished as a frame's start saw it, so that each coroutine of a frame sees the same requests
+        // finished, whatever order the answers came in
+        bool done;
         byte[] body = new byte[0];
         string failure;
         // where a download from the cache's address goes once it is done
@@ -81,15 +85,21 @@ namespace UnityEngine
                 }
             }
             catch (Exception e) { failure = e.InnerException?.Message ?? e.Message; }
-            finally { lock (inFlight) inFlight.Remove(this); }
         }
 
-        // waits up to ms of real time for a request in flight to finish
-        internal static void WaitForAny(int ms)
+        // at a frame's start: waits up to ms of real time for the requests in flight to finish, and
+        // marks those finished done
+        internal static void WaitForAll(int ms)
         {
-            Task[] tasks;
-            lock (inFlight) tasks = inFlight.Select(w => w.task).ToArray();
-            if (tasks.Length > 0) Task.WaitAny(tasks, ms);
+            WWW[] all;
+            lock (inFlight) all = inFlight.ToArray();
+            if (all.Length == 0) return;
+            Task.WaitAll(all.Select(w => w.task).ToArray(), ms);
+            foreach (WWW w in all.Where(w => w.task.IsCompleted))
+            {
+                w.done = true;
+                lock (inFlight) inFlight.Remove(w);
+            }
         }
 
         WWW(string url, byte[] cached, bool fromCache)
@@ -97,6 +107,7 @@ namespace UnityEngine
             this.url = url;
             body = cached;
             task = Task.CompletedTask;
+            done = true;
         }
 
         // the file of this address and version when the cache holds it, else a download that the
@@ -112,7 +123,7 @@ namespace UnityEngine
             return new WWW(url, null, null, file);
         }
 
-        public bool isDone { get { return task.IsCompleted; } }
+        public bool isDone { get { return done; } }
         public float progress { get { return isDone ? 1f : 0.5f; } }
         public string error { get { return isDone ? failure : null; } }
         public byte[] bytes { get { return isDone ? body : new byte[0]; } }
