@@ -103,6 +103,10 @@ public class NewTutorialManger : MonoBehaviour
         else
         {
             getClearedTutorialList();
+            // a tap on a start button also asks for its button guide
+            foreach (var button in startButtonList)
+                if (button)
+                    button.GetComponent<UIButton>().onClick.Add(new EventDelegate(() => checkButtonTutorial(new object[] { button.gameObject, button.functionName })));
         }
 
         initUI();

@@ -296,6 +296,7 @@ public static partial class Scenes
         guide.btnArrow = Button(guide.Window, "Arrow", tutorial, "onClickArrow", false);
         Child(guide.btnArrow, "wrap_circle");
         guide.excuteButtonList = new[] { null, dungeon.tuto_Btn_Auto.GetComponent<UIButtonMessage>() };
+        guide.startButtonList = new UIButtonMessage[0];
         guide.btnSkip = Child(tutorial, "Btn_Skip", false);
         guide.btnSkipEffect = Child(guide.btnSkip, "Effect", false);
         tutorial.SetActive(true);

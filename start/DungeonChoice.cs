@@ -143,7 +143,8 @@ public static partial class Scenes
         return go;
     }
 
-    // the tutorial guide, which lets the entry go on to the dungeon once no step is left to show
+    // the tutorial guide, which lets the entry go on to the dungeon once no step is left to show;
+    // it wakes once the village's tutorial parts are built (Tutorials)
     static void Guide(GameObject anchor)
     {
         GameObject tutorial = Child(anchor, "Tutorial", false);
@@ -153,6 +154,5 @@ public static partial class Scenes
         guide.spChar1 = Child(tutorial, "Char1").AddComponent<UISprite>();
         guide.btnSkip = Child(tutorial, "Btn_Skip", false);
         guide.btnSkipEffect = Child(guide.btnSkip, "Effect", false);
-        tutorial.SetActive(true);
     }
 }

@@ -1,6 +1,7 @@
 // The village's tutorial parts, as the village scene file would hold them: the guide's talk with its
-// text, the arrow on the buttons its steps name, the reward panel it shows once a tutorial is saved,
-// and the mission manager whose start asks the guide for the lobby's tutorial.
+// text, the arrow on the buttons its steps name, the button that starts a button guide, the reward
+// panel it shows once a tutorial is saved, and the mission manager whose start asks the guide for
+// the lobby's tutorial.
 using UnityEngine;
 
 public static partial class Scenes
@@ -16,8 +17,12 @@ public static partial class Scenes
         guide.talkLabel = Label(guide.TalkPopup, "Text");
         guide.btnArrow = Button(guide.Window, "Arrow", tutorial, "onClickArrow", false);
         Child(guide.btnArrow, "wrap_circle");
-        // the buttons the steps' TT_BtnIdx name: the attendance book and the dungeon button
-        guide.excuteButtonList = new[] { null, At<UIButtonMessage>(main, "RightButton/Btn_RoolBook"), At<UIButtonMessage>(main, "Btn_Dungeon") };
+        // the buttons the steps' TT_BtnIdx name: the attendance book, the dungeon button, the shop's charge tab
+        guide.excuteButtonList = new[] { null, At<UIButtonMessage>(main, "RightButton/Btn_RoolBook"), At<UIButtonMessage>(main, "Btn_Dungeon"),
+            At<UIButtonMessage>(anchor, "Shop/Tabs/Tap_Charge") };
+        // the buttons whose tap starts a button guide (its category is the place): the shop's
+        guide.startButtonList = new[] { null, At<UIButtonMessage>(main, "Btn_Shop") };
+        At<UIButton>(main, "Btn_Shop");
 
         // the rewards of a saved tutorial, one place for each of the three each save answers (a
         // tutorial saved later with another one fills the second three)
@@ -32,5 +37,6 @@ public static partial class Scenes
         guide.Reward_Btn_Close = Button(guide.RewardPanel, "Btn_Close", tutorial, "onClickReward");
 
         Add<MissionManager>(Child(anchor, "Mission"));
+        tutorial.SetActive(true);
     }
 }

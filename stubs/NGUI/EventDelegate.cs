@@ -1,12 +1,18 @@
-// Stand-in for NGUI's EventDelegate: a method of a target component, named as in the editor, called on an event.
+// Stand-in for NGUI's EventDelegate: a method of a target component, named as in the editor, or a
+// callback of the code, called on an event.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
 public class EventDelegate
 {
+	public delegate void Callback();
+
 	MonoBehaviour mTarget;
 	string mMethodName;
+	Callback mCallback;
+
+	public EventDelegate(Callback call) { mCallback = call; }
 
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
@@ -14,9 +20,10 @@ public class EventDelegate
 		mMethodName = methodName;
 	}
 
-	/// <summary>Calls the method on its target; a destroyed target or a missing method calls nothing.</summary>
+	/// <summary>Calls the callback, or the method on its target; a destroyed target or a missing method calls nothing.</summary>
 	public void Execute()
 	{
+		if (mCallback != null) mCallback();
 		if (mTarget == null) return;
 		MethodInfo method = mTarget.GetType().GetMethod(mMethodName,
 			BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);

@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // The village's tutorials (the lobby's after a cleared stage, the one before the second stage and in it,
-// the level-up guide) as the start's village scene joins them, each request answered by the local
-// listener of the village tests.
+// the level-up guide, the shop's button guide) as the start's village scene joins them, each request
+// answered by the local listener of the village tests.
 public partial class VillageTests
 {
 	const string Tutorial = Anchor + "Tutorial/";
@@ -119,6 +119,38 @@ public partial class VillageTests
 		Assert.True(Host.RunUntil(() => GameObject.Find(Guide + "Talk") != null, 20f));
 		Host.Run(2f);
 		Assert.Equal(new[] { "tutorial_index=33685504", "tutorial_index=50462720" }, server.Sent("QUEST_TUTORIALCOMPLETE").Select(sent => sent.Split(' ')[1]).OrderBy(sent => sent));
+		ForgetTutorials();
+		Login.UserCode = 0;
+	}
+
+	[Fact]
+	public void TheShopsButtonGuideStartsAtItsTapExecutesTheTabItPointsAtAndShowsOnce()
+	{
+		Login.UserCode = 1;
+		ForgetTutorials();
+		StartVillage(endpoint => endpoint == "QUEST_TUTORIALCOMPLETE" ? LocalServer.Answer(100, "{\"reward1_kind\":1,\"reward1_index\":8104,\"reward1_amount\":1000,"
+			+ "\"reward1_DataIndex\":0,\"reward2_kind\":0,\"reward3_kind\":0}") : LocalServer.Answer(100));
+		ComeBack(0, 1);
+		Assert.Null(GameObject.Find(Tutorial + "Window"));
+
+		EventStore.tapType = WORLD_DEFINE.STORE_TYPE.PACKAGE;
+		Click(Anchor + "MainIconUI/Btn_Shop");
+		Host.Run(3f);
+		Assert.Equal("Welcome to the shop! Energy runs out as you fight.", Label(Tutorial + "Window/Talk/Text"));
+		Click(Tutorial + "Window/Talk");
+		Click(Tutorial + "Window/Arrow");
+		Assert.Equal(WORLD_DEFINE.STORE_TYPE.ENERGY_GOLD, EventStore.tapType);
+		Host.Run(5f);
+		Click(Tutorial + "Window/Talk");
+		Assert.Equal("tutorial_index=67174400", server.Sent("QUEST_TUTORIALCOMPLETE").Single().Split(' ')[1]);
+		Assert.Equal("Gold 1000", Label(Tutorial + "RewardPanel/rewardItem0/label"));
+		Click(Tutorial + "RewardPanel/Btn_Close");
+
+		// the next tap on the shop shows no guide
+		Click(Anchor + "Background/BackUI/Btn_Back");
+		Click(Anchor + "MainIconUI/Btn_Shop");
+		Assert.Null(GameObject.Find(Tutorial + "Window"));
+		Assert.Single(server.Sent("QUEST_TUTORIALCOMPLETE"));
 		ForgetTutorials();
 		Login.UserCode = 0;
 	}
