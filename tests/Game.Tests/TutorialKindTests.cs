@@ -30,7 +30,8 @@ public partial class VillageTests
 		Host.Run(5f);
 	}
 
-	static string Completed(string reward) => LocalServer.Answer(100, "{\"reward1_kind\":1,\"reward1_index\":8101,\"reward1_amount\":" + reward
+	// a completion's answer: one item (hearts unless another is named) of that amount
+	static string Completed(string reward, int item = 8101) => LocalServer.Answer(100, "{\"reward1_kind\":1,\"reward1_index\":" + item + ",\"reward1_amount\":" + reward
 		+ ",\"reward1_DataIndex\":0,\"reward2_kind\":0,\"reward3_kind\":0}");
 
 	[Fact]
@@ -128,8 +129,7 @@ public partial class VillageTests
 	{
 		Login.UserCode = 1;
 		ForgetTutorials();
-		StartVillage(endpoint => endpoint == "QUEST_TUTORIALCOMPLETE" ? LocalServer.Answer(100, "{\"reward1_kind\":1,\"reward1_index\":8104,\"reward1_amount\":1000,"
-			+ "\"reward1_DataIndex\":0,\"reward2_kind\":0,\"reward3_kind\":0}") : LocalServer.Answer(100));
+		StartVillage(endpoint => endpoint == "QUEST_TUTORIALCOMPLETE" ? Completed("1000", 8104) : LocalServer.Answer(100));
 		ComeBack(0, 1);
 		Assert.Null(GameObject.Find(Tutorial + "Window"));
 
