@@ -196,7 +196,7 @@ public class AllianceWar : MonoBehaviour
             m_iLoadCount--;
         }
             
-        if (0 == m_iLoadCount)
+        if (false == isSummoned && 0 == m_iLoadCount)
         {
             m_iNowStage++;
             
