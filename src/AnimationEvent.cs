@@ -198,6 +198,7 @@ public class AnimationEvent : EffectMaker
         SkillData.SK_EFF_NUM eff_num = SkillData.SK_EFF_NUM.SK1;
         float skTime = skData.getEffTime(eff_num);
         float skVal = skData.getEffVal(eff_num);
+        bool isDebuffed = false;
         
         // CreatureBase.foreach -> create Effct, BadStatus, Damage
         DF_crtDo crt_work = delegate(CreatureBase in_crt)
@@ -219,9 +220,9 @@ public class AnimationEvent : EffectMaker
 
                     in_crt.StunStart(skTime, skData, eff);
                     
-                    // The group damage pass is started once for each affected monster, so each
-                    // debuffed monster triggers another damage pass over all monsters.
-                    dmgForeach();
+                    // Each affected monster only marks the group damage pass, which then runs once
+                    // after all monsters have been processed.
+                    isDebuffed = true;
                 }
                 break;
             
@@ -235,7 +236,7 @@ public class AnimationEvent : EffectMaker
                     
                     in_crt.BlindStart(skVal, skTime, skData, eff);
                     
-                    dmgForeach();
+                    isDebuffed = true;
                 }
                 break;
             
@@ -249,7 +250,7 @@ public class AnimationEvent : EffectMaker
 
                     in_crt.AttDownStart(skVal, skTime, skData, eff);
                     
-                    dmgForeach();
+                    isDebuffed = true;
                 }
                 break;
             
@@ -263,7 +264,7 @@ public class AnimationEvent : EffectMaker
 
                     in_crt.DefDownStart(skVal, skTime, skData, eff);
                     
-                    dmgForeach();
+                    isDebuffed = true;
                 }
                 break;
             
@@ -277,7 +278,7 @@ public class AnimationEvent : EffectMaker
                     
                     in_crt.AttSpeedDownStart(skVal, skTime, skData, eff);
                     
-                    dmgForeach();
+                    isDebuffed = true;
                 }
                 break;
             
@@ -304,6 +305,8 @@ public class AnimationEvent : EffectMaker
         };
         
         DungeonGlobal.monstersForEach(crt_work);
+        if (isDebuffed)
+            dmgForeach();
         DungeonGlobal.petsForEach(heal_work);
 
         // The player character is not in the pet list, so it is healed separately.
