@@ -177,6 +177,7 @@ public sealed class AssetbundleManager
             Debug.LogError("[ 저장 공간 부족 ]\n저장공간이 부족합니다.\n앱이나 미디어 콘텐츠와 같은\n항목을 삭제하여 여유 공간을\n확보 후 다시 실행해주세요.");
             MsgBox.show(SmartLocalization.LanguageManager.Instance.GetTextValue("code.647"), "null");
             Time.timeScale = 0;
+            return false;
         }
         m_Assetbundles[key].HashCode = hashCode;
         m_Assetbundles[key].Prefabs = prefabs;
