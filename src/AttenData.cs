@@ -241,10 +241,13 @@ public class SkillData
 		result.skillHandle = skillHandle;
 		result.coolTime = coolTime;
 
+		result.ST_TipMsg = ST_TipMsg;
 		result.ST_En0Msg = ST_En0Msg;
 		result.ST_En1Msg = ST_En1Msg;
 		result.ST_En2Msg = ST_En2Msg;
 		result.ST_En3Msg = ST_En3Msg;
+		result.ST_En4Msg = ST_En4Msg;
+		result.ST_En5Msg = ST_En5Msg;
 		result.BattleMessage = BattleMessage;
 		result.ST_SkillEffCastFile = ST_SkillEffCastFile;
 		result.ST_SkillEffSinExp = ST_SkillEffSinExp;
