@@ -112,7 +112,8 @@ public class BackgroundManager : MonoBehaviour {
                 // The newest entry's target gets the message and is expected to close itself,
                 // usually through RemoveDicBS. With DontRequireReceiver a missing method does
                 // nothing, and the panel stays open.
-                dicBS.Last().Key.m_Target.SendMessage(dicBS.Last().Key.m_functionName, null, SendMessageOptions.DontRequireReceiver);
+                if (dicBS.Last().Key.m_Target != null)
+                    dicBS.Last().Key.m_Target.SendMessage(dicBS.Last().Key.m_functionName, null, SendMessageOptions.DontRequireReceiver);
             }
 		}
 	}
