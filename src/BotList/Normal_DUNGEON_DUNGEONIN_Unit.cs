@@ -40,13 +40,16 @@ namespace BotList
 			JSONNode node = r.node;
 			int err = r.responseCode;
 
-			// Any response with isOK passes whatever its code; only a failed request throws, and
+			// A response with isOK passes only with code 100 or 777; any other code or a failed request throws, and
 			// ProcessData is not called.
 			if (r.isOK )
 			{
 				switch(r.responseCode) {
 				case 100:
 				case 777:
+					break;
+				default:
+					Assert(r.responseCode + r.wwwText);
 					break;
 				}
 			}
