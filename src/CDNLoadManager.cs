@@ -103,9 +103,9 @@ public class CDNLoadManager
 			{
 				for (int j = 0; j < (int)obj.transform.GetChild(i).renderer.materials.Length; j++)
 				{
-					// Every material slot takes the shader name of the first material, so in a
-					// renderer with mixed shaders every slot ends up with that one shader.
-					obj.transform.GetChild(i).renderer.materials[j].shader = Shader.Find(obj.transform.GetChild(i).renderer.material.shader.name);
+					// Every material slot takes its own shader name, so in a renderer with
+					// mixed shaders each slot keeps its own shader.
+					obj.transform.GetChild(i).renderer.materials[j].shader = Shader.Find(obj.transform.GetChild(i).renderer.materials[j].shader.name);
 				}
 				for (int k = 0; k < obj.transform.GetChild(i).transform.childCount; k++)
 				{
@@ -113,7 +113,7 @@ public class CDNLoadManager
 					{
 						for (int l = 0; l < (int)obj.transform.GetChild(i).transform.GetChild(k).renderer.materials.Length; l++)
 						{
-							obj.transform.GetChild(i).transform.GetChild(k).renderer.materials[l].shader = Shader.Find(obj.transform.GetChild(i).transform.GetChild(k).renderer.material.shader.name);
+							obj.transform.GetChild(i).transform.GetChild(k).renderer.materials[l].shader = Shader.Find(obj.transform.GetChild(i).transform.GetChild(k).renderer.materials[l].shader.name);
 						}
 					}
 				}
