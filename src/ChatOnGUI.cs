@@ -24,6 +24,11 @@ public class ChatOnGUI : MonoBehaviour {
 		client = new Client( PORT, IP) ;
 		client.Work() ;
 	}
+
+	void OnDestroy()
+	{
+		if( client != null) client.Close() ;
+	}
 	
 	// 화면에 표시할 사용자 인터페이스 그리기
 	void OnGUI()

@@ -37,6 +37,7 @@ public class Client : MonoBehaviour
 	{
 		// 메시지를 메세지를 받는 스레드 시작
 		Thread thread = new Thread( Reader ) ;
+		thread.IsBackground = true ;
 		thread.Start() ;
 
 	}
@@ -54,13 +55,14 @@ public class Client : MonoBehaviour
 
 		// Raw UTF-8 with no length prefix or delimiter between messages.
 		byte[] buf = Encoding.UTF8.GetBytes( message.ToCharArray()) ;
+		if( client == null || !client.Connected) return ;
 		client.GetStream().Write( buf, 0, buf.Length) ;
 	}
 	
 	static void Reader()
 	{
-		// Runs on the worker thread with no exit condition.
-		while(true)
+		// Runs on the worker thread until the connection is closed.
+		while( client != null && client.Connected)
 		{
 			NetworkStream stream = client.GetStream() ;
 			List<byte> lstBuf = new List<byte>() ;
@@ -80,6 +82,15 @@ public class Client : MonoBehaviour
 			}
 		}
 		
+	}
+	
+	// Called by the owner at its destroy: a Client made with new gets no OnDestroy of its own.
+	public void Close()
+	{
+		if( client != null)
+		{
+			client.Close() ;
+		}
 	}
 	
 	/// <summary>
