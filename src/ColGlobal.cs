@@ -697,11 +697,11 @@ public class ColGlobal : MonoBehaviour {
 		{
 			go.transform.parent = My_Position.transform;
 			go.name = "MY_" + (Count).ToString();
-			// Insert shifts later entries right rather than overwriting, so each creature adds one
-			// element. Slot pos-1 holds the creature and the null padding added in Start moves
-			// behind it. deployObject and setDestination map list index i to the position child
-			// named i+1.
-			M_Cre.Insert(pvpData.pos - 1, go.gameObject);
+			// The creature overwrites slot pos-1 of the null padding added in Start, so arrival
+			// order does not move other creatures. deployObject and setDestination map list index
+			// i to the position child named i+1.
+			while (M_Cre.Count < pvpData.pos) M_Cre.Add(null);
+			M_Cre[pvpData.pos - 1] = go.gameObject;
 			
 			go.tag = "Pet";
 			// The HUD slot follows spawn order (Count), not pos. The HUD list needs at least as
@@ -715,7 +715,8 @@ public class ColGlobal : MonoBehaviour {
 		{
 			go.transform.parent = Em_Position.transform;
 			go.name = "EM_" + (Count).ToString();
-			E_Cre.Insert(pvpData.pos - 1, go.gameObject);
+			while (E_Cre.Count < pvpData.pos) E_Cre.Add(null);
+			E_Cre[pvpData.pos - 1] = go.gameObject;
 			
 			go.tag = "Monster";
 
