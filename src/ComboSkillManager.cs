@@ -277,6 +277,7 @@ public class ComboSkillManager : Singleton<ComboSkillManager> {
 	public UILabel lbRecom;
 
 	List<int> showList		= new List<int>();
+	Coroutine recomLoop;
 	public void ShowRecomPopup() {
 		if(recomPopup == null) return;
 		if(Global.IS_SHOW_RECOMMEND_COMBOLIST == false){
@@ -285,8 +286,8 @@ public class ComboSkillManager : Singleton<ComboSkillManager> {
 		}
 
 		MakeList();
-		StopCoroutine(loopPopup());
-		StartCoroutine(loopPopup());
+		if(recomLoop != null) StopCoroutine(recomLoop);
+		recomLoop = StartCoroutine(loopPopup());
 	}
 
 	readonly int LOOP_MAX = 5;
@@ -424,7 +425,8 @@ public class ComboSkillManager : Singleton<ComboSkillManager> {
 
 	void CloseRecomPopup() {
 		if(recomPopup == null) return;
-		StopCoroutine(loopPopup());
+		if(recomLoop != null) StopCoroutine(recomLoop);
+		recomLoop = null;
 		recomPopup.SetActive(false);
 	}
 }
