@@ -229,6 +229,8 @@ public class ConditionCreature : Singleton<ConditionCreature>
                 Line.SetActive(false);
                 string msgStr4 = LanguageManager.Instance.GetTextValue("code.86");
                 MsgBox.show(msgStr4, "null");
+                UpdateCreatureInven.CreEvolutionIndex = 0;
+                Util.SetButtonEnable(UIManager.UI.UI_CreStrengthenView.transform.FindChild("Btn_Strengthen").gameObject, UIManager.UI.UI_CreStrengthenView.transform.FindChild("Btn_Strengthen/Sprite").GetComponent<UISprite>(), false);
             }
             else
             {
