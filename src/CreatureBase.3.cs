@@ -500,6 +500,12 @@ public partial class CreatureBase : EffectMaker
         // AngryFullTime keeps the starting duration so get_angryTimeRate can report the remaining
         // fraction, e.g. 3 of 10 seconds left gives 0.3.
         AngryFullTime = AngryTime;
+        // A recast during rage replaces that rage's aura; a first rage keeps an aura it did not
+        // make, such as the arena's team aura.
+        if (bIs_Angry && null != ANG_AURA)
+        {
+            Destroy(ANG_AURA);
+        }
         bIs_Angry = true;
 		// Rage doubles attack and move speed for the same duration through their own buff timers,
 		// which end on their own schedule.
