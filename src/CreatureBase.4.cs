@@ -366,6 +366,7 @@ public partial class CreatureBase : EffectMaker
 	{
 		add_Buff(SKILL_OPTION.HIDE, in_eff);
 
+		bool timerRunning = HideTime != 0;
 		if (HideTime == 0)
 		{
 			StartCoroutine(Hide());
@@ -375,7 +376,12 @@ public partial class CreatureBase : EffectMaker
 		BattleMessageMake(skilldata);
 
 		// bIs_Hide is already true, so this halves the current speed. For example, 4 becomes 2.
-		set_agentSpeed(agent.speed);
+		// Each Hide timer halves the speed once and doubles it once at its end, so a recast that
+		// starts no timer keeps the halved speed.
+		if (timerRunning == false)
+		{
+			set_agentSpeed(agent.speed);
+		}
 		// The hide shader is chosen only when the angry state is off, because changeShader gives
 		// anger priority.
 		changeShader();
