@@ -626,6 +626,7 @@ public partial class CreatureBase : EffectMaker
     }
 
     public virtual string get_sceneTag() { return string.Empty; }
+    private GameObject m_arcAimPoint;
     public void ArcObj() //쏘는 오브젝트 스크립트가 아크인 경우
     {
         if (Throws == null || Throws.Length == 0)
@@ -677,8 +678,14 @@ public partial class CreatureBase : EffectMaker
 
         DelegateFunc_targetPos TargetgetPosFunc = delegate(Transform in_trans)
         {
-            Transform trk = in_trans;
-            trk.localPosition += new Vector3(0, 0, NANTA_STOP_DIST);
+            if (m_arcAimPoint == null)
+            {
+                m_arcAimPoint = new GameObject("ArcAimPoint");
+            }
+            Transform trk = m_arcAimPoint.transform;
+            trk.parent = in_trans.parent;
+            trk.localPosition = in_trans.localPosition + new Vector3(0, 0, NANTA_STOP_DIST);
+            trk.localRotation = in_trans.localRotation;
             return trk;
         };
 
