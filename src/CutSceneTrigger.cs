@@ -93,7 +93,7 @@ public class CutSceneTrigger : MonoBehaviour
 		foreach(GameObject pet in DungeonGlobal.Pets)
 		{
 			PETCTR p = pet.GetComponent<PETCTR>();
-			p.enabled = false;
+			p.agent.enabled = false;
 
 			pet.transform.rotation = effTarget.transform.rotation;
 			pet.transform.position = pos;
