@@ -4238,6 +4238,8 @@ public class DungeonGlobal : EffectMaker
 
         foreach (GameObject pet in Pets)
         {
+            if (pet == null)
+                continue;
             pet.GetComponent<PETCTR>().set_UI_BAR_active(false);
         }
 
