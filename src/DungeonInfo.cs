@@ -10,6 +10,7 @@ public class DungeonInfo : MonoBehaviour {
 	private UILabel Mapname;
 	private UILabel Character;
 	private UILabel Pet;
+	private string CharacterBaseText;
 	void Start()
 	{
 		if (FpsView.INFOVIEW )
@@ -18,6 +19,7 @@ public class DungeonInfo : MonoBehaviour {
 			Mapname.text = DungeonGlobal.D_GLOBAL.Mapname;
 
 			Character = this.transform.FindChild("Character").GetComponent<UILabel>();
+			CharacterBaseText = Character.text;
 			Pet = this.transform.FindChild("Pet").GetComponent<UILabel>();
 			Pet.text = string.Empty;
 			StartCoroutine(PetNameSetting());
@@ -28,14 +30,15 @@ public class DungeonInfo : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Runs every physics step and appends to Character.text each time without resetting it, so the
-	/// label grows for as long as the stage runs.
+	/// Runs every physics step, restores Character.text to its initial text and then appends the
+	/// current details to it.
 	/// </summary>
 	void FixedUpdate()
 	{
 		if(DungeonGlobal.P_CTR == null)
 			return;
 
+		Character.text = CharacterBaseText;
 		CharJobData cjd = Singleton<WorldData>.Instance.m_playerData.m_charData.GetCurJobData();
 		// A strengthen level of 0 is left off the label; weapon, armor and gem are each read from
 		// the current job's equipped item.
