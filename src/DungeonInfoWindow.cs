@@ -122,6 +122,12 @@ public class DungeonInfoWindow : MonoBehaviour
 			}
 		}
 
+		for (int i = itemCount; i < 8 && i < objReward.Length; i++) {
+			if (objReward [i] != null) {
+				objReward [i].SetActive (false);
+			}
+		}
+
 		if (lbRequireEnergy != null) {
 			lbRequireEnergy.text = string.Format("-{0}", WMData.MLT_UseEng);
 		}
