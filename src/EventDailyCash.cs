@@ -21,6 +21,8 @@ public class EventDailyCash : MonoBehaviour
 
     PlayerData playerData;
 
+    bool m_claimPending;
+
     public void Init()
     {
         m_transfom = transform;
@@ -38,7 +40,7 @@ public class EventDailyCash : MonoBehaviour
     {
         // Nothing runs without an active package; while the box is already open the state stays as
         // it is until it is clicked.
-        if (playerData.DailycashPackageIndex != 0 && !playerData.DailycashPackageAccept)
+        if (playerData.DailycashPackageIndex != 0 && !playerData.DailycashPackageAccept && !m_claimPending)
         {
             if (playerData.DailycashRemainCount <= 0)
             {
@@ -84,6 +86,11 @@ public class EventDailyCash : MonoBehaviour
             else
                 FirstUI();
         }
+    }
+    void OnDisable()
+    {
+        // A claim coroutine stops with the object, so the box is allowed to open again.
+        m_claimPending = false;
     }
     void FirstUI()
     {
@@ -146,6 +153,7 @@ public class EventDailyCash : MonoBehaviour
             // Cleared before the request so a second tap cannot send another claim while the first
             // is pending.
             playerData.DailycashPackageAccept = false;
+            m_claimPending = true;
             StartCoroutine(SendUseDailyCashBox());
         }
         else
@@ -158,6 +166,7 @@ public class EventDailyCash : MonoBehaviour
     {
         ResponseData r = new ResponseData();
         yield return StartCoroutine(Singleton<NetworkConnect>.Instance.nExecute(netURL.OTHER_GETDAILYCASH2, r, null, false));
+        m_claimPending = false;
         JSONNode info = r.node;
         int err = r.responseCode;
 
