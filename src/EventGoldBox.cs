@@ -21,6 +21,9 @@ public class EventGoldBox : MonoBehaviour
         
     private bool m_isOpened = false;
 
+    // 요청 응답 대기중
+    private bool m_isRequesting = false;
+
     private int m_minute = 0;
     private int m_second = 0;
 
@@ -181,12 +184,23 @@ public class EventGoldBox : MonoBehaviour
         }
     }
 
+    void OnDisable()
+    {
+        m_isRequesting = false;
+    }
+
     public void OnClickGoldBox()
     {
+        if (m_isRequesting)
+        {
+            return;
+        }
+
         if (m_isOpened)
         {
             // 가만있어도 계속 못열도록
             m_isOpened = false;
+            m_isRequesting = true;
             StartCoroutine(SendUseGoldBox());
         }
         else
@@ -214,6 +228,7 @@ public class EventGoldBox : MonoBehaviour
         // API 처리 사용
         ResponseData r = new ResponseData();
         yield return StartCoroutine(Singleton<NetworkConnect>.Instance.nExecute(netURL.OTHER_GETGOLDBOX, r));
+        m_isRequesting = false;
 
         var info = r.node;
         int err = r.responseCode;
