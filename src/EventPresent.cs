@@ -409,6 +409,7 @@ public class EventPresent : Singleton<EventPresent>
 
             // Claims run one after another and the first failure stops the loop, so gifts already
             // claimed stay claimed.
+            p.success = false;
             yield return StartCoroutine(OnClickReceivePresent(t.FindChild("BG_SENDER/Icon").gameObject, p));
             
             if ( p.success == false )
