@@ -70,9 +70,9 @@ public class EventRightButton : MonoBehaviour {
 
     public void showHotTime()
     {
-        // Adds the handler on every call, so repeated opens stack up extra closeHotTime calls on
-        // the Dark button.
-        obj_HotTime.transform.FindChild("Dark").GetComponent<UIButton>().onClick.Add(new EventDelegate(this, "closeHotTime"));
+        // Adds the handler only if it is not already there, so repeated opens keep a single
+        // closeHotTime call on the Dark button.
+        EventDelegate.Add(obj_HotTime.transform.FindChild("Dark").GetComponent<UIButton>().onClick, new EventDelegate(this, "closeHotTime"));
         m_uiinfo = setData(obj_HotTime, Define.Define.layer_SYSTEM, string.Empty, this.gameObject, "closeHotTime", false);
         BackgroundManager.SetdicBS(m_uiinfo, false, true);
     }

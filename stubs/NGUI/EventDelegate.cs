@@ -30,6 +30,12 @@ public class EventDelegate
 		if (method != null) method.Invoke(mTarget, null);
 	}
 
+	/// <summary>Adds the delegate to the list unless one for the same method or callback is there.</summary>
+	static public void Add(List<EventDelegate> list, EventDelegate del)
+	{
+		if (!list.Exists(d => d.mTarget == del.mTarget && d.mMethodName == del.mMethodName && d.mCallback == del.mCallback)) list.Add(del);
+	}
+
 	static public void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
