@@ -146,8 +146,8 @@ public class EventSecret : MonoBehaviour
             myData.clearFlag = myDun["clear_flag"].AsInt == 1 ? true : false;
 
             // The player's own dungeon is inserted at the top, after the friend list was capped.
-            // With 20 friends this makes 21 entries, and the display loop below indexes
-            // itemList[20], which assumes itemList is longer than LIMIT_SHOW_LIST_LENGTH.
+            // With 20 friends this makes 21 entries, and the display loop below shows only the
+            // first LIMIT_SHOW_LIST_LENGTH of them.
             dungeonList.Insert(0, myData);
             enableDungeonOpenButton(false);
         }
@@ -161,6 +161,7 @@ public class EventSecret : MonoBehaviour
         if (dungeonList.Count > 0)
         {
             size = dungeonList.Count;
+            if (size > LIMIT_SHOW_LIST_LENGTH) size = LIMIT_SHOW_LIST_LENGTH;
             for (i = 0;i < size; i++)
             {
                 SecretDunData data = dungeonList[i];
