@@ -81,6 +81,7 @@ public class EventTrencend : MonoBehaviour
             Debug.LogError("Trencend Object is Null");
 
         PetItem InvenPetitem = Singleton<WorldData>.Instance.m_playerData.GetPetByDataIndex(UpdateCreatureInven.ClickCreatureIndex);
+        m_ableTrencend = false;
 
         // Costs are written into the shared window object and read again after the server call.
         // Strengthen 5 costs 1 stone and 450000 gold, up to 9 costing 15 stones and 750000. Any
@@ -112,9 +113,9 @@ public class EventTrencend : MonoBehaviour
         m_NeedStoneLabel.text = UIManager.UI.UI_CreTrecendWindow.m_needStone.ToString();
         m_priceLabel.text = UIManager.UI.UI_CreTrecendWindow.m_needPrice.ToString();
 
-        // Only a creature with Cre_Value 6, strengthen at least 5 and level exactly 50 gets the
+        // Only a creature with Cre_Value 6, strengthen from 5 to 9 and level exactly 50 gets the
         // preview; anything else falls through to a message.
-        if (InvenPetitem.petData.Cre_Value == 6 && InvenPetitem.Strengthen >= 5 && InvenPetitem.Level == 50)
+        if (InvenPetitem.petData.Cre_Value == 6 && InvenPetitem.Strengthen >= 5 && InvenPetitem.Strengthen < 10 && InvenPetitem.Level == 50)
         {
             List<InvenData> itemlist = Singleton<WorldData>.Instance.m_playerData.GetItemList();
 
