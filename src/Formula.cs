@@ -374,6 +374,10 @@ public class Formula
         float attackSpeed = creData.AttackSpeed;
         // An item index that matches no inventory entry is expected to give null, which
         // AddAbilityFromEquipItem treats as adding nothing.
+        if (playerData == null)
+        {
+            playerData = Singleton<WorldData>.Instance.m_playerData;
+        }
         InvenData invenItemByDataIndex = playerData.GetInvenItemByDataIndex(creData.GetItemDBIndex(ITEM_EQUIP_TYPE.WEAPON));
         gameAbility = Formula.AddAbilityFromEquipItem(gameAbility, invenItemByDataIndex);
         invenItemByDataIndex = playerData.GetInvenItemByDataIndex(creData.GetItemDBIndex(ITEM_EQUIP_TYPE.ARMOR));
