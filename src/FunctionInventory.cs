@@ -325,11 +325,14 @@ public class FunctionInventory : MonoBehaviour {
 
     public void InventoryOfEquip()
     {
-        // When coming from the material tab, the filter is reset to all equipment and the popup
-        // list is forced back to its first entry. Otherwise the current equipment sub-filter is
-        // kept.
-        if (FILINVEN == Define.BtnFil_Inven.FIL_MATERIAL)   FILINVEN = Define.BtnFil_Inven.FIL_EQUIPALL;
-        Inven_ListPopup.transform.FindChild("PopupList").GetComponent<UIPopupList>().value = Inven_ListPopup.transform.FindChild("PopupList").GetComponent<UIPopupList>().items[0];
+        // When coming from the material or all tab, the filter is reset to all equipment and the
+        // popup list is forced back to its first entry. Otherwise the current equipment sub-filter
+        // is kept.
+        if (FILINVEN == Define.BtnFil_Inven.FIL_MATERIAL || FILINVEN == Define.BtnFil_Inven.FIL_NONE)
+        {
+            FILINVEN = Define.BtnFil_Inven.FIL_EQUIPALL;
+            Inven_ListPopup.transform.FindChild("PopupList").GetComponent<UIPopupList>().value = Inven_ListPopup.transform.FindChild("PopupList").GetComponent<UIPopupList>().items[0];
+        }
         _ItemInventoryTap = ItemInventoryTap.Tap_Equip;
         ButtonStateChange(false, true, false);
         InventoryCommon();
@@ -754,6 +757,7 @@ public class FunctionInventory : MonoBehaviour {
 
     void StrInit() {
 
+        MaterialIndex = 0;
         ItemStrengthenUI.transform.FindChild("Str_Material/ItemInfo/Slot").GetComponent<EventSlot>().ResetUI();
         ItemStrengthenUI.transform.FindChild("Str_Material/Name").GetComponent<UILabel>().text = string.Empty;
         ItemStrengthenUI.transform.FindChild("Str_Material/Value").GetComponent<UILabel>().text = string.Empty;
@@ -1514,6 +1518,7 @@ public class FunctionInventory : MonoBehaviour {
                 Effect3.transform.localPosition = Vector3.zero;
                 Effect3.transform.localScale = Vector3.one;
                 yield return new WaitForSeconds(2.5f);
+                Destroy(Effect3);
                 UIManager.UI.ItemEvolutionDirct.SetActive(false);
 
                 Singleton<WorldData>.Instance.m_playerData.Gold = temp["upgrade_info"]["GarmunMoney"].AsInt;
