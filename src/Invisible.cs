@@ -14,6 +14,12 @@ public class Invisible : MonoBehaviour {
 	
 	void Update ()
 	{
+		if(player == null)
+		{
+			player = DungeonGlobal.P_CTR;
+			if(player == null)
+				return;
+		}
 		// Keeps the trigger 5 units behind the player on z so walls between player and camera get
 		// hit.
 		Vector3 posi = new Vector3(player.transform.position.x, transform.position.y, player.transform.position.z - 5);
