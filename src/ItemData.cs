@@ -90,11 +90,12 @@ public class CharJobData : CreatureData
 
 	public JobData GetXmlData()
 	{
-		// This branch returns grade 6 data without setting curJobData, so GetSkillIndex then reads
-		// whatever curJobData was cached before.
+		// This branch returns grade 6 data and also stores it in curJobData, so GetSkillIndex
+		// reads the same row.
 		if(Global.DungeonIndex == 0 && DungeonGlobal.D_GLOBAL)
 		{
-			return Singleton<XMLSingleton>.Instance.FindJobData(JobIndex, 6);
+			curJobData = Singleton<XMLSingleton>.Instance.FindJobData(JobIndex, 6);
+			return curJobData;
 		}
 		if(isHaved)
 		{
