@@ -312,6 +312,9 @@ public class ItemEquipWindow : WindowBase{
 				// local slot follows the item table.
 				InvenData itemData = Singleton<WorldData>.Instance.m_playerData.GetInvenItemByDataIndex(UpdateItemInven.EquipClickIndex);
 				WORLD_DEFINE.ITEM_EQUIP_TYPE equipType = GetEquipType(itemData.itemData.kind);
+				InvenData oldItem = Singleton<WorldData>.Instance.m_playerData.GetInvenItemByDataIndex(cr.GetItemDBIndex(equipType));
+				if(oldItem != null && oldItem != itemData)
+					oldItem.ItemPos = WORLD_DEFINE.ITEM_EQUIP_POS.NONE;
 				cr.AddItemDBIndex(equipType, UpdateItemInven.EquipClickIndex);
 				itemData.ItemPos = equipPos;
 			
