@@ -152,22 +152,27 @@ public class ItemSend : MonoBehaviour {
 		int uCode = 1;
 		
 		
-		int len = userList.Count;
-		int itemLen = L_ItemData.Count;
+		List<int> users = new List<int>(userList);
+		List<s_sendItem> items = new List<s_sendItem>(L_ItemData);
+		int len = users.Count;
+		int itemLen = items.Count;
 		
 		// Sends every item to every user one request at a time, e.g. 3 users times 2 items gives 6
 		// requests.
 		for(int i = 0; i < len ; i++) {
-			uCode = userList[i];
+			uCode = users[i];
 			
 			for(int j = 0;j<itemLen;j++) {
-				s_sendItem data = L_ItemData[j];
+				s_sendItem data = items[j];
 				yield return StartCoroutine(Send(uCode,data.itemIdx, data.Amount));
 			}
 		}
 		
-		// The user list is emptied after sending, so Calculate must run again before another send.
-		userList.Clear();
+		// The user list is emptied after sending, so Calculate must run again before another send,
+		// unless Calculate already ran again while sending.
+		if(!isCalculated) {
+			userList.Clear();
+		}
 		
 		StrResult = "발송 완료!";
 		
