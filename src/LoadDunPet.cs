@@ -39,10 +39,8 @@ public class LoadDunPet : EffectMaker
             }
         }
 
-        // CHECK is never reset to false here, so once a pet has been shown, later calls still take
-        // the display branch.
-        if (Pets[CheckNum] != null)
-            CHECK = true;
+        // CHECK follows the current slot on every call, so an emptied slot hides the widget again.
+        CHECK = Pets[CheckNum] != null;
 
         if (!CHECK)//데이터 없으면 출력안함
         {
@@ -72,8 +70,11 @@ public class LoadDunPet : EffectMaker
                 // player.
                 pet = CDNLoadManager.CreateModel( temPetData.Cre_Model, DungeonGlobal.Player != null ? DungeonGlobal.Player.transform.position : Vector3.zero
                                                                                 , DungeonGlobal.Player != null ? DungeonGlobal.Player.transform.rotation : Quaternion.Euler(0, 0, 0) );
-                pet.transform.localRotation = DungeonGlobal.Player.transform.rotation;
-                pet.transform.localPosition = DungeonGlobal.Player.transform.position;
+                if (DungeonGlobal.Player != null)
+                {
+                    pet.transform.localRotation = DungeonGlobal.Player.transform.rotation;
+                    pet.transform.localPosition = DungeonGlobal.Player.transform.position;
+                }
             }
             else
             {
