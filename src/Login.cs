@@ -125,6 +125,7 @@ public class Login : MonoBehaviour {
         }
         lbVersion.text = BuildDefine.BundleVersion + "(" + BuildDefine.BuildTime + ")Scene:" + DunCallSample.NetVersion + "\nlanguage:" + language + "\nServer:"  +serverIdx;
 
+        OptionSelectHandler.instance.OnComplete -= CheckConfig;
         OptionSelectHandler.instance.OnComplete += CheckConfig;
 
         if (serverIdx == 0 || string.IsNullOrEmpty(locale))
@@ -170,6 +171,7 @@ public class Login : MonoBehaviour {
     void InitGooglePlay()
     {
         GameDebug.Log("Login.InitGooglePlay");
+        GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
         GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
     }
 
