@@ -414,7 +414,7 @@ public class MonScript : CreatureDun {
 	{
 		// A boss in a boss dungeon never has its ring turned off. Only requests to activate it
 		// fall through to the code below.
-		if( in_active == true &&
+		if( in_active == false &&
 			agent.name == Define.Define.str_BOSS &&
 			DungeonGlobal.m_gDunType == Define.DungeonType.BOSS )
 		{
@@ -1204,8 +1204,8 @@ public class MonScript : CreatureDun {
                     AniDelay = agent.animation.GetClip(in_aniNum).length;
                 }
                 SKILL = true;
-				StartCoroutine(SkillDelay());
 				Delay = in_skillDelay;
+				StartCoroutine(SkillDelay());
                 StartTime = Time.time;
                 UpdateTime = DungeonGlobal.Monster_DelayTime + AniDelay;
 				STATE = MON_STATE.Attack;
@@ -2006,7 +2006,7 @@ public class MonScript : CreatureDun {
         {
             float imm_time = check_IMM_HALFTIME(time);
 
-            base.FreezeStart(time, skilldata, in_eff);
+            base.FreezeStart(imm_time, skilldata, in_eff);
         }
     }
     /// <summary>
@@ -2097,7 +2097,7 @@ public class MonScript : CreatureDun {
             {
                 float imm_time = check_IMM_HALFTIME(time);
 
-                base.StunStart(time, skilldata, in_eff);
+                base.StunStart(imm_time, skilldata, in_eff);
             }
         }
     }
