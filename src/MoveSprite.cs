@@ -27,6 +27,10 @@ public class MoveSprite : MonoBehaviour
         // Resets position and scale before each move so the sprite can be reused.
         transform.position = orgPos;
         transform.localScale = Vector3.one;
+        if (spriteIcon != null)
+        {
+            spriteIcon.enabled = true;
+        }
 
         // The scale goes from startScale to in_scale, yet the line above sets scale to one; when
         // the two differ, the scale jumps at the first step.
