@@ -251,9 +251,9 @@ public class NewTutorialManger : MonoBehaviour
                             if (category == XMLSingleton.AllMapList[i].MLT_Index)
                             {
                                 // Maps a world map index to the entry just before it in
-                                // AllMapList. If the match is the first entry, i - 1 is -1 and the
-                                // list indexer throws.
-                                category = (uint)XMLSingleton.AllMapList[i - 1].MLT_Index;
+                                // AllMapList. The first entry has no predecessor and is kept as is.
+                                if (i > 0)
+                                    category = (uint)XMLSingleton.AllMapList[i - 1].MLT_Index;
                                 break;
                             }
                         }
