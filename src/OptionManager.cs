@@ -106,8 +106,8 @@ public class OptionManager : MonoBehaviour
         // Toggles must show the loaded values before SetOptionData reads them back into the
         // globals.
         SetBtnSelected();
-        // The frame toggle is not applied here, so the frame limit and shader stay as they are
-        // until the toggle changes.
+        // The frame toggle is applied here too, so the frame limit and shader follow the saved
+        // choice.
         SetOptionData();
         OnClickPage0();
 
@@ -142,6 +142,7 @@ public class OptionManager : MonoBehaviour
         // 옵션의 변경에 따른 처리 메소드를 호출한다.
         // 이제는 함수안에서 controller 의 체크박스를 컨트롤하지 않기 때문에 중복처리를 방지할수 있다. 
         // 이제 setBtnSelected 에서 arrSettingData 를 이용하여 이전 설정을 보여준다.
+        OnChangeLimitFrame();
         OnChangeAllowPush();
         OnChangeOnBGM();
         OnChangeRecommendComboList();
