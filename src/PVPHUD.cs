@@ -84,9 +84,8 @@ public class PVPHUD : MonoBehaviour
             return;
 
         this.currentMP = mp;
-        // This writes the same slider as health, dividing by maxMP, which only ever holds its
-        // initial value of 1.
-        this.hpBar.value = (float)this.currentMP / (float)this.maxMP;
+        this.maxMP = maxmp;
+        // The HUD has no mana bar, so mana is only stored and the health slider is left alone.
     }
 
     public void SetHud(string iconName, int hp, int level, int rank, int capa)
