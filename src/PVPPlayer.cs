@@ -453,11 +453,10 @@ public class PVPPlayer : CreatureCol {
 									{
 										GameUtils.GameDebug.Log("콤보스킬 캐스팅");
 										
-										// When the combo's index is in the list, the cast tries
-										// the slot after it, so the combo is read as a 1-based
-										// slot number: index 2 in the list gives useSkill(3),
-										// which is the combo case.
-										check_idx = find_idx + 1;
+										// When the combo's index is in the list, the cast uses
+										// skill number 3, which is the combo case, whatever its
+										// position in the list.
+										check_idx = 3;
 										
 										cast_success = useSkill(check_idx);
 										
