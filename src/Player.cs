@@ -2209,10 +2209,6 @@ public class Player : CreatureDun
                 CountAttProc(damage, att_dmg.attacker);
             }
 
-            // 던전 플레이 로그
-            Singleton<DungeonPlayLog>.Instance.ChangeValue
-            (this.POSITION, DUNGEON_PLAY_LOG_TYPE.SUMDAM, damage);
-
             UILabel retUiLabel = null;
 
             //데미지 출력
