@@ -12,6 +12,7 @@ public class PoPoAI : MonoBehaviour
     NavMeshAgent navMeshAgent;
 
     bool TargetMove;
+    bool Waiting;
 
     string Ani;
     string Motion = "09";
@@ -51,6 +52,11 @@ public class PoPoAI : MonoBehaviour
 		Global = GameObject.Find("Global").GetComponent<Global>();
     }
 
+    void OnEnable()
+    {
+        Waiting = false;
+    }
+
     // Update is called once per frame
     void Update()
     {
@@ -70,9 +76,12 @@ public class PoPoAI : MonoBehaviour
             }
             if (navMeshAgent.remainingDistance <= navMeshAgent.stoppingDistance)
             {
-                // Runs every frame while the agent is stopped, so several delay coroutines
-                // overlap; each sets TargetMove after two seconds.
-                StartCoroutine(DelayTime());
+                // Starts one delay coroutine per stop; it sets TargetMove after two seconds.
+                if (!Waiting && !TargetMove)
+                {
+                    Waiting = true;
+                    StartCoroutine(DelayTime());
+                }
             }
             else
             {
@@ -100,5 +109,6 @@ public class PoPoAI : MonoBehaviour
         navMeshAgent.animation.CrossFade(Motion);  // 기본
         yield return new WaitForSeconds(2.0f);
         this.TargetMove = true;
+        this.Waiting = false;
     }
 }
