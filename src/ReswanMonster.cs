@@ -486,7 +486,7 @@ public class ReswanMonster : MonLoadBase
         
         if(DunCallSample._VerCDN)
 		{
-			if(BossPosition != null)
+			if(BossPosition != null && BOSSData != null)
 			{
 				// Boss setup assumes BOSSData and BOSSMODEL were set in Start; the NavMeshAgent is
 				// disabled, presumably for placement at BossPosition.
