@@ -22,7 +22,7 @@ public class SChecker
         DateTime cmpTime = DateTime.Parse(strServerTime);
         // Logs when the adjusted device clock differs from the given server time by more than
         // checkSec seconds either way.
-        TimeSpan ts = DateTime.Now.AddHours((double)defHour) - cmpTime;
+        TimeSpan ts = DateTime.Now.AddHours(-(double)defHour) - cmpTime;
 
         if (ts.TotalSeconds > checkSec || ts.TotalSeconds < -checkSec)
         {
@@ -33,6 +33,6 @@ public class SChecker
 
     public static DateTime getNow()
     {
-        return DateTime.Now.AddHours((double)defHour);
+        return DateTime.Now.AddHours(-(double)defHour);
     }
 }
