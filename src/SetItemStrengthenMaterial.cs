@@ -137,7 +137,12 @@ public class SetItemStrengthenMaterial : MonoBehaviour
                 // Slot n is in row n/6 at child (n%6)+1, e.g. slot 13 is "ItemSlot2/OneInven_2".
                 int nIndex = nCnt / 6;
                 int nIndex2 = (nCnt % 6) + 1;
-                GameObject ItemSlot3 = transform.FindChild("ItemSlot" + nIndex + "/OneInven_" + nIndex2).gameObject;
+                Transform SlotTrans = transform.FindChild("ItemSlot" + nIndex + "/OneInven_" + nIndex2);
+                if (SlotTrans == null)
+                {
+                    continue;
+                }
+                GameObject ItemSlot3 = SlotTrans.gameObject;
                 ItemSlot3.GetComponent<InvenItemData>().ItemIndex = 0;
                 ItemSlot3.SetActive(false);
             }
@@ -249,10 +254,14 @@ public class SetItemStrengthenMaterial : MonoBehaviour
             FunctionInventory._FunctionInventory.ItemStrengthenUI.transform.FindChild("ListPopup/PopupList/ListLabel").GetComponent<UILabel>().text = LanguageManager.Instance.GetTextValue("code.308");
         }
 
-        // Unlike SetItemStrengthenAPI, this does not cap the count at SlotCount and does not check
-        // for missing rows.
+        // Like SetItemStrengthenAPI, this caps the count at SlotCount and skips rows that were
+        // never created when hiding unused slots.
         int MaxInvenNum = list_str.Count;
         int SlotNum = Singleton<WorldData>.Instance.m_playerData.m_itemInvenData.SlotCount;
+        if (MaxInvenNum > SlotNum)
+        {
+            MaxInvenNum = SlotNum;
+        }
         if (MaxInvenNum == 0)
         {
             GameUtils.GameDebug.Log("강화재료 아이템이 없습니다.");
@@ -260,7 +269,12 @@ public class SetItemStrengthenMaterial : MonoBehaviour
             {
                 int nIndex = nCnt / 6;
                 int nIndex2 = (nCnt % 6) + 1;
-                GameObject ItemSlot3 = transform.FindChild("ItemSlot" + nIndex + "/OneInven_" + nIndex2).gameObject;
+                Transform SlotTrans = transform.FindChild("ItemSlot" + nIndex + "/OneInven_" + nIndex2);
+                if (SlotTrans == null)
+                {
+                    continue;
+                }
+                GameObject ItemSlot3 = SlotTrans.gameObject;
                 ItemSlot3.SetActive(false);
             }
         }
@@ -280,7 +294,12 @@ public class SetItemStrengthenMaterial : MonoBehaviour
             {
                 int nIndex = nCnt / 6;
                 int nIndex2 = (nCnt % 6) + 1;
-                GameObject ItemSlot3 = transform.FindChild("ItemSlot" + nIndex + "/OneInven_" + nIndex2).gameObject;
+                Transform SlotTrans = transform.FindChild("ItemSlot" + nIndex + "/OneInven_" + nIndex2);
+                if (SlotTrans == null)
+                {
+                    continue;
+                }
+                GameObject ItemSlot3 = SlotTrans.gameObject;
                 ItemSlot3.SetActive(false);
             }
         }
