@@ -56,27 +56,27 @@ public class ShopSetTimer : MonoBehaviour
 		PlayerData m_pData = Singleton<WorldData>.Instance.m_playerData;
 		if(ItemIndex == 9000 && m_pData.NextCreatureCheckTime < 0)
 		{
-			ic_navi.SetActive(true);
+			if(ic_navi != null) ic_navi.SetActive(true);
 			m_pData.SetFreeMerchant(ItemIndex, true);
 		}
 		if(ItemIndex == 9101 && m_pData.NextItemCheckTime < 0)
 		{
-			ic_navi.SetActive(true);
+			if(ic_navi != null) ic_navi.SetActive(true);
 			m_pData.SetFreeMerchant(ItemIndex, true);
 		}
 		if(ItemIndex == 6101 && m_pData.NextGoldItemCheckTime < 0)
 		{
-			ic_navi.SetActive(true);
+			if(ic_navi != null) ic_navi.SetActive(true);
 			m_pData.SetFreeMerchant(ItemIndex, true);
 		}
 		if(ItemIndex == 6001 && m_pData.NextExpItemCheckTime < 0)
 		{
-			ic_navi.SetActive(true);
+			if(ic_navi != null) ic_navi.SetActive(true);
 			m_pData.SetFreeMerchant(ItemIndex, true);
 		}
 		if(ItemIndex == 6201 && m_pData.NextSpeedItemCheckTime < 0)
 		{
-			ic_navi.SetActive(true);
+			if(ic_navi != null) ic_navi.SetActive(true);
 			m_pData.SetFreeMerchant(ItemIndex, true);
 		}
 	}
@@ -153,7 +153,7 @@ public class ShopSetTimer : MonoBehaviour
 			}
 			else
 			{
-				ic_navi.SetActive(true);
+				if(ic_navi != null) ic_navi.SetActive(true);
 				lb_time.text = string.Empty;
 				lb_free.text = LanguageManager.Instance.GetTextValue("code.507");
 				PlayerData m_pData = Singleton<WorldData>.Instance.m_playerData;
