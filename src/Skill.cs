@@ -214,7 +214,7 @@ public class Skill : PlaySkill
 			for (int i = 1; i < cnt; ++i)
 			{
 				var eff = in_skData.SkillEffDic[(SkillData.SK_EFF_NUM)i];
-				if(eff.effType == 0)
+				if((eff == null) || (eff.effType == 0))
 					continue;
 
 				// This reads the SKData field rather than the in_skData argument, so the chain
