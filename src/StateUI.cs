@@ -56,7 +56,7 @@ public class StateUI : MonoBehaviour {
 
         int petCount = DungeonInCharacter.Pos - 2;
         // Too few Pet slots for the count means no layout is restored at all.
-        if (Pet.Length < petCount) return;
+        if (Pet.Length <= petCount) return;
         // The bound is inclusive, so petCount + 1 pet slots are restored, and this portrait then
         // takes slot petCount + 1.
         for (int i = 0; i <= petCount; ++i)
