@@ -178,13 +178,19 @@ public class JosaTranslator : TextTranslator {
 
     private char lastChar( string src, int index, int to ) {
         var i = index;
+        if( i < 0 ) {
+            return '\0';
+        }
         var c = src[i];
 
         while( i >= to ) {
             if( !_Ignores.Contains( c ) ) {
                 return c;
             }
-            c = src[--i];
+            if( --i < 0 ) {
+                break;
+            }
+            c = src[i];
         }
         return src[index];
     }
