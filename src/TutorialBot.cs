@@ -55,11 +55,11 @@ public class TutorialBot : Dungeon_Type_1_Bot
 		deck_decksetting_unit.posnum = 3;
 		deck_decksetting_unit.dataindex = l[1].DBIndex + string.Empty;
 		deck_decksetting_unit.Arrange();
-		yield return target.StartCoroutine(PlayAct(deck_getdeckstat_unit));
+		yield return target.StartCoroutine(PlayAct(deck_decksetting_unit));
 		deck_decksetting_unit.posnum = 4;
 		deck_decksetting_unit.dataindex = l[2].DBIndex + string.Empty;
 		deck_decksetting_unit.Arrange();
-		yield return target.StartCoroutine(PlayAct(deck_getdeckstat_unit));
+		yield return target.StartCoroutine(PlayAct(deck_decksetting_unit));
 
 		//	0x1000FF00 
 		deck_deckswitching_unit.dataindex = "char";
