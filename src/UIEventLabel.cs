@@ -21,11 +21,14 @@ public class UIEventLabel : MonoBehaviour {
 	#region -- RemoveMakeItem
 	public void RemoveMakeItem()
 	{
-		// Destroy is deferred to the end of the frame, so childCount does not change during this
-		// loop.
-		for(int i=0; i<EventMakeItem._EventMakeItem.MakeScrollView.transform.FindChild("UIGrid").childCount ; i++)
+		// Destroy is deferred to the end of the frame, so each child is detached first and the grid
+		// only holds the new entries when it repositions.
+		Transform tGrid = EventMakeItem._EventMakeItem.MakeScrollView.transform.FindChild("UIGrid");
+		for(int i = tGrid.childCount - 1; i >= 0; i--)
 		{
-			Destroy(EventMakeItem._EventMakeItem.MakeScrollView.transform.FindChild("UIGrid").GetChild(i).gameObject);
+			Transform tChild = tGrid.GetChild(i);
+			tChild.parent = null;
+			Destroy(tChild.gameObject);
 		}
 	}
 	#endregion
@@ -102,8 +105,8 @@ public class UIEventLabel : MonoBehaviour {
 
 	private void SetMakeFilterInfo(ProductionData pd)
 	{
-		// Each entry is parented to the grid; old entries are still present until the end of the
-		// frame because Destroy is deferred.
+		// Each entry is parented to the grid; RemoveMakeItem has already detached the old entries,
+		// so the grid holds only the new ones.
 		GameObject _Tmp = (GameObject)GameObject.Instantiate(EventMakeItem._EventMakeItem.Prefab_MakeItem) as GameObject;
 		
 		_Tmp.transform.parent              = EventMakeItem._EventMakeItem.MakeScrollView.transform.FindChild("UIGrid");
