@@ -60,7 +60,7 @@ public class UpdateCreatureInven : MonoBehaviour {
         // slot's detail card is reopened before the grid is refreshed.
         if (ClickCreatureIndex != 0) 
 		{
-			GameObject obj = getSlot(ClickCreatureIndex);
+			GameObject obj = getIDSlot(ClickCreatureIndex);
 			if (obj != null) 
 			{
 				OnClickCreatureIcon(obj);
@@ -317,7 +317,7 @@ public class UpdateCreatureInven : MonoBehaviour {
 			
 			// Slots from CreatureNum up to SlotCount are hidden and their ItemIndex is set to 0.
 			// Lookups such as getIDSlot and PetSellingAPI then treat that slot as empty.
-			for (int i = CreatureNum; i < SlotCount; i++) 
+			for (int i = CreatureNum; i < SlotCount && i < CreatureInfoList.Count; i++) 
             {
                 CreatureInfoList[i].Obj.SetActive(false);
             	CreatureInfoList[i].Obj.GetComponent<InvenItemData>().ItemIndex = 0;
@@ -366,7 +366,7 @@ public class UpdateCreatureInven : MonoBehaviour {
                 CreatureInfoList[i].Ribon.gameObject.SetActive(flag);
                 CreatureInfoList[i].Obj.SetActive(true);
             }
-            for (int i = CreatureNum; i < SlotCount; i++) 
+            for (int i = CreatureNum; i < SlotCount && i < CreatureInfoList.Count; i++) 
             {
                 CreatureInfoList[i].Obj.SetActive(false);
             }
@@ -1085,8 +1085,7 @@ public class UpdateCreatureInven : MonoBehaviour {
 
     /// <summary>
     /// Unlike getIDSlot, this matches creIndex against the pet's TableIndex, not its DBIndex. It
-    /// returns the first slot holding a pet of that table entry. OnEnable calls it with
-    /// ClickCreatureIndex.
+    /// returns the first slot holding a pet of that table entry.
     /// </summary>
     public GameObject getSlot ( int creIndex)
     {
