@@ -280,7 +280,9 @@ public class UpdateItemInven : MonoBehaviour {
                     // are still needed are turned back on in the loop below.
                     if (SlotNum == 0)
                         SlotNum = 1;
-                    Equip_ItemGrid.transform.FindChild("ItemSlot" + SlotNum).gameObject.SetActive(false);
+                    Transform SlotRow = Equip_ItemGrid.transform.FindChild("ItemSlot" + SlotNum);
+                    if (SlotRow != null)
+                        SlotRow.gameObject.SetActive(false);
                 }
 
             // 리스트가 꽉차여 있을때는 슬롯수와 리스트 수가 일치하니까 필터링 할때
