@@ -256,7 +256,7 @@ public class Util {
             @"\\u(?<value>[0-9a-f]{4})",
             match => {
                 var t = match.Groups["value"].Value;
-                return char.ConvertFromUtf32(int.Parse(t, System.Globalization.NumberStyles.HexNumber));
+                return ((char)int.Parse(t, System.Globalization.NumberStyles.HexNumber)).ToString();
             }
         );
     }
