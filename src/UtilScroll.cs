@@ -6,7 +6,7 @@ public class UtilScroll
     {
         if (sv.movement == UIScrollView.Movement.Vertical)
         {
-            float dragAmt = Mathf.Abs(obj.transform.localPosition.y) / ((childCount - 1) * grid.cellHeight);
+            float dragAmt = childCount > 1 ? Mathf.Abs(obj.transform.localPosition.y) / ((childCount - 1) * grid.cellHeight) : 0f;
 
             if (sv.verticalScrollBar != null)
                 sv.verticalScrollBar.value = dragAmt;
@@ -15,7 +15,7 @@ public class UtilScroll
         }
         else if (sv.movement == UIScrollView.Movement.Horizontal)
         {
-            float dragAmt = Mathf.Abs(obj.transform.localPosition.x) / ((childCount - 1) * grid.cellWidth);
+            float dragAmt = childCount > 1 ? Mathf.Abs(obj.transform.localPosition.x) / ((childCount - 1) * grid.cellWidth) : 0f;
 
             if (sv.horizontalScrollBar != null)
                 sv.horizontalScrollBar.value = dragAmt;
