@@ -88,10 +88,10 @@ public class WorldData : Singleton<WorldData> {
         }
 
         if (m_playerData.Energy < m_playerData.MaxEnergy) {
-            // A value of zero or less means no cycle is running. This tick only stamps the current
-            // time, and the next tick sees that time as already reached.
+            // A value of zero or less means no cycle is running. This tick only starts a cycle
+            // whose first point is due 300 s from now.
             if (m_playerData.NextEnergyCheckTime <= 0f) {
-                m_playerData.NextEnergyCheckTime = Time.realtimeSinceStartup;
+                m_playerData.NextEnergyCheckTime = Time.realtimeSinceStartup + 300f;
             }
             else {
                 float curTime = Time.realtimeSinceStartup;
@@ -101,9 +101,12 @@ public class WorldData : Singleton<WorldData> {
                     // 700 gives 2 + 1 = 3 energy.
                     int value = ((int)(gap / 300f)) + 1; //몫
 
-                    // There is no clamp to MaxEnergy here, so a large gap can push Energy above
-                    // the cap. The next tick then clears the clock.
+                    // Clamped to MaxEnergy, so a large gap cannot push Energy above the cap. The
+                    // next tick then clears the clock.
                     m_playerData.Energy += value;
+                    if (m_playerData.Energy > m_playerData.MaxEnergy) {
+                        m_playerData.Energy = m_playerData.MaxEnergy;
+                    }
                     // Keeps the leftover part of a period. Example: gap 700 leaves 100, so the
                     // next point is due 200 s from now, not 300.
                     m_playerData.NextEnergyCheckTime = curTime + 300f - gap % 300f;
@@ -125,7 +128,7 @@ public class WorldData : Singleton<WorldData> {
 
         if (m_playerData.GroupKey < 5) {
             if (m_playerData.NextGroupKeyCheckTime <= 0f) {
-                m_playerData.NextGroupKeyCheckTime = Time.realtimeSinceStartup;
+                m_playerData.NextGroupKeyCheckTime = Time.realtimeSinceStartup + 1800f;
             }
             else {
                 float curTime = Time.realtimeSinceStartup;
@@ -136,6 +139,9 @@ public class WorldData : Singleton<WorldData> {
                     int value = ((int)(gap / 1800f)) + 1; //몫
 
                     m_playerData.GroupKey += value;
+                    if (m_playerData.GroupKey > 5) {
+                        m_playerData.GroupKey = 5;
+                    }
                     // Keeps the leftover part of a period so partial progress is not lost between
                     // refills.
                     m_playerData.NextGroupKeyCheckTime = curTime + 1800f - gap % 1800f;
