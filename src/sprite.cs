@@ -75,10 +75,10 @@ public class sprite : MonoBehaviour {
             #endregion
 
             #region 4번칸
-            // Cell 4 uses the same offset as cell 1.
+            // Cell 4 is the bottom-left cell of the sheet.
             case 4: 
                 _texOffset.x = 0f;
-                _texOffset.y = 0.5f;
+                _texOffset.y = 0f;
                 break;
             #endregion
         }
