@@ -141,12 +141,15 @@ namespace BotList
 			JSONNode node = r.node;
 			int err = r.responseCode;
 			
-			// As in dungeon-in, every isOK response passes regardless of code; only a failed
-			// request throws.
+			// As in dungeon-in, an isOK response passes only with code 100 or 8281; any other code
+			// or a failed request throws.
 			if (r.isOK) {
 				switch (r.responseCode) {
 				case 100:
 				case 8281 :
+					break;
+				default:
+					Assert(r.responseCode + r.wwwText);
 					break;
 				}
 			}
