@@ -240,7 +240,7 @@ public class EventSecret : MonoBehaviour
             lbSelectDunName.text = wData.MLT_Name;
             // MLT_GetItem holds reward ids separated by '/'. Only the first 8 fill reward slots,
             // and objReward needs at least that many entries. An id of 0 hides its slot. Slots
-            // past the id count keep their earlier state.
+            // past the id count are hidden.
             string[] splitGet = wData.MLT_GetItem.Split('/');
 
             int length = splitGet.Length;
@@ -321,6 +321,12 @@ public class EventSecret : MonoBehaviour
                 // This runs even when the pet or item lookup failed, so the slot still carries the
                 // id and type.
                 spRewardObj.gameObject.GetComponent<ChildIndex>().SetData(_num, 0, type);
+            }
+
+            for (int i = length; i < 8 && i < objReward.Length; i++)
+            {
+                if (objReward[i] != null)
+                    objReward[i].SetActive(false);
             }
         }
     }
