@@ -16,6 +16,7 @@ public class EventPocketMoney : MonoBehaviour
     private GameObject m_effect;
     private UISprite m_pocketImage;
     private bool m_isOpened;
+    private bool m_isRequesting;
 
     /// <summary>
     /// Must run before Update, since Update uses m_effect and UpdateUI uses m_button and
@@ -112,6 +113,11 @@ public class EventPocketMoney : MonoBehaviour
         }
     }
 
+    void OnDisable()
+    {
+        m_isRequesting = false;
+    }
+
     public void OnClickPocket()
     {
         // Test mode sends the claim no matter what the open state is.
@@ -121,11 +127,17 @@ public class EventPocketMoney : MonoBehaviour
             return;
         }
 
+        if (m_isRequesting)
+        {
+            return;
+        }
+
         if (m_isOpened)
         {
             // Closes the pocket right away to block a double claim. Update may open it again on
-            // the next frame unless the server clears the accept flag.
+            // the next frame, but taps are ignored until the answer comes.
             m_isOpened = false;
+            m_isRequesting = true;
             StartCoroutine(SendUserPocketMoney());
         }
         else
@@ -139,6 +151,7 @@ public class EventPocketMoney : MonoBehaviour
     {
         ResponseData r = new ResponseData();
         yield return StartCoroutine(Singleton<NetworkConnect>.Instance.nExecute(netURL.OTHER_GETNEWPOCKETMONEY, r));
+        m_isRequesting = false;
 
         var info = r.node;
         int err = r.responseCode;
