@@ -300,7 +300,7 @@ public class EventMakeItem : MonoBehaviour {
 				// Keeps the success effect on screen for 2.5 seconds before the result view
 				// replaces it.
 				yield return new WaitForSeconds(2.5f);
-				
+				Destroy(Text_Hatching);
 				UIManager.UI.ItemEvolutionDirct.SetActive(false);
 				// Gold is overwritten with the server's value instead of subtracting the recipe
 				// cost locally.
