@@ -168,6 +168,7 @@ public class StatGuageWindow : WindowBase
         text_suc.transform.localScale = Vector3.one;
 
         yield return new WaitForSeconds(2.5f);
+        Destroy(text_suc);
         UIManager.UI.ItemEvolutionDirct.SetActive(false);
     }
 
