@@ -1128,10 +1128,6 @@ public class PETCTR : CreatureDun
             if (!a_dmg.isCounterAttack && a_dmg.attacker != null)
                 CountAttProc(dmg, a_dmg.attacker);
 
-            // Damage is logged here and again after NOW_HP is reduced, so each hit adds to SUMDAM
-            // twice.
-            Singleton<DungeonPlayLog>.Instance.ChangeValue(POSITION, DUNGEON_PLAY_LOG_TYPE.SUMDAM, (int)dmg);
-
             Vector3 screenPos = Camera.main.WorldToViewportPoint(agent.transform.position);
             Vector3 pos_v3 = DungeonGlobal.GuiCamera.ViewportToWorldPoint(screenPos);
             float pos_x = UnityEngine.Random.Range(-0.08f, 0.08f);
