@@ -99,6 +99,23 @@ public partial class VillageTests
 	}
 
 	[Fact]
+	public void APetRefusedAsEvolutionMaterialIsNotSentInPlaceOfTheOneChosenBefore()
+	{
+		OpenRoster(PetList("[{\"id\":31,\"PetIndex\":227,\"PetLevel\":15,\"PetExp\":0,\"Strengthen\":5,\"StrengthenPoint\":0},{\"id\":32,\"PetIndex\":138,\"PetLevel\":15,\"PetExp\":0,\"Strengthen\":5,\"StrengthenPoint\":0},{\"id\":35,\"PetIndex\":301,\"PetLevel\":15,\"PetExp\":0,\"Strengthen\":5,\"StrengthenPoint\":0}]",
+			endpoint => null));
+		PickPet(31, "Btn_Evolution");
+		PickMaterial(32);
+		PickMaterial(35);
+		Assert.Equal(Text("code.86"), Label("/Popup/MsgBox/Box/Message"));
+		Click("/Popup/MsgBox/Box/BtnConfirm");
+		Click(Action + "Btn_Strengthen");
+		Click("/Popup/MsgBox/Box/BtnYes");
+		Host.Run(5f);
+
+		Assert.Empty(server.Sent("PET_PETEVOLUTION"));
+	}
+
+	[Fact]
 	public void AGradeSixPetAtLevelFiftyIsTranscendedForItsStones()
 	{
 		OpenRoster(PetList("[{\"id\":41,\"PetIndex\":701,\"PetLevel\":50,\"PetExp\":0,\"Strengthen\":5,\"StrengthenPoint\":0}]",
