@@ -138,4 +138,21 @@ public partial class VillageTests
 		Assert.Equal("+6", Label(Anchor + "UIManager/CreTrecend/STR"));
 		Assert.Equal(Text("code.150"), Label(Anchor + "UIManager/CreTrecend/Dirct_Text/Label"));
 	}
+
+	[Fact]
+	public void ATranscendThatUsesTheLastStonesIsNotOfferedAgainWithoutStones()
+	{
+		OpenRoster(PetList("[{\"id\":41,\"PetIndex\":701,\"PetLevel\":50,\"PetExp\":0,\"Strengthen\":5,\"StrengthenPoint\":0}]",
+			endpoint => endpoint == "ITEM_SHOWMYINVENTORY" ? LocalServer.Answer(100, "[{\"DataIndex\":51,\"ItemIndex\":5003,\"Amount\":1}]")
+				: endpoint == "PET_PETTRENCEND" ? LocalServer.Answer(100, "{\"trencend_info\":{\"GarmunMoney\":50000},\"quest_info\":{\"isClear\":0}}") : null));
+		PickPet(41, "Btn_Over");
+		Click(Trencend + "Btn_Trencend");
+		Click("/Popup/MsgBox/Box/BtnYes");
+		Host.Run(4f);
+		Click(Anchor + "UIManager/CreTrecend/Btn_OK");
+
+		Click(Trencend + "Btn_Trencend");
+		Assert.Equal(Text("code.252"), Label("/Popup/MsgBox/Box/Message"));
+		Assert.Equal("PET_PETTRENCEND pet_index=41", server.Sent("PET_PETTRENCEND").Single());
+	}
 }
