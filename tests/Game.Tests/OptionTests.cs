@@ -47,6 +47,19 @@ public partial class VillageTests
 	}
 
 	[Fact]
+	public void ASavedLowFrameChoiceIsAppliedOnTheNextStartAndKeptWhenTheOptionsClose()
+	{
+		StartVillage(endpoint => LocalServer.Answer(100));
+		ConfigManager.writeConfigFile("0,1,1,1,1,1,1,", ConfigManager.CONFIG_LINE_DEFINE.OPTION);
+		Application.LoadLevel("POPOVillage");
+		Host.Run(3f);
+		Assert.Equal(OptionManager.LOW_FRAME_VALUE, Application.targetFrameRate);
+		Click(Anchor + "MainIconUI/Btn_Setting");
+		Click(Options + "Btn_Close");
+		Assert.Equal("0,1,1,1,1,1,1,", PlayerPrefs.GetString("OPTION"));
+	}
+
+	[Fact]
 	public void AHelpTopicShowsItsPageAndTheGuideItsTabsPages()
 	{
 		StartVillage(endpoint => LocalServer.Answer(100));
