@@ -81,7 +81,11 @@ public partial class VillageTests
 		Assert.Equal("IC_DAYBOXOPEN", GameObject.Find(Icons + "IC_DailyCash").GetComponent<UISprite>().spriteName);
 		Assert.NotNull(GameObject.Find(Anchor + "MainIconUI/Btn_Dungeon/Hot"));
 		Assert.True(EventDungeon._EventDungeon.UI_DungeonType.transform.FindChild("Type_Normal/HotRound").gameObject.activeSelf);
-		ClickAndWait(Icons + "IC_DailyCash");
+		UICamera.Click(GameObject.Find(Icons + "IC_DailyCash"));
+		Host.Frame();
+		Click(Icons + "IC_DailyCash");
+		Assert.Single(server.Sent("OTHER_GETDAILYCASH2"));
+		Assert.Equal(9, player.RemoveDailycashPackageDays);
 		Assert.Equal("Gold Potion x1, Iron Ore x2을 획득하였습니다. 우편함에서 확인하세요.", Label("/Popup/MsgBox/Box/Message"));
 		Click("/Popup/MsgBox/Box/BtnConfirm");
 		ClickAndWait(Icons + "IC_PocketMoney");
