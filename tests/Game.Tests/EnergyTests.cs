@@ -18,5 +18,13 @@ public partial class VillageTests
 
 		Assert.Equal("11/20", Label(Anchor + "MainIconUI/Goods/Energy"));
 		Assert.Equal("5 : 00", Label(Anchor + "MainIconUI/Goods/EnergyTime"));
+
+		PlayerData player = WorldData.Instance.m_playerData;
+		player.Energy = player.MaxEnergy;
+		Host.Run(1f);
+		player.Energy = player.MaxEnergy - 1;
+		Host.Run(1f);
+		Assert.Equal("19/20", Label(Anchor + "MainIconUI/Goods/Energy"));
+		Assert.Equal("5 : 00", Label(Anchor + "MainIconUI/Goods/EnergyTime"));
 	}
 }
