@@ -94,4 +94,17 @@ public class NetworkTests : IDisposable
 		Assert.Equal(finishes, Bots.Run("VersionCheckBot", 10f));
 		Assert.Equal(new[] { "SYSTEM_VERSION_CHECK version=" + DunCallSample.NetVersion }, server.Requests);
 	}
+
+	// a dungeon bot's login and lobby steps answered, then its entry refused
+	[Fact]
+	public void ADungeonBotStopsAtItsEntryWhenTheEntryIsAnsweredOtherThan100()
+	{
+		answers.Enqueue(LocalServer.Answer(100, "{}"));
+		answers.Enqueue(LocalServer.Answer(100, "{\"UserCode\":7,\"token\":\"tk\",\"char\":1}"));
+		for (int i = 0; i < 13; i++) answers.Enqueue(LocalServer.Answer(100, "{}"));
+		answers.Enqueue(LocalServer.Answer(101, "{}"));
+
+		Assert.False(Bots.Run("Dungeon_Type_1_Bot", 60f));
+		Assert.StartsWith("DUNGEON_DUNGEONIN ", server.Requests[server.Count - 1]);
+	}
 }
