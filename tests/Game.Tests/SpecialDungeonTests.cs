@@ -95,6 +95,21 @@ public partial class VillageTests
 	}
 
 	[Fact]
+	public void TheSecretDungeonListFillsItsTwentyRowsWhenTwentyFriendsHaveOneBesideThePlayers()
+	{
+		string opened = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+		string friends = string.Join(",", Enumerable.Range(1, 20).Select(i => "{\"id\":" + (10 + i) + ",\"OpenUserCode\":" + (100 + i) + ",\"CharID\":\"Friend" + i
+			+ "\",\"Job_voc\":1,\"SecretIndex\":20002,\"SecretOpenTime\":\"" + opened + "\"}"));
+		StartVillage(endpoint => endpoint == "SECRETDUN_SEARCHSECRET" ? LocalServer.Answer(100, "{\"mydun_dun\":[{\"id\":3,\"SecretIndex\":20002,\"SecretOpenTime\":\""
+			+ opened + "\",\"clear_flag\":0}],\"friend_dun\":[" + friends + "]}") : LocalServer.Answer(100));
+		PlayerAt(15);
+
+		Click(Anchor + "MainIconUI/Btn_Dungeon");
+		Click(Anchor + "DungeonType/Type_Secret");
+		Assert.NotNull(GameObject.Find(Anchor + "Secret/ListPanel/scrollView/UIGrid/Secret_20"));
+	}
+
+	[Fact]
 	public void ADayDungeonEnteredWithATicketTakesItAtItsClearAndGivesTheDaysRewards()
 	{
 		StartVillage(endpoint => endpoint == "ITEM_SHOWMYINVENTORY" ? LocalServer.Answer(100, "[{\"DataIndex\":61,\"ItemIndex\":9036,\"Amount\":3}]")
