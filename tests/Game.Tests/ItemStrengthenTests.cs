@@ -55,6 +55,25 @@ public partial class VillageTests
 	}
 
 	[Fact]
+	public void TheStrengthenPanelOpenedAgainAfterSlotsAreBoughtListsItsMaterialOfTheNewCount()
+	{
+		StartVillage(endpoint => endpoint == "ITEM_SHOWMYINVENTORY" ? LocalServer.Answer(100, "[{\"DataIndex\":11,\"ItemIndex\":1001,\"Amount\":1},{\"DataIndex\":12,\"ItemIndex\":1001,\"Amount\":1}]")
+			: endpoint == "OTHER_ADDINGSPACE" ? LocalServer.Answer(100, "{\"inven_cnt\":17,\"pet_cnt\":60,\"Diamond\":5}")
+			: LocalServer.Answer(100));
+		PickInventoryItem(11);
+		Click(Anchor + "Inventory/InventoryUI/Tool/Btn_Strength");
+		Assert.Equal("1 / 12", Label(Strengthen + "ItemCheck/ItemNum"));
+		Click(Anchor + "Background/BackUI/Btn_Back");
+
+		Click(Anchor + "Inventory/InventoryUI/ItemCheck/Btn_Extend");
+		ClickAndWait(Anchor + "UIManager/ExtendSlot/Btn_OK");
+		Click("/Popup/MsgBox/Box/BtnConfirm");
+		Click(Anchor + "Inventory/InventoryUI/Tool/Btn_Strength");
+
+		Assert.Equal("1 / 17", Label(Strengthen + "ItemCheck/ItemNum"));
+	}
+
+	[Fact]
 	public void AnItemAtMaxStrengthIsUpgradedToTheGradeTheServerGives()
 	{
 		StartVillage(endpoint => endpoint == "ITEM_SHOWMYINVENTORY" ? LocalServer.Answer(100, "[{\"DataIndex\":11,\"ItemIndex\":1001,\"Amount\":1,\"Strengthening\":5}]")
