@@ -8,14 +8,20 @@ public partial class VillageTests
 {
 	const string Equip = Anchor + "UIManager/ItemEquip/";
 
-	[Fact]
-	public void ASwordEquippedFromTheHerosCardShowsOnItsPlaceWithItsOptionAndTakenOffLeavesItEmpty()
+	// the village of a hero holding these items, whose equipping the server takes
+	void StartWithItems(string items)
 	{
 		StartVillage(endpoint => endpoint == "DECK_GETDECKSTAT" ? DeckStat
 			: endpoint == "JOB_JOBINFO" ? LocalServer.Answer(100, "[{\"Job_voc\":1,\"JobIndex\":1,\"JobLevel\":1,\"JobMaxLevel\":50,\"JobExp\":0,\"Job_value\":1}]")
-			: endpoint == "ITEM_SHOWMYINVENTORY" ? LocalServer.Answer(100, "[{\"DataIndex\":11,\"ItemIndex\":1001,\"Amount\":1,\"EquippedPos\":0,\"Strengthening\":0,\"percentage\":0}]")
+			: endpoint == "ITEM_SHOWMYINVENTORY" ? LocalServer.Answer(100, items)
 			: endpoint == "ITEM_EQUIPPED" ? LocalServer.Answer(100, "{\"extra_info\":{\"GarmunMoney\":600}}")
 			: LocalServer.Answer(100));
+	}
+
+	[Fact]
+	public void ASwordEquippedFromTheHerosCardShowsOnItsPlaceWithItsOptionAndTakenOffLeavesItEmpty()
+	{
+		StartWithItems("[{\"DataIndex\":11,\"ItemIndex\":1001,\"Amount\":1,\"EquippedPos\":0,\"Strengthening\":0,\"percentage\":0}]");
 		// the sword with a minimum attack option of 5, which the table's rows leave out
 		ItemData sword = XMLSingleton.Instance.FindItemList(1001);
 		sword.option1 = OPTION_INDEX.VALUE_MINATK;
@@ -43,5 +49,23 @@ public partial class VillageTests
 		Assert.Equal("Empty", GameObject.Find(Equip + "BGINFO/WeaponIcon/Slot/IconImg").GetComponent<UISprite>().spriteName);
 		Assert.Null(GameObject.Find(Equip + "BGINFO/WeaponIcon/Btn_Clean"));
 		Assert.Equal("600", Label(Anchor + "Background/BackUI/Gold"));
+	}
+
+	[Fact]
+	public void ASecondSwordEquippedOverTheFirstPutsTheFirstBackInTheList()
+	{
+		StartWithItems("[{\"DataIndex\":11,\"ItemIndex\":1001,\"Amount\":1},{\"DataIndex\":12,\"ItemIndex\":1002,\"Amount\":1}]");
+		Click(Anchor + "MainIconUI/Btn_PetInven");
+		Click(Anchor + "PetInven/CreInvenUI/TeamManager/Deck/ExpendCard/ItemInfo/Weapon");
+		Click(Equip + "EquipInven/Btn_Equip");
+		Click("/Popup/MsgBox/Box/BtnYes");
+		Assert.Equal("Silver Sword", Label(Equip + "BGINFO/WeaponIcon/Name"));
+
+		Click(Equip + "EquipInven/Btn_Equip");
+		Click("/Popup/MsgBox/Box/BtnYes");
+
+		Assert.Equal("Bronze Sword", Label(Equip + "BGINFO/WeaponIcon/Name"));
+		Assert.NotNull(GameObject.Find(Equip + "EquipInven/List/Grid/ItemSlot0/InvenItem_1"));
+		Assert.Equal(12, GameObject.Find(Equip + "EquipInven/List/Grid/ItemSlot0/InvenItem_1").GetComponent<InvenItemData>().ItemIndex);
 	}
 }
