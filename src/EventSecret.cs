@@ -146,8 +146,8 @@ public class EventSecret : MonoBehaviour
             myData.clearFlag = myDun["clear_flag"].AsInt == 1 ? true : false;
 
             // The player's own dungeon is inserted at the top, after the friend list was capped.
-            // With 20 friends this makes 21 entries, and the display loop below indexes
-            // itemList[20], which assumes itemList is longer than LIMIT_SHOW_LIST_LENGTH.
+            // With 20 friends this makes 21 entries, and the display loop below shows only the
+            // first LIMIT_SHOW_LIST_LENGTH of them.
             dungeonList.Insert(0, myData);
             enableDungeonOpenButton(false);
         }
@@ -161,6 +161,7 @@ public class EventSecret : MonoBehaviour
         if (dungeonList.Count > 0)
         {
             size = dungeonList.Count;
+            if (size > LIMIT_SHOW_LIST_LENGTH) size = LIMIT_SHOW_LIST_LENGTH;
             for (i = 0;i < size; i++)
             {
                 SecretDunData data = dungeonList[i];
@@ -239,7 +240,7 @@ public class EventSecret : MonoBehaviour
             lbSelectDunName.text = wData.MLT_Name;
             // MLT_GetItem holds reward ids separated by '/'. Only the first 8 fill reward slots,
             // and objReward needs at least that many entries. An id of 0 hides its slot. Slots
-            // past the id count keep their earlier state.
+            // past the id count are hidden.
             string[] splitGet = wData.MLT_GetItem.Split('/');
 
             int length = splitGet.Length;
@@ -320,6 +321,12 @@ public class EventSecret : MonoBehaviour
                 // This runs even when the pet or item lookup failed, so the slot still carries the
                 // id and type.
                 spRewardObj.gameObject.GetComponent<ChildIndex>().SetData(_num, 0, type);
+            }
+
+            for (int i = length; i < 8 && i < objReward.Length; i++)
+            {
+                if (objReward[i] != null)
+                    objReward[i].SetActive(false);
             }
         }
     }
