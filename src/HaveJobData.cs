@@ -2,16 +2,6 @@ using UnityEngine;
 using SimpleJSON;
 
 /// <summary>
-/// One scroll stack: buff type, amount and server UID.
-/// </summary>
-public class formationScrollInfo
-{
-	public FORMATION_BUFF_TYPE type;
-	public int count;
-	public int UID;
-}
-
-/// <summary>
 /// Field widths (byte, short) follow the packed per-job record this holds.
 /// </summary>
 public class HaveJobData
