@@ -26,7 +26,7 @@ public class InfiniteListPopulator : MonoBehaviour
 		}
 		for (int i = 0; i < data.Count; i++)
 		{
-			Transform item = (Transform)Instantiate(itemPrefab);
+			Transform item = Instantiate(itemPrefab);
 			item.parent = parent;
 			item.name = "item" + i;
 			InfiniteItemBehavior behavior = item.GetComponent<InfiniteItemBehavior>();

@@ -6,7 +6,7 @@ static public class NGUITools
 	/// <summary>A copy of prefab under parent, at the parent's origin, on the parent's layer.</summary>
 	static public GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = (GameObject)Object.Instantiate(prefab);
+		GameObject go = Object.Instantiate(prefab);
 		go.name = prefab.name;
 		if (parent != null)
 		{
