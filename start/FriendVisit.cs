@@ -45,7 +45,7 @@ public static partial class Scenes
         deck.window = Child(deck.gameObject, "Window", false);
         deck.MyName = Label(deck.window, "MyName");
         deck.FriendName = Label(deck.window, "FriendName");
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < WORLD_DEFINE.MAX_DECK_COUNT; i++)
         {
             deck.Player_Deck_List[i] = DeckPlace(deck.window, "MyDeck/" + (i + 1));
             deck.Friend_Deck_List[i] = DeckPlace(deck.window, "FriendDeck/" + (i + 1));

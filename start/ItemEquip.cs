@@ -94,8 +94,8 @@ public static partial class Scenes
         Node(detail, "Btn_SkillUp/IC_Navi");
 
         UpdateDeckModel deck = Add<UpdateDeckModel>(Child(team, "Deck"));
-        GameObject[] places = new GameObject[4];
-        for (int i = 1; i <= 4; i++)
+        GameObject[] places = new GameObject[WORLD_DEFINE.MAX_DECK_COUNT];
+        for (int i = 1; i <= WORLD_DEFINE.MAX_DECK_COUNT; i++)
         {
             GameObject place = places[i - 1] = Child(deck.gameObject, "DunCreature_" + i);
             place.AddComponent<InvenItemData>();
