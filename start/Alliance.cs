@@ -57,7 +57,7 @@ public static partial class Scenes
         association.DefaultBtn = step.transform.FindChild("CommandItem/BG/Easy").gameObject;
         association.Round_Line = Child(step, "Round_Line", false);
         GameObject keys = Child(step, "UI_ASKey");
-        for (int i = 1; i <= 5; i++) Child(keys, "Key" + i, false);
+        for (int i = 1; i <= WORLD_DEFINE.MAX_GROUPKEY_COUNT; i++) Child(keys, "Key" + i, false);
         association.RemainTimeLabel = Label(step, "KeyTime");
         Button(step, "Btn_EnterAssociation", root, "GroupInAPI");
     }
