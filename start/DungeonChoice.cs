@@ -104,7 +104,6 @@ public static partial class Scenes
         root.SetActive(true);
     }
 
-    // a tap on an object already built: its collider and the message it sends
     // a stage's info window (the dungeon map's and the navigator's): the boss, its stats, the energy
     // and the eight reward icons
     static void DungeonInfo(DungeonInfoWindow info)
@@ -127,6 +126,7 @@ public static partial class Scenes
         }
     }
 
+    // a tap on an object already built: its collider and the message it sends
     static void Message(GameObject go, GameObject target, string function)
     {
         go.AddComponent<BoxCollider>();
