@@ -350,8 +350,7 @@ static class Classes
             int[] found = form["skill_index[]"].Select(s => int.TryParse(s, out int i) ? i : 0).ToArray();
             if (found.Length == 0 || found.Any(skill => !combos.Contains(skill))) return Answer(101);
             Mine mine = Of(a);
-            int[] added = found.Distinct().Where(skill => mine.Combos.TryAdd(skill, 0)).ToArray();
-            return Answer(100, added);
+            return Answer(100, found.Distinct().Where(skill => mine.Combos.TryAdd(skill, 0)).ToArray());
         });
 
         // one level more for a combo skill the account found (div: its skill), up to 5, from village
