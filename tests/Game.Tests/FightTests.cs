@@ -118,7 +118,7 @@ public partial class VillageTests
 		EnterFirstStage(() =>
 		{
 			PlayerData player = WorldData.Instance.m_playerData;
-			player.VillageLevel = 15;
+			player.VillageLevel = EventDungeon.LIMIT_LEVEL_CONTINUOUS;
 			player.Gold = 1000;
 			player.Energy = 25;
 			Click(Anchor + "MainIconUI/Btn_Dungeon/Conti/Five");

@@ -42,7 +42,7 @@ public partial class VillageTests
 			: endpoint == "DUNGEON_BOSS_DUNGEONOUT" ? LocalServer.Answer(100, "{\"exp_info\":{\"Level\":10,\"Exp\":950,\"JobLevel\":5,\"JobExp\":450,\"JobLevelMaxExp\":500},"
 				+ "\"dungeon_reward\":{\"DRT_RewCExp\":50,\"DRT_RewMoney\":250,\"DRT_RewItem\":7003,\"Item_DataIndex\":51,\"DRT_RewCard\":0},\"quest_clear\":{\"isClear\":0},\"daily_quest\":{\"isClear\":0}}")
 			: LocalServer.Answer(100));
-		PlayerAt(10);
+		PlayerAt(EventDungeon.LIMIT_LEVEL_BOSS);
 
 		Click(Anchor + "MainIconUI/Btn_Dungeon");
 		Click(Anchor + "DungeonType/Type_Boss");
@@ -118,7 +118,7 @@ public partial class VillageTests
 			: endpoint == "DAILY_GETDAILYOUT" ? LocalServer.Answer(100, "{\"quest_info\":{\"isClear\":0},\"feather_info\":{\"GetFeather\":0,\"TotalFeather\":0},"
 				+ "\"out_info\":{\"reward_item1index\":5201,\"reward_item1amount\":2,\"reward1_DataIndex\":62,\"reward_item2index\":5202,\"reward_item2amount\":1,\"reward2_DataIndex\":63}}")
 			: LocalServer.Answer(100));
-		PlayerAt(7);
+		PlayerAt(EventDayDungeonWindow.LIMIT_LEVEL_Daily);
 		string window = Anchor + "DayDungeon/Panel/";
 
 		Click(Anchor + "MainIconUI/Btn_Dungeon");
