@@ -113,8 +113,7 @@ public class BattleTests
     [Fact]
     public void TheTeamGlobalCooldownLocksSkillsForHalfASecondAndAButtonsOwnCooldownRunsOnLonger()
     {
-        var go = new GameObject("CoolTimeManager");
-        var manager = go.AddComponent<CoolTimeManager>();
+        var manager = new GameObject("CoolTimeManager").AddComponent<CoolTimeManager>();
         var button = new GameObject("SK1").AddComponent<CoolTime_simple>();
         button.setDelay(2);
         Host.Frame();

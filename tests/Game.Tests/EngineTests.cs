@@ -87,8 +87,7 @@ public class EngineTests
     public void InstantiateCopiesTheTreeAndFieldsAndNamesTheCopyClone()
     {
         var prefab = Resources.Load("Effects/Damage_M") as GameObject;
-        var diss = prefab.AddComponent<DamageDiss>();
-        diss.rotationY = 100f;
+        prefab.AddComponent<DamageDiss>().rotationY = 100f;
         new GameObject("Shadow").transform.parent = prefab.transform;
 
         var copy = (GameObject)Object.Instantiate(prefab, new Vector3(5, 0, 0), Quaternion.identity);
