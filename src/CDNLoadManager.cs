@@ -54,7 +54,7 @@ public class CDNLoadManager
 				if (meshRen != null)
 				{
 					MeshRenderer[] meshRendererArray = meshRen;
-					for (int i = 0; i < (int)meshRendererArray.Length; i++)
+					for (int i = 0; i < meshRendererArray.Length; i++)
 					{
 						MeshRenderer meshRenderer = meshRendererArray[i];
 						if (meshRenderer)
@@ -67,7 +67,7 @@ public class CDNLoadManager
 				if (skinMeshRen != null)
 				{
 					SkinnedMeshRenderer[] skinnedMeshRendererArray = skinMeshRen;
-					for (int j = 0; j < (int)skinnedMeshRendererArray.Length; j++)
+					for (int j = 0; j < skinnedMeshRendererArray.Length; j++)
 					{
 						SkinnedMeshRenderer skinnedMeshRenderer = skinnedMeshRendererArray[j];
 						if (skinnedMeshRenderer)
@@ -101,7 +101,7 @@ public class CDNLoadManager
 		{
 			if (obj.transform.GetChild(i).renderer != null)
 			{
-				for (int j = 0; j < (int)obj.transform.GetChild(i).renderer.materials.Length; j++)
+				for (int j = 0; j < obj.transform.GetChild(i).renderer.materials.Length; j++)
 				{
 					// Every material slot takes its own shader name, so in a renderer with
 					// mixed shaders each slot keeps its own shader.
@@ -111,7 +111,7 @@ public class CDNLoadManager
 				{
 					if (obj.transform.GetChild(i).transform.GetChild(k).renderer != null)
 					{
-						for (int l = 0; l < (int)obj.transform.GetChild(i).transform.GetChild(k).renderer.materials.Length; l++)
+						for (int l = 0; l < obj.transform.GetChild(i).transform.GetChild(k).renderer.materials.Length; l++)
 						{
 							obj.transform.GetChild(i).transform.GetChild(k).renderer.materials[l].shader = Shader.Find(obj.transform.GetChild(i).transform.GetChild(k).renderer.materials[l].shader.name);
 						}
@@ -126,7 +126,7 @@ public class CDNLoadManager
 				if (meshRen != null)
 				{
 					MeshRenderer[] meshRendererArray = meshRen;
-					for (int i = 0; i < (int)meshRendererArray.Length; i++)
+					for (int i = 0; i < meshRendererArray.Length; i++)
 					{
 						MeshRenderer meshRenderer = meshRendererArray[i];
 						if (meshRenderer)
@@ -139,7 +139,7 @@ public class CDNLoadManager
 				if (skinMeshRen != null)
 				{
 					SkinnedMeshRenderer[] skinnedMeshRendererArray = skinMeshRen;
-					for (int j = 0; j < (int)skinnedMeshRendererArray.Length; j++)
+					for (int j = 0; j < skinnedMeshRendererArray.Length; j++)
 					{
 						SkinnedMeshRenderer skinnedMeshRenderer = skinnedMeshRendererArray[j];
 						if (skinnedMeshRenderer)
@@ -248,7 +248,7 @@ public class CDNLoadManager
 		GameObject gameObject = obj as GameObject;
 		AssetbundleManager.DestroyImmediateOfBundleRef(mapName);
 		MeshRenderer[] meshRen = gameObject.GetComponent<MapDataMeshRender>().MeshRen;
-		for (int i = 0; i < (int)meshRen.Length; i++)
+		for (int i = 0; i < meshRen.Length; i++)
 		{
 			if (meshRen.Length == 1)
 			{
@@ -256,7 +256,7 @@ public class CDNLoadManager
 			}
 			else
 			{
-				for (int j = 0; j < (int)meshRen[i].materials.Length; j++)
+				for (int j = 0; j < meshRen[i].materials.Length; j++)
 				{
 					meshRen[i].materials[j].shader = Shader.Find(meshRen[i].materials[j].shader.name);
 				}

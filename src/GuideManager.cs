@@ -39,7 +39,7 @@ public class GuideManager : MonoBehaviour
 
 	public void OnClick_ToggleBTN(GameObject obj)
 	{
-		for (int i = 0; i < (int)this.GuideInfo.Length; i++)
+		for (int i = 0; i < this.GuideInfo.Length; i++)
 		{
 			this.GuideInfo[i].SetActive(false);
 		}

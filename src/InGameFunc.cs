@@ -113,7 +113,7 @@ public class InGameFunc
         }
         else
         {
-            gameObject = CDNLoadManager.CreateEffect(strArrays[(int)strArrays.Length - 1]);
+            gameObject = CDNLoadManager.CreateEffect(strArrays[strArrays.Length - 1]);
         }
         if (gameObject == null)
         {
