@@ -103,15 +103,15 @@ public class CharacterData
 			jobData.Level = job["JobLevel"].AsShort;
 			jobData.MaxLevel = job["JobMaxLevel"].AsShort;
 			jobData.EXP = job["JobExp"].AsInt;
-			jobData.Strengthen = (byte)job["JobStrengthen"].AsByte;
+			jobData.Strengthen = job["JobStrengthen"].AsByte;
 
 			jobData.AddItemDBIndex(WORLD_DEFINE.ITEM_EQUIP_TYPE.WEAPON, job["slot_weapon1"].AsInt);
 			jobData.AddItemDBIndex(WORLD_DEFINE.ITEM_EQUIP_TYPE.ARMOR, job["slot_armor1"].AsInt);
 			jobData.AddItemDBIndex(WORLD_DEFINE.ITEM_EQUIP_TYPE.GEM, job["slot_ability1"].AsInt);
 
-			jobData.GetSkill(WORLD_DEFINE.SKILL_TYPE.SKILL1).Strengthen = (byte)job["skill1_strengthen"].AsByte;
-			jobData.GetSkill(WORLD_DEFINE.SKILL_TYPE.SKILL2).Strengthen = (byte)job["skill2_strengthen"].AsByte;
-			jobData.GetSkill(WORLD_DEFINE.SKILL_TYPE.PASSIVE).Strengthen = (byte)job["passive_strengthen"].AsByte;
+			jobData.GetSkill(WORLD_DEFINE.SKILL_TYPE.SKILL1).Strengthen = job["skill1_strengthen"].AsByte;
+			jobData.GetSkill(WORLD_DEFINE.SKILL_TYPE.SKILL2).Strengthen = job["skill2_strengthen"].AsByte;
+			jobData.GetSkill(WORLD_DEFINE.SKILL_TYPE.PASSIVE).Strengthen = job["passive_strengthen"].AsByte;
 
 			jobData.isHaved = true;
 			jobData.SetTableIndex();

@@ -152,7 +152,7 @@ public class ComboSkillBookManager : Singleton<ComboSkillBookManager>
 			{
 				PlayerData pd = Singleton<WorldData>.Instance.m_playerData;
 				// Gold comes from the server's total, so a local subtraction is not needed.
-				pd.Gold = (int)res["GarmunMoney"].AsInt;
+				pd.Gold = res["GarmunMoney"].AsInt;
 				BackgroundManager.CHANGE =true;
 				// Removes stones by database index, which is why it was stored apart from the XML
 				// index.

@@ -26,7 +26,7 @@ public class ComboSkillData {
 		for (int i = 0, cnt = node.Count; i < cnt; i++) {
 			JSONNode rNode = node[i];
 			int dataIndex = rNode["RewardIndex"].AsInt;
-			byte strengthen = (byte)rNode["Strengthen"].AsByte;
+			byte strengthen = rNode["Strengthen"].AsByte;
 			AddItem(dataIndex, ComboSkillUnlockType.already, strengthen);
 		}
 	}

@@ -1291,10 +1291,10 @@ public class DungeonGlobal : EffectMaker
         
         // These writes use AsInt, so a missing field stores 0. The result labels use the fallback
         // values computed above instead.
-        pData.VillageLevel = (int)exp_info["Level"].AsInt;
-        pData.Exp = (int)exp_info["Exp"].AsInt;
-        jobData.Level = (int)exp_info["JobLevel"].AsInt;
-        jobData.EXP = (int)exp_info["JobExp"].AsInt;
+        pData.VillageLevel = exp_info["Level"].AsInt;
+        pData.Exp = exp_info["Exp"].AsInt;
+        jobData.Level = exp_info["JobLevel"].AsInt;
+        jobData.EXP = exp_info["JobExp"].AsInt;
         pData.Gold += dunReard["DRT_RewMoney"].AsInt;
 
         if (m_gDunType == Define.DungeonType.NORMAL)

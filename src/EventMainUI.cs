@@ -345,7 +345,7 @@ public class EventMainUI : MonoBehaviour
 				playerData.Energy = node["Energy"].AsInt;
 				// remain_time is in seconds from now and is turned into an absolute
 				// realtimeSinceStartup time that UpdateEnergyUI counts down from.
-				playerData.NextEnergyCheckTime = Time.realtimeSinceStartup + (float)((node["remain_time"].AsFloat));
+				playerData.NextEnergyCheckTime = Time.realtimeSinceStartup + node["remain_time"].AsFloat;
 				playerData.RestPoint = node["restCnt"].AsInt;
 
 				// 배경 갱신

@@ -594,7 +594,7 @@ public class Login : MonoBehaviour {
         playerData.BattleMaxKey = tmpNode["MaxBattleKey"].AsInt;
         playerData.RecommendFriendCount = tmpNode["RecommendCnt"].AsInt;
         playerData.NowDunIndex = tmpNode["NowDungeonIndex"].AsShort;
-        playerData.LastClearDunIndex = (short)tmpNode["LastClearDunIndex1"].AsShort;
+        playerData.LastClearDunIndex = tmpNode["LastClearDunIndex1"].AsShort;
         playerData.ExpPotion = tmpNode["expPotionCnt"].AsInt;
         playerData.GoldPotion = tmpNode["goldPotionCnt"].AsInt;
         playerData.SpeedPotion = tmpNode["speedPotionCnt"].AsInt;
@@ -658,15 +658,15 @@ public class Login : MonoBehaviour {
             jobData.Grade = tmpNode["Job_value"].AsInt;
 
             jobData.JobIndex = j;
-            jobData.Strengthen = (byte)tmpNode["JobStrengthen"].AsByte;
+            jobData.Strengthen = tmpNode["JobStrengthen"].AsByte;
 
             jobData.AddItemDBIndex(WORLD_DEFINE.ITEM_EQUIP_TYPE.WEAPON, tmpNode["slot_weapon1"].AsShort);
             jobData.AddItemDBIndex(WORLD_DEFINE.ITEM_EQUIP_TYPE.ARMOR, tmpNode["slot_armor1"].AsShort);
             jobData.AddItemDBIndex(WORLD_DEFINE.ITEM_EQUIP_TYPE.GEM, tmpNode["slot_ability1"].AsShort);
 
-            jobData.GetSkill(WORLD_DEFINE.SKILL_TYPE.SKILL1).Strengthen = (byte)tmpNode["skill1_strengthen"].AsByte;
-            jobData.GetSkill(WORLD_DEFINE.SKILL_TYPE.SKILL2).Strengthen = (byte)tmpNode["skill2_strengthen"].AsByte;
-            jobData.GetSkill(WORLD_DEFINE.SKILL_TYPE.PASSIVE).Strengthen = (byte)tmpNode["passive_strengthen"].AsByte;
+            jobData.GetSkill(WORLD_DEFINE.SKILL_TYPE.SKILL1).Strengthen = tmpNode["skill1_strengthen"].AsByte;
+            jobData.GetSkill(WORLD_DEFINE.SKILL_TYPE.SKILL2).Strengthen = tmpNode["skill2_strengthen"].AsByte;
+            jobData.GetSkill(WORLD_DEFINE.SKILL_TYPE.PASSIVE).Strengthen = tmpNode["passive_strengthen"].AsByte;
 
             jobData.isHaved = true;
             jobData.SetTableIndex();
