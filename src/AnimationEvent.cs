@@ -331,7 +331,7 @@ public class AnimationEvent : EffectMaker
         GameObject makeEff1 = null;
         in_funcMakeEff(ref makeEff1, SkillData.SK_EFF_NUM.SK1, in_targetCRT, 1.0f);
  
-        int addHP = (int)in_jobTblData.get_addVal_HP(in_skillData.SkillEffDic[SkillData.SK_EFF_NUM.SK1].Val);
+        int addHP = in_jobTblData.get_addVal_HP(in_skillData.SkillEffDic[SkillData.SK_EFF_NUM.SK1].Val);
         in_targetCRT.HPD_HealStart(addHP, in_skillData.SkillEffDic[SkillData.SK_EFF_NUM.SK1].Time, in_skillData);
 
         yield return new WaitForSeconds(f_Skill_WaitTime);
@@ -340,7 +340,7 @@ public class AnimationEvent : EffectMaker
         GameObject makeEff2 = null;
         in_funcMakeEff(ref makeEff2, SkillData.SK_EFF_NUM.SK2, in_targetCRT, 1.0f);
 
-        int addMP = (int)in_jobTblData.get_addVal_MP(in_skillData.SkillEffDic[SkillData.SK_EFF_NUM.SK2].Val);
+        int addMP = in_jobTblData.get_addVal_MP(in_skillData.SkillEffDic[SkillData.SK_EFF_NUM.SK2].Val);
         in_targetCRT.MPD_HealStart(addMP, in_skillData.SkillEffDic[SkillData.SK_EFF_NUM.SK2].Time, in_skillData);
     }
 

@@ -50,7 +50,7 @@ public class BossDungeon : EffectMaker
         Mon1.enabled = true;
         Mon1.setCRTData(Monster1);
         // The level comes from the stage data and is applied after setCRTData.
-        Mon1.m_ctrLevel = (int)B_Stage.BRT_LV_BOSS1;
+        Mon1.m_ctrLevel = B_Stage.BRT_LV_BOSS1;
         DungeonGlobal.BOSS = m1;
     }
 }

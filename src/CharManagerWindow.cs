@@ -587,7 +587,7 @@ public class CharManagerWindow : WindowBase
 			// Response code 100 means success. Any other code with r.isOK goes to showError. When
 			// r.isOK is false nothing happens here.
 			if (err == 100) {
-				int jobIndex = (int)Info._jobclass;
+				int jobIndex = Info._jobclass;
 				// Makes the new class the current one before its data is filled in, so
 				// GetCurJobData returns the new slot.
 				WorldData.Instance.m_playerData.m_charData.SetCurChar ((JobClass)jobIndex);

@@ -468,7 +468,7 @@ public class ColGlobal : MonoBehaviour {
 						if (idx > 6)
 						{
 							temp.Type = 1;
-							PetData pd = Singleton<XMLSingleton>.Instance.FindPetList((int)temp.TableIndex);
+							PetData pd = Singleton<XMLSingleton>.Instance.FindPetList(temp.TableIndex);
 							if (null != pd)
 							{
 								// HP is scaled to the 10000-unit gauge. For example, Cre_Hp 12
@@ -486,7 +486,7 @@ public class ColGlobal : MonoBehaviour {
 						else
 						{
 							temp.Type = 0;
-							JobData cd = Singleton<XMLSingleton>.Instance.FindJobData((int)temp.TableIndex, 0);
+							JobData cd = Singleton<XMLSingleton>.Instance.FindJobData(temp.TableIndex, 0);
 							if (null != cd)
 							{
 								temp.total_HP = cd.maxhp * 10000; // * 10000, 게이지가 10000이기 때문에

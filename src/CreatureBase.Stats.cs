@@ -55,7 +55,7 @@ public partial class CreatureBase : EffectMaker
 	public void heal_MP(CreatureBase in_fromCtr, float in_val, SkillData skilldata)
 	{
 		// Mana heal likewise uses the caster's Max_MP.
-		int attval = (int)((int)(in_fromCtr.Max_MP * in_val));
+		int attval = (int)(in_fromCtr.Max_MP * in_val);
 		add_MP(attval);
 		BattleMessageMake(skilldata);
 	}

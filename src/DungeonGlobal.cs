@@ -644,7 +644,7 @@ public class DungeonGlobal : EffectMaker
     {
 
         CharJobData jd = Singleton<WorldData>.Instance.m_playerData.m_charData.GetCurJobData();
-        JobData jobTblData = Singleton<XMLSingleton>.Instance.FindJobData((int)jd.JobIndex, jd.Grade);
+        JobData jobTblData = Singleton<XMLSingleton>.Instance.FindJobData(jd.JobIndex, jd.Grade);
 
         if (jd == null)
         {
@@ -700,7 +700,7 @@ public class DungeonGlobal : EffectMaker
         while (enu_dic.MoveNext())
         {
             DeckInfo info = enu_dic.Current.Value;
-            int idx = (int)enu_dic.Current.Key;
+            int idx = enu_dic.Current.Key;
 
             PetItem pItem = Singleton<WorldData>.Instance.m_playerData.GetPetByDataIndex(info.RobbyCreatureDataIndex);
 
@@ -1250,7 +1250,7 @@ public class DungeonGlobal : EffectMaker
         if (string.IsNullOrEmpty(exp_info["JobExp"]) || exp_info["JobExp"] == "null")
         {
             Debug.LogError("캐릭터 경험치 오류");
-            JobExp2 = (int)jobData.EXP;
+            JobExp2 = jobData.EXP;
         }
         else
         {
@@ -1303,8 +1303,8 @@ public class DungeonGlobal : EffectMaker
 
             GameDebug.Log("클리어 던전 인덱스 : " + Global.DungeonIndex);
 
-            WorldMapData nowDungoen = Singleton<XMLSingleton>.Instance.FindWorldMapData((int)Global.DungeonIndex);
-            WorldMapData lastClearDungoen = Singleton<XMLSingleton>.Instance.FindWorldMapData((int)pData.LastClearDunIndex);
+            WorldMapData nowDungoen = Singleton<XMLSingleton>.Instance.FindWorldMapData(Global.DungeonIndex);
+            WorldMapData lastClearDungoen = Singleton<XMLSingleton>.Instance.FindWorldMapData(pData.LastClearDunIndex);
             // The last cleared dungeon only moves forward: a higher group wins, and within the
             // same group a higher index wins. Replaying an older dungeon leaves it unchanged.
             if (nowDungoen.MLT_Group > lastClearDungoen.MLT_Group)
@@ -1401,7 +1401,7 @@ public class DungeonGlobal : EffectMaker
             int tempVal = 0;
             if (!int.TryParse(in_val, out tempVal))
             {
-                return (int)0;
+                return 0;
             }
             return tempVal;
         };
@@ -1774,7 +1774,7 @@ public class DungeonGlobal : EffectMaker
         {
             float Percentage = Util.ExpSliderValue(in_level, in_nowExp);
             // ExpSliderValue returns a percentage. For example, 45 gives a slider value of 0.45.
-            crtSlider.value = (float)Percentage / 100;
+            crtSlider.value = Percentage / 100;
 
             UILabel ExpValue = crtSlider.transform.FindChild("ExpValue").gameObject.GetComponent<UILabel>();
             ExpValue.text = Percentage + "%";
@@ -2537,7 +2537,7 @@ public class DungeonGlobal : EffectMaker
         {
             if (err == 100)
             {
-                short useEnergy = Singleton<XMLSingleton>.Instance.FindWorldMapData((int)Global.DungeonIndex).MLT_UseEng;
+                short useEnergy = Singleton<XMLSingleton>.Instance.FindWorldMapData(Global.DungeonIndex).MLT_UseEng;
 
                 //퀘스트 수락한 경우
                 if (node["quest_info"]["isClear"].AsShort == (ushort)Define.QUEST_CLEAR_CODE.Success)
@@ -2859,8 +2859,8 @@ public class DungeonGlobal : EffectMaker
 
         form.AddField("deck_no", mainDeck);
         form.AddField("result", (int)in_clear);
-        form.AddField("area_index", (int)EventAssociation.AsMapIndex);
-        form.AddField("difficulty", (int)EventAssociation.AsMapLevel);
+        form.AddField("area_index", EventAssociation.AsMapIndex);
+        form.AddField("difficulty", EventAssociation.AsMapLevel);
 
         ResponseData r = new ResponseData();
         yield return StartCoroutine(Singleton<NetworkConnect>.Instance.nExecute(netURL.GROUP_GROUPOUT, r, form));
@@ -2948,7 +2948,7 @@ public class DungeonGlobal : EffectMaker
     {
         Singleton<WorldData>.Instance.m_playerData.m_comboSkillData.SendServer();
 
-        if (in_dunIndex == (int)CTutorialDungeonDefine.MAP_ID || m_bIs_TestMode)
+        if (in_dunIndex == CTutorialDungeonDefine.MAP_ID || m_bIs_TestMode)
         {
             GameDebug.Log("is tutorial Dungeon");
             setFinish();
@@ -3132,8 +3132,8 @@ public class DungeonGlobal : EffectMaker
 
             GameDebug.Log("클리어 던전 인덱스 : " + Global.DungeonIndex);
 
-            WorldMapData nowDungoen = Singleton<XMLSingleton>.Instance.FindWorldMapData((int)Global.DungeonIndex);
-            WorldMapData lastClearDungoen = Singleton<XMLSingleton>.Instance.FindWorldMapData((int)Singleton<WorldData>.Instance.m_playerData.LastClearDunIndex);
+            WorldMapData nowDungoen = Singleton<XMLSingleton>.Instance.FindWorldMapData(Global.DungeonIndex);
+            WorldMapData lastClearDungoen = Singleton<XMLSingleton>.Instance.FindWorldMapData(Singleton<WorldData>.Instance.m_playerData.LastClearDunIndex);
             if (nowDungoen.MLT_Group > lastClearDungoen.MLT_Group)
             {
                 Singleton<WorldData>.Instance.m_playerData.LastClearDunIndex = nowDungoen.MLT_Index;

@@ -659,7 +659,7 @@ public class EventAssociation : Singleton<EventAssociation>
 				
 				// The player's score shown here comes from the locally held GroupPoint and not
 				// from this response.
-				int myPoint = (int)Singleton<WorldData>.Instance.m_playerData.GroupPoint;
+				int myPoint = Singleton<WorldData>.Instance.m_playerData.GroupPoint;
 
 				AssociationInfoUI.transform.FindChild("AssociationInfo/KingdomIcon/Value").GetComponent<UILabel>().text = string.Format("{0}{1}", node["area_info"]["area1_score"].AsInt, SmartLocalization.LanguageManager.Instance.GetTextValue("code.102"));
 				AssociationInfoUI.transform.FindChild("AssociationInfo/HunterIcon/Value").GetComponent<UILabel>().text = string.Format("{0}{1}", node["area_info"]["area2_score"].AsInt, SmartLocalization.LanguageManager.Instance.GetTextValue("code.102"));

@@ -176,7 +176,7 @@ public class EventSecret : MonoBehaviour
                 }
                 item.gameObject.SetActive(true);
                 item.FindChild("name").GetComponent<UILabel>().text = data.CharName + SmartLocalization.LanguageManager.Instance.GetTextValue("code.162");
-                item.FindChild("IC").GetComponent<UISprite>().spriteName = Util.getIconName((int)data.job_voc);
+                item.FindChild("IC").GetComponent<UISprite>().spriteName = Util.getIconName(data.job_voc);
 
                 // A SecretIndex of 0 on the player's own entry marks a dungeon that was requested
                 // but has not opened yet. The timer button shows the waiting state only for that

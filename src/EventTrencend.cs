@@ -229,7 +229,7 @@ public class EventTrencend : MonoBehaviour
     IEnumerator petTrencendAPI()
     {
         WWWForm form = new WWWForm();
-        form.AddField("pet_index", (int)UpdateCreatureInven.ClickCreatureIndex);
+        form.AddField("pet_index", UpdateCreatureInven.ClickCreatureIndex);
 
         ResponseData r = new ResponseData();
         yield return StartCoroutine(Singleton<NetworkConnect>.Instance.nExecute(netURL.PET_PETTRENCEND, r, form, false));
