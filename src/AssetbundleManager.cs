@@ -446,7 +446,7 @@ public sealed class AssetbundleManager
 
         if (m_BundleRef.ContainsKey(assetBundlePath))
         {
-            result = m_BundleRef[assetBundlePath].Load(name) as Object;
+            result = m_BundleRef[assetBundlePath].Load(name);
             return result;
         }
 

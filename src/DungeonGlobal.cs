@@ -3682,7 +3682,7 @@ public class DungeonGlobal : EffectMaker
     IEnumerator ExpSlider(float expvalue)
     {
 
-        UISlider expbar = ((Transform)P_CTR.transform.FindChild("ExpBar(Clone)")).GetComponent<UISlider>();
+        UISlider expbar = P_CTR.transform.FindChild("ExpBar(Clone)").GetComponent<UISlider>();
 
         if (COOLTIME)
         {

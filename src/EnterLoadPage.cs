@@ -71,7 +71,7 @@ public class EnterLoadPage : MonoBehaviour {
         if(DunCallSample._VerCDN)
         {
             string texturename = String.Format("Loading{0}", ImageIndex);
-            texture = CDNLoadManager.LoadTexture(texturename) as Texture;
+            texture = CDNLoadManager.LoadTexture(texturename);
             Image.mainTexture = texture;
             SetLoadingTip(ImageIndex, Image_Tip);
         }

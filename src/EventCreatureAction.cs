@@ -43,7 +43,7 @@ public class EventCreatureAction : MonoBehaviour {
 		PetData pd = null;
 		if (Singleton<XMLSingleton>.Instance.FindPetList(p.TableIndex) != null)
 		{
-			pd = (PetData)Singleton<XMLSingleton>.Instance.FindPetList(p.TableIndex);
+			pd = Singleton<XMLSingleton>.Instance.FindPetList(p.TableIndex);
 		}
 		else
 		{
