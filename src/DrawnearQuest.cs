@@ -36,7 +36,7 @@ public class DrawnearQuest : MonoBehaviour {
 
 				Grid.transform.GetComponent<UIGrid>().enabled = true;
 
-				GameObject Obj = (GameObject) Instantiate(NearQuestPrefab) as GameObject;
+				GameObject Obj = (GameObject) Instantiate(NearQuestPrefab);
 				
 				Obj.transform.parent = Grid.transform;
 				Obj.transform.localPosition = new Vector3 (0, 0, 0);
