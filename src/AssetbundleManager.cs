@@ -375,9 +375,8 @@ public sealed class AssetbundleManager
         if (m_BundleRef.ContainsKey(assetBundlePath))
         {
             tempObj = m_BundleRef[assetBundlePath].Load(name) as GameObject;
-            GameObject obj = tempObj;
 
-            return obj;
+            return tempObj;
         }
 
         string path = string.Format("{0}{1}", CDNInfoManager.Instance.PackagePath, assetBundlePath);

@@ -102,9 +102,7 @@ public class CreatureCol : CreatureBase {
 
 	public virtual bool useSkill(int in_skillNum)
 	{
-		bool in_bPass = true;
-
-		return in_bPass;
+		return true;
 	}
 
 	protected override void initUI_BAR()
