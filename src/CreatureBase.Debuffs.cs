@@ -524,9 +524,9 @@ public partial class CreatureBase : EffectMaker
 
         // The attacker drops this unit as its target, since the unit is now running away, and
         // picks another one.
-        CreatureBase fart_creature = attacker.GetComponent<CreatureBase>();
-        GameObject pass_target = fart_creature.findTarget(FIND_TYPE.FEAR_AND_TEMPTATION_PASS);
-        fart_creature.setTARGET(pass_target);
+        CreatureBase attacker_creature = attacker.GetComponent<CreatureBase>();
+        GameObject pass_target = attacker_creature.findTarget(FIND_TYPE.FEAR_AND_TEMPTATION_PASS);
+        attacker_creature.setTARGET(pass_target);
     }
 
 

@@ -685,10 +685,10 @@ public class EventDungeon : MonoBehaviour {
                 string[] Monster = XMLSingleton.AllMapList[i].MLT_Appear.Split('/');
                 for (int j = 0; j < Monster.Length; j++)
                 {
-                    int temp_temp = 0;
-                    if (int.TryParse(Monster[j], out temp_temp))
+                    int monsterIndex = 0;
+                    if (int.TryParse(Monster[j], out monsterIndex))
                     {
-                        MonsterData Mon = Singleton<XMLSingleton>.Instance.FindMonList(temp_temp);
+                        MonsterData Mon = Singleton<XMLSingleton>.Instance.FindMonList(monsterIndex);
                         if (Mon != null)
                         {
                             DungeonList[i].transform.FindChild("appear/Icon_0" + j).GetComponent<UISprite>().spriteName = Mon.MT_Icon;
@@ -701,7 +701,7 @@ public class EventDungeon : MonoBehaviour {
                         }
                         else
                         {
-                            GameDebug.Log("Monster Data is NULL == " + temp_temp);
+                            GameDebug.Log("Monster Data is NULL == " + monsterIndex);
                         }
                     }
                 }

@@ -105,9 +105,9 @@ public class EventPetInven : MonoBehaviour
             if(charJob.isHaved)
             {
                 // 캐릭터 각성용 소울스톤번호 가져옴
-                var msTembVoc = UIManager.CharacterVocSoulStone(charJob.JobIndex);
+                var soulStoneIndex = UIManager.CharacterVocSoulStone(charJob.JobIndex);
                 // 소울스톤 데이터 가져옴
-                InvenData inven = Singleton<WorldData>.Instance.m_playerData.GetInvenItemByXmlIndex(msTembVoc);
+                InvenData inven = Singleton<WorldData>.Instance.m_playerData.GetInvenItemByXmlIndex(soulStoneIndex);
                 
                 // K 캐릭터 잡니고 등급 저장
                 GetJobVoc.Add(charJob.JobIndex);
