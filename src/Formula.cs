@@ -271,9 +271,9 @@ public class Formula
         creatureDatum.Level = TargetLevel;
         // TargetStrengthen is cast to byte, so values outside 0..255 wrap.
         creatureDatum.Strengthen = (byte)TargetStrengthen;
-        int itemDBIndex = 0;
-        int num = 0;
-        int itemDBIndex1 = 0;
+        int weaponDBIndex = 0;
+        int armorDBIndex = 0;
+        int gemDBIndex = 0;
         // A creature is looked up in the pet table. A null result from FindPetList would throw on
         // the next line.
         if (type == TargetType.CreatureType)
@@ -283,9 +283,9 @@ public class Formula
             creatureDatum.Grade = petData.Cre_Value;
             if (petitem != null)
             {
-                itemDBIndex = petitem.GetItemDBIndex(ITEM_EQUIP_TYPE.WEAPON);
-                num = petitem.GetItemDBIndex(ITEM_EQUIP_TYPE.ARMOR);
-                itemDBIndex1 = petitem.GetItemDBIndex(ITEM_EQUIP_TYPE.GEM);
+                weaponDBIndex = petitem.GetItemDBIndex(ITEM_EQUIP_TYPE.WEAPON);
+                armorDBIndex = petitem.GetItemDBIndex(ITEM_EQUIP_TYPE.ARMOR);
+                gemDBIndex = petitem.GetItemDBIndex(ITEM_EQUIP_TYPE.GEM);
             }
         }
         else
@@ -293,16 +293,16 @@ public class Formula
             JobData jobData = Singleton<XMLSingleton>.Instance.FindJobList(TargetIndex);
             // A hero's equipment is read from the player's job data matched by the job's voc, not
             // from the arguments.
-            CharJobData jobData1 = Singleton<WorldData>.Instance.m_playerData.m_charData.GetJobData(jobData.voc);
+            CharJobData charJobData = Singleton<WorldData>.Instance.m_playerData.m_charData.GetJobData(jobData.voc);
             creatureDatum.TableIndex = TargetIndex;
             creatureDatum.Grade = jobData.JT_Value;
-            itemDBIndex = jobData1.GetItemDBIndex(ITEM_EQUIP_TYPE.WEAPON);
-            num = jobData1.GetItemDBIndex(ITEM_EQUIP_TYPE.ARMOR);
-            itemDBIndex1 = jobData1.GetItemDBIndex(ITEM_EQUIP_TYPE.GEM);
+            weaponDBIndex = charJobData.GetItemDBIndex(ITEM_EQUIP_TYPE.WEAPON);
+            armorDBIndex = charJobData.GetItemDBIndex(ITEM_EQUIP_TYPE.ARMOR);
+            gemDBIndex = charJobData.GetItemDBIndex(ITEM_EQUIP_TYPE.GEM);
         }
-        creatureDatum.AddItemDBIndex(ITEM_EQUIP_TYPE.WEAPON, itemDBIndex);
-        creatureDatum.AddItemDBIndex(ITEM_EQUIP_TYPE.ARMOR, num);
-        creatureDatum.AddItemDBIndex(ITEM_EQUIP_TYPE.GEM, itemDBIndex1);
+        creatureDatum.AddItemDBIndex(ITEM_EQUIP_TYPE.WEAPON, weaponDBIndex);
+        creatureDatum.AddItemDBIndex(ITEM_EQUIP_TYPE.ARMOR, armorDBIndex);
+        creatureDatum.AddItemDBIndex(ITEM_EQUIP_TYPE.GEM, gemDBIndex);
         return Formula.SetAbilitySetting(type, creatureDatum, Singleton<WorldData>.Instance.m_playerData);
     }
 
@@ -315,12 +315,12 @@ public class Formula
         GameAbility gameAbility = new GameAbility();
         // HP, min attack and max attack grow 15% of base per level above 1, and 20% per upgrade
         // level, scaled by grade.
-        float num = 0.15f;
-        float single = 0.15f;
-        float single1 = 0.15f;
-        float single2 = 0.2f;
-        float single3 = 0.2f;
-        float single4 = 0.2f;
+        float hpPerLevel = 0.15f;
+        float minAtkPerLevel = 0.15f;
+        float maxAtkPerLevel = 0.15f;
+        float hpPerStrengthen = 0.2f;
+        float minAtkPerStrengthen = 0.2f;
+        float maxAtkPerStrengthen = 0.2f;
         int level = creData.Level;
         int strengthen = creData.Strengthen;
         // The base stats written here overwrite creData's fields, so the caller's object is
@@ -361,12 +361,12 @@ public class Formula
         int grade = creData.Grade;
         // Example: base HP 100, level 5, upgrade 2, grade 1 gives 100 + 100*4*0.15 + 100*2*0.2*1.3
         // = 100 + 60 + 52 = 212.
-        float hP = creData.HP + creData.HP * (float)(level - 1) * num + creData.HP * (float)strengthen * (single2 * ((float)grade * 0.3f + 1f));
+        float hP = creData.HP + creData.HP * (float)(level - 1) * hpPerLevel + creData.HP * (float)strengthen * (hpPerStrengthen * ((float)grade * 0.3f + 1f));
         // MP, defence, critical, hit, evasion and attack speed take the table value unchanged,
         // with no level or upgrade scaling.
         float mP = creData.MP;
-        float minATK = creData.minATK + creData.minATK * (float)(level - 1) * single + creData.minATK * (float)strengthen * (single3 * ((float)grade * 0.3f + 1f));
-        float maxATK = creData.maxATK + creData.maxATK * (float)(level - 1) * single1 + creData.maxATK * (float)strengthen * (single4 * ((float)grade * 0.3f + 1f));
+        float minATK = creData.minATK + creData.minATK * (float)(level - 1) * minAtkPerLevel + creData.minATK * (float)strengthen * (minAtkPerStrengthen * ((float)grade * 0.3f + 1f));
+        float maxATK = creData.maxATK + creData.maxATK * (float)(level - 1) * maxAtkPerLevel + creData.maxATK * (float)strengthen * (maxAtkPerStrengthen * ((float)grade * 0.3f + 1f));
         float dEF = creData.DEF;
         float cRI = creData.CRI;
         float aCC = creData.ACC;
@@ -642,82 +642,82 @@ public class Formula
     /// </summary>
     public static float CreatureStrengthenGold(int value, short str)
     {
-        float single = 0f;
-        int num = 0;
-        int num1 = 0;
+        float gold = 0f;
+        int goldPerStrengthen = 0;
+        int baseGold = 0;
         // A grade outside 0 to 6 costs 0.
         switch (value)
         {
             case 0:
             {
-                num = 1000;
-                num1 = 200;
-                single = (float)(str * num + num1);
+                goldPerStrengthen = 1000;
+                baseGold = 200;
+                gold = (float)(str * goldPerStrengthen + baseGold);
                 break;
             }
             case 1:
             {
-                num = 2000;
-                num1 = 2200;
-                single = (float)(str * num + num1);
+                goldPerStrengthen = 2000;
+                baseGold = 2200;
+                gold = (float)(str * goldPerStrengthen + baseGold);
                 break;
             }
             case 2:
             {
-                num = 4000;
-                num1 = 6200;
-                single = (float)(str * num + num1);
+                goldPerStrengthen = 4000;
+                baseGold = 6200;
+                gold = (float)(str * goldPerStrengthen + baseGold);
                 break;
             }
             case 3:
             {
-                num = 5000;
-                num1 = 14200;
-                single = (float)(str * num + num1);
+                goldPerStrengthen = 5000;
+                baseGold = 14200;
+                gold = (float)(str * goldPerStrengthen + baseGold);
                 break;
             }
             case 4:
             {
-                num = 7000;
-                num1 = 24200;
-                single = (float)(str * num + num1);
+                goldPerStrengthen = 7000;
+                baseGold = 24200;
+                gold = (float)(str * goldPerStrengthen + baseGold);
                 break;
             }
             case 5:
             {
-                num = 8000;
-                num1 = 38200;
-                single = (float)(str * num + num1);
+                goldPerStrengthen = 8000;
+                baseGold = 38200;
+                gold = (float)(str * goldPerStrengthen + baseGold);
                 break;
             }
             case 6:
             {
-                num = 9000;
-                num1 = 54200;
-                single = (float)(str * num + num1);
+                goldPerStrengthen = 9000;
+                baseGold = 54200;
+                gold = (float)(str * goldPerStrengthen + baseGold);
                 break;
             }
         }
-        GameUtils.GameDebug.Log(string.Concat("CreStrengthenPrice : ", single));
-        return single;
+        GameUtils.GameDebug.Log(string.Concat("CreStrengthenPrice : ", gold));
+        return gold;
     }
 
     public static float ItemValueNeedGold(int value)
     {
-        float single = 0f;
+        float gold = 0f;
         // Cost grows with the fourth power of the value, so value 3 costs 81 * 100 = 8100.
-        single = Mathf.Pow((float)value, 4f) * 100f;
-        GameUtils.GameDebug.Log(string.Concat("ItemValueNeedGold : ", single));
-        return single;
+        gold = Mathf.Pow((float)value, 4f) * 100f;
+        GameUtils.GameDebug.Log(string.Concat("ItemValueNeedGold : ", gold));
+        return gold;
     }
 
     public static int ItemCleanPrice(int value)
     {
-        int single = 0;
+        int price = 0;
         // The power is cast to int before multiplying, so value 3 costs 9*2000 + 2000 = 20000.
         // Large inputs can overflow int.
-        single = (int)Mathf.Pow((float)value, 2f) * 2000 + 2000;
-        return single;
+        price = (int)Mathf.Pow((float)value, 2f) * 2000 + 2000;
+        return price;
     }
 
     public static float Round(float value, int pow)
@@ -728,10 +728,10 @@ public class Formula
 
     public static int CreatureSellingPrice(int targetLevel, int targetValue)
     {
-        int single = 0;
+        int price = 0;
         // Sale price doubles with each value step. Level 10 at value 1 gives 20 * 40 * 4 = 3200.
-        single = (10 + targetLevel) * 40 * (int)Mathf.Pow(2f, (float)(targetValue + 1));
-        return single;
+        price = (10 + targetLevel) * 40 * (int)Mathf.Pow(2f, (float)(targetValue + 1));
+        return price;
     }
 
     /// <summary>
