@@ -225,16 +225,16 @@ public class InGameFunc
 
     public static string getObjSpriteName(GameObject in_obj)
     {
-        string empty = string.Empty;
+        string spriteName = string.Empty;
         if (in_obj != null)
         {
             UISprite component = in_obj.GetComponent<UISprite>();
             if (component != null)
             {
-                empty = component.spriteName;
+                spriteName = component.spriteName;
             }
         }
-        return empty;
+        return spriteName;
     }
 
     public static UIAtlas getObjSpriteAtlas(GameObject in_obj)
