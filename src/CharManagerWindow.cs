@@ -25,12 +25,12 @@ public class CharManagerWindow : WindowBase
 	{
 		base.Init (layerName, titleName, showBackground, showModel,beforeUI);
 		//소울스톤 셋팅
-		SetSoulStoneIcon (m_transform.FindChild ("char_window/SoulStone/SoulStone_Warr/ItemInfo/Slot"), 5201);
-		SetSoulStoneIcon (m_transform.FindChild ("char_window/SoulStone/SoulStone_Hunt/ItemInfo/Slot"), 5202);
-		SetSoulStoneIcon (m_transform.FindChild ("char_window/SoulStone/SoulStone_Mage/ItemInfo/Slot"), 5203);
-		SetSoulStoneIcon (m_transform.FindChild ("char_window/SoulStone/SoulStone_SoulWarr/ItemInfo/Slot"), 5204);
-		SetSoulStoneIcon (m_transform.FindChild ("char_window/SoulStone/SoulStone_Scount/ItemInfo/Slot"), 5205);
-		SetSoulStoneIcon (m_transform.FindChild ("char_window/SoulStone/SoulStone_Priest/ItemInfo/Slot"), 5206);
+		SetSoulStoneIcon (m_transform.FindChild ("char_window/SoulStone/SoulStone_Warr/ItemInfo/Slot"), Define.Define.WarriorStone);
+		SetSoulStoneIcon (m_transform.FindChild ("char_window/SoulStone/SoulStone_Hunt/ItemInfo/Slot"), Define.Define.HunterStone);
+		SetSoulStoneIcon (m_transform.FindChild ("char_window/SoulStone/SoulStone_Mage/ItemInfo/Slot"), Define.Define.MageStone);
+		SetSoulStoneIcon (m_transform.FindChild ("char_window/SoulStone/SoulStone_SoulWarr/ItemInfo/Slot"), Define.Define.SoulWarriorStone);
+		SetSoulStoneIcon (m_transform.FindChild ("char_window/SoulStone/SoulStone_Scount/ItemInfo/Slot"), Define.Define.ScoutStone);
+		SetSoulStoneIcon (m_transform.FindChild ("char_window/SoulStone/SoulStone_Priest/ItemInfo/Slot"), Define.Define.PriestStone);
 	}
 
 	public override void OpenWindow ()

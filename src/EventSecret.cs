@@ -387,7 +387,7 @@ public class EventSecret : MonoBehaviour
         MsgBox.closePopup();
         // This item's navigation list leads to the dungeons that drop it. A missing entry for id
         // 7003 throws here.
-        ItemData iData = Singleton<XMLSingleton>.Instance.FindItemList(7003);
+        ItemData iData = Singleton<XMLSingleton>.Instance.FindItemList(Define.Define.SECRET_DUN_KEY_ITEM_ID);
         Singleton<NavigatorManager>.Instance.showDungeonList(iData.listNavi);
     }
 
