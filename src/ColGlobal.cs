@@ -1074,7 +1074,7 @@ public class ColGlobal : MonoBehaviour {
 		UIReset();
 
 		//카메라 앵글 변경
-		MainCamera.fieldOfView = 24f;
+		MainCamera.fieldOfView = Define.CAMERA_FOV_VALUE.PVP_NORMAL;
 
 		List<GameObject> winList = new List<GameObject>();
 		List<GameObject> defaltList = new List<GameObject>();

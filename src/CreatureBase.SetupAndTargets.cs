@@ -146,7 +146,7 @@ public partial class CreatureBase : EffectMaker {
         initLocalScale();
         initAgentRadius();
         // Layer 2 is Unity's built-in Ignore Raycast layer.
-        Range.layer = 2;
+        Range.layer = LAYER_IGNORE_RAY_CAST;
 
         DiffuseShader = Shader.Find( Define.SHADER_PATH.Diffuse );
         HideShader = Shader.Find( Define.SHADER_PATH.HIDE );

@@ -3764,7 +3764,7 @@ public class DungeonGlobal : EffectMaker
     public float getNowFOV()
     {
         // Both modes currently use 27; the field of view in use is this times the screen factor.
-        float fNowFov = DUNGEONAUTO ? 27f : 27f;
+        float fNowFov = DUNGEONAUTO ? Define.CAMERA_FOV_VALUE.DUNGEON_AUTO : Define.CAMERA_FOV_VALUE.DUNGEON_NORMAL;
 
         return fNowFov;
     }
@@ -4180,8 +4180,8 @@ public class DungeonGlobal : EffectMaker
         {
             trans_speedUI.GetComponent<UIButtonMessage>().enabled = false;
         }
-        DunBuTime.setTimeScale(0.6f);
-        FocusCamera.ZoomSetting(15f, END_GAME_ZoomIn_delayTime, null);
+        DunBuTime.setTimeScale(Define.TIME_SCALE_VAL.END_GAME_ZoomIn_timeScale);
+        FocusCamera.ZoomSetting(Define.CAMERA_FOV_VALUE.DUNGEON_END_GAME_ZOOM_IN, END_GAME_ZoomIn_delayTime, null);
         yield return new WaitForSeconds(in_dieAniLen);
         DunBuTime.setTimeScale(default_TimeScale);
     }

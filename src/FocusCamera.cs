@@ -592,7 +592,7 @@ public class FocusCamera : MonoBehaviour {
 	public void EndingDisplayStart()
 	{
 		EndingStartSetting();
-		DunBuTime.setTimeScale(0.8f, false);
+		DunBuTime.setTimeScale(Define.TIME_SCALE_VAL.Focus_EndTimeScale, false);
 
 		StartCoroutine(EndingCameraMove()); 
 	}
