@@ -1701,12 +1701,12 @@ public class EventDungeon : MonoBehaviour {
 				if(in_val1 == Global.ITEM_LIST_CONTI_A)
 				{
 					need_gold = item_data.buyMoney;
-					use_count = string.Format(LanguageManager.Instance.GetTextValue("code.267"), 5);
+					use_count = string.Format(LanguageManager.Instance.GetTextValue("code.267"), Global.CONTINUOUS_BATT_A_COUNT);
 				}
                 else if (in_val1 == Global.ITEM_LIST_CONTI_B)
 				{
 					need_gold = item_data.buyMoney;
-					use_count = string.Format(LanguageManager.Instance.GetTextValue("code.267"), 10);
+					use_count = string.Format(LanguageManager.Instance.GetTextValue("code.267"), Global.CONTINUOUS_BATT_B_COUNT);
 				}
 
                 temp = in_obj.transform.FindChild("NeedGold");
@@ -1949,12 +1949,12 @@ public class EventDungeon : MonoBehaviour {
 				if(in_val1 == Global.ITEM_LIST_CONTI_A)
 				{
 					need_gold = item_data.buyMoney;
-					use_count = string.Format(LanguageManager.Instance.GetTextValue("code.267"), 5);
+					use_count = string.Format(LanguageManager.Instance.GetTextValue("code.267"), Global.CONTINUOUS_BATT_A_COUNT);
 				}
                 else if (in_val1 == Global.ITEM_LIST_CONTI_B)
 				{
 					need_gold = item_data.buyMoney;
-					use_count = string.Format(LanguageManager.Instance.GetTextValue("code.267"), 10);
+					use_count = string.Format(LanguageManager.Instance.GetTextValue("code.267"), Global.CONTINUOUS_BATT_B_COUNT);
 				}
 
                 temp = in_obj.transform.FindChild("NeedGold");
