@@ -223,7 +223,7 @@ public class MissionTutorialItem : MonoBehaviour
 		switch( type )
 		{//(8종류 입니다)(1= 아이템,2=펫,3=보석,4=변신,5=머리,6=코스튬,7=머리코스튬, 8 파편)
 			case 1:
-				ItemData itemData = Singleton<XMLSingleton>.Instance.FindItemList((int)itemID);
+				ItemData itemData = Singleton<XMLSingleton>.Instance.FindItemList(itemID);
 				if( itemData == null )
 				{
 					Debug.LogError("MissionTutorialItem.setdata error not found ItemData:"+itemID);

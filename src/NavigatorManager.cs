@@ -174,7 +174,7 @@ public class NavigatorManager : Singleton<NavigatorManager>
 		// Reset on every call so slots freed since the last check are not left marked.
 		arrEquipAble = new bool[3];
 		
-		List<InvenData> itemlist = (Singleton<WorldData>.Instance.m_playerData as PlayerData).GetItemList();
+		List<InvenData> itemlist = Singleton<WorldData>.Instance.m_playerData.GetItemList();
 		
 		for(int i = 0; i < itemlist.Count;i++)
 		{
@@ -221,7 +221,7 @@ public class NavigatorManager : Singleton<NavigatorManager>
 			// EquipObjType holds the pet's data index as text; int.Parse throws if it is not
 			// numeric.
 			int petDataIndex = int.Parse(UpdateDeckModel.EquipObjType);
-			PlayerData pData = Singleton<WorldData>.Instance.m_playerData as PlayerData;
+			PlayerData pData = Singleton<WorldData>.Instance.m_playerData;
 			PetItem petData = pData.GetPetByDataIndex(petDataIndex);
 			
 			if(petData != null)
@@ -236,7 +236,7 @@ public class NavigatorManager : Singleton<NavigatorManager>
 		else
 		{
 			// Non-pet types read the character's current job loadout.
-			CharJobData jobData = ((PlayerData)Singleton<WorldData>.Instance.m_playerData).m_charData.GetCurJobData() as CharJobData;
+			CharJobData jobData = Singleton<WorldData>.Instance.m_playerData.m_charData.GetCurJobData();
 			
 			weaponInx = jobData.GetItemDBIndex(WORLD_DEFINE.ITEM_EQUIP_TYPE.WEAPON);
 			

@@ -1033,7 +1033,7 @@ public class NewTutorialManger : MonoBehaviour
                 UpdateItemInven._FILBUTTON = (Define.ItemKindIndex)currentTutorialData.forceActValue;
                 if (UIManager.UI.UI_ItemEquipInven)
                 {
-                    UIManager.UI.UI_ItemEquipInven.ItemInFilter((int)currentTutorialData.forceActValue);
+                    UIManager.UI.UI_ItemEquipInven.ItemInFilter(currentTutorialData.forceActValue);
                 }
                 Next();
                 return;

@@ -1173,7 +1173,7 @@ public class PETCTR : CreatureDun
             }
 
             NOW_HP -= dmg;
-            Singleton<DungeonPlayLog>.Instance.ChangeValue(POSITION, DUNGEON_PLAY_LOG_TYPE.SUMDAM, (int)dmg);
+            Singleton<DungeonPlayLog>.Instance.ChangeValue(POSITION, DUNGEON_PLAY_LOG_TYPE.SUMDAM, dmg);
 
             if (hit_label)
             {

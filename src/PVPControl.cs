@@ -53,7 +53,7 @@ public partial class PVPControl : CreatureCol
 		base.Start(); 
 		TemptationStopDist = Define.Define.TEMPTATION_STOP_DIST_CONTROL;
 		Range.GetComponent<SphereCollider>().radius *= ANG_CRT_SIZE;
-		RangeATTRadius = (float)Range.GetComponent<SphereCollider>().radius;
+		RangeATTRadius = Range.GetComponent<SphereCollider>().radius;
 		sk = agent.GetComponent<Skill>();
 		// The collider stays off while stats and skills are set up and is switched back on only
 		// after HP/MP are filled.
@@ -419,7 +419,7 @@ public partial class PVPControl : CreatureCol
 			// The cooldown starts once mana and the SKILLABLE gate have passed. If the clip is
 			// missing, only the base delay is used.
 			hud.setCoolTime(in_skillPos, coolTime);
-			float tempPlay = (float)ColGlobal.Pet_DelayTime;
+			float tempPlay = ColGlobal.Pet_DelayTime;
 			if (agent.animation.GetClip(in_aniNum))
 			{
 				playAni(in_aniNum, false);

@@ -494,7 +494,7 @@ public class ReswanMonster : MonLoadBase
 				BOSS = bossModel;
             	bossModel.name = "BOSS";	
             	bossModel.transform.localScale *= BOSSData.MT_Size;
-                (bossModel.GetComponent<NavMeshAgent>() as NavMeshAgent).enabled = false;
+                bossModel.GetComponent<NavMeshAgent>().enabled = false;
             	bossModel.transform.localRotation = BossPosition.transform.rotation;
             	bossModel.transform.localPosition = BossPosition.transform.position;
 

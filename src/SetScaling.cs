@@ -75,8 +75,8 @@ public class SetScaling : MonoBehaviour {
 		
 		// Divides by the gcd to give the reduced ratio, e.g. 1920x1080 / 120 = 16:9. Portrait
 		// screens give war < har and match none of the landscape pairs.
-		war = (int)(width/gcm);
-		har = (int)(height/gcm);
+		war = width/gcm;
+		har = height/gcm;
 		
 		// The pairs must be exact reduced ratios. A screen close to a listed shape but not equal
 		// to it falls through to the default.

@@ -480,7 +480,7 @@ public class Skill : PlaySkill
             GameObject PETCRT = null;
             if (DunCallSample._VerCDN)
             {
-                PETCRT = (GameObject)CDNLoadManager.CreateModel(petData.Cre_Model, Main.transform.position, Main.transform.rotation);
+                PETCRT = CDNLoadManager.CreateModel(petData.Cre_Model, Main.transform.position, Main.transform.rotation);
             }
             else
             { 
@@ -534,7 +534,7 @@ public class Skill : PlaySkill
                 GameObject PETCRT = null;
                 if (DunCallSample._VerCDN)
                 {
-                    PETCRT = (GameObject)CDNLoadManager.CreateModel(petData.Cre_Model, Main.transform.position, Main.transform.rotation);
+                    PETCRT = CDNLoadManager.CreateModel(petData.Cre_Model, Main.transform.position, Main.transform.rotation);
                 }
                 else
                 {
@@ -580,7 +580,7 @@ public class Skill : PlaySkill
 				
 				if (DunCallSample._VerCDN)
 				{
-					MonsterCRT = (GameObject)CDNLoadManager.CreateModel(monsterData.MT_Model, _trMainTR.position, _trMainTR.rotation);
+					MonsterCRT = CDNLoadManager.CreateModel(monsterData.MT_Model, _trMainTR.position, _trMainTR.rotation);
 				}
 				else
 				{

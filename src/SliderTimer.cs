@@ -28,14 +28,14 @@ public class SliderTimer : MonoBehaviour
 	/// </summary>
 	IEnumerator CreExpSlider () 
 	{
-		if (m_slider.value < (float)m_fExpVal)
+		if (m_slider.value < m_fExpVal)
 		{
 			m_slider.value = m_InTimer.GetTimeProgressRate ();
 		}
 			
 		if (true == m_InTimer.IsStarted () && true == m_InTimer.IsTimedOut ())
 		{
-			m_slider.value = (float)m_fExpVal;
+			m_slider.value = m_fExpVal;
 			m_InTimer.Stop ();
 		}
 		

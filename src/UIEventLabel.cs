@@ -107,7 +107,7 @@ public class UIEventLabel : MonoBehaviour {
 	{
 		// Each entry is parented to the grid; RemoveMakeItem has already detached the old entries,
 		// so the grid holds only the new ones.
-		GameObject _Tmp = (GameObject)GameObject.Instantiate(EventMakeItem._EventMakeItem.Prefab_MakeItem) as GameObject;
+		GameObject _Tmp = GameObject.Instantiate(EventMakeItem._EventMakeItem.Prefab_MakeItem) as GameObject;
 		
 		_Tmp.transform.parent              = EventMakeItem._EventMakeItem.MakeScrollView.transform.FindChild("UIGrid");
 		_Tmp.transform.localPosition       = Vector3.zero;
@@ -180,7 +180,7 @@ public class UIEventLabel : MonoBehaviour {
 
 	private void SetMakeInfo(ProductionData pd)
 	{
-		GameObject _Tmp = (GameObject)GameObject.Instantiate(EventMakeItem._EventMakeItem.Prefab_MakeItem) as GameObject;
+		GameObject _Tmp = GameObject.Instantiate(EventMakeItem._EventMakeItem.Prefab_MakeItem) as GameObject;
 		
 		_Tmp.transform.parent              = EventMakeItem._EventMakeItem.MakeScrollView.transform.FindChild("UIGrid");
 		_Tmp.transform.localPosition       = Vector3.zero;

@@ -517,7 +517,7 @@ public class Util {
             informations.SetValue(targetComponent, informations.GetValue(originComponent, null), null);
         }
 
-        return targetComponent as T;
+        return targetComponent;
     }
 
 }
