@@ -2414,7 +2414,7 @@ public class MonScript : CreatureDun {
 	get_defence()
 	{
 		// Defence is capped at 80.
-		return Mathf.Min( 80f, MT_Deffence );
+		return Mathf.Min( MAX_DEF, MT_Deffence );
 	}
     
 	public override int
@@ -2447,7 +2447,7 @@ public class MonScript : CreatureDun {
 	get_AGI()
 	{
 		// Evasion is capped at 80.
-		return Mathf.Min( 80f, MT_Agi );
+		return Mathf.Min( MAX_AGI, MT_Agi );
 		//먼저 damage 계산시 회피율 리턴하는 부분
 		//본 함수를 좀더 사용할 수 있기 위해 최대값 제한을 먼저 두는 것으로 함.
 		// - 다른 것들도 검토가 필요함.

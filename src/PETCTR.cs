@@ -2050,11 +2050,11 @@ public class PETCTR : CreatureDun
     /// <summary>
     /// Defence and evasion are capped at 80 for combat, though the stored PT values may be higher.
     /// </summary>
-    public override float get_defence()                 {return Mathf.Min(80f, PT_Deffence); }
+    public override float get_defence()                 {return Mathf.Min(MAX_DEF, PT_Deffence); }
     public override int get_attMin()                    { return PT_Attack; }
     public override int get_attMax()                    { return PT_MAttack; }
     public override float get_ACC()                       { return PT_Acc; }
-    public override float get_AGI()                       { return Mathf.Min(80f, PT_Agi); }
+    public override float get_AGI()                       { return Mathf.Min(MAX_AGI, PT_Agi); }
     public override void rangeAtt_damage(int in_damage, CreatureBase in_attacker)
     {
         base.rangeAtt_damage(in_damage, in_attacker);

@@ -991,7 +991,7 @@ public partial class PVPControl : CreatureCol
 	/// </summary>
 	public override float get_defence()
 	{
-		return Mathf.Min(80, PT_Deffence);
+		return Mathf.Min(MAX_DEF, PT_Deffence);
 	}
 	
 	public override int get_Capa()
@@ -1010,7 +1010,7 @@ public partial class PVPControl : CreatureCol
 	/// </summary>
 	public override float get_AGI()
 	{
-		return Mathf.Min(80, PT_Agi);
+		return Mathf.Min(MAX_AGI, PT_Agi);
 	}
 	public override void setSTATE(int in_state)
 	{

@@ -1112,7 +1112,7 @@ public class PVPPlayer : CreatureCol {
 	public override float get_defence()
 	{
 		// Defence and dodge are capped at 80 for use by other code; the raw fields stay uncapped.
-		return Mathf.Min(80.0f,DFF);
+		return Mathf.Min(MAX_DEF,DFF);
 	}
 	
 	public override int get_Capa()
@@ -1130,7 +1130,7 @@ public class PVPPlayer : CreatureCol {
 	}
 	public override float get_AGI()
 	{
-		return Mathf.Min(80.0f,Agi);
+		return Mathf.Min(MAX_AGI,Agi);
 	}
 	
 	public override GameObject get_AttExplosionEff(int in_attNum)

@@ -2761,7 +2761,7 @@ public class Player : CreatureDun
     public override float get_defence()
     {
         // Defence and evasion are capped at 80 even when buffs go higher.
-        float value = Mathf.Min(80.0f, DFF);
+        float value = Mathf.Min(MAX_DEF, DFF);
         return value;
     }
     public override int get_attMin()
@@ -2782,7 +2782,7 @@ public class Player : CreatureDun
     // 회피율 현재 최대 80%까지로 맞춤
     public override float get_AGI()
     {
-        float value = Mathf.Min(80.0f, this.Agi);
+        float value = Mathf.Min(MAX_AGI, this.Agi);
         return value;
     }
 
