@@ -91,7 +91,7 @@ public class WorldData : Singleton<WorldData> {
             // A value of zero or less means no cycle is running. This tick only starts a cycle
             // whose first point is due 300 s from now.
             if (m_playerData.NextEnergyCheckTime <= 0f) {
-                m_playerData.NextEnergyCheckTime = Time.realtimeSinceStartup + 300f;
+                m_playerData.NextEnergyCheckTime = Time.realtimeSinceStartup + WORLD_DEFINE.ENERGY_REGEN_DELAY;
             }
             else {
                 float curTime = Time.realtimeSinceStartup;
@@ -99,7 +99,7 @@ public class WorldData : Singleton<WorldData> {
                     float gap = curTime - m_playerData.NextEnergyCheckTime;
                     // Whole 300 s periods passed plus the one that just became due. Example: gap
                     // 700 gives 2 + 1 = 3 energy.
-                    int value = ((int)(gap / 300f)) + 1; //몫
+                    int value = ((int)(gap / WORLD_DEFINE.ENERGY_REGEN_DELAY)) + 1; //몫
 
                     // Clamped to MaxEnergy, so a large gap cannot push Energy above the cap. The
                     // next tick then clears the clock.
@@ -109,7 +109,7 @@ public class WorldData : Singleton<WorldData> {
                     }
                     // Keeps the leftover part of a period. Example: gap 700 leaves 100, so the
                     // next point is due 200 s from now, not 300.
-                    m_playerData.NextEnergyCheckTime = curTime + 300f - gap % 300f;
+                    m_playerData.NextEnergyCheckTime = curTime + WORLD_DEFINE.ENERGY_REGEN_DELAY - gap % WORLD_DEFINE.ENERGY_REGEN_DELAY;
 
                 }
             }
@@ -119,16 +119,16 @@ public class WorldData : Singleton<WorldData> {
     //그룹키 정보 확인
     void CheckGroupKey() {
         // The group key cap is fixed at 5 here instead of coming from player data.
-        if (m_playerData.GroupKey >= 5) {
+        if (m_playerData.GroupKey >= WORLD_DEFINE.MAX_GROUPKEY_COUNT) {
             if (m_playerData.NextGroupKeyCheckTime > 0f) {
                 m_playerData.NextGroupKeyCheckTime = 0f;
             }
             return;
         }
 
-        if (m_playerData.GroupKey < 5) {
+        if (m_playerData.GroupKey < WORLD_DEFINE.MAX_GROUPKEY_COUNT) {
             if (m_playerData.NextGroupKeyCheckTime <= 0f) {
-                m_playerData.NextGroupKeyCheckTime = Time.realtimeSinceStartup + 1800f;
+                m_playerData.NextGroupKeyCheckTime = Time.realtimeSinceStartup + WORLD_DEFINE.GROUPKEY_REGEN_DELAY;
             }
             else {
                 float curTime = Time.realtimeSinceStartup;
@@ -136,15 +136,15 @@ public class WorldData : Singleton<WorldData> {
                     float gap = curTime - m_playerData.NextGroupKeyCheckTime;
                     // Same scheme as energy with an 1800 s period. Example: gap 4000 gives 2 + 1 =
                     // 3 keys, and the next one is due 1800 - 400 = 1400 s later.
-                    int value = ((int)(gap / 1800f)) + 1; //몫
+                    int value = ((int)(gap / WORLD_DEFINE.GROUPKEY_REGEN_DELAY)) + 1; //몫
 
                     m_playerData.GroupKey += value;
-                    if (m_playerData.GroupKey > 5) {
-                        m_playerData.GroupKey = 5;
+                    if (m_playerData.GroupKey > WORLD_DEFINE.MAX_GROUPKEY_COUNT) {
+                        m_playerData.GroupKey = WORLD_DEFINE.MAX_GROUPKEY_COUNT;
                     }
                     // Keeps the leftover part of a period so partial progress is not lost between
                     // refills.
-                    m_playerData.NextGroupKeyCheckTime = curTime + 1800f - gap % 1800f;
+                    m_playerData.NextGroupKeyCheckTime = curTime + WORLD_DEFINE.GROUPKEY_REGEN_DELAY - gap % WORLD_DEFINE.GROUPKEY_REGEN_DELAY;
 
                 }
             }
