@@ -854,8 +854,8 @@ public class UpdateDeckModel : MonoBehaviour {
         ResponseData r = new ResponseData();
 		StartCoroutine(Singleton<NetworkConnect>.Instance.nExecute(netURL.DECK_DECKTRUNCATE, r));
 
-        for (int j = 1; j <= 3; j++) {
-        	for (int k = 1; k <= 4; k++) {
+        for (int j = 1; j <= WORLD_DEFINE.MAX_DECK_KIND; j++) {
+        	for (int k = 1; k <= WORLD_DEFINE.MAX_DECK_COUNT; k++) {
 				Singleton<WorldData>.Instance.m_playerData.m_deckData.SetDeckEmpty(j, k);	// 전체 덱 삭제
 			}
 		}
