@@ -534,12 +534,12 @@ public class PETCTR : CreatureDun
                     PetInfo.Cre_Deffence += (eff_val);
                     break;
                 case SKILL_OPTION.HPUP:
-                    float hp1 = PetInfo.Cre_Hp * (eff_val);
-                    PetInfo.Cre_Hp = (int)(hp1);
+                    float final_hp = PetInfo.Cre_Hp * (eff_val);
+                    PetInfo.Cre_Hp = (int)(final_hp);
                     break;
                 case SKILL_OPTION.MPUP:
-                    float hp2 = PetInfo.Cre_Mp * (eff_val);
-                    PetInfo.Cre_Mp = (int)(hp2);
+                    float final_mp = PetInfo.Cre_Mp * (eff_val);
+                    PetInfo.Cre_Mp = (int)(final_mp);
                     break;
             }   //end switch (effType)
         }   //end foreach

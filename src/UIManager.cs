@@ -758,9 +758,9 @@ public class UIManager : MonoBehaviour
 	{
 		// "char" selects the player's active job index; anything else uses the clicked creature's
 		// index.
-		bool Flag = UpdateDeckModel.EquipObjType.Equals("char") ? true : false;
-		int JobData = Flag == true ? (int)Singleton<WorldData>.Instance.m_playerData.m_charData.ACTIVEJOBINDEX : UpdateCreatureInven.ClickCreatureIndex;
-		UI_SkillStrengthen.OpenWindow(Flag, JobData);
+		bool isChar = UpdateDeckModel.EquipObjType.Equals("char") ? true : false;
+		int targetIndex = isChar == true ? (int)Singleton<WorldData>.Instance.m_playerData.m_charData.ACTIVEJOBINDEX : UpdateCreatureInven.ClickCreatureIndex;
+		UI_SkillStrengthen.OpenWindow(isChar, targetIndex);
 	}
 
 	/// <summary>

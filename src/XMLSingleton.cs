@@ -2322,13 +2322,13 @@ public sealed class XMLSingleton : Singleton<XMLSingleton>
 		{
 			return 0;
 		}
-		float outInt = 0;
-		if(!float.TryParse(curElem.InnerText, out outInt))
+		float outFloat = 0;
+		if(!float.TryParse(curElem.InnerText, out outFloat))
 		{
 			return 0;
 		}
 		
-		return outInt;
+		return outFloat;
 	}
 
 	static short getShort(XmlNode node, string name)
