@@ -567,9 +567,7 @@ public class MonScript : CreatureDun {
         // Scales a table value by level, adding 30% per level above 1. For example, base 100 at
         // level 1 gives 100, at level 3 gives 100 * 1.6 = 160, and at level 0 gives 70. The result
         // is truncated toward zero.
-        int levelVal = ((int)(in_val * (1 + ((m_ctrLevel - 1) * 0.3))));
-
-        return levelVal;
+        return (int)(in_val * (1 + ((m_ctrLevel - 1) * 0.3)));
     }
 
     /// <summary>

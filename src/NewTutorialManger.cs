@@ -1108,8 +1108,7 @@ public class NewTutorialManger : MonoBehaviour
                     case TT_ForceActType.lobby_findMakeItemsource1:
                     case TT_ForceActType.lobby_findMakeItemsource2:
                     case TT_ForceActType.lobby_findMakeItemsource3:
-                        var mp = forceTarget.GetComponent<UIToggle>();
-                        mp.value = true;
+                        forceTarget.GetComponent<UIToggle>().value = true;
                         break;
                 }
                 GameUtils.GameDebug.Log(forceTarget, forceTarget);

@@ -1158,8 +1158,7 @@ public partial class PVPControl : CreatureCol
 	public override Vector3 get_UI_Bar_Pos()
 	{
 		if(P_Stat == null) return Vector3.zero;
-		string A = P_Stat.Cre_Hpbar;
-		return get_str_UI_Pos_to_Vec3(A);
+		return get_str_UI_Pos_to_Vec3(P_Stat.Cre_Hpbar);
 	}
 	
 	public override void initAgentRadius()

@@ -166,9 +166,7 @@ public class PVPHUD : MonoBehaviour
 
     public bool isSK_CoolTime(int in_skID)
     {
-        bool cool = 1 == in_skID ? this.isSK1_CoolStart() : this.isSK2_CoolStart();
-
-        return cool;
+        return 1 == in_skID ? this.isSK1_CoolStart() : this.isSK2_CoolStart();
     }
 
     /// <summary>

@@ -2761,8 +2761,7 @@ public class Player : CreatureDun
     public override float get_defence()
     {
         // Defence and evasion are capped at 80 even when buffs go higher.
-        float value = Mathf.Min(MAX_DEF, DFF);
-        return value;
+        return Mathf.Min(MAX_DEF, DFF);
     }
     public override int get_attMin()
     {
@@ -2782,8 +2781,7 @@ public class Player : CreatureDun
     // 회피율 현재 최대 80%까지로 맞춤
     public override float get_AGI()
     {
-        float value = Mathf.Min(MAX_AGI, this.Agi);
-        return value;
+        return Mathf.Min(MAX_AGI, this.Agi);
     }
 
     private void attacked_byEnemy(GameObject in_attacker)
@@ -2812,8 +2810,7 @@ public class Player : CreatureDun
 
     public override float get_perHP()
     {
-        float rate = (float)NOW_HP / (float)Max_HP;
-        return rate;
+        return (float)NOW_HP / (float)Max_HP;
     }
 
     public override GameObject get_AttExplosionEff(int in_attNum)

@@ -577,7 +577,7 @@ public class UIManager : MonoBehaviour
 					// The price is the current item slot count minus 55, so at 60 slots the charge
 					// is 5 diamonds; ExtendSlotCheckPopup shows the same formula, so both must
 					// change together.
-					int maxItemSlot = self.Diamond-=(self.m_itemInvenData.SlotCount - 55);
+					self.Diamond-=(self.m_itemInvenData.SlotCount - 55);
 					self.m_itemInvenData.SlotCount += 5;
 					// The count from the server response replaces the local +5 on the line above,
 					// so the server value is what the grid layout and slot names are built from.

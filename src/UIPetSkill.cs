@@ -129,9 +129,7 @@ public class UIPetSkill : MonoBehaviour, SkillBtnPlay {
 		bool isManaEnough = isManaOK ();
 
 		// A pending reserve cancel on the pet blocks this state even when mana is sufficient.
-		bool isPossible = !exist && isManaEnough ? true : false;
-
-		return isPossible;
+		return !exist && isManaEnough ? true : false;
 	}
 
 	// 스킬 데이터를 가져온다.
@@ -230,16 +228,12 @@ public class UIPetSkill : MonoBehaviour, SkillBtnPlay {
 	}
 
 	public string getIconName() {
-		string spriteName = InGameFunc.getObjSpriteName(this.gameObject);
-
-		return spriteName;
+		return InGameFunc.getObjSpriteName(this.gameObject);
 	}
 
 	public UIAtlas getIconAtlas()
 	{
-		UIAtlas atlas = InGameFunc.getObjSpriteAtlas(this.gameObject);
-
-		return atlas;		
+		return InGameFunc.getObjSpriteAtlas(this.gameObject);		
 	}
 
 	public CreatureBase getCRT() {

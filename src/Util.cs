@@ -300,8 +300,7 @@ public class Util {
         float b_color = _b / 255;
         float alpha = _a / 255;
 
-        Color color = new Color(r_color, g_color, b_color, alpha);
-        return color;
+        return new Color(r_color, g_color, b_color, alpha);
     }
 
     static public void camera_ZoomInOut(float in_Runtime, float in_start_Time, MonoBehaviour in_target, Camera in_cam, float in_addVal, float in_fov)

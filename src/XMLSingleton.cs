@@ -2006,8 +2006,7 @@ public sealed class XMLSingleton : Singleton<XMLSingleton>
 		if(curText != null)
 		{
 			string localeText = curText.getText();
-			string mixText = string.Format(localeText, in_arrStr);
-			return mixText;									
+			return string.Format(localeText, in_arrStr);									
 		}
 		return string.Empty;
 	}
