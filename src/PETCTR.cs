@@ -112,7 +112,7 @@ public class PETCTR : CreatureDun
         get
         {
             if (null == TestAssign.instance)
-                return 5f;
+                return Define.CREATURE_CONST.PET_FOLLOW_DIST;
             return TestAssign.instance.TEMP_PET_FOLLOW_DIST;
         }
     }
@@ -855,7 +855,7 @@ public class PETCTR : CreatureDun
 
             // If the pet is more than 200 units from the player, it drops its target and runs back
             // to its slot, unless it is rooted, feared or mid-attack.
-            if (!is_DontMove() && !is_FEAR && Vector3.Distance(agent.transform.position, DungeonGlobal.Player.transform.position) > 200f)
+            if (!is_DontMove() && !is_FEAR && Vector3.Distance(agent.transform.position, DungeonGlobal.Player.transform.position) > Define.CREATURE_CONST.PET_PLAYER_DIST_MAX)
             {
                 if (!isAttackAniPlay())
                 {

@@ -392,7 +392,7 @@ public class Player : CreatureDun
         DungeonGlobal.MainCamera.orthographic = false;
 
         // The FOV is 27° scaled by the device factor.
-        DungeonGlobal.MainCamera.fieldOfView = 27.0f * SetCameraView.m_fieldOfView;
+        DungeonGlobal.MainCamera.fieldOfView = Define.CAMERA_FOV_VALUE.DUNGEON_NORMAL * SetCameraView.m_fieldOfView;
         DungeonGlobal.MainCamera.nearClipPlane = 10.0f;
         DungeonGlobal.MainCamera.farClipPlane = 100000.0f;
         if (DungeonGlobal.MapTemp != null)
