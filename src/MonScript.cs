@@ -1211,7 +1211,7 @@ public class MonScript : CreatureDun {
 
         // A small radius while running lets monsters crowd around the target. AttackUpdate
         // restores AgentRadius.
-        agent.radius = 0.1f;
+        agent.radius = Define.AGENT_VAL.f_mon_run_radius;
 
         if (!SKILL)
         {
@@ -1547,7 +1547,7 @@ public class MonScript : CreatureDun {
             setTARGET(null);
 
 			agent.enabled = false;
-			agent.radius = 0.1f;
+			agent.radius = Define.AGENT_VAL.f_mon_die_radius;
 
             gameObject.collider.enabled = false;
             StartTime = Time.time;

@@ -1992,7 +1992,7 @@ public class Player : CreatureDun
     //Monster 거리 조절
     private void RunUpdate()
     {
-        agent.radius = 0.1f;
+        agent.radius = Define.AGENT_VAL.f_player_run_radius;
 
         UpdateTime = 0.1f; // 타겟 설정 최적화를 위하여 업데이트 주기를 0.1초로 수정.
         if (b_MoveTest == true)
