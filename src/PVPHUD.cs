@@ -47,9 +47,9 @@ public class PVPHUD : MonoBehaviour
         if (null == s_findLabel)
             s_findLabel = FindCoolTimeLabel;
 
-        DF_findLabel phd = s_findLabel;
-        phd(this.skill1.gameObject, ref this.label_coolTime1);
-        phd(this.skill2.gameObject, ref this.label_coolTime2);
+        DF_findLabel findLabel = s_findLabel;
+        findLabel(this.skill1.gameObject, ref this.label_coolTime1);
+        findLabel(this.skill2.gameObject, ref this.label_coolTime2);
     }
 
     public void setIsTest(bool in_isTest)

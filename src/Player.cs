@@ -460,14 +460,14 @@ public class Player : CreatureDun
                 Range.GetComponent<SphereCollider>().radius = 250;
                 break;
             case BATTLE_POSITION.THIRD:
-                Transform firdPos = DungeonGlobal.D_GLOBAL.POSITION.transform.FindChild("3");
+                Transform thirdPos = DungeonGlobal.D_GLOBAL.POSITION.transform.FindChild("3");
 
                 // localRotation이 되면서 회전으로 인한 x, z축바뀜을 해줌.
                 DungeonGlobal.D_GLOBAL.POSITION.transform.localPosition = new Vector3(
-                    -firdPos.localPosition.z,
+                    -thirdPos.localPosition.z,
                     0.0f,
-                    -firdPos.localPosition.x);
-                firdPos = null;
+                    -thirdPos.localPosition.x);
+                thirdPos = null;
                 Range.GetComponent<SphereCollider>().radius = 250;
                 break;
             case BATTLE_POSITION.FOURTH:

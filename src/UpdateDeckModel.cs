@@ -741,7 +741,7 @@ public class UpdateDeckModel : MonoBehaviour {
 	/// 0 or less with isCharacter false does nothing.
 	/// </summary>
 	public void ShowStatus(bool isCharacter, int dataIndex = 0){
-		var tmp = Singleton<WorldData>.Instance.m_playerData.m_deckData.GetCurDeck ();
+		var curDeck = Singleton<WorldData>.Instance.m_playerData.m_deckData.GetCurDeck ();
 		var slotObjList = new Dictionary<int,GameObject> (){
 			{1, img_deck1}, 
 			{2, img_deck2}, 
@@ -755,7 +755,7 @@ public class UpdateDeckModel : MonoBehaviour {
 			Singleton<HideBoxAniEvent>.Instance.OpenBox ();
 		}
 		else if(dataIndex > 0) {
-			foreach (var item in tmp) {
+			foreach (var item in curDeck) {
 				if (item.Value.RobbyCreatureDataIndex.Equals (dataIndex)) {
 					StartCoroutine (LoadDeckModel (slotObjList[item.Key]));
 					Singleton<HideBoxAniEvent>.Instance.OpenBox ();
