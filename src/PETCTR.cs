@@ -882,7 +882,7 @@ public class PETCTR : CreatureDun
                     setSTATE_RUN();
                 }
             }
-            else if (DISTANCE_CHECK && distance <= get_attRan() * 0.6f)
+            else if (DISTANCE_CHECK && distance <= get_attRan() * Define.Define.f_Dist_AttRan_rate)
             {
                 if (Distance_Rate <= ((PetInfo.Cre_Capa == 4) ? 70f : 50f))
                 {

@@ -1339,7 +1339,7 @@ public class Player : CreatureDun
                 // Distance_Rate is 0..100, so this inner check always passes. Too-close targets
                 // make the hero step back to full range before attacking.
                 if ((bool)DISTANCE_CHECK
-                    && InGameFunc.get_crtDist(this, targetCrt) <= get_attRan() * 0.6f)
+                    && InGameFunc.get_crtDist(this, targetCrt) <= get_attRan() * Define.Define.f_Dist_AttRan_rate)
                 {
                     if (Distance_Rate <= 100)
                     {
