@@ -6,6 +6,5 @@ public class exc : System.Exception
 	public exc(string message) : base(message) {}
 }
 
-// The bot units and bots import these namespaces; their types stand at the top level and in BotList.
-namespace dsfsa {}
+// Two bots import this namespace; their types stand at the top level and in BotList.
 namespace BasicBotList {}

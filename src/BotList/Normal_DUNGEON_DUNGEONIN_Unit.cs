@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using GameUtils;
 using SimpleJSON;
-using dsfsa;
 
 namespace BotList
 {

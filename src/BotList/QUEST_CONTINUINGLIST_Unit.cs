@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameUtils;
 using SimpleJSON;
-using dsfsa;
 
 namespace BotList
 {
