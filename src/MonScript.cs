@@ -1816,10 +1816,9 @@ public class MonScript : CreatureDun {
                     break;
                 case "Pet":
                     PETCTR petCtr = targetObj.GetComponent<PETCTR>();
-                    // Against a pet, the roll is 1 to 9 and the critical branch runs when the roll
-                    // is above MT_Critical.
-                    int rand = Random.Range(1, 10);
-                    if (rand > MT_Critical)
+                    // Against a pet, the same percent roll as against a player.
+                    int rand = Random.Range(1, 101);
+                    if (rand <= MT_Critical)
                     {
                         petCtr.HITMOTION = true;
                         ATT = (int)(ATT * 1.2f);

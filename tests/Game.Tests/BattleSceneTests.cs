@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using SimpleJSON;
@@ -117,12 +118,37 @@ public class BattleSceneTests : IDisposable
 	public void AHeroKilledInTheDungeonReportsAFailureAndCountsTheDeath()
 	{
 		EnterDungeon();
+		// a combo the login listed as found before, which the end does not send again
+		Singleton<WorldData>.Instance.m_playerData.m_comboSkillData.SetComboSkillData(JSON.Parse("[{\"RewardIndex\":9001}]"));
 		DungeonGlobal.P_CTR.NOW_HP = 1;
 
 		Assert.True(Host.RunUntil(() => requests.Count > 0, 300f));
 		Assert.StartsWith("DUNGEON_DUNGEONOUT clear_code=2&dungeon_index=1", requests[0]);
+		Assert.DoesNotContain(requests, r => r.StartsWith("QUEST_LINKSKILLREWARD"));
 		Assert.Equal(1, Singleton<WorldData>.Instance.m_playerData.DeathCnt);
 		Assert.Equal(0, Singleton<WorldData>.Instance.m_playerData.LastClearDunIndex);
+	}
+
+	[Fact]
+	public void AMonstersCriticalOnAPetIsItsPercentAsOnTheHero()
+	{
+		EnterDungeon();
+		PETCTR pet = DungeonGlobal.Pets[0].GetComponent<PETCTR>();
+		// the first monster that goes for the hero, turned on the pet
+		MonScript monster = null;
+		Assert.True(Host.RunUntil(() => (monster = DungeonGlobal.Monsters.Where(m => m != null).Select(m => m.GetComponent<MonScript>())
+			.FirstOrDefault(m => m.getTARGET() != null)) != null, 60f));
+		Assert.True(monster.setTARGET(pet.gameObject));
+		var hits = (Queue<CreatureBase.ATT_DAMAGE>)typeof(CreatureBase).GetField("m_ATT_DAMAGE", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pet);
+
+		// a hit of 100 lands as 100, a critical as 120
+		foreach (float critical in new[] { 0f, 100f })
+		{
+			monster.MT_Critical = critical;
+			hits.Clear();
+			typeof(MonScript).GetMethod("DamageProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(monster, new object[] { 100 });
+			Assert.Equal(critical == 0f ? 100 : 120, hits.Last().damage);
+		}
 	}
 
 	[Fact]
