@@ -149,7 +149,7 @@ public class ComboSkillData {
 	}
 
 	/// <summary>
-	/// The filter is the same as in GetTurnOnList, so already entries are included here too.
+	/// Only nowUnlock entries: the already ones were unlocked before and are not sent again.
 	/// </summary>
 	public List<ComboSkillItemData> GetNewTurnOnList() {
 
@@ -157,7 +157,6 @@ public class ComboSkillData {
 
 		foreach (ComboSkillItemData item in m_comboSkillItemList) {
 			switch(item.unlockType) {
-			case ComboSkillUnlockType.already:
 			case ComboSkillUnlockType.nowUnlock:
 				temp.Add(item);
 				break;
