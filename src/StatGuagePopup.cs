@@ -33,6 +33,7 @@ public class StatGuagePopup : MonoBehaviour {
 	int upCount;
 	
 	bool isConfirm;
+	bool isSending;
 	UIInfo m_uiinfo;
 	
 	public void Init() {
@@ -65,10 +66,13 @@ public class StatGuagePopup : MonoBehaviour {
 	
 	/// <summary>
 	/// The first press shows the confirmation panel and locks the button for 0.5 s so a double tap
-	/// cannot also send; the second press sends.
+	/// cannot also send; the second press sends, and presses while its answer is awaited do nothing.
 	/// </summary>
 	void OnClickOk() {
+		if(isSending)
+			return;
 		if(isConfirm) {
+			isSending = true;
 			StartCoroutine(sendUpCount());
 		}else {
 			optionSteper.SetActive(false);
@@ -85,6 +89,7 @@ public class StatGuagePopup : MonoBehaviour {
         form.AddField("part", (int)statType);
         ResponseData r = new ResponseData();
         yield return StartCoroutine(Singleton<NetworkConnect>.Instance.nExecute(netURL.OTHER_SETPOSITIONSTRENGTHEN, r, form));
+		isSending = false;
 		SimpleJSON.JSONNode node = r.node;
         if (r.isOK == true)
         {
@@ -121,6 +126,7 @@ public class StatGuagePopup : MonoBehaviour {
 		cnt = 0;
 		upCount = 1;
 		isConfirm = false;
+		isSending = false;
 		
 		optionSteper.SetActive(true);
 		acceptAlert.SetActive(false);

@@ -70,6 +70,8 @@ public partial class VillageTests
 		Assert.Equal("2", Label(gauge + "Panel(StatGuagePopup)/BG_Muti/BG_Amount/Amount"));
 		Click(gauge + "Panel(StatGuagePopup)/Btn/Btn_OK");
 		Assert.Empty(server.Sent("OTHER_SETPOSITIONSTRENGTHEN"));
+		// a second tap before the answer sends nothing more
+		UICamera.Click(GameObject.Find(gauge + "Panel(StatGuagePopup)/Btn/Btn_OK"));
 		Click(gauge + "Panel(StatGuagePopup)/Btn/Btn_OK");
 
 		Assert.Equal("OTHER_SETPOSITIONSTRENGTHEN amount=2&part=1", server.Sent("OTHER_SETPOSITIONSTRENGTHEN").Single());
