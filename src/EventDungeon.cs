@@ -859,17 +859,9 @@ public class EventDungeon : MonoBehaviour {
                     {
                         if (MLT_INDEX == XMLSingleton.AllMapList[j].MLT_Index)
                         {
-                            // Stepping back from a group's first stage selects the previous
-                            // group's first stage, except at indices 1 and 193.
-                            if (j == 0 && MLT_INDEX != 1 && MLT_INDEX != 193)
-                            {
-                                Singleton<XMLSingleton>.Instance.FindWorldMapGroup(MLT_GROUP - 1);
-                                max_temp = XMLSingleton.AllMapList[0].MLT_Index;
-                            }
-                            else
-                            {
-                                max_temp = XMLSingleton.AllMapList[j].MLT_Index;
-                            }
+                            // MLT_INDEX is already the stage chosen (OnClickNormalDungeonBtn
+                            // stepped back to it), so it is selected as it is, as in NEXT.
+                            max_temp = XMLSingleton.AllMapList[j].MLT_Index;
                             break;
                         }
                     }
